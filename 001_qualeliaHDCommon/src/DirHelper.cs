@@ -1,0 +1,17 @@
+using System.IO;
+
+namespace qualelia.HD.Common
+{
+    public static class DirHelper
+    {
+        /// <summary>
+        /// Get the directory of this executable assembly
+        /// </summary>
+        public static string ExecutableDir
+        {
+            // This is the folder of the assembly that holds DirHelper, which is not necessarily
+            // the process's startup executable.
+            get { return System.IO.Path.GetDirectoryName(typeof(qualelia.HD.Common.DirHelper).Assembly.Location); }
+        }
+    }
+}

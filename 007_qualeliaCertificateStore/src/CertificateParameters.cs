@@ -1,0 +1,77 @@
+using System;
+using System.Reflection;
+
+namespace qualelia.CertificateStore
+{
+    public enum CertificateFormat
+    {
+        Default = 0,
+
+        PEM = 1,
+
+        DER = 2,
+
+        PKCS7 = 3,
+
+        PKCS12 = 4
+    }
+
+    public enum HashAlgorithm
+    {
+        None,
+        SHA1,
+        SHA256,
+        SHA384,
+        SHA512
+    }
+
+    public enum CertificateKeyUsage
+    {
+        digitalSignature,
+        nonRepudiation,
+        keyEncipherment,
+        dataEncipherment,
+        keyAgreement,
+        keyCertSign,
+        cRLSign,
+        encipherOnly,
+        decipherOnly
+    }
+
+    /// <summary>
+    /// Groups in hundreds: the first hundred are internal errors, the 100s are failures to show in
+    /// the client, the 200s need user action, and the 300s are successes.
+    /// </summary>
+    [Obfuscation]
+    public enum CertificateExportState
+    {
+        //all states before have an internal error
+        InvalidState = 0,
+        InvalidArgument = 100,
+
+        Failed = 110,         //errors in this range should be shown in client (gui)
+        FailedNoData = 130,
+        FailedIncorrectPassword = 140,
+        
+        PasswordRequired = 210,   //user has to take some actions to switch from this state
+        PasswordNotAvailable = 220,
+
+    CreatedWithoutPrivateKey = 310,
+        CreatedWithPrivateKey = 320
+    }
+
+    /// <summary>
+    /// Flags to combine; a manager reports unmet ones through missingReqs.
+    /// </summary>
+    [Flags]
+    public enum CertificateRequirement
+    {
+        None = 0,
+        Valid = 1,
+        PrivateKey = 2,
+        Trusted = 4,
+        Authentication = 8,
+        KnownChainTrusted = 16,
+        KnownChainValid = 32
+    }
+}

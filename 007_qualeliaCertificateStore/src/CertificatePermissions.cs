@@ -1,0 +1,16 @@
+using System;
+
+namespace qualelia.CertificateStore
+{
+    [Flags]
+    public enum CertificatePermissions
+    {
+        None = 0,
+        SecureConnection = 0x0001,
+        Authentication = 0x0002,
+        /// <summary>
+        /// Sets all 16 low bits, so it also covers flags not yet defined.
+        /// </summary>
+        All = 0xFFFF
+    }
+}

@@ -1,0 +1,13 @@
+namespace qualelia.HD.Client.Interfaces
+{
+    /// <summary>
+    /// Result of ConnectEx; only Connected means the connection was made.
+    /// </summary>
+    public enum HdConnectResult
+    {
+        Connected,
+        ConnectionFailure,
+        AbortedByUser,
+        ConnectionRefused,
+    }
+}

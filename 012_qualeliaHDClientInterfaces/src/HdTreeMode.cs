@@ -1,0 +1,12 @@
+namespace qualelia.HD.Client.Interfaces
+{
+    /// <summary>
+    /// How the signal tree groups its nodes.
+    /// </summary>
+    public enum HdTreeMode
+    {
+        Modules,
+        Groups,
+        Signals,
+    }
+}

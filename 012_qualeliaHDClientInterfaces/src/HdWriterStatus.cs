@@ -1,0 +1,13 @@
+namespace qualelia.HD.Client.Interfaces
+{
+    /// <summary>
+    /// Lifecycle state of a writer, reported through StatusChanged.
+    /// </summary>
+    public enum HdWriterStatus
+    {
+        Configuring,
+        Open,
+        Error,
+        Closed
+    }
+}

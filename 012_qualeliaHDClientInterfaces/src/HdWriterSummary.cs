@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using qualelia.HD.Common;
+
+namespace qualelia.HD.Client.Interfaces
+{
+    /// <summary>
+    /// Result of checking a writer configuration; only Valid has the value 0.
+    /// </summary>
+    public enum WriterConfigResult
+    {
+        Valid = 0,
+        Error = 1,
+        Conflict = 2,
+        CannotConnect = 3,
+    }
+
+    /// <summary>
+    /// Result of checking one writer configuration, with its errors and conflicts.
+    /// </summary>
+    public interface IHdWriterSummary
+    {
+        HdWriterOrigin Origin { get; }
+        HdStoreId StoreId { get; }
+
+        WriterConfigResult Result { get; }
+        IList<HdValidationMessage> Errors { get; }
+        IList<HdWriterConflict> Conflicts { get; }
+
+        HdWriterTag Tag { get; }
+    }
+}
