@@ -61,7 +61,7 @@ namespace selnoNix.V1 {
 
     /// <summary>Field number for the "mode" field.</summary>
     public const int ModeFieldNumber = 2;
-    private global::selnoNix.V1.AggregationRequestMode mode_ = global::selnoNix.V1.AggregationRequestMode.Default;
+    private global::selnoNix.V1.AggregationRequestMode mode_ = global::selnoNix.V1.AggregationRequestMode.Level;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::selnoNix.V1.AggregationRequestMode Mode {
       get { return mode_; }
@@ -118,7 +118,7 @@ namespace selnoNix.V1 {
       hash ^= channelIds_.GetHashCode();
       // Default-valued scalars are skipped so the hash agrees with Equals for messages that differ
       // only in never-written fields.
-      if (Mode != global::selnoNix.V1.AggregationRequestMode.Default) hash ^= Mode.GetHashCode();
+      if (Mode != global::selnoNix.V1.AggregationRequestMode.Level) hash ^= Mode.GetHashCode();
       if (AggregationLevel != 0) hash ^= AggregationLevel.GetHashCode();
       if (PreferredTimebase != 0L) hash ^= PreferredTimebase.GetHashCode();
       if (_unknownFields != null) {
@@ -142,7 +142,7 @@ namespace selnoNix.V1 {
       channelIds_.WriteTo(ref output, _repeated_channelIds_codec);
       // Fields at their default are not written at all; a reader sees them as absent and gets the
       // default back, so 0 and unset cannot be told apart.
-      if (Mode != global::selnoNix.V1.AggregationRequestMode.Default) {
+      if (Mode != global::selnoNix.V1.AggregationRequestMode.Level) {
         // Raw tags are field number times 8 plus wire type: 16 is field 2 varint, 24 field 3, 32
         // field 4.
         output.WriteRawTag(16);
@@ -165,7 +165,7 @@ namespace selnoNix.V1 {
     public int CalculateSize() {
       int size = 0;
       size += channelIds_.CalculateSize(_repeated_channelIds_codec);
-      if (Mode != global::selnoNix.V1.AggregationRequestMode.Default) {
+      if (Mode != global::selnoNix.V1.AggregationRequestMode.Level) {
         // The extra 1 is the single tag byte, enough for every field number up to 15.
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Mode);
       }
@@ -192,7 +192,7 @@ namespace selnoNix.V1 {
       }
       channelIds_.Add(other.channelIds_);
       // Default mode cannot be merged in, since it is indistinguishable from an unset field.
-      if (other.Mode != global::selnoNix.V1.AggregationRequestMode.Default) {
+      if (other.Mode != global::selnoNix.V1.AggregationRequestMode.Level) {
         Mode = other.Mode;
       }
       if (other.AggregationLevel != 0) {
@@ -337,7 +337,7 @@ namespace selnoNix.V1 {
     /// Float is the zero value of DataType, so a Float type is never written and a missing field
     /// reads as Float.
     /// </summary>
-    private global::selnoNix.V1.DataType dataType_ = global::selnoNix.V1.DataType.Float;
+    private global::selnoNix.V1.DataType dataType_ = global::selnoNix.V1.DataType.Unspecified;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::selnoNix.V1.DataType DataType {
       get { return dataType_; }
@@ -435,7 +435,7 @@ namespace selnoNix.V1 {
       if (ChannelId.Length != 0) hash ^= ChannelId.GetHashCode();
       if (StartTimestamp != 0L) hash ^= StartTimestamp.GetHashCode();
       if (Step != 0L) hash ^= Step.GetHashCode();
-      if (DataType != global::selnoNix.V1.DataType.Float) hash ^= DataType.GetHashCode();
+      if (DataType != global::selnoNix.V1.DataType.Unspecified) hash ^= DataType.GetHashCode();
       // Only the active oneof member is hashed, so the inactive getter, which returns null, is
       // never dereferenced here.
       if (dataCase_ == DataOneofCase.RawData) hash ^= RawData.GetHashCode();
@@ -474,7 +474,7 @@ namespace selnoNix.V1 {
         output.WriteRawTag(24);
         output.WriteInt64(Step);
       }
-      if (DataType != global::selnoNix.V1.DataType.Float) {
+      if (DataType != global::selnoNix.V1.DataType.Unspecified) {
         output.WriteRawTag(32);
         output.WriteEnum((int) DataType);
       }
@@ -504,7 +504,7 @@ namespace selnoNix.V1 {
       if (Step != 0L) {
         size += 1 + pb::CodedOutputStream.ComputeInt64Size(Step);
       }
-      if (DataType != global::selnoNix.V1.DataType.Float) {
+      if (DataType != global::selnoNix.V1.DataType.Unspecified) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) DataType);
       }
       if (dataCase_ == DataOneofCase.RawData) {
@@ -535,7 +535,7 @@ namespace selnoNix.V1 {
       if (other.Step != 0L) {
         Step = other.Step;
       }
-      if (other.DataType != global::selnoNix.V1.DataType.Float) {
+      if (other.DataType != global::selnoNix.V1.DataType.Unspecified) {
         DataType = other.DataType;
       }
       neTimestamps_.Add(other.neTimestamps_);
