@@ -16,6 +16,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Security.Principal;
+using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 
 namespace qualelia.CertificateStore
 {

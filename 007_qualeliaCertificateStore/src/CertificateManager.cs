@@ -37,6 +37,8 @@ namespace qualelia.CertificateStore
         /// <summary>
         /// Has the same number as GetDefaultGenerationParams, which has no feature of its own.
         /// </summary>
-        GenerateCertificate2 = 9
+        GenerateCertificate2 = 9,
+        GetDefaultGenerationParams = GenerateCertificate2,
+        ExtendedGenerationParams = GenerateCertificate2
     }
 }

@@ -13,7 +13,13 @@ namespace qualelia.CertificateStore
 
         PKCS7 = 3,
 
-        PKCS12 = 4
+        PKCS12 = 4,
+
+        // Names the later callers (008, 005) use for the same formats.
+        None = Default,
+        Pem = PEM,
+        Der = DER,
+        Pkcs12 = PKCS12
     }
 
     public enum HashAlgorithm
@@ -22,7 +28,10 @@ namespace qualelia.CertificateStore
         SHA1,
         SHA256,
         SHA384,
-        SHA512
+        SHA512,
+        Sha256 = SHA256,
+        Sha384 = SHA384,
+        Sha512 = SHA512
     }
 
     public enum CertificateKeyUsage
@@ -35,7 +44,9 @@ namespace qualelia.CertificateStore
         keyCertSign,
         cRLSign,
         encipherOnly,
-        decipherOnly
+        decipherOnly,
+        DigitalSignature = digitalSignature,
+        NonRepudiation = nonRepudiation
     }
 
     /// <summary>
@@ -57,7 +68,24 @@ namespace qualelia.CertificateStore
         PasswordNotAvailable = 220,
 
     CreatedWithoutPrivateKey = 310,
-        CreatedWithPrivateKey = 320
+        CreatedWithPrivateKey = 320,
+
+        // Names the manager (008) and the client grid (005) use for the same states.
+        GenericError = InvalidArgument,
+        ExportFailed = Failed,
+        FileNotCreated = 120,
+        ThumbprintNotInStore = FailedNoData,
+        CertificateNotFound = FailedNoData,
+        InvalidPassword = FailedIncorrectPassword,
+        PasswordIncorrect = FailedIncorrectPassword,
+        NeedPassword = PasswordRequired,
+        MissingPrivateKeyExportAllowed = PasswordRequired,
+        StoreInvalidState = PasswordNotAvailable,
+        MissingPrivateKeyExportNotAllowed = PasswordNotAvailable,
+        CanExportWithoutPass = CreatedWithoutPrivateKey,
+        PendingDownload = CreatedWithoutPrivateKey,
+        Exporting = CreatedWithPrivateKey,
+        PendingDownloadPartial = CreatedWithPrivateKey
     }
 
     /// <summary>
@@ -72,6 +100,19 @@ namespace qualelia.CertificateStore
         Trusted = 4,
         Authentication = 8,
         KnownChainTrusted = 16,
-        KnownChainValid = 32
+        KnownChainValid = 32,
+
+        // Names the manager (008) and the forms (005, 009) use for the same flags.
+        ValidDate = Valid,
+        HasPrivateKey = PrivateKey,
+        Private = PrivateKey,
+        CanBeUsedForAuthentication = Authentication,
+        Authenticate = Authentication,
+        ValidChain = KnownChainValid,
+        // Asked for by 008/009 but not checked by MeetsRequirements.
+        HasPermissions = 64,
+        VerificationPossible = 128,
+        ValidSignature = 256,
+        Recommended = 512
     }
 }

@@ -29,6 +29,7 @@ using Org.BouncyCastle.X509.Extension;
 using Org.BouncyCastle.X509.Store;
 using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 using ContentInfo = Org.BouncyCastle.Asn1.Cms.ContentInfo;
+using PasswordException = Org.BouncyCastle.Security.PasswordException;
 
 namespace qualelia.CertificateStore.Manager
 {
@@ -1434,15 +1435,15 @@ namespace qualelia.CertificateStore.Manager
             if (cmd == null) { return false; }
             result = cmd.Command switch
             {
-                CertificateManagerCommand.GetCerts => GetCertificates(),
-                CertificateManagerCommand.AddCert => AddCertificate(cmd.Args as AddCertificateArgs),
-                CertificateManagerCommand.RemoveCert => RemoveCertificate((string)cmd.Args),
-                CertificateManagerCommand.GenerateCert => GenerateCertificate(cmd.Args as GenerateCertificateArgs),
-                CertificateManagerCommand.EditCert => EditCertificate(cmd.Args as EditCertificateArgs),
-                CertificateManagerCommand.ExportCert => ExportCertificate(cmd.Args as ExportCertificateArgs),
-                CertificateManagerCommand.GetCertUsage => GetCertificateUsage(cmd.Args as CertificateUsageArgs),
-                CertificateManagerCommand.GetLatChaTime => LastChangeTime,
-                CertificateManagerCommand.GetDefGenParams => GetDefaultGenerationParameters(),
+                CertificateManagerCommand.GetCertificates => GetCertificates(),
+                CertificateManagerCommand.AddCertificate => AddCertificate(cmd.Args as AddCertificateArgs),
+                CertificateManagerCommand.RemoveCertificate => RemoveCertificate((string)cmd.Args),
+                CertificateManagerCommand.GenerateCertificate => GenerateCertificate(cmd.Args as GenerateCertificateArgs),
+                CertificateManagerCommand.EditCertificate => EditCertificate(cmd.Args as EditCertificateArgs),
+                CertificateManagerCommand.ExportCertificate => ExportCertificate(cmd.Args as ExportCertificateArgs),
+                CertificateManagerCommand.GetCertificateUsage => GetCertificateUsage(cmd.Args as CertificateUsageArgs),
+                CertificateManagerCommand.GetLastChangeTime => LastChangeTime,
+                CertificateManagerCommand.GetDefaultGenerationParams => GetDefaultGenerationParameters(),
                 _ => null,
             };
             return result != null;
@@ -1471,7 +1472,7 @@ namespace qualelia.CertificateStore.Manager
             {
                 return null;
             }
-            if (!cert.MeetsRequirements(requirements, ref missingReqs, certificates.Values))
+            if (!cert.MeetsRequirements(requirements, out missingReqs, certificates.Values))
             {
                 return null;
             }
@@ -1496,7 +1497,7 @@ namespace qualelia.CertificateStore.Manager
             }
             var bIsSelfSigned = cert.Cert.IsSelfSigned().GetValueOrDefault();
             CertificateRequirement missingRequirements = default;
-            if (cert.MeetsRequirements(requirements, ref missingRequirements, certificates.Values))
+            if (cert.MeetsRequirements(requirements, out missingRequirements, certificates.Values))
             {
                 return cert;
             }
