@@ -23,6 +23,8 @@ namespace qualelia.HD.Common
 
         [DataMember]
         public HdStoreConfig OriginConfig;  // store configuration
+        [DataMember]
+        public int SignalCount;
 
         // constructor
         public BackupInfo()
@@ -44,6 +46,7 @@ namespace qualelia.HD.Common
             origin.StoreName = this.StoreName;
             origin.StoreType = this.StoreType;
             origin.OriginConfig = this.OriginConfig;
+            origin.SignalCount = this.SignalCount;
             return origin;
         }
 

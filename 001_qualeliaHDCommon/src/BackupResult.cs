@@ -62,6 +62,16 @@ namespace qualelia.HD.Common
             Messages = messages;
             Summary = summary;
         }
+        /// <summary />
+        public BackupResult(string triggerName, BackupTask task, TimeRangeUtc range)
+          : this(Guid.Empty, triggerName, task, range)
+        {
+        }
+        /// <summary />
+        public BackupResult(string triggerName, BackupTask task, TimeRangeUtc range, List<HdValidationMessage> messages, List<HdValidationMessage> summary)
+          : this(Guid.Empty, triggerName, task, range, messages, summary)
+        {
+        }
         /// <summary>
         /// Save result to xml node
         /// </summary>

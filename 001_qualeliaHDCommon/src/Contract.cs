@@ -1,5 +1,4 @@
 using qualelia.Logging;
-using qualelia.Processing;
 using qualelia.Utility;
 using System;
 using System.Collections.Generic;

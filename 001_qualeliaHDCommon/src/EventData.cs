@@ -1021,60 +1021,6 @@ namespace qualelia.HD.Common
     }
 
     [DataContract]
-    public class EventAckResponse : HdReaderResponse
-    {
-        [DataMember]
-        public string StoreName;
-        [DataMember]
-        public long AckStamp;
-        [DataMember]
-        public string AckComment;
-        [DataMember(Name = "HdUserName")]
-        public string UserHd;
-        [DataMember(Name = "OsUserName")]
-        public string UserOs;
-        [DataMember(Name = "ClientUserName")]
-        public string UserClient;
-        [DataMember]
-        public EventAckItem[] Items;
-        public EventAckResponse(string store, long stamp, string comment, string userHd, string userOs, string userClient, EventAckItem[] items)
-        :base(-1)
-        {
-            StoreName = store;
-            AckStamp = stamp;
-            AckComment = comment;
-            UserHd = userHd;
-            UserOs = userOs;
-            UserClient = userClient;
-            Items = items;
-        }
-
-        public override int ByteSize
-        {
-            get
-            {
-                // 8 bytes for the acknowledgement stamp, plus 8 bytes per item on top of each
-                // item's event id size.
-                int res = 8;
-                res += ByteSizeCalulator.Calculate(StoreName);
-                res += ByteSizeCalulator.Calculate(AckComment);
-                res += ByteSizeCalulator.Calculate(UserHd);
-                res += ByteSizeCalulator.Calculate(UserOs);
-                res += ByteSizeCalulator.Calculate(UserClient);
-                if (Items != null)
-                {
-                    res += Items.Length * 8;
-                    foreach (var v in Items)
-                    {
-                        res += ByteSizeCalulator.Calculate(v.EventId);
-                    }
-                }
-                return res;
-            }
-        }
-    }
-
-    [DataContract]
     public class ParetoReaderData : IEquatable<ParetoReaderData>, IComparable<ParetoReaderData>
     {
 

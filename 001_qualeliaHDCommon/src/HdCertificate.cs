@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
+using qualelia.CertificateStore;
 using System.Reflection;
 
 namespace qualelia.HD.Common

@@ -1,4 +1,4 @@
-using qualelia.HD.ProtoBuf;
+using ProtoBuf;
 using System;
 using System.Runtime.Serialization;
 

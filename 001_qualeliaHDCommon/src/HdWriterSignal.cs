@@ -484,6 +484,11 @@ namespace qualelia.HD.Common
 			this.profileId = profileId;
 		}
 
+		public TimeWriterSignal(string id, LogicalType logicType, DataType dataType, int timebase, HdSegmentText text)
+			: this(id, HdWriterProfile.AutoProfile.Id, logicType, dataType, timebase, text)
+		{
+		}
+
 		/// <summary>
 		/// The deserializer does not run the constructor. Presetting the auto profile leaves data
 		/// that has no profileId on it.

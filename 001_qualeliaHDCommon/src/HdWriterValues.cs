@@ -1,4 +1,4 @@
-using qualelia.HD.ProtoBuf;
+using ProtoBuf;
 using qualelia.Utility;
 using System;
 using System.Collections.Generic;

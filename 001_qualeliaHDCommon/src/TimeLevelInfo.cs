@@ -54,7 +54,7 @@ namespace qualelia.HD.Common
 			try
 			{
 				lockLevelInfos.Enter(ref lockTaken);
-				if (profile.AggregationMode == AggregationMode.Automatic)
+				if (profile.AggregationMode == HdAggregationMode.Automatic)
 				{
 					AutolevelInfos.TryGetValue(tbRaw, out tli);
 					if (tli == null)

@@ -89,6 +89,16 @@ namespace qualelia.HD.Common
 			get { return stop.ToLocalTime(); }
 		}
 
+		public DateTime StartTime
+		{
+			get { return StartTimeLocal; }
+		}
+
+		public DateTime StopTime
+		{
+			get { return StopTimeLocal; }
+		}
+
 		/// <summary>
 		/// Start time of the time range, stored as UTC.
 		/// </summary>

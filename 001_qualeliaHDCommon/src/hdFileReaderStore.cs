@@ -335,7 +335,7 @@ namespace qualelia.HD.Common
 		[DataMember] private bool active;
 		[DataMember] private bool lastConfigured;
 		[DataMember] private bool attached;
-		[DataMember] private Dictionary<string, List<string>> infoFields;
+		[DataMember] protected Dictionary<string, List<string>> infoFields;
 
 		public static readonly string[] KnownInfoKeys = { "MOD", "GRP", "GRPOS", "VISMIN", "VISMAX", "2D", "2DPOS", "REV_NR" };
 
@@ -395,21 +395,35 @@ namespace qualelia.HD.Common
         /// Returns null when the key is null or missing. Values are parsed with invariant culture,
         /// so "1,5" is not read as 1.5; a value that is not a number throws FormatException.
         /// </summary>
-        public int[] GetInfoInts(string key)
+        public virtual List<int> GetInfoInts(string key)
         {
-            int[] arrInts = null;
+            List<int> arrInts = null;
             List<string> values = null;
             if (key != null) infoFields.TryGetValue(key, out values);
             if (values != null)
             {
-                arrInts = new int[values.Count];
+                arrInts = new List<int>(values.Count);
                 for (int i = 0; i < values.Count; i++)
-                    arrInts[i] = Int32.Parse(values[i], System.Globalization.CultureInfo.InvariantCulture);
+                    arrInts.Add(Int32.Parse(values[i], System.Globalization.CultureInfo.InvariantCulture));
             }
             return arrInts;
         }
 
-        public float[] GetInfoFloats(string key)
+        public virtual long[] GetInfoLongs(string key)
+        {
+            long[] arrLongs = null;
+            List<string> values = null;
+            if (key != null) infoFields.TryGetValue(key, out values);
+            if (values != null)
+            {
+                arrLongs = new long[values.Count];
+                for (int i = 0; i < values.Count; i++)
+                    arrLongs[i] = Int64.Parse(values[i], System.Globalization.CultureInfo.InvariantCulture);
+            }
+            return arrLongs;
+        }
+
+        public virtual float[] GetInfoFloats(string key)
         {
             float[] arrFloats = null;
             List<string> values = null;
@@ -423,11 +437,11 @@ namespace qualelia.HD.Common
             return arrFloats;
         }
 
-        public string[] GetInfoStrings(string key)
+        public virtual List<string> GetInfoStrings(string key)
         {
             List<string> values = null;
             if (key != null) infoFields.TryGetValue(key, out values);
-            return (values == null) ? null : values.ToArray();
+            return (values == null) ? null : new List<string>(values);
         }
 
         /// <summary>
@@ -437,8 +451,8 @@ namespace qualelia.HD.Common
         public ulong GetRevisionNumber()
         {
             ulong revisionNumber = 0;
-            string[] stringValues = GetInfoStrings("REV_NR");
-            if (stringValues == null || stringValues.Length == 0)
+            List<string> stringValues = GetInfoStrings("REV_NR");
+            if (stringValues == null || stringValues.Count == 0)
                 return revisionNumber;
             UInt64.TryParse(stringValues[0], out revisionNumber);
             return revisionNumber;
@@ -491,126 +505,6 @@ namespace qualelia.HD.Common
         public override int IdSubSignalNr { get { return idSubSignalNr; } set { idSubSignalNr = value; } }
 	}
 
-	[DataContract]
-    public class EventReaderSignal : HdReaderSignal
-	{
-		[DataMember] private HdSegmentText text;
-
-		[DataMember] private string priority;
-		[DataMember] private string format;
-		/// <summary>
-		/// The constructor filters out null and empty entries, but deserialized data skips the
-		/// constructor and is not filtered.
-		/// </summary>
-		[DataMember] private string[] textFields;		// guaranteed to be nonempty strings
-		[DataMember] private string[] floatFields;		// guaranteed to be nonempty strings (but empty sized array possible)
-		[DataMember] private string[] floatFormats;		// guaranteed to be nonempty strings (but empty sized array possible)
-        [DataMember] private string[] blobFields;       // guaranteed to be nonempty strings (but empty sized array possible)
-
-		private List<string> folders;
-
-		public EventReaderSignal(
-			string id,
-			HdSegmentText text,
-			string priority,
-			string format,
-			string[] textFields,
-			string[] floatFields,
-			string[] floatFormats,
-            string[] blobFields,
-			bool active,
-			bool lastConfigured,
-            bool attached)
-            : base(id, active, lastConfigured, attached)
-        {
-			this.text = text;
-			this.priority = priority;
-			this.format = format;
-
-			// remove empty strings
-			this.textFields = Array.FindAll(textFields, s => !String.IsNullOrEmpty(s));
-			this.floatFields = Array.FindAll(floatFields, s => !String.IsNullOrEmpty(s));
-			this.floatFormats = Array.FindAll(floatFormats, s => !String.IsNullOrEmpty(s));
-            this.blobFields = Array.FindAll(blobFields, s => !String.IsNullOrEmpty(s));
-		}
-
-		public override LogicalType Type { get { return LogicalType.Event; } }
-		public override HdSegmentText Text { get { return text; } }
-
-		public string Priority { get { return priority; } }
-		public string Format { get { return format; } }
-		public string[] TextFields	{ get { return textFields; } }
-		public string[] FloatFields	{ get { return floatFields; } }
-		public string[] FloatFormats { get { return floatFormats; } }
-        public string[] BlobFields { get { return blobFields; } }
-		/// <summary>
-		/// Built once from the MOD values and cached. MOD values added later are not picked up.
-		/// </summary>
-		public List<string> Folders
-		{
-			get
-			{
-				if (folders == null)
-				{
-					string[] modInfo = GetInfoStrings("MOD");
-					folders = modInfo == null ? new List<string>() : new List<string>(modInfo);
-                }
-				return folders;
-			}
-		}
-
-		/// <summary>
-		/// Builds a backslash-terminated path. Notes get the annotations folder first. For each
-		/// module, the text before the dot and one more character is removed, so "3. Press" becomes
-		/// "Press\". A module with no dot, or with nothing after ". ", adds an empty segment and
-		/// only the backslash.
-		/// </summary>
-		public string Folder
-		{
-			get
-			{
-				StringBuilder str = new StringBuilder();
-				if (IsNote())
-				{
-					str.Append(Properties.Resources.FolderAnnotations);
-					str.Append('\\');
-				}
-				if (Folders.Count > 0)
-				{
-					foreach (string module in Folders)
-					{
-						int idx = module.IndexOf('.');
-						if (idx >= 0 && idx + 2 < module.Length)
-						{
-							str.Append(module.Remove(0, idx + 2));
-						}
-						str.Append('\\');
-					}
-				}
-				return str.ToString();
-			}
-		}
-
-		public int FolderPos
-		{
-			get
-			{
-				// MODPOS is read here but is not in KnownInfoKeys. Returns -1 when it is missing.
-				int[] modPos = GetInfoInts("MODPOS");
-				if (modPos == null || modPos.Length == 0) return -1;
-				return modPos[0];
-			}
-		}
-
-		/// <summary>
-		/// A note is recognised only by its id prefix. Throws if the id is null.
-		/// </summary>
-		public bool IsNote()
-		{
-			return Id.StartsWith("[0:");
-		}
-    }
-
     [DataContract]
     public class LengthReaderSignal : HdReaderSignal
     {
@@ -661,8 +555,8 @@ namespace qualelia.HD.Common
         {
             get
             {
-                string[] mlInfo = GetInfoStrings("ML");
-                if (mlInfo == null || mlInfo.Length == 0) return "";
+                List<string> mlInfo = GetInfoStrings("ML");
+                if (mlInfo == null || mlInfo.Count == 0) return "";
                 return mlInfo[0] ?? "";
             }
         }
@@ -703,52 +597,6 @@ namespace qualelia.HD.Common
                 catch { /* swallow */ locName = null; }
                 return locName;
             }
-        }
-    }
-
-    // Notifications wordt vice-versa gebruikt. In beide richtingen OK.
-    [DataContract]
-    public class HdNotificationType : Enumeration
-    {
-        /// <summary>
-        /// The explicit int cast makes a new instance for every value, so it cannot be compared by
-        /// reference with the static members.
-        /// </summary>
-        private HdNotificationType(int index) { this.index = index; }
-        public static explicit operator HdNotificationType(int index) { return new HdNotificationType(index); }
-
-        /// <summary>
-        /// These are mutable public static fields, and 1 is not defined here.
-        /// </summary>
-        public static HdNotificationType LayoutChanged = new HdNotificationType(0);
-        public static HdNotificationType IntermediateOverflow = new HdNotificationType(2);
-    }
-
-    [DataContract]
-    public class HdNotification
-    {
-        [DataMember]  public string Source;
-        [DataMember]  public HdUserType UserType;
-        [DataMember]  public List<string> UserNames;
-        [DataMember]  public HdNotificationType NotificationType;
-        [DataMember]  public List<int> Ints;
-        [DataMember]  public List<long> Longs;
-        [DataMember]  public List<float> Floats;
-        [DataMember]  public List<double> Doubles;
-        [DataMember]  public List<string> Strings;
-
-        /// <summary>
-        /// Source stays null and the number lists stay null. Receivers have to check them before
-        /// use.
-        /// </summary>
-        public HdNotification(HdNotificationType notificationType) : this(null, null, notificationType) {}
-        public HdNotification(HdUserType userType, HdNotificationType notificationType) : this(userType, null, notificationType) {}
-        public HdNotification(HdUserType userType, List<string> userNames, HdNotificationType notificationType)
-        {
-            Source = null;
-            UserType = userType;
-            UserNames = userNames;
-            NotificationType = notificationType;
         }
     }
 }

@@ -14,6 +14,16 @@ namespace qualelia.Utilities
 			elem.SetAttribute(name, value);
 		}
 
+		/// <summary>
+		/// Appends a child element holding the value as its inner text.
+		/// </summary>
+		public static void AddElement(XmlNode parent, string name, string value)
+		{
+			XmlElement element = parent.OwnerDocument.CreateElement(name);
+			element.InnerText = value ?? string.Empty;
+			parent.AppendChild(element);
+		}
+
 		public static string LoadAttributeString(XmlNode node, string name, string defaultValue)
 		{
 			return node?.Attributes?[name]?.Value ?? defaultValue;

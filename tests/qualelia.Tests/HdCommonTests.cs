@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Xml;
+using qualelia.HD.Common;
+using qualelia.HD.Common.Query;
+using Xunit;
+
+namespace qualelia.Tests
+{
+	public class HdCommonTests
+	{
+		private static XmlDocument RoundTrip(Action<XmlWriter> write)
+		{
+			var sb = new StringBuilder();
+			using (var w = XmlWriter.Create(sb))
+			{
+				w.WriteStartElement("Root");
+				write(w);
+				w.WriteEndElement();
+			}
+			var doc = new XmlDocument();
+			doc.LoadXml(sb.ToString());
+			return doc;
+		}
+
+		private static T DataContractRoundTrip<T>(T value)
+		{
+			var ser = new DataContractSerializer(typeof(T));
+			using (var ms = new MemoryStream())
+			{
+				ser.WriteObject(ms, value);
+				ms.Position = 0;
+				return (T)ser.ReadObject(ms);
+			}
+		}
+
+		// 001-J3: the schedule picks the earliest trigger and survives a save and load.
+		[Fact]
+		public void BackupScheduleComputesNextTimeAndSurvivesXml()
+		{
+			var start = new DateTime(2024, 3, 4, 8, 0, 0, DateTimeKind.Local).ToUniversalTime();
+			var daily = new BackupTriggerDaily { Period = 2, Start = start };
+			var weekly = new BackupTriggerWeekly { Period = 1, Start = start };
+			weekly.SetDaySelected(DayOfWeek.Friday, true);
+			var tasks = new List<BackupTask> { new BackupTask(false), new BackupTask(false) };
+			tasks[0].StoreNames.Add("Line1");
+			var schedule = new BackupTaskSchedule(new List<BackupTrigger> { daily, weekly }, tasks);
+
+			var from = new DateTime(2024, 3, 5, 12, 0, 0, DateTimeKind.Local).ToUniversalTime();
+			var calcTasks = new List<BackupTask>();
+			var calcTriggers = new List<BackupTrigger>();
+			Assert.True(schedule.Calculate(from, calcTasks, calcTriggers, out DateTime next));
+			// every second day from Monday 08:00: Wednesday 08:00 comes before Friday
+			Assert.Equal(new DateTime(2024, 3, 6, 8, 0, 0), next.ToLocalTime());
+			Assert.Same(daily, calcTriggers[0]);
+			Assert.Equal(new DateTime(2024, 3, 8, 8, 0, 0), weekly.Calculate(from).ToLocalTime());
+
+			var doc = RoundTrip(w => schedule.SaveToXml(w, true));
+			var loaded = BackupTaskSchedule.LoadFromXml(doc.DocumentElement, true);
+			Assert.True(schedule.Equals(loaded));
+			Assert.Equal("Line1", loaded.Tasks[0].StoreNames[0]);
+		}
+
+		[Fact]
+		public void DisabledOrInvalidTriggersNeverFire()
+		{
+			var invalid = new BackupTriggerDaily { Period = 0 };
+			Assert.Throws<InvalidOperationException>(() => invalid.Calculate(DateTime.UtcNow));
+			var schedule = new BackupTaskSchedule(new List<BackupTrigger> { invalid }, new List<BackupTask> { new BackupTask(false) });
+			Assert.False(schedule.Calculate(DateTime.UtcNow, new List<BackupTask>(), new List<BackupTrigger>(), out DateTime next));
+			Assert.Equal(DateTime.MaxValue, next);
+		}
+
+		[Fact]
+		public void MonthlyTriggerFiresOnSelectedDayOfSelectedMonth()
+		{
+			var monthly = new BackupTriggerMonthly { Start = new DateTime(2024, 1, 1, 6, 0, 0, DateTimeKind.Local).ToUniversalTime() };
+			monthly.SetMonthSelected(4, true);
+			monthly.SetMonthDaySelected(15, true);
+			var next = monthly.Calculate(new DateTime(2024, 2, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime());
+			Assert.Equal(new DateTime(2024, 4, 15, 6, 0, 0), next.ToLocalTime());
+		}
+
+		// Legacy result constructor: a manual run has no trigger id.
+		[Fact]
+		public void BackupResultKeepsMessagesThroughXml()
+		{
+			var result = new BackupResult("Nightly", new BackupTask(true), new TimeRangeUtc(100, 200, true));
+			result.Messages.Add(new HdValidationMessage(HdValidationType.Warning, "disk almost full"));
+			var loaded = BackupResult.LoadFromXml(RoundTrip(w => result.SaveToXml(w, true)).DocumentElement, true);
+			Assert.Equal(Guid.Empty, loaded.TriggerId);
+			Assert.Equal("Nightly", loaded.TriggerName);
+			Assert.Equal(HdValidationType.Warning, loaded.Messages[0].Type);
+			Assert.Equal(200, loaded.Range.StopTicks);
+		}
+
+		// 001-J2: hdGeneral.cfg is written beside the assembly and read back.
+		[Fact]
+		public void ServerConfigIsSavedAndReadFromHdGeneralCfg()
+		{
+			string path = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
+			File.Delete(path);
+			var cfg = new HdServerConfig();
+			Assert.Equal(9180, cfg.Port);
+			Assert.True(File.Exists(path));
+			cfg.Port = 9200;
+			cfg.Language = "de";
+			cfg.SaveToXml();
+			var again = new HdServerConfig();
+			Assert.Equal(9200, again.Port);
+			Assert.Equal("de", again.Language);
+			File.Delete(path);
+		}
+
+		// 001-J4: a filter expression keeps its meaning through XML.
+		[Fact]
+		public void QueryExpressionRoundTripsThroughXml()
+		{
+			var group = new GroupExpression { Type = GroupType.Or };
+			group.Expressions.Add(new BinaryExpression
+			{
+				Left = new FieldExpression(FieldType.Text, "Msg"),
+				Operator = new BinaryOperator(OperatorType.BeginsWith),
+				Right = new ValueExpression("Alarm")
+			});
+			var doc = RoundTrip(w => group.SaveToXml(w, true));
+			var loaded = GroupableExpression.LoadFromXml(doc.DocumentElement);
+			Assert.True(group.Equals(loaded));
+			Assert.False(loaded.ContainsVariables());
+		}
+
+		[Fact]
+		public void NegatedTextOperatorsNeedComputedValueFeature()
+		{
+			Assert.Equal(5, BinaryOperator.GetSupportedTextTypes(new List<ReaderFeature>()).Count);
+			var all = new List<OperatorType>(BinaryOperator.GetSupportedTextTypes(new List<ReaderFeature> { ReaderFeature.ComputedValue })).ToArray();
+			Assert.Equal(new[] { OperatorType.Equals, OperatorType.NotEquals, OperatorType.Contains, OperatorType.NotContains,
+				OperatorType.BeginsWith, OperatorType.NotBeginsWith, OperatorType.EndsWith, OperatorType.NotEndsWith }, all);
+		}
+
+		// 001-J8: trailing backslashes are trimmed; comparison is case-sensitive.
+		[Fact]
+		public void UncPathTrimsTrailingBackslashes()
+		{
+			var a = new UncPath(@"\\srv\share\\ ", "user", "pw");
+			Assert.Equal(@"\\srv\share", a.Dir);
+			var b = new UncPath(@"\\SRV\share", "user", "pw");
+			Assert.NotEqual(a, b);
+			b.ToLowerInvariant();
+			Assert.Equal(a, b);
+		}
+
+		// 001-J9: a backslash inside an item survives the merge.
+		[Fact]
+		public void EscaperMergesAndSplitsStringLists()
+		{
+			var items = new List<string> { "a", @"b\c", "d" };
+			string merged = Escaper.Merge(items);
+			Assert.Equal(@"a\b\\c\d", merged);
+			Assert.Equal(items, Escaper.Unmerge(merged));
+			Assert.Equal(@"a|b\c|d", Escaper.Replace(merged, '|'));
+		}
+
+		// 001-J7
+		[Fact]
+		public void TimeRangeHelpersIntersectAndMerge()
+		{
+			var a = new TimeRangeUtc(100, 300, true);
+			var b = new TimeRangeUtc(200, 400, true);
+			Assert.Equal(new TimeRangeUtc(200, 300, true), TimeRangeUtc.Intersect(a, b));
+			Assert.Equal(new TimeRangeUtc(100, 400, true), TimeRangeUtc.Merge(a, b));
+			Assert.False(TimeRangeUtc.Intersect(a, new TimeRangeUtc(500, 600, true)).IsValid());
+		}
+
+		// 001-J6: hd ids name server, store, type and aggregate of a signal.
+		[Fact]
+		public void HdIdCarriesStoreAndAggregate()
+		{
+			var sig = new TimeReaderSignal("Temp1", LogicalType.TimeAnalog, new HdSegmentText("Temp", "", "", ""), true, false, false, DataTypeX.EquiTime, DataTypeY.Float);
+			string id = HdId.GetId("srv", "Line1", sig, HdSignalAggregate.Maximum);
+			Assert.True(HdId.IsHdId(id));
+			Assert.Equal("Line1", HdId.GetStoreName(id));
+			Assert.Equal(HdSignalAggregate.Maximum, HdId.GetAggregate(id));
+			Assert.Equal(HdChannelType.TimeAnalog, HdId.GetType(id));
+		}
+
+		// 001-J1: a store goes over WCF with its known subtype; class enumerations compare by value.
+		[Fact]
+		public void ReaderStoreSurvivesDataContractSerialization()
+		{
+			var sig = new TimeReaderSignal("Temp1", LogicalType.TimeDigital, new HdSegmentText("Temp", "", "", ""), true, false, false, DataTypeX.EquiTime, DataTypeY.Bool);
+			sig.AddInfo("MOD", "1. Press");
+			HdReaderStore store = new TimeReaderStore(new HdStoreId("srv", 9180, "Line1"), new List<TimeReaderSignal> { sig });
+			var copy = DataContractRoundTrip(store);
+			Assert.IsType<TimeReaderStore>(copy);
+			Assert.Equal("Line1", copy.Id.StoreName);
+			Assert.True(copy.SignalAt(0).Type == LogicalType.TimeDigital);
+			Assert.False(copy.SignalAt(0).Type == LogicalType.TimeAnalog);
+			Assert.Equal(new List<string> { "1. Press" }, copy.SignalAt(0).GetInfoStrings("MOD"));
+		}
+
+		// 001-J14: the AD password is kept obfuscated.
+		[Fact]
+		public void AdConnectionPasswordIsStoredObfuscated()
+		{
+			var cfg = new ADConnectionConfig { Password = "s3cret" };
+			var copy = DataContractRoundTrip(cfg);
+			Assert.Equal("s3cret", copy.Password);
+			var ser = new DataContractSerializer(typeof(ADConnectionConfig));
+			using (var ms = new MemoryStream())
+			{
+				ser.WriteObject(ms, cfg);
+				Assert.DoesNotContain("s3cret", Encoding.UTF8.GetString(ms.ToArray()));
+			}
+		}
+
+		// 001-J5: a camera signal needs its camera info fields to be valid.
+		[Fact]
+		public void CameraWriterSignalNeedsCameraInfoFields()
+		{
+			var sig = new TimeWriterSignal("Cam1", LogicalType.TimeCamera, new DataType(DataTypeX.EquiTime, DataTypeY.RunInt64), 100000, new HdSegmentText("Cam", "", "", ""));
+			Assert.False(sig.IsValid());
+			sig.AddInfoField("Camera", "cam1");
+			sig.AddInfoField("VideoServer", "vs1");
+			Assert.True(sig.IsValid());
+		}
+
+		// Writer payloads go to IHdWriterContract.Write with the protobuf-net serializer.
+		[Fact]
+		public void WriterDataKeepsItsKindThroughProtobuf()
+		{
+			HdWriterData data = new TimeWriterData(new List<TimeWriterSlice>(), new List<HdWriterBlob> { new HdWriterBlob(new byte[] { 1, 2 }, new byte[] { 3 }) });
+			var copy = ProtoBuf.Serializer.DeepClone(data);
+			var time = Assert.IsType<TimeWriterData>(copy);
+			Assert.Equal(new byte[] { 1, 2 }, time.Blobs[0].DataX);
+			Assert.Equal(data.ByteSize, copy.ByteSize);
+		}
+
+		// Store configuration with its storage goes through the XML kept with backups.
+		[Fact]
+		public void StoreConfigRoundTripsThroughXml()
+		{
+			var cfg = new HdStoreConfig("Line1", HdStoreType.Event);
+			cfg.Storage.UncPath = new UncPath(@"\\srv\hd", "u", "p");
+			cfg.Storage.SizeGB = 50;
+			var withCred = HdStoreConfig.LoadFromXml(RoundTrip(w => cfg.SaveToXml(w, true, true)).DocumentElement, true, true);
+			Assert.Equal(HdStoreType.Event, withCred.Type);
+			Assert.Equal(50, withCred.Storage.SizeGB);
+			Assert.Equal(cfg.Storage.UncPath, withCred.Storage.UncPath);
+			var noCred = HdStoreConfig.LoadFromXml(RoundTrip(w => cfg.SaveToXml(w, true, false)).DocumentElement, true, false);
+			Assert.Equal("", noCred.Storage.UncPath.Pass);
+		}
+	}
+}
