@@ -18,7 +18,7 @@ namespace qualelia.HD.Common.Status
 	/// <summary>
 	/// callback from server to client for Status
 	/// </summary>
-	public interface IHdStatusCallback : IHdSessionCallback, IHdEmailCallback, IHdSnmpCallback, IHdApiCallback, IOpcCallback, IHdCertificateCallback
+	public interface IHdStatusCallback : IHdSessionCallback, IHdEmailCallback, IHdSnmpCallback, IHdApiCallback, IOpcCallback, IHdCertificateCallback, IHdTransferCallback
 	{
 	}
 }

@@ -9,5 +9,11 @@ namespace qualelia.HD.Client.Interfaces
         ConnectionFailure,
         AbortedByUser,
         ConnectionRefused,
+        // names the callers use for the same results
+        Success = Connected,
+        OK = Connected,
+        Failed = ConnectionFailure,
+        Cancelled = AbortedByUser,
+        Denied = ConnectionRefused,
     }
 }

@@ -11,5 +11,9 @@ namespace qualelia.HD.Client.Interfaces
 		ToDouble,
 		ScalableIntToSingle,
 		ScalableIntToDouble,
+		/// <summary>
+		/// Values scaled to their physical unit; the opposite of Raw.
+		/// </summary>
+		Scaled,
 	}
 }

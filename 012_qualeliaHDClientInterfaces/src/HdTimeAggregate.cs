@@ -9,5 +9,9 @@ namespace qualelia.HD.Client.Interfaces
         Min = 1,
         Max = 2,
         All = 3,
+        /// <summary>
+        /// Average over each time base interval.
+        /// </summary>
+        AggAvg = 4,
     }
 }

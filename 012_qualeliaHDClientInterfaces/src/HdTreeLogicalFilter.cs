@@ -18,9 +18,18 @@ namespace qualelia.HD.Client.Interfaces
         Annotation = 1 << 6,
         EventNumericField = 1 << 7,
         EventTextField = 1 << 8,
+        Level = 1 << 9,
+        TimePeriod = 1 << 10,
+        Dynamic = 1 << 11,
+        Length = 1 << 12,
         /// <summary>
         /// Add any new flag to All as well, or All will filter it out.
         /// </summary>
-        All = Analog | Digital | Text | Event | Camera | Vector | Annotation | EventNumericField | EventTextField,
+        All = Analog | Digital | Text | Event | Camera | Vector | Annotation | EventNumericField | EventTextField | Level | TimePeriod | Dynamic | Length,
+        AllAvailable = All,
+        /// <summary>
+        /// Leaves out the signals of reduced pyramid levels.
+        /// </summary>
+        ExcludePyramidReduced = 1 << 13,
     }
 }

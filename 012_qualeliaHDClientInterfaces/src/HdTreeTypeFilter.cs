@@ -14,5 +14,14 @@ namespace qualelia.HD.Client.Interfaces
         Length = 4,
         Diagnostic = 8,
         AllNonDiagnostic = Time | Event | Length,
+        All = Time | Event | Length | Diagnostic,
+        /// <summary>
+        /// Standard, aggregation and recording stores.
+        /// </summary>
+        StandardAggregationRecording = 1 << 4,
+        /// <summary>
+        /// Channels and logic channels of time stores.
+        /// </summary>
+        ChannelsAndLogicChannelsTime = 1 << 5,
     }
 }

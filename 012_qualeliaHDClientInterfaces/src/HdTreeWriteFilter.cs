@@ -9,5 +9,13 @@ namespace qualelia.HD.Client.Interfaces
         Active,
         Inactive,
         LastConfigured,
+        /// <summary>
+        /// Stores as a reader sees them.
+        /// </summary>
+        ReaderMode,
+        /// <summary>
+        /// No filter (same as All).
+        /// </summary>
+        None = All,
     }
 }

@@ -18,6 +18,21 @@ namespace qualelia.HD.Client.Interfaces
         /// <summary>
         ///   Never show the login dialog.
         /// </summary>
-        Never
+        Never,
+
+        /// <summary>
+        ///   Show the login dialog (same as Always).
+        /// </summary>
+        ShowDialog = Always,
+
+        /// <summary>
+        ///   Never show the login dialog (same as Never).
+        /// </summary>
+        NoDialog = Never,
+
+        /// <summary>
+        ///   Show no window at all (same as Never).
+        /// </summary>
+        NoUI = Never
     }
 }

@@ -8,6 +8,9 @@ namespace qualelia.HD.Client.Interfaces
         Configuring,
         Open,
         Error,
-        Closed
+        Closed,
+        // names the callers use for an open writer that takes data
+        Working = Open,
+        Success = Open,
     }
 }

@@ -12,6 +12,16 @@ namespace qualelia.HD.Client.Interfaces
         Error = 1,
         Conflict = 2,
         CannotConnect = 3,
+        /// <summary>
+        /// The server has not finished checking the configuration yet; set it again to get the result.
+        /// </summary>
+        Pending = 4,
+        // names the callers use for the same results
+        Success = Valid,
+        OK = Valid,
+        Ok = Valid,
+        Failure = Error,
+        Conflicting = Conflict,
     }
 
     /// <summary>
