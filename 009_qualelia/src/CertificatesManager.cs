@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-public class CertificatesManager : Form {
+public class hdstatct : Form {
 
 	private IContainer components;
 
@@ -10,7 +10,7 @@ public class CertificatesManager : Form {
 
 	private Button btnClose;
 
-	public CertificatesManager(Control control) {
+	public hdstatct(Control control) {
 		InitializeComponent();
 		InitializeIcon();
 		control.Dock = DockStyle.Fill;
@@ -39,7 +39,7 @@ public class CertificatesManager : Form {
 	}
 
 	private void InitializeComponent() {
-		ComponentResourceManager resources = new ComponentResourceManager(typeof(CertificatesManager));
+		ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatct));
 		this.tableLayoutPanel = new TableLayoutPanel();
 		this.btnClose = new Button();
 		this.tableLayoutPanel.SuspendLayout();

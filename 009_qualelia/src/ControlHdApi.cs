@@ -11,12 +11,14 @@ using qualelia.HD.Status.Properties;
 using qualelia.Logging;
 using Google.Protobuf.Reflection;
 using selnoNix.V1;
+using qualelia.HD.Client;
+using qualelia.HD.Status;
 
 /// <summary>
 /// Status panel for the historical-data server's web API. The clients and streams lists are bound
 /// once to their grids and refilled in place on each refresh.
 /// </summary>
-public class ControlHdApi : UserControl
+public class hdstatac : UserControl
 {
 	private readonly List<HdApiClientInfo> clients;
 
@@ -98,7 +100,7 @@ public class ControlHdApi : UserControl
 
 	private hdstatby ServerConnection => hdstatcf.hdstatag.hdstataj;
 
-	public ControlHdApi()
+	public hdstatac()
 	{
 		InitializeComponent();
 		InitializeIcons();
@@ -124,17 +126,17 @@ public class ControlHdApi : UserControl
 		// seconds) old when it becomes visible again.
 		if (Visible)
 		{
-			UpdateStatus();
+			hdstatd();
 			viewClients.Invalidate();
 			viewStreams.Invalidate();
 		}
 	}
 
-	public void ClearStatus()
+	public void hdstatc()
 	{
 		if (InvokeRequired)
 		{
-			BeginInvoke(new Action(ClearStatus));
+			BeginInvoke(new Action(hdstatc));
 			return;
 		}
 		toolStrip.Enabled = false;
@@ -148,13 +150,13 @@ public class ControlHdApi : UserControl
 		viewStreams.RefreshData();
 	}
 
-	public void UpdateStatus()
+	public void hdstatd()
 	{
 		if (InvokeRequired)
 		{
 			// Invoke waits for the UI thread, so apiInfo and the grids are current when a
 			// background caller returns. ClearStatus only queues its work with BeginInvoke.
-			Invoke(new Action(UpdateStatus));
+			Invoke(new Action(hdstatd));
 			return;
 		}
 		try
@@ -162,7 +164,7 @@ public class ControlHdApi : UserControl
 			HdApiInfo? context = ServerConnection.hdstato();
 			if (context == null)
 			{
-				ClearStatus();
+				hdstatc();
 				// apiInfo is reset so the config and key dialogs do not get details of a server
 				// that no longer answers.
 				apiInfo = null;
@@ -243,7 +245,7 @@ public class ControlHdApi : UserControl
 			hdApiConfig = configDialog.hdstatc();
 			if (ServerConnection.hdstatm(hdApiConfig, hdstatcf.hdstatag.hdstatak))
 			{
-				UpdateStatus();
+				hdstatd();
 				continue;
 			}
 			retry = true;
@@ -317,7 +319,7 @@ public class ControlHdApi : UserControl
 	private void InitializeComponent()
 	{
 		this.components = new System.ComponentModel.Container();
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlHdApi));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatac));
 		this.repositoryItemButtonEdit1 = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
 		this.toolStrip = new System.Windows.Forms.ToolStrip();
 		this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();

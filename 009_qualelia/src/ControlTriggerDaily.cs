@@ -2,13 +2,13 @@ using System;
 using System.Windows.Forms;
 using qualelia.HD.Common;
 
-public class ControlTriggerDaily : UserControl
+public class hdstatak : UserControl
 {
 	private System.ComponentModel.IContainer components;
 	private Label label1;
 	private NumericUpDown udDays;
 	private Label label2;
-	public ControlTriggerDaily()
+	public hdstatak()
 	{
 		InitializeComponent();
 	}
@@ -17,7 +17,7 @@ public class ControlTriggerDaily : UserControl
 	/// Setter ignores anything that is not a BackupTriggerDaily; the period is clamped into 1..999
 	/// because NumericUpDown throws outside its range.
 	/// </summary>
-	public BackupTrigger Trigger
+	public BackupTrigger hdstate
 	{
 		get
 		{
@@ -44,7 +44,7 @@ public class ControlTriggerDaily : UserControl
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlTriggerDaily));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatak));
 		this.label1 = new System.Windows.Forms.Label();
 		this.udDays = new System.Windows.Forms.NumericUpDown();
 		this.label2 = new System.Windows.Forms.Label();

@@ -2,14 +2,14 @@ using System;
 using System.Windows.Forms;
 using qualelia.HD.Common;
 
-public class ControlTriggerHourly : UserControl
+public class hdstatal : UserControl
 {
 	private System.ComponentModel.IContainer components;
 	private Label label1;
 	private NumericUpDown udHours;
 	private Label label2;
 
-	public ControlTriggerHourly()
+	public hdstatal()
 	{
 		InitializeComponent();
 	}
@@ -18,7 +18,7 @@ public class ControlTriggerHourly : UserControl
 	/// Setter ignores other trigger types and clamps the period into 1..999, since NumericUpDown
 	/// rejects out-of-range values.
 	/// </summary>
-	public BackupTrigger Trigger
+	public BackupTrigger hdstate
 	{
 		get
 		{
@@ -45,7 +45,7 @@ public class ControlTriggerHourly : UserControl
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlTriggerHourly));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatal));
 		this.label1 = new System.Windows.Forms.Label();
 		this.udHours = new System.Windows.Forms.NumericUpDown();
 		this.label2 = new System.Windows.Forms.Label();

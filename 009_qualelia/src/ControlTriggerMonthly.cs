@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Repository;
 using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 
-public class ControlTriggerMonthly : UserControl
+public class hdstatam : UserControl
 {
 	private readonly List<DayOfWeek> dayOfWeeks;
 	private readonly CheckedListBoxControl clbCDays;
@@ -129,7 +129,7 @@ public class ControlTriggerMonthly : UserControl
 		Controls.Add(newC);
 	}
 
-	public ControlTriggerMonthly()
+	public hdstatam()
 	{
 		InitializeComponent();
 
@@ -194,7 +194,7 @@ public class ControlTriggerMonthly : UserControl
 	/// dayOfWeeks[i - 1]. The setter ignores other trigger types and leaves "All" as it was, since
 	/// the check-event sync does not run on these direct writes.
 	/// </summary>
-	public BackupTrigger Trigger
+	public BackupTrigger hdstatn
 	{
 		get
 		{
@@ -271,7 +271,7 @@ public class ControlTriggerMonthly : UserControl
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlTriggerMonthly));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatam));
 		this.label1 = new System.Windows.Forms.Label();
 		this.rbDay = new System.Windows.Forms.RadioButton();
 		this.rbWeek = new System.Windows.Forms.RadioButton();

@@ -12,12 +12,13 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
+using qualelia.HD.Status;
 
 /// <summary>
 /// Edits a list of backup jobs. Each job is a trigger in triggers and a task in tasks at the same
 /// index, so both lists must always be added to and removed from together.
 /// </summary>
-public class FormBackupSchedule : Form {
+public class hdstataw : Form {
 
     // trigger editors
     readonly hdstatal ctrlHourly;
@@ -94,7 +95,7 @@ public class FormBackupSchedule : Form {
         pTriggerDetails.Controls.Add(control);
     }
 
-    public FormBackupSchedule() {
+    public hdstataw() {
         ctrlHourly = new hdstatal();
         ctrlDaily = new hdstatak();
         ctrlWeekly = new hdstatan();
@@ -158,7 +159,7 @@ public class FormBackupSchedule : Form {
     /// <summary>
     /// Gets or sets the name of the server
     /// </summary>
-    public string ServerName {
+    public string hdstatbb {
         get { return ctrlTask.hdstataz; }
         set { ctrlTask.hdstataz = value; }
     }
@@ -166,7 +167,7 @@ public class FormBackupSchedule : Form {
     /// <summary>
     /// Gets or sets the port of the server
     /// </summary>
-    public int ServerPort {
+    public int hdstatbc {
         get { return ctrlTask.hdstatba; }
         set { ctrlTask.hdstatba = value; }
     }
@@ -174,7 +175,7 @@ public class FormBackupSchedule : Form {
     /// <summary>
     /// Gets or sets the BackupTaskSchedule that is defined by the user
     /// </summary>
-    public BackupTaskSchedule Schedule {
+    public BackupTaskSchedule hdstatbd {
         // Returns clones, so the caller can keep or change the result without touching the
         // dialog's working lists.
         get {
@@ -359,7 +360,7 @@ public class FormBackupSchedule : Form {
         BackupTask task = new BackupTask(false);
         // New tasks target every store the server reports as enabled. If no stores come back, the
         // list stays empty and the OK check reports it.
-        using(hdstato client = new hdstato(ServerName, ServerPort, false, null, null)) {
+        using(hdstato client = new hdstato(hdstatbb, hdstatbc, false, null, null)) {
             HdStoreConfig[] stores = client.hdstatd();
             if(stores != null) {
                 foreach(HdStoreConfig config in stores) {
@@ -470,7 +471,7 @@ public class FormBackupSchedule : Form {
                 StoreFocusedEntry();
 
                 using(XmlTextWriter writer = new XmlTextWriter(path, Encoding.Unicode))
-                    Schedule.SaveToXml(writer, true);
+                    hdstatbd.SaveToXml(writer, true);
             } catch(Exception ex) {
                 MessageBox.Show(this, ex.Message, Resources.hdstatej,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -514,7 +515,7 @@ public class FormBackupSchedule : Form {
         }
 
         if(schedule != null)
-            Schedule = schedule;
+            hdstatbd = schedule;
     }
 
     private void FormBackupSchedule_FormClosing(object sender, FormClosingEventArgs e) {
@@ -581,7 +582,7 @@ public class FormBackupSchedule : Form {
                     MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes;
                 return;
             }
-        } else if(!Schedule.Equals(originalSchedule)) {
+        } else if(!hdstatbd.Equals(originalSchedule)) {
             e.Cancel = MessageBox.Show(this, Resources.hdstatcv, Resources.hdstatcu,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes;
         }
@@ -615,7 +616,7 @@ public class FormBackupSchedule : Form {
     }
 
     private void InitializeComponent() {
-        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormBackupSchedule));
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstataw));
         this.gbSchedule = new System.Windows.Forms.GroupBox();
         this.btnCopy = new System.Windows.Forms.Button();
         this.gridSchedule = new DevExpress.XtraGrid.GridControl();

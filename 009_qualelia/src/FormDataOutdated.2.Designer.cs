@@ -1,7 +1,7 @@
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 
-partial class FormDataOutdated
+partial class hdstatay
 {
     protected override void Dispose(bool disposing)
     {
@@ -14,7 +14,7 @@ partial class FormDataOutdated
 
     private void InitializeComponent()
     {
-        var resources = new System.ComponentModel.ComponentResourceManager(typeof(FormDataOutdated));
+        var resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatay));
         this.gbFully = new System.Windows.Forms.GroupBox();
         this.gridFully = new DevExpress.XtraGrid.GridControl();
         this.viewFully = new DevExpress.XtraGrid.Views.Grid.GridView();

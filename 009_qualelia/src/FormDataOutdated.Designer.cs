@@ -6,9 +6,9 @@ using qualelia.HD.Client.Files;
 using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 
-internal partial class FormDataOutdated : Form
+internal partial class hdstatay : Form
 {
-    public FormDataOutdated(List<BackupInfo> fullyOutdated, List<BackupInfo> partlyOutdated)
+    public hdstatay(List<BackupInfo> fullyOutdated, List<BackupInfo> partlyOutdated)
     {
         InitializeComponent();
 
@@ -25,7 +25,7 @@ internal partial class FormDataOutdated : Form
         gridPartly.DataSource = partlyitems;
     }
 
-    public FormDataOutdated(List<DatItem> fullyOutdated, List<DatItem> partlyOutdated)
+    public hdstatay(List<DatItem> fullyOutdated, List<DatItem> partlyOutdated)
     {
         InitializeComponent();
 

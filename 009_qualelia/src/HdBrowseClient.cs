@@ -5,11 +5,11 @@ using System.ServiceModel;
 using qualelia.HD.Common;
 
 [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Reentrant)]
-internal class HdBrowseClient : IDisposable
+internal class hdstatp : IDisposable
 {
     private IHdBrowseContract hd;
 
-    public HdBrowseClient(string server, int port)
+    public hdstatp(string server, int port)
     {
         HdSingletonConstants consts = new HdSingletonConstants(port);
 
@@ -93,7 +93,7 @@ internal class HdBrowseClient : IDisposable
         return retVal;
     }
 
-    public bool FileExists(string file)
+    public bool hdstate(string file)
     {
         try
         {
@@ -106,7 +106,7 @@ internal class HdBrowseClient : IDisposable
         return false;
     }
 
-    public bool Delete(string file)
+    public bool hdstatf(string file)
     {
         try
         {

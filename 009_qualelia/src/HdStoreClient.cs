@@ -15,7 +15,7 @@ using qualelia.SqlDialect.Configuration;
 /// Validate or the Done callbacks while an outgoing call from this client is still pending.
 /// </summary>
 [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Reentrant)]
-internal class HdStoreClient : IHdStoreCallback, IDisposable
+internal class hdstato : IHdStoreCallback, IDisposable
 {
     private IHdStoreContract _hdStore;
 
@@ -31,7 +31,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="isAdmin">Specifies if the user is a store administrator (true) or a restricted user (false).</param>
     /// <param name="type">User type.</param>
     /// <param name="loginInfo">Login information.</param>
-    public HdStoreClient(string server, int port, bool isAdmin = false, HdUserType type = null,
+    public hdstato(string server, int port, bool isAdmin = false, HdUserType type = null,
         HdUserLoginInfo loginInfo = null)
     {
         // Stays -1 if creating the channel throws, so IsAccessible reports false.
@@ -42,8 +42,8 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
         var constants = new HdSingletonConstants(port, TimeSpan.FromSeconds(60));
         try
         {
-            var channel = hdstatl.hdstati<IHdStoreContract>(instanceContext, server, "HdStoreService", constants, true);
-            _hdStore = hdstatl.hdstatk<IHdStoreContract>(channel);
+            var channel = global::hdstatl.hdstati<IHdStoreContract>(instanceContext, server, "HdStoreService", constants, true);
+            _hdStore = global::hdstatl.hdstatk<IHdStoreContract>(channel);
             try
             {
                 // Set to 0 before the call so a channel that opened but failed on GetVersion still
@@ -54,7 +54,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
                 // type and login info are supplied.
                 if (Version > 3 && type is HdUserType && loginInfo is HdUserLoginInfo)
                 {
-                    if (hdstatl.hdstata(loginInfo, out string name, out string pass))
+                    if (global::hdstatl.hdstata(loginInfo, out string name, out string pass))
                     {
                         // Versions above 4 take both name and password through hdcd; older servers
                         // take the plain name and the password through hdcb.
@@ -162,13 +162,13 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <summary>
     /// Returns true if the <see cref="RemoveStoreSignalsDone"/> is executed.
     /// </summary>
-    public bool IsRemoveStoreSignalsDone() => _removeStoreSignalsDone;
+    public bool hdstatb() => _removeStoreSignalsDone;
 
 
     /// <summary>
     /// Gets a list of all available store types for backup and archiving.
     /// </summary>
-    public HdStoreType[] GetStoreTypes()
+    public HdStoreType[] hdstatc()
     {
         try
         {
@@ -181,7 +181,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <summary>
     /// Gets an array of the store configurations.
     /// </summary>
-    public HdStoreConfig[] GetStoreConfigs()
+    public HdStoreConfig[] hdstatd()
     {
         try
         {
@@ -197,7 +197,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <summary>
     /// Loads the <see cref="SqlConfigurationCollection"/> from the store.
     /// </summary>
-    public SqlConfigurationCollection GetDbConfigs()
+    public SqlConfigurationCollection hdstate()
     {
         SqlConfigurationCollection config = null;
         try
@@ -272,7 +272,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="isAdmin"> Gets or sets a value indicating whether to retrieve all values.</param>
     /// <param name="getOnlyArchived"> true if only activated locations should be included. Default is false.</param>
     /// <param name="getOnlyBackup"> gets or sets a value indicating whether to get locations for full and incremental backup tasks.</param>
-    public List<HdStoreInfo> GetStoreInfos(bool isAdmin, bool getOnlyArchived, bool getOnlyBackup)
+    public List<HdStoreInfo> hdstath(bool isAdmin, bool getOnlyArchived, bool getOnlyBackup)
     {
         try
         {
@@ -290,7 +290,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="force">Flag whether the signals should be tried to remove when storage is missing</param>
     /// <param name="validate">Start server-side validation.</param>
     /// <returns>Whether this operation was accepted</returns>
-    public bool RemoveStoreSignals(string uncPath, List<string> removedTimeperiods, bool force, HdValidatorMulti validate)
+    public bool hdstati(string uncPath, List<string> removedTimeperiods, bool force, HdValidatorMulti validate)
     {
         var result = false;
 
@@ -320,7 +320,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="storage">The path to check</param>
     /// <param name="error">If false, the error message gets delivered.</param>
     /// <param name="checkWrite">When checkWrite is true: perform an extra read/write check.</param>
-    public bool TestStoragePath(StorageConfig storage, out string error, bool checkWrite = true)
+    public bool hdstatj(StorageConfig storage, out string error, bool checkWrite = true)
     {
         try
         {
@@ -363,7 +363,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="free"> The free bytes in the drive.</param>
     /// <param name="checkPath"> Indicates whether to check the path before getting the free space.</param>
     /// <param name="used"> The used bytes.</param>
-    public void GetDiskSpace(UncPath uncPath, out long size, out long free, bool checkPath, out long used)
+    public void hdstatl(UncPath uncPath, out long size, out long free, bool checkPath, out long used)
     {
         try
         {
@@ -382,7 +382,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// Gets an estimation of disk usage of a backuptask
     /// </summary>
     /// <param name="task">The task </param>
-    public long EstimateDiskSpace(BackupTask task)
+    public long hdstatm(BackupTask task)
     {
         try
         {
@@ -455,7 +455,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="oldConfigs">The old configurations.</param>
     /// <param name="dbConfig">The database configuration object.</param>
     /// <param name="validate">Start server-side validation.</param>
-    public async Task<bool> CheckStoreConfigs(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, SqlConfigurationCollection dbConfig,
+    public async Task<bool> hdstatq(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, SqlConfigurationCollection dbConfig,
         HdValidatorMulti validate)
     {
         validator = validate;

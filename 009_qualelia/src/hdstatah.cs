@@ -12,6 +12,8 @@ using qualelia.HD.Status.Properties;
 using qualelia.Utilities;
 using qualelia.Utilities.Forms;
 using DevExpress.Utils;
+using qualelia.HD.Status;
+using qualelia.HD.Status.Forms;
 
 internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 {
@@ -66,7 +68,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 		this.treeControl = new global::hdcfco();
 		this.panel1 = new global::System.Windows.Forms.Panel();
 		this.btnDelete = new global::System.Windows.Forms.Button();
-		this.ctrlTimePeriods = new global::hdstataj();
+		this.ctrlTimePeriods = new global::qualelia.HD.Status.hdstataj();
 		this.gbSegments = new global::System.Windows.Forms.GroupBox();
 		this.gridControl = new global::DevExpress.XtraGrid.GridControl();
 		this.gridView = new global::DevExpress.XtraGrid.Views.Grid.GridView();

@@ -255,7 +255,7 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
     /// bckInfos and cfgs are parallel lists: backup i belongs to configuration i. Every removal
     /// below must take the same index from both lists to keep the pairs aligned.
     /// </summary>
-    public void InitBackups(List<BackupInfo> bckInfos, List<HdStoreConfig> cfgs, bool tryMountExisting)
+    public void hdstatc(List<BackupInfo> bckInfos, List<HdStoreConfig> cfgs, bool tryMountExisting)
     {
         this.items.Clear();
         if (bckInfos == null)
@@ -301,7 +301,7 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
             // The controller is disposed immediately after the single query.
             using (hdstato ctrl = new hdstato(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, true, null, null))
             {
-                mounted = ctrl.ValidateStores(false, false, true) ?? new List<HdStoreInfo>();
+                mounted = ctrl.hdstath(false, false, true) ?? new List<HdStoreInfo>();
             }
         }
         
@@ -338,7 +338,7 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
     /// In data-file mode the group column is hidden and grouping is removed, so the visible row
     /// order is the order of the list itself.
     /// </summary>
-    public void InitDat(List<DatItem> dats, string dataFolder, HdStoreConfig config)
+    public void hdstatd(List<DatItem> dats, string dataFolder, HdStoreConfig config)
     {
         this.dataFolder = dataFolder;
         this.items.Clear();

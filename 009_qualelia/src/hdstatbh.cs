@@ -21,6 +21,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using qualelia.HD.Common;
+using qualelia.HD.Status;
 
 public class hdstatbh : Form
 {
@@ -494,7 +495,7 @@ public class hdstatbh : Form
         this.clientsGrid = new hdstatq();
         this.clientsGrid.Dock = DockStyle.Fill;
         this.clientsGrid.hdstatb += this.OnClientsGridMenu;
-        this.clientsGrid.hdstata += this.OnClientsChanged;
+        this.clientsGrid.ClientsUpdated += this.OnClientsChanged;
         this.pnlDiagGrid.Controls.Add(this.clientsGrid);
         this.clientsGrid.hdstata();
         this.refreshTimer.Enabled = true;

@@ -13,6 +13,8 @@ using qualelia.Icons.Gui;
 using qualelia.Logging;
 using qualelia.User.Forms;
 using qualelia.Utilities;
+using hdStat.Build.Package;
+using qualelia.HD.Status;
 using Properties = qualelia.HD.Status.Properties;
 using TabControl = Crownwood.DotNetMagic.Controls.TabControl;
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
@@ -85,7 +87,7 @@ internal class hdstatbm : Form
 
         // Runs once directly so the label is correct before the first change event.
         UpdateUserStatus();
-        hdstatcf.hdstatag.hdstata += this.UpdateUserStatus;
+        hdstatcf.hdstatag.CurrentUserChanged += this.UpdateUserStatus;
 
         // Created in code rather than the designer, so it is added to the page here and must exist
         // before UpdateProxyHandlers subscribes its handler.

@@ -19,6 +19,7 @@ using qualelia.Icons.SystemTray;
 using qualelia.Logging;
 using qualelia.Utilities.Forms;
 using Microsoft.Win32;
+using qualelia.HD.Status;
 
 internal partial class hdstatcf : ApplicationContext
 {

@@ -25,6 +25,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 using qualelia.Logging;
+using qualelia.HD.Status;
 using All = qualelia.Icons.Gui.All;
 using Standard = qualelia.Icons.Gui.Standard;
 using TabControl = Crownwood.DotNetMagic.Controls.TabControl;

@@ -10,6 +10,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using qualelia.HD.Common;
+using qualelia.HD.Status;
 
 /// <summary>
 /// Two banded grids bound directly to the readers and writers lists. The lists are cleared and

@@ -19,6 +19,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using qualelia.HD.Status;
+using taldeVik;
 
 /// <summary>
 /// Imports DAT files into a store and migrates stores from another server.
@@ -95,13 +97,13 @@ internal partial class hdstatx : UserControl
 
     private static hdstatm Core => hdstatcf.hdstatag?.hdstatai;
 
-    public void UpdateButtons()
+    public void hdstatb()
     {
         try
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new Action(UpdateButtons));
+                this.Invoke(new Action(hdstatb));
                 return;
             }
 
@@ -118,7 +120,7 @@ internal partial class hdstatx : UserControl
         }
     }
 
-    public void btnOperationAbort_Click(object sender, EventArgs e)
+    public void hdstatc(object sender, EventArgs e)
     {
         if (m_jobThread != null)
         {
@@ -132,7 +134,7 @@ internal partial class hdstatx : UserControl
 
         m_terminateRequested = true;
 
-        UpdateButtons();
+        hdstatb();
     }
 
     private void ResetStatusEntries()
@@ -348,7 +350,7 @@ internal partial class hdstatx : UserControl
         m_terminateRequested = false;
         try
         {
-            UpdateButtons();
+            hdstatb();
             if (hdstatcf.hdstatag.hdstatal.hdstata(jobDat.DatPath, out string error))
             {
                 long bytesDone = 0;
@@ -622,7 +624,7 @@ internal partial class hdstatx : UserControl
         m_terminateRequested = false;
         m_jobThread = null;
         ResetStatusEntries();
-        UpdateButtons();
+        hdstatb();
         qualeliaLogger.DebugFormat("terminated");
     }
 
@@ -643,7 +645,7 @@ internal partial class hdstatx : UserControl
                 using (var pageFilter = new hdstatao(Core, global::hdstatt.an.hdstatd))
                 using (var pageOptions = new hdstaty(((hdstatn)Core).hdstatd, ((hdstatn)Core).hdstatc, username))
                 {
-                    pageOptions.hdstata += enabled => formSelect.hdcfh(enabled);
+                    pageOptions.ScanningStarted += enabled => formSelect.hdcfh(enabled);
                     pageOptions.hdstata();
                     pageFilter.hdstatag = true;
 
@@ -749,7 +751,7 @@ internal partial class hdstatx : UserControl
                     SqlConfigurationCollection settingsAdd = null;
                     StoreMigrationOptions options = null;
 
-                    pageConnection.hdstata += enabled => formSelect.hdcfh(enabled);
+                    pageConnection.ReadyChanged += enabled => formSelect.hdcfh(enabled);
                     pageConnection.hdstata();
 
                     pageConnection.hdcfa += () =>
@@ -785,7 +787,7 @@ internal partial class hdstatx : UserControl
                         Cursor = cursor;
                     };
 
-                    pageStores.hdstata += enabled => formSelect.hdcfh(enabled);
+                    pageStores.LocalChanged += enabled => formSelect.hdcfh(enabled);
                     pageStores.hdcfa += () =>
                     {
                         var cursor = Cursor;
@@ -888,7 +890,7 @@ internal partial class hdstatx : UserControl
         colFileStop.Visible = false;
         gridFiles.DataSource = new List<StoreImportItem>();
         viewFiles.RefreshData();
-        UpdateButtons();
+        hdstatb();
     }
 
     /// <summary>
@@ -968,7 +970,7 @@ internal partial class hdstatx : UserControl
             m_terminateRequested = false;
             m_job = null;
             ResetStatusEntries();
-            UpdateButtons();
+            hdstatb();
             var form = ParentForm;
             var icon = success
                 ? MessageBoxIcon.Information

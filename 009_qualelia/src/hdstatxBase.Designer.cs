@@ -375,7 +375,7 @@ partial class hdstatx
             // 
             resources.ApplyResources(this.btnAbort, "btnAbort");
             this.btnAbort.Name = "btnAbort";
-            this.btnAbort.Click += new System.EventHandler(this.btnOperationAbort_Click);
+            this.btnAbort.Click += new System.EventHandler(this.hdstatc);
             // 
             // toolStripSeparator9
             // 

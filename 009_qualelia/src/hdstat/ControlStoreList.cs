@@ -3,6 +3,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using qualelia;
 using qualelia.Drawing;
 using qualelia.HD.Common;
+using qualelia.HD.Status;
 using qualelia.Icons;
 using qualelia.Icons.Gui.Standard;
 using qualelia.Utility;
@@ -15,7 +16,7 @@ using System.Windows.Forms;
 
 namespace hdstat
 {
-    public class ControlStoreList : UserControl
+    public class hdstatai : UserControl
     {
         internal class StoreListItem
         {
@@ -57,7 +58,7 @@ namespace hdstat
 
         private readonly List<StoreListItem> gridStoreItems = new List<StoreListItem>();
 
-        public ControlStoreList()
+        public hdstatai()
         {
             InitializeComponent();
             InitializeCustomComponents();
@@ -89,13 +90,13 @@ namespace hdstat
             base.Dispose(disposing);
         }
 
-        public bool MultiSelect
+        public bool hdstatx
         {
             get => viewStores.OptionsSelection.MultiSelect;
             set => viewStores.OptionsSelection.MultiSelect = value;
         }
 
-        public List<HdStoreInfo> GridStores
+        public List<HdStoreInfo> hdstaty
         {
             // Returns a new list on every call; changes to it do not reach the grid.
             get => gridStoreItems.Select(x => x.Store).ToList();
@@ -106,20 +107,20 @@ namespace hdstat
                     gridStoreItems.AddRange(value.Select(x => new StoreListItem(x)));
             }
         }
-        public List<HdStoreInfo> CheckedStores => gridStoreItems.Where(x => x.Checked).Select(x => x.Store).ToList();
+        public List<HdStoreInfo> hdstatz => gridStoreItems.Where(x => x.Checked).Select(x => x.Store).ToList();
 
-        public void SetStores(List<HdStoreInfo> stores)
+        public void hdstatb(List<HdStoreInfo> stores)
         {
             // Checked state is carried over by store name, not by object, because every call
             // rebuilds the row items from the new list. Stores that keep their name stay ticked;
             // renamed or dropped ones lose their tick.
-            List<string> checkStores = CheckedStores.Select(x => x.Name).ToList();
+            List<string> checkStores = hdstatz.Select(x => x.Name).ToList();
 
             if (stores == null)
                 stores = new List<HdStoreInfo>();
             // The grid keeps the same list instance as its data source; the setter clears and
             // refills it in place, so RefreshData below is what makes the grid show the new rows.
-            GridStores = stores;
+            hdstaty = stores;
 
             // The temporary storage column is shown only if at least one store uses temporary
             // storage; an empty list hides it.
@@ -138,19 +139,19 @@ namespace hdstat
             viewStores.RefreshData();
         }
 
-        public bool ColStoreDetails
+        public bool hdstataa
         {
             get => colStoreDetails.Visible;
             set => colStoreDetails.Visible = value;
         }
 
-        public bool ColChecked
+        public bool hdstatab
         {
             get => colChecked.Visible;
             set => colChecked.Visible = value;
         }
 
-        internal event EventHandler<StoreEventArgs> StoreDetailsClicked;
+        internal event EventHandler<hdstatbo> hdstata;
 
         private void StoreDetailsClick(int rowHandle)
         {
@@ -159,11 +160,11 @@ namespace hdstat
             int ix = viewStores.GetDataSourceRowIndex(rowHandle);
             // Rows are mapped back through the data source index because the grid may be sorted;
             // the bounds check guards against a row handle that went stale after SetStores.
-            List<HdStoreInfo> stores = GridStores;
+            List<HdStoreInfo> stores = hdstaty;
             if (ix < 0 || ix >= stores.Count)
                 return;
 
-            StoreDetailsClicked?.Invoke(this, new StoreEventArgs(stores[ix]));
+            hdstata?.Invoke(this, new hdstatbo(stores[ix]));
         }
 
         private void viewStores_CustomDrawCell(object sender, DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs e)
@@ -172,7 +173,7 @@ namespace hdstat
                 return;
             int ix = viewStores.GetDataSourceRowIndex(e.RowHandle);
             // GridStores builds a new list on every call, so this allocates once per drawn cell.
-            List<HdStoreInfo> data = GridStores;
+            List<HdStoreInfo> data = hdstaty;
             if (ix < 0 || ix >= data.Count)
                 return;
 
@@ -325,7 +326,7 @@ namespace hdstat
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlStoreList));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatai));
             this.gridStores = new DevExpress.XtraGrid.GridControl();
             this.viewStores = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.colStoreName = new DevExpress.XtraGrid.Columns.GridColumn();

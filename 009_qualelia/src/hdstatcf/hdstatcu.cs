@@ -1,5 +1,3 @@
-namespace hdstatcf
-{
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -9,6 +7,7 @@ namespace hdstatcf
     using System.Reflection.Emit;
     using System.Windows.Forms;
     using Crownwood.DotNetMagic.Controls;
+    using hdStat.Build.Package;
     using DevExpress.Data;
     using DevExpress.Utils;
     using DevExpress.XtraEditors;
@@ -85,7 +84,7 @@ namespace hdstatcf
         /// </summary>
         public qualelia.CertificateStore.ICertificateManagerProxy CertificateManagerProxy
         {
-            get { return hdstatag.hdstataj; }
+            get { return hdstatcf.hdstatag.hdstataj; }
         }
 
         /// <summary>
@@ -848,8 +847,8 @@ namespace hdstatcf
                 if (dialog.ShowDialog() != DialogResult.OK)
                     return;
 
-                this.endpoints.Add(new OpcEndpointDataSource((string)dialog.hdstatk.Text, dialog.hdstatl.Text,
-                    (int)dialog.hdstatn.Value, (string)dialog.hdstatm.Text, (string)dialog.hdstato.Text));
+                this.endpoints.Add(new OpcEndpointDataSource((string)dialog.cbInterface.Text, dialog.cbAddress.Text,
+                    (int)dialog.sePort.Value, (string)dialog.cbProtocol.Text, (string)dialog.tbResult.Text));
                 this.tableEndpoints.RefreshDataSource();
             }
         }
@@ -872,11 +871,11 @@ namespace hdstatcf
                 if (dialog.ShowDialog() != DialogResult.OK)
                     return;
 
-                this.endpoints[index].Interface = (string)dialog.hdstatk.Text;
-                this.endpoints[index].IpAddress = dialog.hdstatl.Text;
-                this.endpoints[index].Port = (int)dialog.hdstatn.Value;
-                this.endpoints[index].Protocol = (string)dialog.hdstatm.Text;
-                this.endpoints[index].Url = (string)dialog.hdstato.Text;
+                this.endpoints[index].Interface = (string)dialog.cbInterface.Text;
+                this.endpoints[index].IpAddress = dialog.cbAddress.Text;
+                this.endpoints[index].Port = (int)dialog.sePort.Value;
+                this.endpoints[index].Protocol = (string)dialog.cbProtocol.Text;
+                this.endpoints[index].Url = (string)dialog.tbResult.Text;
                 this.tableEndpoints.RefreshDataSource();
             }
         }
@@ -2300,4 +2299,3 @@ namespace hdstatcf
             }
         }
     }
-}

@@ -7,6 +7,7 @@ using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 using qualelia.Icons.Gui.Standard;
 using qualelia.Utilities.Forms.DX.ServerSelection;
+using hdstat;
 
 namespace taldeVik;
 
@@ -44,7 +45,7 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
         serverSelector.hdcfaa = 9180;
         // Any change in the store list re-raises ReadyChanged, keeping the wizard's buttons in
         // step.
-        storeList.hdstatb += OnStoreListChanged;
+        storeList.CheckedChanged += OnStoreListChanged;
         imgError.Image = errorImage;
         imgError.Visible = false;
         lblError.Text = string.Empty;

@@ -10,12 +10,12 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace qualelia.HD.Client
 {
-	public partial class FormApiClientOptions : Form
+	public partial class hdstatau : Form
 	{
 		private List<HdApiClientInfo> m_clients = null;
 		private Timer m_timer;
 		private string m_address;
-		public FormApiClientOptions()
+		public hdstatau()
 		{
 			InitializeComponent();
 			m_clients = new List<HdApiClientInfo>();
@@ -53,7 +53,7 @@ namespace qualelia.HD.Client
 			LoadClients();
 			viewClients.Invalidate();
 		}
-		internal void SetAddressFilter(string address)
+		internal void hdstatc(string address)
 		{
 			// An empty address is the initial value; the change shows at once instead of after the
 			// next tick.

@@ -44,7 +44,7 @@ namespace qualelia.HD.Status
         public bool Authenticated { get; set; }
     }
 
-    public class FormHdApiConfig : Form, ICertificateControlsHost
+    public class hdstatbc : Form, ICertificateControlsHost
     {
         IHdReader hdReader;
         PdaClientUser currentUser;
@@ -66,7 +66,7 @@ namespace qualelia.HD.Status
 
         //we need to store the orginal thumbprint of the certificate not of the wrapped CertificateInfo
 
-        private FormHdApiConfig()
+        private hdstatbc()
         {
             InitializeComponent();
             apiKeys = new List<ApiKeyAuth>();
@@ -82,7 +82,7 @@ namespace qualelia.HD.Status
             keyMenu.Items.Add(new DXMenuItem(Resources.hdstatda, CopyQuickConnectData)); //Copy -> Quick Connect Data
         }
 
-        public FormHdApiConfig(HdApiConfig config, string thumbprint) : this()
+        public hdstatbc(HdApiConfig config, string thumbprint) : this()
         {
             SetConfig(config);
             serverCertificate = thumbprint;
@@ -91,10 +91,10 @@ namespace qualelia.HD.Status
         {
             gbKeys.Enabled = !enabled;
             gbServer.Enabled = !enabled;
-            ReadOnlyMode = enabled;
+            hdstatah = enabled;
         }
 
-        public bool ReadOnlyMode { get; private set; }
+        public bool hdstatah { get; private set; }
 
         public void SetConfig(HdApiConfig config)
         {
@@ -115,7 +115,7 @@ namespace qualelia.HD.Status
             certificateThumbprint = config.Certificate;
         }
 
-        public HdApiConfig GetConfig()
+        public HdApiConfig hdstatc()
         {
             HdApiConfig c = new HdApiConfig();
             c.Enabled = cbEnabled.Checked;
@@ -248,7 +248,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public void SetClient(IHdReader client, PdaClientUser user)
+        public void hdstatg(IHdReader client, PdaClientUser user)
         {
             hdReader = client;
             currentUser = user;
@@ -362,7 +362,7 @@ namespace qualelia.HD.Status
         {
             get
             {
-                return ReadOnlyMode;
+                return hdstatah;
             }
         }
 
@@ -476,7 +476,7 @@ namespace qualelia.HD.Status
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormHdApiConfig));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatbc));
             this.gbKeys = new System.Windows.Forms.GroupBox();
             this.keyGridControl = new DevExpress.XtraGrid.GridControl();
             this.keys = new DevExpress.XtraGrid.Views.Grid.GridView();

@@ -24,10 +24,10 @@ namespace qualelia.HD.Status
     /// <summary>
     /// Grid control for loaded clients
     /// </summary>
-    public partial class ClientDiagGrid : UserControl
+    public partial class hdstatq : UserControl
     {
         public event EventHandler ClientsUpdated;
-        public event ClientContextMenuArgs RequestClientMenu;
+        public event ClientContextMenuArgs hdstatb;
 
         /// <summary>
         /// One grid row built from a HdReaderInfo. Connection time and license text are computed
@@ -100,7 +100,7 @@ namespace qualelia.HD.Status
         private readonly BindingList<ClientGridInfo> gridSource;
         private readonly Image _imgStarOrange;
 
-        public ClientDiagGrid()
+        public hdstatq()
         {
             this.InitializeComponent();
             _imgStarOrange = qualelia.Icons.Gui.All.Images.StarOrange(16);
@@ -113,7 +113,7 @@ namespace qualelia.HD.Status
         /// Gets the list of connected clients and updates the internal list.
         /// Fires ClientsUpdated when any changes were made.
         /// </summary>
-        public void UpdateClients()
+        public void hdstata()
         {
             try
             {
@@ -279,7 +279,7 @@ namespace qualelia.HD.Status
             // The host receives the underlying HdReaderInfo and the DevExpress menu to fill.
             // Greyed reserved-license rows reach this call too, with empty address and user
             // fields.
-            this.RequestClientMenu?.Invoke(viewObj.Info, e.Menu);
+            this.hdstatb?.Invoke(viewObj.Info, e.Menu);
         }
     }
 }

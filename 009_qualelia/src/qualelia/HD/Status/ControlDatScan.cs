@@ -23,7 +23,7 @@ using qualelia.HD.Client.File_Dialogs;
 
 namespace qualelia.HD.Status
 {
-    internal partial class ControlDatScan : UserControl, IControlCmd, IExportableControl
+    internal partial class hdstaty : UserControl, hdcfdd, hdcfcm
     {
         private static readonly Image imgFile = qualelia.Icons.Gui.All.Images.FileDat(16);
 
@@ -50,7 +50,7 @@ namespace qualelia.HD.Status
         private readonly PasswordEdit m_pwDir,
                                       m_pwStore;
 
-        private ControlDatScan()
+        private hdstaty()
         {
             m_bIsLoaded = false;
             
@@ -79,7 +79,7 @@ namespace qualelia.HD.Status
             lblRows.Image = Icons.Gui.All.Images.Table(16);
         }
 
-        public ControlDatScan(string strName, int iIniKey, string strUserName) : this()
+        public hdstaty(string strName, int iIniKey, string strUserName) : this()
         {
             // remember control name
             m_iIniKey = iIniKey;
@@ -124,7 +124,7 @@ namespace qualelia.HD.Status
         }
 
 
-        public void LoadSettings()
+        public void hdstata()
         {
             SetScannedFlag(false);
 
@@ -184,7 +184,7 @@ namespace qualelia.HD.Status
             base.Dispose(disposing);
         }
 
-        public List<DatItem> SelectedItems
+        public List<DatItem> hdstatbn
         {
             get
             {
@@ -198,7 +198,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public HdStoreConfig FileStore
+        public HdStoreConfig hdstatbo
         {
             get
             {
@@ -209,14 +209,14 @@ namespace qualelia.HD.Status
             }
         }
 
-        public UncPath Folder
+        public UncPath hdstatbp
         {
             // The network password is taken from the store password editor, which cbDirTextChanged
             // enables only for paths starting with two backslashes.
             get { return new UncPath(cbDir.Text, tbUser.Text, ExtString.FixDecode(m_pwStore.Password)); }
         }
 
-        public TimeRangeUtc TimeRange
+        public TimeRangeUtc hdstatbq
         {
             get
             {
@@ -227,7 +227,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public string WinPassword
+        public string hdstatbr
         {
             get { return m_pwDir.Password?.Trim() ?? string.Empty; }
         }
@@ -236,7 +236,7 @@ namespace qualelia.HD.Status
 
         private void SetScannedFlag(bool bValue)
         {
-            CmdOK = bValue;
+            hdcfe = bValue;
             ScanningStarted?.Invoke(bValue);
         }
 
@@ -356,7 +356,7 @@ namespace qualelia.HD.Status
             // cannot see.
             DatItem di = m_itemList[e.ListSourceRow];
             e.Visible &= !di.Range.IsValid() || 
-                         TimeRange.Intersects(di.Range);
+                         hdstatbq.Intersects(di.Range);
             e.Handled = true;
             if (!e.Visible)
             {
@@ -385,7 +385,7 @@ namespace qualelia.HD.Status
         // remember last chosen store config 
         private void cbStoresSelChanged(object sender, EventArgs e)
         {
-            HdStoreConfig selStore = FileStore;
+            HdStoreConfig selStore = hdstatbo;
             if (selStore == null)
                 return;
 
@@ -393,7 +393,7 @@ namespace qualelia.HD.Status
             if ((m_CurrStore == null) || (m_CurrStore.Type != selStore.Type))
                 settingsChanged(this, EventArgs.Empty);
 
-            m_CurrStore = FileStore;
+            m_CurrStore = hdstatbo;
         }
 
         private void testDirectory(object state)
@@ -404,7 +404,7 @@ namespace qualelia.HD.Status
             
             // The folder and credentials are read on the UI thread because this runs on a pool
             // thread.
-            this.Invoke(new Action(() => p = Folder));
+            this.Invoke(new Action(() => p = hdstatbp));
             
             if (DissociatedProcessManager.PerformWithImpersonation(p, out path)) // Networkconnection is activated
             {
@@ -484,7 +484,7 @@ namespace qualelia.HD.Status
                 }
             }
             // The command is allowed only with a target store and at least one checked file.
-            SetScannedFlag(cbStores.SelectedIndex >= 0 && SelectedItems.Count > 0); // able to proceed
+            SetScannedFlag(cbStores.SelectedIndex >= 0 && hdstatbn.Count > 0); // able to proceed
         }
 
         // update labels: ellipsis varying count
@@ -541,8 +541,8 @@ namespace qualelia.HD.Status
                     viewScan.RefreshData();
                     lblScan.Visible = false;
 
-                    btnRefresh.Enabled = (FileStore != null);
-                    SetScannedFlag(cbStores.SelectedIndex >= 0 && SelectedItems.Count > 0); // able to proceed
+                    btnRefresh.Enabled = (hdstatbo != null);
+                    SetScannedFlag(cbStores.SelectedIndex >= 0 && hdstatbn.Count > 0); // able to proceed
                 }
                 catch
                 { }
@@ -591,7 +591,7 @@ namespace qualelia.HD.Status
             // Control values are read on the UI thread before the scan starts.
             this.Invoke(new Action(() =>
             {   // to get control subitems
-                impPath = Folder;
+                impPath = hdstatbp;
                 scanMode = cbSubDirs.Checked ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
             }));
 
@@ -751,7 +751,7 @@ namespace qualelia.HD.Status
             var itemsThisShot = new List<DatItem>();
             this.Invoke(new Action(() =>
             {   // to get control subitems
-                impPath = Folder;
+                impPath = hdstatbp;
             }));
 
             if (DissociatedProcessManager.PerformWithImpersonation(impPath, out path))// Networkconnection is activated
@@ -845,7 +845,7 @@ namespace qualelia.HD.Status
             SetScannedFlag(false);
             lblScan.Visible = false;
             lblRead.Visible = false;
-            btnRefresh.Enabled = (FileStore != null);
+            btnRefresh.Enabled = (hdstatbo != null);
 
             lock (m_scanQueue)
             {
@@ -890,7 +890,7 @@ namespace qualelia.HD.Status
 
             settingsChanged(sender, e);
 
-            if (FileStore == null)
+            if (hdstatbo == null)
                 return;
 
             btnRefresh.Enabled = false;
@@ -926,27 +926,27 @@ namespace qualelia.HD.Status
 
         #region IControlCmd Members
 
-        public Control Control
+        public Control hdcfb
         {
             get { return this; }
         }
 
-        string IControlCmd.Name
+        string hdcfdd.hdcfd
         {
             get { return Resources.hdstatnk; }
         }
 
-        public bool CmdOK { get; private set; }
+        public bool hdcfe { get; private set; }
 
-        public event Action CmdCancel;
+        public event Action hdcfa;
 
-        public bool runCommand()
+        public bool hdcfp()
         {
             bool retval = false;
 
             // save it
-            HdStoreConfig store = FileStore;
-            List<DatItem> itemsToImport = SelectedItems;
+            HdStoreConfig store = hdstatbo;
+            List<DatItem> itemsToImport = hdstatbn;
             if ((itemsToImport.Count > 0) && (store != null))
             {
                 var toDelete = new List<DatItem>();
@@ -971,7 +971,7 @@ namespace qualelia.HD.Status
                 {   // storage is full
                     // The import proceeds only if the user confirms the warning about dropped or
                     // cut data.
-                    var form = new FullStorageForm(toDelete, toCut);
+                    var form = new hdstatay(toDelete, toCut);
                     if (form.ShowDialog(this) == DialogResult.OK)
                         retval = true;
                 }
@@ -982,7 +982,7 @@ namespace qualelia.HD.Status
             if (retval)
             {
                 // command will be executed
-                CmdCancel?.Invoke();
+                hdcfa?.Invoke();
 
                 // remember last locations
                 try
@@ -1014,22 +1014,22 @@ namespace qualelia.HD.Status
             return retval;
         }
 
-        public void cancelCommand()
+        public void hdcfq()
         {
             // Only signals the threads to stop; they end on their own.
             m_fStopScan = true;  
         }
 
-        public event EventHandler<IMExportable> ExportRequested;
+        public event EventHandler<hdcfcl> hdcfac;
 
-        public string ExportablePluginId
+        public string hdcfab
         {
             get { return "HdSv_Import_SourceTarget"; }
         }
 
         private void OnExportRequested()
         {
-            ExportRequested?.Invoke(this, new IMExportable(ExportablePluginId));
+            hdcfac?.Invoke(this, new hdcfcl(hdcfab));
         }
 
         #endregion

@@ -12,12 +12,14 @@ using qualelia.HD.Client;
 using qualelia.HD.Common;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common.Status.Utils;
+using hdStat.Build.Package;
+using hdstat;
 
 namespace qualelia.HD.Status;
 
-public class ControlGeneral : UserControl
+public class hdstatab : UserControl
 {
-    internal class HdConnectionChangedEventArgs : EventArgs
+    internal class bo : EventArgs
     {
         private readonly hdstatm endpoint;
 
@@ -29,7 +31,7 @@ public class ControlGeneral : UserControl
             }
         }
 
-        public HdConnectionChangedEventArgs(hdstatm endpoint)
+        public bo(hdstatm endpoint)
         {
             this.endpoint = endpoint;
         }
@@ -106,7 +108,7 @@ public class ControlGeneral : UserControl
     private ToolStripSeparator toolStripSeparator3;
     private hdstatai storeList;
 
-    public ControlGeneral()
+    public hdstatab()
     {
         // The progress bar is created before InitializeComponent so the field is set, but it can
         // only take its place once the designer panel exists.
@@ -156,7 +158,7 @@ public class ControlGeneral : UserControl
         }
     }
 
-    internal event EventHandler<HdConnectionChangedEventArgs>? hdstata;
+    internal event EventHandler<bo>? hdstata;
 
     /// <summary>
     /// This writes the shown port to the server config and tells listeners about the new local
@@ -169,7 +171,7 @@ public class ControlGeneral : UserControl
         // and announced.
         int.TryParse(this.tbPort.Text, out hdServerConfig.Port);
         hdServerConfig.SaveToXml();
-        this.hdstata?.Invoke(this, new HdConnectionChangedEventArgs(new hdstatm("localhost",
+        this.hdstata?.Invoke(this, new bo(new hdstatm("localhost",
             hdServerConfig.Port)));
     }
 
@@ -954,7 +956,7 @@ public class ControlGeneral : UserControl
     private void InitializeComponent()
     {
         this.components = new Container();
-        ComponentResourceManager resources = new ComponentResourceManager(typeof(ControlGeneral));
+        ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatab));
         this.toolStrip1 = new ToolStrip();
         this.toolStripSeparator4 = new ToolStripSeparator();
         this.btnConfig = new ToolStripButton();

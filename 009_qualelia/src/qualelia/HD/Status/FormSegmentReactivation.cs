@@ -11,7 +11,7 @@ using qualelia.Logging;
 
 namespace qualelia.HD.Status
 {
-    public partial class FormSegmentReactivation : Form
+    public partial class hdstatbi : Form
     {
         private readonly HdStoreInfo _store;
         private readonly List<Item> items;
@@ -82,7 +82,7 @@ namespace qualelia.HD.Status
             /// </summary>
             public int Level => (Info as TimeSegmentReactivationInfo)?.Level ?? -1;
         }
-        internal FormSegmentReactivation(hdstatm manager, HdStoreInfo store)
+        internal hdstatbi(hdstatm manager, HdStoreInfo store)
         {
             items = new List<Item>();
             InitializeComponent();
@@ -222,7 +222,7 @@ namespace qualelia.HD.Status
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(FormSegmentReactivation));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatbi));
             label1 = new Label();
             gridControl = new DevExpress.XtraGrid.GridControl();
             gridView = new DevExpress.XtraGrid.Views.Grid.GridView();

@@ -6,7 +6,7 @@ using System.ServiceModel;
 namespace qualelia.HD.Status
 {
     [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Reentrant)]
-    internal class HdConfigClient : IDisposable
+    internal class hdstatk : IDisposable
     {
         private enum QueryResult
         {
@@ -17,12 +17,12 @@ namespace qualelia.HD.Status
 
         private qualelia.HD.Common.IHdConfigContract configContract;
 
-        public HdConfigClient(string hdserver, int id)
+        public hdstatk(string hdserver, int id)
         {
             qualelia.HD.Common.HdSingletonConstants constants = new qualelia.HD.Common.HdSingletonConstants(id);
             try
             {
-                configContract = HdServiceHelper.CreateChannel<IHdConfigContract>(hdserver, "HdConfigService", constants);
+                configContract = hdstatl.hdstath<IHdConfigContract>(hdserver, "HdConfigService", constants);
                 if (!configContract.IsValidVersion("0"))
                     Dispose();
             }
@@ -71,7 +71,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public string ReloadServerConfig()
+        public string hdstatc()
         {
             try
             {

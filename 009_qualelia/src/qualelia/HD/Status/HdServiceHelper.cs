@@ -7,11 +7,9 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Xml;
 
-namespace qualelia.HD.Status
-{
-    internal static class HdServiceHelper
+    internal static class hdstatl
     {
-        internal static bool GetCredentials(HdUserLoginInfo loginInfo, out string userName, out string password)
+        internal static bool hdstata(HdUserLoginInfo loginInfo, out string userName, out string password)
         {
             if ("anonymous".Equals(loginInfo.UserName, StringComparison.CurrentCultureIgnoreCase))
             {
@@ -155,7 +153,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public static T CreateChannel<T>(string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
+        public static T hdstath<T>(string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
         {
             EndpointAddress address;
             Binding binding;
@@ -167,7 +165,7 @@ namespace qualelia.HD.Status
             return channel;
         }
 
-        public static DuplexChannelFactory<T> CreateDuplexChannelFactory<T>(InstanceContext instanceContext, string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
+        public static DuplexChannelFactory<T> hdstati<T>(InstanceContext instanceContext, string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
         {
             EndpointAddress address;
             Binding binding;
@@ -188,11 +186,10 @@ namespace qualelia.HD.Status
             operation.Behaviors.Add(new ProtoBuf.ServiceModel.ProtoOperationBehavior(operation));
         }
 
-        public static T CreateBatchingChannel<T>(DuplexChannelFactory<T> factory)
+        public static T hdstatk<T>(DuplexChannelFactory<T> factory)
         {
             T channel = factory.CreateChannel();
             (channel as IContextChannel).AllowOutputBatching = true;
             return channel;
         }
     }
-}

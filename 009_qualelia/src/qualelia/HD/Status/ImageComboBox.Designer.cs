@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace qualelia.HD.Status
 {
-	partial class ImageComboBox : ComboBox
+	partial class hdstatcl : ComboBox
 	{
 		#region CUSTOM CODE
 

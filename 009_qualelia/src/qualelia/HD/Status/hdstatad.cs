@@ -11,6 +11,7 @@ using qualelia.Icons.Gui.Standard;
 using qualelia.User;
 using qualelia.User.Forms.Controls;
 using qualelia.Utilities;
+using qualelia.HD.Client.PlugIn.Status;
 
 namespace qualelia.HD.Status
 {

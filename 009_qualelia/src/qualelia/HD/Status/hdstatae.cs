@@ -55,7 +55,7 @@ namespace qualelia.HD.Status
         /// <summary>
         /// gets new log messages from server and adds them to the grid
         /// </summary>
-        public void RetrieveNewMessages()
+        public void hdstatb()
         {
             // The newest entry is the resume point; with no rows yet, a MinValue stamp with
             // counter 0 stands in so the first fetch asks for everything.

@@ -49,11 +49,11 @@ namespace qualelia.HD.Status
 	/// Shows the wait cursor for the lifetime of a using block and then restores whichever cursor
 	/// was current before, so nested uses unwind correctly.
 	/// </summary>
-	class WaitCursor : IDisposable
+	class hdstatch : IDisposable
 	{
 		private readonly Cursor _cursor;
 
-		public WaitCursor()
+		public hdstatch()
 		{
 			_cursor = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
@@ -68,7 +68,7 @@ namespace qualelia.HD.Status
 	/// <summary>
 	/// special grid control that uses <see cref="DateTimeFilterGridView"/> instead of the default grid view
 	/// </summary>
-	public class DateTimeFilterGridControl : GridControl
+	public class hdstatci : GridControl
 	{
 		// generally it's better to handle the RepositoryItemDateEdit.DefaultMask property
 		// -> then the date time picker will be displayed for configured columns
@@ -97,18 +97,18 @@ namespace qualelia.HD.Status
 
 		public override BaseView CreateView(GridControl gridControl)
 		{
-			return new DateTimeFilterGridView(gridControl);
+			return new hdstatck(gridControl);
 		}
 	}
 
-	public class DateTimeFilterGridView : GridView
+	public class hdstatck : GridView
 	{
-		public DateTimeFilterGridView()
+		public hdstatck()
 			: this(null)
 		{
 		}
 		
-		public DateTimeFilterGridView(GridControl gridControl)
+		public hdstatck(GridControl gridControl)
 			: base(gridControl)
 		{
 		}

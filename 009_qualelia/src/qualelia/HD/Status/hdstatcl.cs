@@ -4,11 +4,11 @@ using System.Windows.Forms;
 
 namespace qualelia.HD.Status
 {
-	public partial class ImageComboBox : ComboBox
+	public partial class hdstatcl : ComboBox
 	{
 		private ImageList _imageList = new ImageList();
 
-		public ImageComboBox()
+		public hdstatcl()
 		{
 			// Owner drawing is required for OnDrawItem to be called at all.
 			DrawMode = DrawMode.OwnerDrawFixed;
@@ -33,7 +33,7 @@ namespace qualelia.HD.Status
 			base.Dispose(disposing);
 		}
 
-		public ImageList Images
+		public ImageList hdstatd
 		{
 			get { return _imageList; }
 			set { _imageList = value; }
@@ -66,7 +66,7 @@ namespace qualelia.HD.Status
 				// text area for the editor
 				TextRenderer.DrawText(e.Graphics, Text, e.Font, new Point(e.Bounds.Left + _imageList.ImageSize.Width, e.Bounds.Top), e.ForeColor);
 			}
-			else if (Items[e.Index] is ImageComboBoxItem item)
+			else if (Items[e.Index] is hdstatcm item)
 			{
 				// Transparent is the default meaning no custom color, so the system color for the
 				// item state is used instead.
@@ -92,7 +92,7 @@ namespace qualelia.HD.Status
 		}
 	}
 
-	public class ImageComboBoxItem
+	public class hdstatcm
 	{
 		protected bool _bold;
 		protected object _tag;
@@ -104,29 +104,29 @@ namespace qualelia.HD.Status
 		protected Color _textColor = Color.FromKnownColor(KnownColor.Transparent);
 		protected int _imageIndex = -1;
 
-		public ImageComboBoxItem()
+		public hdstatcm()
 		{
 		}
 
-		public ImageComboBoxItem(string text)
+		public hdstatcm(string text)
 		{
 			_text = text;
 		}
 
-		public ImageComboBoxItem(string text, int imageindex)
+		public hdstatcm(string text, int imageindex)
 		{
 			_text = text;
 			_imageIndex = imageindex;
 		}
 
-		public ImageComboBoxItem(string text, int imageindex, bool bold)
+		public hdstatcm(string text, int imageindex, bool bold)
 		{
 			_text = text;
 			_imageIndex = imageindex;
 			_bold = bold;
 		}
 
-		public ImageComboBoxItem(string text, int imageindex, bool bold, Color textColor)
+		public hdstatcm(string text, int imageindex, bool bold, Color textColor)
 		{
 			_text = text;
 			_imageIndex = imageindex;
@@ -134,7 +134,7 @@ namespace qualelia.HD.Status
 			_textColor = textColor;
 		}
 
-		public ImageComboBoxItem(string text, int imageindex, bool bold, Color textColor, object tag)
+		public hdstatcm(string text, int imageindex, bool bold, Color textColor, object tag)
 		{
 			_text = text;
 			_imageIndex = imageindex;
@@ -161,7 +161,7 @@ namespace qualelia.HD.Status
 			set { _bold = value; }
 		}
 
-		public object Tag
+		public object hdstati
 		{
 			get { return _tag; }
 			set { _tag = value; }

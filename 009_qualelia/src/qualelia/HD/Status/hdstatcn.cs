@@ -30,13 +30,13 @@ namespace qualelia.HD.Status
 		/// <summary>
 		/// Clean-up storage.
 		/// </summary>
-		public void ClearStores()
+		public void hdstata()
 		{
 			storeConfigTree.hdcfb();
             _storeNames.Clear();
         }
 
-		public void AddStore(string storeInstanceName, string serverName, int port, HdUserLoginInfo loginInfo, bool newStore, bool migrationDestination, List<string> visibleChildStores = null)
+		public void hdstatb(string storeInstanceName, string serverName, int port, HdUserLoginInfo loginInfo, bool newStore, bool migrationDestination, List<string> visibleChildStores = null)
 		{
 			using (var srv = new hdstato(serverName, port, true, HdUserType.Info, loginInfo))
 			{
@@ -75,16 +75,16 @@ namespace qualelia.HD.Status
 		/// <summary>
 		/// Only checks configured nodes
 		/// </summary>
-		public HdStoreConfig[] GetConfiguredStoreConfigs(string storeInstanceName)
+		public HdStoreConfig[] hdstatc(string storeInstanceName)
 		{
 			return storeConfigTree.hdcff(storeInstanceName);
 		}
-		public List<HdStoreConfig> GetStoreConfigs(string storeInstanceName)
+		public List<HdStoreConfig> hdstatd(string storeInstanceName)
 		{
 			return storeConfigTree.hdcfh(storeInstanceName);
 		}
 
-		public SqlConfigurationCollection GetSqlConfigurations(string storeInstanceName)
+		public SqlConfigurationCollection hdstate(string storeInstanceName)
 		{
 			return storeConfigTree.hdcfj(storeInstanceName);
 		}

@@ -15,10 +15,10 @@ namespace qualelia.HD.Status
 			
 			// Loads the defaults into the spin box; the setter throws if the value lies outside
 			// the spin box range.
-			MigrationOptions = new StoreMigrationOptions();
+			hdstatg = new StoreMigrationOptions();
 		}
 
-	    public StoreMigrationOptions MigrationOptions
+	    public StoreMigrationOptions hdstatg
 	    {
 	        get
 	        {

@@ -15,7 +15,7 @@ namespace qualelia.HD.Status
     /// Status panel for the e-mail notification: a coloured label for the overall state, a config
     /// button and a read-only grid of the configured messages.
     /// </summary>
-    public class ControlEmail : UserControl
+    public class hdstatz : UserControl
     {
         private System.ComponentModel.IContainer components = null;
         private GroupBox gbServer;
@@ -36,7 +36,7 @@ namespace qualelia.HD.Status
         private DevExpress.XtraGrid.Columns.GridColumn colTrigger;
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit checkEditActive;
 
-        public ControlEmail()
+        public hdstatz()
         {
             InitializeComponent();
             Style();
@@ -64,7 +64,7 @@ namespace qualelia.HD.Status
         /// <summary>
         /// Always passes true, although the shown body never reads the estimate flag.
         /// </summary>
-        public void UpdateGUIConnection()
+        public void hdstatb()
         {
             this.UpdateGUIConnection(true);
         }
@@ -147,17 +147,17 @@ namespace qualelia.HD.Status
                 return;
             }
 
-            using (EmailConfigDialog dlg = new EmailConfigDialog())
+            using (FormEmailConfig dlg = new FormEmailConfig())
             {
-                dlg.InitializeGui(config);
+                dlg.SetInformationInGui(config);
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    config = dlg.GetValues();
+                    config = dlg.GetInformationFromGui();
                     // The grid is reloaded only after the server accepts the change. A refused
                     // change leaves the old rows on screen.
                     if (Plugin.Current.ClientProxy.ModifyEmailConfig(config))
                     {
-                        UpdateGUIConnection();
+                        hdstatb();
                     }
                     else
                     {
@@ -180,7 +180,7 @@ namespace qualelia.HD.Status
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlEmail));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatz));
             this.gbServer = new GroupBox();
             this.lblStatus = new Label();
             this.label1 = new Label();

@@ -3,7 +3,7 @@ namespace qualelia.HD.Status.Forms
     using System.Windows.Forms;
     using qualelia.Utility;
 
-    public partial class FileInfoForm
+    public partial class hdstatbb
     {
         #region Methods
 
@@ -19,7 +19,7 @@ namespace qualelia.HD.Status.Forms
 
         private void InitializeComponent()
         {
-            var resources = new System.ComponentModel.ComponentResourceManager(typeof(FileInfoForm));
+            var resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatbb));
             this.gbGeneral = new GroupBox();
             this.lblRange = new DevExpress.XtraEditors.LabelControl();
             this.lblSegment = new DevExpress.XtraEditors.LabelControl();

@@ -15,7 +15,7 @@ using EventArgs = System.EventArgs;
 
 namespace qualelia.HD.Status.Forms
 {
-    public partial class FileInfoForm : Form
+    public partial class hdstatbb : Form
     {
         #region Fields
 
@@ -33,7 +33,7 @@ namespace qualelia.HD.Status.Forms
 
         #region Constructors
 
-        private FileInfoForm()
+        private hdstatbb()
         {
             InitializeComponent();
             LoadResources();
@@ -41,7 +41,7 @@ namespace qualelia.HD.Status.Forms
             HelpHelper.SetHelpTopic(this, "HdSv_HDManager_HD_store_Segment_detail");
         }
 
-        public FileInfoForm(HdSegmentFileInfo info, string signalId) : this()
+        public hdstatbb(HdSegmentFileInfo info, string signalId) : this()
         {
             this.signalId = signalId;
             fontBold = new Font(gridView.Appearance.Row.Font, FontStyle.Bold);

@@ -16,6 +16,7 @@ using qualelia.Utility;
 using qualelia.Controls;
 
 using qualelia.Plugins;
+using qualelia.HD.Status;
 
 namespace qualelia.HD.Client.PlugIn.Status
 {
