@@ -11,6 +11,8 @@ namespace qualelia.HD.Common
 	[DataContract]
 	[KnownType(typeof(DynEventWriterConfig))]
 	[KnownType(typeof(SourceDynEventWriterConfig))]
+	[KnownType(typeof(TimeWriterConfig))]
+	[KnownType(typeof(LengthWriterConfig))]
 	public abstract class HdWriterConfig
 	{
 		[DataMember]
@@ -113,6 +115,14 @@ namespace qualelia.HD.Common
 			HdWriterSignal[] mine = GetSignals() ?? new HdWriterSignal[0];
 			HdWriterSignal[] theirs = other.GetSignals() ?? new HdWriterSignal[0];
 			return mine.SequenceEqual(theirs);
+		}
+
+		/// <summary>
+		/// Equal as above, the writer's client id counting.
+		/// </summary>
+		public bool Equals(HdWriterConfig other, bool ignoreUserCredentials)
+		{
+			return Equals(other, ignoreUserCredentials, false);
 		}
 
 		private static bool InfoFieldsEqual(Dictionary<string, SortedDictionary<int, string>> a, Dictionary<string, SortedDictionary<int, string>> b)

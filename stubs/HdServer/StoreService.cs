@@ -1,0 +1,276 @@
+// Stand-in for the HD server's store, config and browse services ("HdStoreService",
+// "HdConfigService", "HdBrowseService"): store configurations (a store is a folder; set configs
+// are kept and their folders made), disk space and path tests on the server's file system, the
+// server's queries, annotations and users, reloading of hdGeneral.cfg and of the data folder, and
+// browsing the server's file system (a path starting with one backslash is in the data folder).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using qualelia.HD.Common;
+
+namespace HdServer
+{
+	[ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
+	internal class StoreService : IHdStoreContract
+	{
+		private string user = "";
+
+		private static IHdStoreCallback Callback => OperationContext.Current.GetCallbackChannel<IHdStoreCallback>();
+
+		/// <summary>
+		/// 4: takes credentials through SetUserCredentials.
+		/// </summary>
+		public int GetVersion() => 4;
+
+		/// <summary>
+		/// The password comes hashed; the stand-in only notes who works with the stores.
+		/// </summary>
+		public void SetUserCredentials(HdUserType type, string userName, string password) => user = userName;
+
+		public HdStoreType[] GetStoreTypes() => (HdStoreType[])Enum.GetValues(typeof(HdStoreType));
+
+		public HdStoreConfig[] GetStoreConfigs()
+		{
+			lock (State.Lock)
+				return State.Stores.ToArray();
+		}
+
+		public List<HdStoreInfo> GetStoreInfos(bool online, bool diagnostic, bool mounted) => State.StoreInfos(online, mounted);
+
+		/// <summary>
+		/// Takes the new configs if the old ones are those kept: names unique and not empty, each
+		/// with a storage folder, which is made; folders of removed stores go if deleteData.
+		/// </summary>
+		public void SetStoreConfigs(HdStoreConfig[] oldConfigs, HdStoreConfig[] newConfigs, bool deleteData)
+		{
+			var messages = new List<HdValidationMessage>();
+			lock (State.Lock)
+			{
+				if (!State.Stores.Select(Key).SequenceEqual(oldConfigs.Select(Key)))
+					messages.Add(new HdValidationMessage(HdValidationType.Error, "The store configuration was changed meanwhile"));
+				foreach (var cfg in newConfigs)
+				{
+					if (string.IsNullOrEmpty(cfg.Name) || newConfigs.Count(c => c.Name == cfg.Name) > 1)
+						messages.Add(new HdValidationMessage(HdValidationType.Error, "Store names must be unique and not empty: '" + cfg.Name + "'"));
+					else if (!TestStoragePath(cfg.Storage, out var error))
+						messages.Add(new HdValidationMessage(HdValidationType.Error, cfg.Name + ": " + error));
+				}
+				if (messages.Count == 0)
+				{
+					foreach (var removed in oldConfigs.Where(o => !newConfigs.Any(n => n.Name == o.Name)))
+					{
+						if (deleteData && Directory.Exists(removed.Storage.UncPath.Dir))
+							Directory.Delete(removed.Storage.UncPath.Dir, true);
+						messages.Add(new HdValidationMessage(HdValidationType.Info, "Store " + removed.Name + " removed"));
+					}
+					State.Stores = newConfigs.ToList();
+					State.Save("Stores", State.Stores);
+					messages.Add(new HdValidationMessage(HdValidationType.Info, "Store configuration saved"));
+				}
+			}
+			var callback = Callback;
+			callback.Validate(messages.ToArray());
+			callback.SetStoreConfigsDone();
+			State.Log(messages.Any(m => m.Type == HdValidationType.Error) ? HdValidationType.Error : HdValidationType.Info, "Store configuration set" + (user.Length > 0 ? " by " + user : "") + ": " + messages.Last().Text);
+			State.Send<IHdInfoCallback>(c => c.UpdateStores());
+		}
+
+		private static string Key(HdStoreConfig cfg) => cfg.Name + "|" + cfg.Type + "|" + cfg.Storage.UncPath.Dir;
+
+		/// <summary>
+		/// The folder exists or can be made, and a file can be written in it.
+		/// </summary>
+		public bool TestStoragePath(StorageConfig storage, out string msgError)
+		{
+			msgError = "";
+			try
+			{
+				string dir = storage.UncPath.Dir;
+				if (string.IsNullOrEmpty(dir))
+					throw new ArgumentException("No storage path");
+				Directory.CreateDirectory(dir);
+				string probe = Path.Combine(dir, ".write-test");
+				File.WriteAllText(probe, "");
+				File.Delete(probe);
+				return true;
+			}
+			catch (Exception ex)
+			{
+				msgError = ex.Message;
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Sizes of the drive (mount) holding the path, and of the path's folder if asked.
+		/// </summary>
+		public void GetDiskSpace(UncPath path, out long diskTotal, out long diskFree, bool calcDirTotal, out long dirTotal)
+		{
+			string full = Path.GetFullPath(path.Dir);
+			var drive = DriveInfo.GetDrives().Where(d => d.IsReady && full.StartsWith(d.RootDirectory.FullName)).OrderByDescending(d => d.RootDirectory.FullName.Length).First();
+			diskTotal = drive.TotalSize;
+			diskFree = drive.AvailableFreeSpace;
+			dirTotal = calcDirTotal ? State.DirSize(full) : 0;
+		}
+
+		public long EstimateDiskSpace(BackupTask task)
+		{
+			lock (State.Lock)
+				return State.Stores.Where(s => task.StoreNames.Contains(s.Name)).Sum(s => State.DirSize(s.Storage.UncPath.Dir));
+		}
+
+		/// <summary>
+		/// Stores hold no signals here, so there are none to remove.
+		/// </summary>
+		public void RemoveStoreSignals(string storeName, string[] signalIds) => Callback.RemoveStoreSignalsDone();
+
+		public Dictionary<int, string> GetStoreLocations(string storeName)
+		{
+			var cfg = State.FindStore(storeName);
+			var locations = new Dictionary<int, string>();
+			if (cfg != null)
+			{
+				locations[0] = cfg.Storage.UncPath.Dir;
+				if (cfg.TempStorage.Enabled)
+					locations[1] = cfg.TempStorage.UncPath.Dir;
+			}
+			return locations;
+		}
+
+		public bool TestStoreConfig(HdStoreConfig config, out string msgError) => TestStoragePath(config.Storage, out msgError);
+
+		public void GetDiskSpace(HdStoreConfig cfg, out long diskTotal, out long diskFree) => GetDiskSpace(cfg.Storage.UncPath, out diskTotal, out diskFree, false, out _);
+
+		public void GetDiskSpaceEx(HdStoreConfig cfg, out long dirTotal, out long diskTotal, out long diskFree) => GetDiskSpace(cfg.Storage.UncPath, out diskTotal, out diskFree, true, out dirTotal);
+	}
+
+	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
+	internal class ConfigService : IHdConfigContract
+	{
+		public bool IsValidVersion(string version) => version == "0";
+
+		public Tuple<string, byte[]> GetSupportFiles()
+		{
+			var zip = new MemoryStream();
+			State.WriteSupportZip(zip, null);
+			return new Tuple<string, byte[]>("qualeliaHDSupport_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".zip", zip.ToArray());
+		}
+
+		public string ReloadProjectFiles()
+		{
+			try
+			{
+				State.Load();
+			}
+			catch (Exception ex)
+			{
+				return ex.Message;
+			}
+			State.Log(HdValidationType.Info, "Data folder read again");
+			State.Send<IHdInfoCallback>(c => c.UpdateStores());
+			return "";
+		}
+
+		/// <summary>
+		/// A changed port takes effect when the server starts again.
+		/// </summary>
+		public string ReloadServerConfig()
+		{
+			int port = State.Port;
+			string error = State.ReadConfig();
+			State.Log(error.Length > 0 ? HdValidationType.Error : HdValidationType.Info, "Server configuration read again" + (error.Length > 0 ? ": " + error : ""));
+			int configured = State.Port;
+			State.Port = port;
+			return error.Length > 0 ? error : configured != port ? "The port " + configured + " is used after a restart of the server" : "";
+		}
+
+		public string[] GetUserNames(HdUserType type)
+		{
+			lock (State.Lock)
+				return State.Users.Select(u => u.Name).ToArray();
+		}
+
+		/// <summary>
+		/// incoming are added or replace those of the same name, outgoing are removed.
+		/// </summary>
+		private static List<T> Merge<T>(List<T> current, List<T> incoming, List<T> outgoing, Func<T, string> key)
+		{
+			var changed = (incoming ?? new List<T>()).Concat(outgoing ?? new List<T>()).Select(key).ToList();
+			return current.Where(c => !changed.Contains(key(c))).Concat(incoming ?? new List<T>()).ToList();
+		}
+
+		public bool SetQueries(List<MultiEventQuery> incoming, List<MultiEventQuery> outgoing, bool setclients)
+		{
+			lock (State.Lock)
+			{
+				State.Queries = Merge(State.Queries, incoming, outgoing, q => q.FullName);
+				State.Save("Queries", State.Queries);
+			}
+			State.Log(HdValidationType.Info, "Event queries changed");
+			return true;
+		}
+
+		public bool SetHdQueries(HdQueryType type, List<MultiHdQuery> incoming, List<MultiHdQuery> outgoing, bool setclients)
+		{
+			lock (State.Lock)
+			{
+				State.HdQueries[type] = Merge(State.HdQueries.TryGetValue(type, out var list) ? list : new List<MultiHdQuery>(), incoming, outgoing, q => q.Group + "/" + q.Name);
+				State.Save("HdQueries", State.HdQueries);
+			}
+			State.Log(HdValidationType.Info, type + " queries changed");
+			return true;
+		}
+
+		public KeyValuePair<bool, string> SetAnnotations(List<EventNoteConfig> incoming, List<EventNoteConfig> outgoing)
+		{
+			lock (State.Lock)
+			{
+				var unknown = (incoming ?? new List<EventNoteConfig>()).FirstOrDefault(n => !State.Stores.Any(s => s.Name == n.StoreName));
+				if (unknown != null)
+					return new KeyValuePair<bool, string>(false, "Unknown store " + unknown.StoreName);
+				State.Annotations = Merge(State.Annotations, incoming, outgoing, n => n.StoreName);
+				State.Save("Annotations", State.Annotations);
+			}
+			State.Log(HdValidationType.Info, "Annotations changed");
+			return new KeyValuePair<bool, string>(true, "");
+		}
+	}
+
+	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
+	internal class BrowseService : IHdBrowseContract
+	{
+		public bool IsValidVersion(string version) => version == "0";
+
+		public List<HdDriveInfo> GetDrives() => DriveInfo.GetDrives().Select(d => new HdDriveInfo(d.RootDirectory.FullName, d.DriveType)).ToList();
+
+		public List<string> GetDirectories(string dir) => Directory.GetDirectories(State.MapPath(dir)).ToList();
+
+		public List<string> GetFiles(string dir) => Directory.GetFiles(State.MapPath(dir)).ToList();
+
+		/// <summary>
+		/// The icon of a file; folders have none.
+		/// </summary>
+		public Bitmap GetImage(string dir)
+		{
+			string path = State.MapPath(dir);
+			return File.Exists(path) ? Icon.ExtractAssociatedIcon(path)?.ToBitmap() : null;
+		}
+
+		public bool FileExists(string file) => File.Exists(State.MapPath(file));
+
+		public bool Delete(string file)
+		{
+			string path = State.MapPath(file);
+			if (!File.Exists(path))
+				return false;
+			File.Delete(path);
+			State.Log(HdValidationType.Info, "File deleted: " + path);
+			return true;
+		}
+
+		public bool DirExists(string dir) => Directory.Exists(State.MapPath(dir));
+	}
+}
