@@ -1,5 +1,4 @@
 using qualelia.HD.Client;
-using qualelia.HD.Client.Forms.DataVisualization;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.nordaVo;
@@ -15,54 +14,54 @@ using System.Text;
 /// Reads measurement-file metadata through the file library. Every info-field lookup returns an
 /// empty string or false instead of throwing, so callers can parse results without try blocks.
 /// </summary>
-internal static class DatFileHelper
+internal static class hdcfg
 {
-    private static readonly HashSet<hdcfb> scaledTypes;
-    private static readonly HashSet<hdcfb> dualScaleTypes;
-    private static readonly Dictionary<string, hdcfb> typeNames;
+    private static readonly HashSet<global::hdcfb> scaledTypes;
+    private static readonly HashSet<global::hdcfb> dualScaleTypes;
+    private static readonly Dictionary<string, global::hdcfb> typeNames;
 
-    static DatFileHelper()
+    static hdcfg()
     {
-        typeNames = new Dictionary<string, hdcfb>();
+        typeNames = new Dictionary<string, global::hdcfb>();
         // Single-scaled integer types, for which TryGetMultOffset derives a linear mapping from
         // raw range to minscale/maxscale.
-        scaledTypes = new HashSet<hdcfb>()
+        scaledTypes = new HashSet<global::hdcfb>()
         {
-            hdcfb.hdcfb, hdcfb.hdcfd, hdcfb.hdcfj, hdcfb.hdcfl, hdcfb.hdcfs, hdcfb.hdcfu
+            global::hdcfb.hdcfb, global::hdcfb.hdcfd, global::hdcfb.hdcfj, global::hdcfb.hdcfl, global::hdcfb.hdcfs, global::hdcfb.hdcfu
         };
         // Types that carry two scale pairs, the second read from the "2"-suffixed fields.
-        dualScaleTypes = new HashSet<hdcfb>()
+        dualScaleTypes = new HashSet<global::hdcfb>()
         {
-            hdcfb.hdcfc, hdcfb.hdcfk, hdcfb.hdcft
+            global::hdcfb.hdcfc, global::hdcfb.hdcfk, global::hdcfb.hdcft
         };
         // Keys are matched case-sensitively. The "nr_" and "ne_" prefixes map to the same types,
         // so both spellings parse alike. Adding a key twice throws in the static constructor and
         // makes the whole class unusable.
-        typeNames.Add("int16", hdcfb.hdcfj);
-        typeNames.Add("int16dualscale", hdcfb.hdcfk);
-        typeNames.Add("int32", hdcfb.hdcfl);
-        typeNames.Add("int64", hdcfb.hdcfm);
-        typeNames.Add("real", hdcfb.hdcfn);
-        typeNames.Add("double", hdcfb.hdcfo);
-        typeNames.Add("nr_int16", hdcfb.hdcfb);
-        typeNames.Add("nr_int16dualscale", hdcfb.hdcfc);
-        typeNames.Add("nr_int32", hdcfb.hdcfd);
-        typeNames.Add("nr_int64", hdcfb.hdcfe);
-        typeNames.Add("nr_real", hdcfb.hdcff);
-        typeNames.Add("nr_double", hdcfb.hdcfg);
-        typeNames.Add("text", hdcfb.hdcfp);
-        typeNames.Add("ne_bool", hdcfb.hdcfa);
-        typeNames.Add("ne_int16", hdcfb.hdcfb);
-        typeNames.Add("ne_int16dualscale", hdcfb.hdcfc);
-        typeNames.Add("ne_int32", hdcfb.hdcfd);
-        typeNames.Add("ne_real", hdcfb.hdcff);
-        typeNames.Add("ne_double", hdcfb.hdcfg);
-        typeNames.Add("r3_bool", hdcfb.hdcfr);
-        typeNames.Add("r3_int16", hdcfb.hdcfs);
-        typeNames.Add("r3_int16dualscale", hdcfb.hdcft);
-        typeNames.Add("r3_int32", hdcfb.hdcfu);
-        typeNames.Add("r3_real", hdcfb.hdcfv);
-        typeNames.Add("r3_double", hdcfb.hdcfw);
+        typeNames.Add("int16", global::hdcfb.hdcfj);
+        typeNames.Add("int16dualscale", global::hdcfb.hdcfk);
+        typeNames.Add("int32", global::hdcfb.hdcfl);
+        typeNames.Add("int64", global::hdcfb.hdcfm);
+        typeNames.Add("real", global::hdcfb.hdcfn);
+        typeNames.Add("double", global::hdcfb.hdcfo);
+        typeNames.Add("nr_int16", global::hdcfb.hdcfb);
+        typeNames.Add("nr_int16dualscale", global::hdcfb.hdcfc);
+        typeNames.Add("nr_int32", global::hdcfb.hdcfd);
+        typeNames.Add("nr_int64", global::hdcfb.hdcfe);
+        typeNames.Add("nr_real", global::hdcfb.hdcff);
+        typeNames.Add("nr_double", global::hdcfb.hdcfg);
+        typeNames.Add("text", global::hdcfb.hdcfp);
+        typeNames.Add("ne_bool", global::hdcfb.hdcfa);
+        typeNames.Add("ne_int16", global::hdcfb.hdcfb);
+        typeNames.Add("ne_int16dualscale", global::hdcfb.hdcfc);
+        typeNames.Add("ne_int32", global::hdcfb.hdcfd);
+        typeNames.Add("ne_real", global::hdcfb.hdcff);
+        typeNames.Add("ne_double", global::hdcfb.hdcfg);
+        typeNames.Add("r3_bool", global::hdcfb.hdcfr);
+        typeNames.Add("r3_int16", global::hdcfb.hdcfs);
+        typeNames.Add("r3_int16dualscale", global::hdcfb.hdcft);
+        typeNames.Add("r3_int32", global::hdcfb.hdcfu);
+        typeNames.Add("r3_real", global::hdcfb.hdcfv);
+        typeNames.Add("r3_double", global::hdcfb.hdcfw);
     }
 
     public static int GetFileVersion(this QualeliaFileReader a)
@@ -72,7 +71,7 @@ internal static class DatFileHelper
         return (int)a.GetType().GetMethod("GetFileVersion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(a, Array.Empty<object>());
     }
 
-    public static string GetInfoField(this QualeliaFileReader a, string b)
+    public static string hdcfa(this QualeliaFileReader a, string b)
     {
         //сейчас вместо null.TryGetValue() кидается exception
         //но главное - в этих методах не должно быть exceptions, и наружу никакие exceptions не кидать!
@@ -87,19 +86,19 @@ internal static class DatFileHelper
         return string.Empty;
     }
     
-    public static int GetClockTicks(this QualeliaFileReader a)
+    public static int hdcfb(this QualeliaFileReader a)
     {
         //in 100 Nanoseconds
         int result = 10000;
         // clk is the sample period in seconds. For example, 0.001 s gives 10000 ticks of 100 ns,
         // which is also the default when clk is missing or unparsable.
-        if (double.TryParse(a.GetInfoField("clk"), NumberStyles.Float, CultureInfo.InvariantCulture, out double thick)) //in s
+        if (double.TryParse(a.hdcfa("clk"), NumberStyles.Float, CultureInfo.InvariantCulture, out double thick)) //in s
             result = (int)Math.Round(thick * 10000000);
 
         return result;
     }
 
-    public static DateTime ToUtc(DateTime a, string strUTCOffset)
+    public static DateTime hdcfc(DateTime a, string strUTCOffset)
     {
         // file time can be local or utc depending on version
         if (a.Kind == DateTimeKind.Local || a.Kind == DateTimeKind.Unspecified)
@@ -127,7 +126,7 @@ internal static class DatFileHelper
     /// Moves a forward by c modules of clock period b. For example, clk "0.001" with 500 modules
     /// adds 0.5 s.
     /// </summary>
-    public static DateTime AddIntermediateTime(DateTime a, string b, string c)
+    public static DateTime hdcfd(DateTime a, string b, string c)
     {
         if (double.TryParse(b, NumberStyles.Float, CultureInfo.InvariantCulture, out double clk))
         {
@@ -153,32 +152,32 @@ internal static class DatFileHelper
         return a.ToUniversalTime();
     }
 
-    public static DateTime GetStartTimeUtc(this QualeliaFileReader a)
+    public static DateTime hdcfe(this QualeliaFileReader a)
     {
         DateTime startTime = a.StartTime;
 
-        string fldUtcOffsetChars = a.GetInfoField("$PDA_UtcOffset");
+        string fldUtcOffsetChars = a.hdcfa("$PDA_UtcOffset");
 
-        return ToUtc(startTime, fldUtcOffsetChars);
+        return hdcfc(startTime, fldUtcOffsetChars);
     }
 
-    public static DateTime GetEndTimeUtc(this QualeliaFileReader a)
+    public static DateTime hdcff(this QualeliaFileReader a)
     {
         DateTime endTime = a.EndTime;
 
-        string fldUtcOffsetChars = a.GetInfoField("$PDA_UtcOffset");
+        string fldUtcOffsetChars = a.hdcfa("$PDA_UtcOffset");
 
-        return ToUtc(endTime, fldUtcOffsetChars);
+        return hdcfc(endTime, fldUtcOffsetChars);
     }
 
-    public static bool HasInfoField(this QualeliaFileChannelReader a, string b)
+    public static bool av(this QualeliaFileChannelReader a, string b)
     {
         try { return a.InfoFields.ContainsKey(b); }
         catch {}
         return false;
     }
 
-    public static string GetInfoField(this QualeliaFileChannelReader a, string b)
+    public static string hdcfh(this QualeliaFileChannelReader a, string b)
     {
         try
         {
@@ -189,7 +188,7 @@ internal static class DatFileHelper
         return string.Empty;
     }
 
-    public static bool TryGetInfoField(this QualeliaFileChannelReader a, string b, out string c)
+    public static bool hdcfi(this QualeliaFileChannelReader a, string b, out string c)
     {
         c = null;
         try
@@ -200,55 +199,55 @@ internal static class DatFileHelper
         return false;
     }
 
-    private static hdcfb ParseDataType(string a)
+    private static global::hdcfb ParseDataType(string a)
     {
         // A missing type name and an unknown one give different results: hdcfx for empty, hdcfy
         // for unrecognised.
         if (string.IsNullOrEmpty(a))
-            return hdcfb.hdcfx;
+            return global::hdcfb.hdcfx;
 
-        if (!typeNames.TryGetValue(a, out hdcfb res))
-            res = hdcfb.hdcfy;
+        if (!typeNames.TryGetValue(a, out global::hdcfb res))
+            res = global::hdcfb.hdcfy;
 
         return res;
     }
 
-    public static hdcfb GetFileDataType(this QualeliaFileReader a)
+    public static global::hdcfb hdcfk(this QualeliaFileReader a)
     {
-        return ParseDataType(a.GetInfoField("typ"));
+        return ParseDataType(a.hdcfa("typ"));
     }
 
     /// <summary>
     /// For digital channels, the type depends on how many channels are packed: one fits a byte, two
     /// a short, more a short unless the file declares r3_bool.
     /// </summary>
-    public static hdcfb GetChannelDataType(this QualeliaFileChannelReader a, int channelsCount)
+    public static global::hdcfb hdcfl(this QualeliaFileChannelReader a, int channelsCount)
     {
-        hdcfb type;
+        global::hdcfb type;
 
-        if (a.HasInfoField("digchannel"))
+        if (a.av("digchannel"))
         {
             if (a.NonEquidistant)
             {
-                type = hdcfb.hdcfa;
+                type = global::hdcfb.hdcfa;
             }
             else
             {
                 if (channelsCount <= 1)
                 {
-                    type = hdcfb.hdcfh; //byte
+                    type = global::hdcfb.hdcfh; //byte
                 }
                 else if (channelsCount == 2)
                 {
-                    type = hdcfb.hdcfi; //short
+                    type = global::hdcfb.hdcfi; //short
                 }
                 else
                 {
-                    string digType = a.GetInfoField("$PDA_Typ");
+                    string digType = a.hdcfh("$PDA_Typ");
                     if (digType.Equals("r3_bool"))
                         type = ParseDataType(digType); //r3_bool;
                     else
-                        type = hdcfb.hdcfi; //short
+                        type = global::hdcfb.hdcfi; //short
                 }
             }
         }
@@ -256,11 +255,11 @@ internal static class DatFileHelper
         {
             // Text channels use text256 when fewer than three channels are present and equidistant
             // text otherwise.
-            type = channelsCount < 3 ? hdcfb.hdcfp : hdcfb.hdcfq; //text256 or equi text
+            type = channelsCount < 3 ? global::hdcfb.hdcfp : global::hdcfb.hdcfq; //text256 or equi text
         }
         else
         {
-            type = ParseDataType(a.GetInfoField("$PDA_Typ"));
+            type = ParseDataType(a.hdcfh("$PDA_Typ"));
         }
         return type;
     }
@@ -298,7 +297,7 @@ internal static class DatFileHelper
         return sb == null ? t : sb.ToString();
     }
 
-    public static HdSegmentText GetSegmentText(this QualeliaFileChannelReader a, bool isDigital)
+    public static HdSegmentText hdcfn(this QualeliaFileChannelReader a, bool isDigital)
     {
         var name = ReplaceControlCharacters(a.Name);
         var c1 = ReplaceControlCharacters(a.Comment1);
@@ -308,17 +307,17 @@ internal static class DatFileHelper
         return new HdSegmentText(name, c1, c2, unit);
     }
 
-    public static bool TryGetVisualRange(this QualeliaFileChannelReader a, out double visualmin, out double visualmax)
+    public static bool hdcfo(this QualeliaFileChannelReader a, out double visualmin, out double visualmax)
     {
         visualmin = double.NaN;
         visualmax = double.NaN;
         if (!a.Digital)
         {
-            string hh = a.GetInfoField("visualmin");
+            string hh = a.hdcfh("visualmin");
             // visualmin and visualmax are parsed with the current culture, unlike the minscale and
             // maxscale values, which use the invariant culture.
             if (!string.IsNullOrEmpty(hh) && double.TryParse(hh, out visualmin))
-                if (!string.IsNullOrEmpty(hh) && double.TryParse(a.GetInfoField("visualmax"), out visualmax))
+                if (!string.IsNullOrEmpty(hh) && double.TryParse(a.hdcfh("visualmax"), out visualmax))
                     return true;
         }
         return false;
@@ -327,12 +326,12 @@ internal static class DatFileHelper
     private static bool TryGetScale(QualeliaFileChannelReader a, out double min, out double max, string suffix = "")
     {
         min = max = double.NaN;
-        string hh = a.GetInfoField("minscale" + suffix);
+        string hh = a.hdcfh("minscale" + suffix);
         if (!string.IsNullOrEmpty(hh))
         {
             if (double.TryParse(hh, NumberStyles.Float, CultureInfo.InvariantCulture, out min))
             {
-                hh = a.GetInfoField("maxscale" + suffix);
+                hh = a.hdcfh("maxscale" + suffix);
                 if (!string.IsNullOrEmpty(hh) && double.TryParse(hh, NumberStyles.Float, CultureInfo.InvariantCulture, out max))
                     return true;
             }
@@ -344,7 +343,7 @@ internal static class DatFileHelper
     /// Maps the full raw integer range onto minscale..maxscale. For example, int16 with a scale of
     /// 0..100 gives mult = 100/65535 ≈ 0.0015259, and offset = 0 − mult·(−32768) ≈ 50.0008.
     /// </summary>
-    public static bool TryGetMultOffset(this QualeliaFileChannelReader a, hdcfb b, out double mult, out double offset)
+    public static bool hdcfq(this QualeliaFileChannelReader a, global::hdcfb b, out double mult, out double offset)
     {
         //lets compute mult and offset from 1b values
         mult = 1.0;
@@ -361,22 +360,22 @@ internal static class DatFileHelper
         double vymin, vymax;
         switch (b)
         {
-            case hdcfb.hdcfb:
-            case hdcfb.hdcfj:
-            case hdcfb.hdcfs:
+            case global::hdcfb.hdcfb:
+            case global::hdcfb.hdcfj:
+            case global::hdcfb.hdcfs:
                 vymin = -32768;
                 vymax = 32767;
                 break;
-            case hdcfb.hdcfd:
-            case hdcfb.hdcfl:
-            case hdcfb.hdcfu:
+            case global::hdcfb.hdcfd:
+            case global::hdcfb.hdcfl:
+            case global::hdcfb.hdcfu:
                 vymin = -2147483648;
                 vymax = 2147483647;
                 break;
             // These int64 types are not in scaledTypes, so this case is never reached through the
             // earlier check.
-            case hdcfb.hdcfe:
-            case hdcfb.hdcfm:
+            case global::hdcfb.hdcfe:
+            case global::hdcfb.hdcfm:
                 vymin = -9223372036854775808;
                 vymax = 9223372036854775807;
                 break;
@@ -396,7 +395,7 @@ internal static class DatFileHelper
         return false;
     }
 
-    public static bool TryGetDualScale(this QualeliaFileChannelReader a, hdcfb b, out double m0, out double o0, out double m1, out double o1)
+    public static bool hdcfr(this QualeliaFileChannelReader a, global::hdcfb b, out double m0, out double o0, out double m1, out double o1)
     {
         m0 = m1 = double.NaN;
         o0 = o1 = double.NaN;

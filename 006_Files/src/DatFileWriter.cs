@@ -13,36 +13,36 @@ using System.Security.Permissions;
 /// </summary>
 internal abstract class hdcfc
 {
-    public Blob hdcfbm;
-    public hdcff hdcfbn;
+    public Blob hdcfa;
+    public hdcff hdcfb;
 }
 
 internal class hdcfd : hdcfc
 {
-    public hdcc hdcfbo;
+    public hdcc hdcfc;
     public hdcfd(hdcff owner, hdcc data, Blob blob)
     {
-        hdcfbo = data;
-        hdcfbm = blob;
-        hdcfbn = owner;
+        hdcfc = data;
+        hdcfa = blob;
+        hdcfb = owner;
     }
 }
 
 internal class hdcfe : hdcfc
 {
-    public hdcd hdcfbo;
+    public hdcd hdcfc;
     public hdcfe(hdcff owner, long value, Blob blob)
     {
-        hdcfbm = blob;
-        hdcfbn = owner;
-        hdcfbo = new hdcd();
-        hdcfbo.hdca = value;
+        hdcfa = blob;
+        hdcfb = owner;
+        hdcfc = new hdcd();
+        hdcfc.hdca = value;
     }
     public hdcfe(hdcff owner, hdcd data, Blob blob)
     {
-        hdcfbo = data;
-        hdcfbm = blob;
-        hdcfbn = owner;
+        hdcfc = data;
+        hdcfa = blob;
+        hdcfb = owner;
     }
 }
 
@@ -50,52 +50,62 @@ internal class hdcfe : hdcfc
 /// Per-signal state while writing blocks; the reader is supplied at construction, the rest starts
 /// unset.
 /// </summary>
-internal class hdcff
+internal class hdcff : IComparable<hdcff>
 {
-    public ushort hdcfbp;
-    public global::hdcfb hdcfbq;
-    public BaseWriterSignal hdcfbr;
-    public hdcff.hdcfa hdcfbs;
-    public DatFileInfoField hdcfbt;
-    public hdcff.hdcfb hdcfbu;
+    public ushort an;
+    public global::hdcfb ao;
+    public BaseWriterSignal hdcfc;
+    public hdcff.o hdcfd;
+    public DatFileInfoField hdcfe;
+    public hdcff.hdcfb ap;
 
-    public QualeliaFileChannelReader hdcfbv;
-    public hdcfh hdcfbw;
+    public QualeliaFileChannelReader hdcfg;
+    public hdcfh hdcfh;
 
     public hdcff(QualeliaFileChannelReader v7reader)
     {
-        hdcfbr = null;
-        hdcfbs = null;
-        hdcfbu = null;
+        hdcfc = null;
+        hdcfd = null;
+        ap = null;
         // UInt16.MaxValue marks the number as not yet assigned.
-        hdcfbp = UInt16.MaxValue;
-        hdcfbq = global::hdcfb.hdcfbl;
-        hdcfbw = null;
-        hdcfbv = v7reader;
+        an = UInt16.MaxValue;
+        ao = global::hdcfb.hdcfx;
+        hdcfh = null;
+        hdcfg = v7reader;
     }
 
     /// <summary>
     /// geeft true als niet past, data niet bevat of laatste brok, dus END DATA AREA klaar is
     /// </summary>
-    public bool hdcfbx()
+    public bool hdcfa()
     {
         // True when the state is one of these values or 0; per the summary, the signal's END DATA
         // AREA is then done.
         return
             (
-                hdcfbq == global::hdcfb.hdcfbe ||
-                hdcfbq == global::hdcfb.hdcfav ||
-                hdcfbq == 0 ||
-                hdcfbq == global::hdcfb.hdcfau
+                ao == global::hdcfb.hdcfh ||
+                ao == global::hdcfb.hdcfi ||
+                ao == 0 ||
+                ao == global::hdcfb.hdcfr
             );
+    }
+
+    /// <summary>
+    /// Signals are read in the order of the file offset of their next block; the signal number
+    /// keeps signals at the same offset apart.
+    /// </summary>
+    public int CompareTo(hdcff other)
+    {
+        int result = hdcfh.hdcfk.CompareTo(other.hdcfh.hdcfk);
+        return result != 0 ? result : an.CompareTo(other.an);
     }
 
     public XBaseType hdcfby
     {
         get
         {
-            // Requires hdcfbr to be set; it starts null.
-            if (hdcfbr.TypeData.X.IsTime())
+            // Requires hdcfc to be set; it starts null.
+            if (hdcfc.TypeData.X.IsTime())
                 return XBaseType.Time;
             return XBaseType.Length;
         }
@@ -105,22 +115,22 @@ internal class hdcff
     /// geeft statistiek mee per bekend signaal (= alle signalen behalve time)
     /// init 0 indien data void
     /// </summary>
-    internal class hdcfa
+    internal class o
     {
         /// <summary>
         /// Sum, sum of squares, min and max give count-based mean and spread, all 0 for void data.
         /// </summary>
-        public double hdcfbz; //som
-        public double hdcfca; // kwadratensom
-        public double hdcfcb; // minimum
-        public double hdcfcc; // maximum
+        public double hdcfa; //som
+        public double hdcfb; // kwadratensom
+        public double hdcfc; // minimum
+        public double hdcfd; // maximum
 
-        public hdcfa(double sum, double sumOfSquares, double min, double max)
+        public o(double sum, double sumOfSquares, double min, double max)
         {
-            hdcfbz = sum;
-            hdcfca = sumOfSquares;
-            hdcfcb = min;
-            hdcfcc = max;
+            hdcfa = sum;
+            hdcfb = sumOfSquares;
+            hdcfc = min;
+            hdcfd = max;
         }
     }
 
@@ -129,16 +139,16 @@ internal class hdcff
     /// </summary>
     internal class hdcfb
     {
-        public long hdcfcd;
-        public hdcd hdcfbo;
-        public hdcl<hdcaa, string> hdcfce;
+        public long hdcfa;
+        public hdcd aq;
+        public hdcbb<hdcbr, string> hdcfc;
 
         public hdcfb(long key)
         {
-            hdcfcd = key;
-            hdcfbo = new hdcd(key);
-            // The cast turns the literal 4 into an hdck value for the collection factory.
-            hdcfce = hdcl<hdcaa, string>.hdca((hdck)4);
+            hdcfa = key;
+            aq = new hdcd(key);
+            // The texts share the collection pool of the other entry lists.
+            hdcfc = hdcbb<hdcbr, string>.hdca(hdcax.hdcc);
         }
     }
 }

@@ -14,7 +14,7 @@ internal class IncrementalBlobReader
 {
     private delegate ulong InitReadHandler(XBaseType a, bool b, out float c, out float d);
     private delegate void StopReadHandler();
-    private unsafe delegate ulong ReadHandler(void* a, int b, out int c, out long d);
+    internal unsafe delegate ulong ReadHandler(void* a, int b, out int c, out long d);
 
     private ulong blobSize;
     private bool endReached;
@@ -26,7 +26,7 @@ internal class IncrementalBlobReader
     private long position;
 
     private readonly InitReadHandler initRead;
-    private readonly ReadHandler incrementalRead;
+    internal readonly ReadHandler incrementalRead;
     private readonly StopReadHandler stopRead;
 
     public IncrementalBlobReader(QualeliaFileChannelReader a)

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using qualelia.HD.Client.Files;
 using qualelia.HD.Client.Files.Properties;
@@ -13,7 +12,7 @@ using DevExpress.Utils;
 /// <summary>
 /// User control to configure options for dat files.
 /// </summary>
-public class hdcfa : UserControl, hdcfm
+public class hdcfa : UserControl, hdcfdd
 {
     private bool loading;
     private hdcfi options;
@@ -38,24 +37,24 @@ public class hdcfa : UserControl, hdcfm
         cbInfoFields.Checked = false;
     }
 
-    public void hdcfab(hdcfi source, System.Collections.Generic.List<string> preDefinedKeys = null)
+    public void hdcfb(hdcfi source, System.Collections.Generic.List<string> preDefinedKeys = null)
     {
         // Suppresses OnSettingChanged while controls are filled from source, so programmatic value
         // changes don't write back into the options or raise the erase warning.
         loading = true;
         this.options = source;
-        cbErase.Checked = source.hdcfds;
+        cbErase.Checked = source.hdcfc;
         // Shows 1.5 MB/s when no cap is set (Bps is 0 or less), clamped to the spinner range; a
         // stored 500 MB/s with a lower Maximum shows as that Maximum.
-        udDataCap.Value = Math.Max(udDataCap.Minimum, Math.Min(udDataCap.Maximum, (decimal)(source.hdcfdq.Bps > 0 ? source.hdcfdq.MBps : 1.5f)));
+        udDataCap.Value = Math.Max(udDataCap.Minimum, Math.Min(udDataCap.Maximum, (decimal)(source.bc.Bps > 0 ? source.bc.MBps : 1.5f)));
         // Set after udDataCap so the cap checkbox reflects the stored Bps, not the ValueChanged
         // rule that checks it.
-        cbDataCap.Checked = source.hdcfdq.Bps > 0;
-        cbInfoFields.Checked = source.hdcfdt;
-        tbInfoModName.Text = source.hdcfdv;
+        cbDataCap.Checked = source.bc.Bps > 0;
+        cbInfoFields.Checked = source.hdcfd;
+        tbInfoModName.Text = source.hdcff;
         // Clamped because assigning a Value outside Minimum..Maximum throws; the designer Maximum
         // is 8190.
-        udInfoModNr.Value = Math.Min(udInfoModNr.Maximum, Math.Max(udInfoModNr.Minimum, source.hdcfdu));
+        udInfoModNr.Value = Math.Min(udInfoModNr.Maximum, Math.Max(udInfoModNr.Minimum, source.hdcfe));
         if (preDefinedKeys != null && preDefinedKeys.Count > 0)
         {
             var removeProps = new System.Collections.Generic.List<string>(preDefinedKeys);
@@ -77,7 +76,7 @@ public class hdcfa : UserControl, hdcfm
 
             // Drops existing info fields whose key is not among the predefined keys; this changes
             // the source list itself, not a copy.
-            source.hdcfdw.RemoveAll(p => !preDefinedKeys.Contains(p.Key));
+            source.hdcfg.RemoveAll(p => !preDefinedKeys.Contains(p.Key));
         }
         else
         {
@@ -85,7 +84,7 @@ public class hdcfa : UserControl, hdcfm
             // drop-down.
             colInfo.ColumnEdit = teChanName;
         }
-        grid.DataSource = source.hdcfdw;
+        grid.DataSource = source.hdcfg;
         viewInfoFields.RefreshData();
         loading = false;
     }
@@ -108,7 +107,7 @@ public class hdcfa : UserControl, hdcfm
 
             if (options != null)
             {
-                options.hdcfds = cbErase.Checked;
+                options.hdcfc = cbErase.Checked;
             }
         }
         else if (sender == cbDataCap)
@@ -116,7 +115,7 @@ public class hdcfa : UserControl, hdcfm
             if (options != null)
             {
                 // Unchecking stores 0, which the loader treats as no cap.
-                options.hdcfdq.MBps = cbDataCap.Checked ? (float)udDataCap.Value : 0;
+                options.bc.MBps = cbDataCap.Checked ? (float)udDataCap.Value : 0;
             }
         }
         else if (sender == udDataCap)
@@ -126,7 +125,7 @@ public class hdcfa : UserControl, hdcfm
             cbDataCap.Checked = true;
             if (options != null)
             {
-                options.hdcfdq.MBps = (float)udDataCap.Value;
+                options.bc.MBps = (float)udDataCap.Value;
             }
         }
         else if (sender == cbInfoFields)
@@ -150,14 +149,14 @@ public class hdcfa : UserControl, hdcfm
             grid.Enabled = b;
             if (options != null)
             {
-                options.hdcfdt = b;
+                options.hdcfd = b;
             }
         }
         else if (sender == tbInfoModName)
         {
             if (options != null)
             {
-                options.hdcfdv = tbInfoModName.Text;
+                options.hdcff = tbInfoModName.Text;
             }
         }
         else if (sender == udInfoModNr)
@@ -165,7 +164,7 @@ public class hdcfa : UserControl, hdcfm
             if (options != null)
             {
                 // Spinner is integral with a bounded range, so the conversion cannot overflow.
-                options.hdcfdu = Decimal.ToInt32(udInfoModNr.Value);
+                options.hdcfe = Decimal.ToInt32(udInfoModNr.Value);
             }
         }
     }
@@ -178,7 +177,7 @@ public class hdcfa : UserControl, hdcfm
         if (e.RowHandle >= 0 && e.Column == colInfo)
         {
             //clear channel name if it is equal to the key.
-            var field = options.hdcfdw[viewInfoFields.GetDataSourceRowIndex(e.RowHandle)];
+            var field = options.hdcfg[viewInfoFields.GetDataSourceRowIndex(e.RowHandle)];
             if (field.Key == field.ChannelName)
             {
                 field.ChannelName = "";
@@ -192,7 +191,7 @@ public class hdcfa : UserControl, hdcfm
         if (e.RowHandle >= 0 && e.Column == colInfo)
         {
             //set channel name to the key if channel name is undefined.
-            var field = options.hdcfdw[viewInfoFields.GetDataSourceRowIndex(e.RowHandle)];
+            var field = options.hdcfg[viewInfoFields.GetDataSourceRowIndex(e.RowHandle)];
             if (field.ChannelName == "")
             {
                 field.ChannelName = field.Key;
@@ -200,8 +199,8 @@ public class hdcfa : UserControl, hdcfm
         }
     }
 
-    #region ControlMethods - Implementation of hdcfm
-    public event Action hdca
+    #region ControlMethods - Implementation of hdcfdd
+    event Action hdcfdd.hdcfa
     {
         add
         {
@@ -239,14 +238,14 @@ public class hdcfa : UserControl, hdcfm
         // Starts at -1 so the first new field gets channel 0; otherwise it gets one above the
         // highest, e.g. 0,3,5 gives 6.
         int max = -1;
-        foreach (var info in options.hdcfdw)
+        foreach (var info in options.hdcfg)
         {
             max = Math.Max(max, info.ChannelNumber);
         }
 
         var add = new DatFileInfoField();
         add.ChannelNumber = max = max + 1;
-        options.hdcfdw.Add(add);
+        options.hdcfg.Add(add);
         viewInfoFields.RefreshData();
         btnRemove.Enabled = true;
 
@@ -254,7 +253,7 @@ public class hdcfa : UserControl, hdcfm
         viewInfoFields.FocusedColumn = colInfo;
         // The grid sorts by channel number, so the new list entry is located through its
         // data-source index.
-        viewInfoFields.FocusedRowHandle = viewInfoFields.GetRowHandle(options.hdcfdw.Count - 1);
+        viewInfoFields.FocusedRowHandle = viewInfoFields.GetRowHandle(options.hdcfg.Count - 1);
         viewInfoFields.ShowEditor();
         if (viewInfoFields.ActiveEditor is DevExpress.XtraEditors.ImageComboBoxEdit combo)
         {
@@ -270,7 +269,7 @@ public class hdcfa : UserControl, hdcfm
         int focus = viewInfoFields.FocusedRowHandle;
         // Row handles follow the sorted view; map to the list index before removing.
         int ix = viewInfoFields.GetDataSourceRowIndex(focus);
-        this.options.hdcfdw.RemoveAt(ix);
+        this.options.hdcfg.RemoveAt(ix);
         viewInfoFields.RefreshData();
         if (viewInfoFields.RowCount > 0)
         {
@@ -284,7 +283,7 @@ public class hdcfa : UserControl, hdcfm
     }
 
     #region qualelia.Processing.ControlOptions
-    public Control hdcdjb
+    Control hdcfdd.hdcfb
     {
         get
         {
@@ -292,7 +291,7 @@ public class hdcfa : UserControl, hdcfm
         }
     }
 
-    public string hdcdjc
+    public string hdcfd
     {
         get
         {
@@ -300,12 +299,14 @@ public class hdcfa : UserControl, hdcfm
         }
     }
     
-    public bool hdcdio()
+    public bool hdcfe => true;
+
+    public bool hdcfp()
     {
         return true;
     }
     
-    public void hdcdip()
+    public void hdcfq()
     {
         
     }

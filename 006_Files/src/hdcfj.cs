@@ -671,7 +671,7 @@ public class hdcfj : IDisposable
       {
         long offsetMinutes = info.UtcOffset;
         if (!info.UtcOffsetValid)
-          offsetMinutes = (long)(info.StartTime.ToUniversalTime() - info.StartTime).TotalMinutes;
+          offsetMinutes = (long)(info.StartTime - info.StartTime.ToUniversalTime()).TotalMinutes;
         long offsetTicks = offsetMinutes * TimeSpan.TicksPerMinute;
         return new TimeRangeUtc(info.StartTime.Ticks - offsetTicks, info.EndTime.Ticks - offsetTicks, true);
       }
@@ -1547,7 +1547,7 @@ public class hdcfj : IDisposable
       }
       else if (yType.IsInt32())
       {
-        var sample = (hdcfn*)bytes;
+        var sample = (hdcfo*)bytes;
         hdcu values = new hdcu(item.hdcfa.Bytes.Length / sizeof(hdcfo));
         encoder = values;
         while (((long)((byte*)sample - bytes)) < item.hdcfa.Count)
@@ -1624,7 +1624,7 @@ public class hdcfj : IDisposable
       {
         if (timeFactory == null)
         {
-          timeFactory = new hdced(pool) { hdca = hdced.hdca.hdch };
+          timeFactory = new hdced(pool) { hdca = hdced.WriteMode.hdch };
           ((hdcec)timeFactory).hdck = writer.WriteVersion;
         }
       }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices;
 
@@ -487,7 +488,7 @@ namespace qualelia.nordaVo
             return "{hd:" + m_qualeliaHDReader.m_hdStore.Id.ServerHost + "\\" + m_qualeliaHDReader.m_hdStore.Id.StoreName + "\\" + signalKind + "}" + channelName;
         }
 
-        public virtual ChannelID GetID()
+        public override ChannelID GetID()
         {
             return m_id;
         }

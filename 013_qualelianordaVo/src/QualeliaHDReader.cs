@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
@@ -116,7 +117,7 @@ namespace qualelia.nordaVo
 
                 //extract module names from aliases
                 var aliases = sig.GetInfoStrings("MOD");
-                if (aliases != null && aliases.Length > 0 && !string.IsNullOrEmpty(aliases[0]))
+                if (aliases != null && aliases.Count > 0 && !string.IsNullOrEmpty(aliases[0]))
                 {
                     int modnum = newch.GetID().ModuleNumber;
                     // As with groups, the first alias seen for a module number names that module.
@@ -129,10 +130,10 @@ namespace qualelia.nordaVo
                 var grouporder = sig.GetInfoInts("GRPOS");
                 if (groups != null && grouporder != null)
                 {
-                    int count = groups.Length;
+                    int count = groups.Count;
                     // GRP and GRPOS are paired by position, so unequal lengths drop all group info
                     // for the signal.
-                    if (count == grouporder.Length && count > 0)
+                    if (count == grouporder.Count && count > 0)
                     {
                         for (int t = 0; t < count; t++)
                         {

@@ -33,7 +33,7 @@ namespace qualelia.nordaVo
         /// </summary>
         private void Response(int requestId, qualelia.HD.Client.Interfaces.IHdTimeIterator AvgIt, qualelia.HD.Client.Interfaces.IHdTimeIterator MinIt, qualelia.HD.Client.Interfaces.IHdTimeIterator MaxIt)
         {
-            using (msclr.@lock x = new msclr.@lock(myLock))
+            lock (myLock)
             {
                 if (!LoadStarted)
                     return;
@@ -132,12 +132,12 @@ namespace qualelia.nordaVo
                     // otherwise loading fails.
                     if (!m_waitEvent.WaitOne(timeOut))
                     {
-                        using (msclr.@lock x = new msclr.@lock(myLock))
+                        lock (myLock)
                         {
                             throw new TimeoutException("Error loading channel, data request timed out");
                         }
                     }
-                    using (msclr.@lock x = new msclr.@lock(myLock))
+                    lock (myLock)
                     {
                         // Cleared under the lock so that late callbacks stop adding to the lists
                         // once the constructor returns.

@@ -7,27 +7,27 @@ namespace qualelia.HD.Client.Files
     /// <summary>
     /// DAT file writer options
     /// </summary>
-    public class DatFileWriterOptions
+    public class hdcfi
     {
-        public Bitrate DataCap;
-        public int ModuleOffset;
-        public bool EraseOverlap;
-        public bool ImportFieldsFromSourceData;
-        public int FieldModuleNumber;
-        public string FieldModuleName;
-        public List<DatFileInfoField> FieldsToRead;
+        public Bitrate bc;
+        public int bd;
+        public bool hdcfc;
+        public bool hdcfd;
+        public int hdcfe;
+        public string hdcff;
+        public List<DatFileInfoField> hdcfg;
 
-        public DatFileWriterOptions()
+        public hdcfi()
         {
-            ModuleOffset = 0;
-            EraseOverlap = false;
-            DataCap = Bitrate.Zero;
-            ImportFieldsFromSourceData = false;
+            bd = 0;
+            hdcfc = false;
+            bc = Bitrate.Zero;
+            hdcfd = false;
             // This default module number and name are used when imported info fields need a target
             // module.
-            FieldModuleNumber = 8190;
-            FieldModuleName = "DAT info";
-            FieldsToRead = new List<DatFileInfoField>();
+            hdcfe = 8190;
+            hdcff = "DAT info";
+            hdcfg = new List<DatFileInfoField>();
         }
 
 
@@ -45,16 +45,16 @@ namespace qualelia.HD.Client.Files
                 writer.WriteStartElement("DatFileWriterOptions");
             }
 
-            XmlHelper.AddElement(writer, "DataCap", DataCap.Bps);
-            XmlHelper.AddElement(writer, "ModuleOffset", ModuleOffset);
-            XmlHelper.AddElement(writer, "ImportFields", ImportFieldsFromSourceData);
-            XmlHelper.AddElement(writer, "EraseOverlap", EraseOverlap);
-            XmlHelper.AddElement(writer, "FieldModuleName", FieldModuleName);
-            XmlHelper.AddElement(writer, "FieldModuleNumber", FieldModuleNumber);
+            XmlHelper.AddElement(writer, "DataCap", bc.Bps);
+            XmlHelper.AddElement(writer, "ModuleOffset", bd);
+            XmlHelper.AddElement(writer, "ImportFields", hdcfd);
+            XmlHelper.AddElement(writer, "EraseOverlap", hdcfc);
+            XmlHelper.AddElement(writer, "FieldModuleName", hdcff);
+            XmlHelper.AddElement(writer, "FieldModuleNumber", hdcfe);
 
             // Fields are written as repeated Field elements directly under the options node, with
             // no wrapper list element.
-            foreach (DatFileInfoField field in FieldsToRead)
+            foreach (DatFileInfoField field in hdcfg)
             {
                 writer.WriteStartElement("Field");
                 XmlHelper.AddElement(writer, "Key", field.Key);
@@ -75,9 +75,9 @@ namespace qualelia.HD.Client.Files
         /// <param name="node">Xml node</param>
         /// <param name="isRootNode">It is a root node or a child of an other node</param>
         /// <returns>Returns the loaded options</returns>
-        public static DatFileWriterOptions Load(XmlNode node, bool isRootNode)
+        public static hdcfi Load(XmlNode node, bool isRootNode)
         {
-            var result = new DatFileWriterOptions();
+            var result = new hdcfi();
 
             if (isRootNode)
             {
@@ -88,12 +88,12 @@ namespace qualelia.HD.Client.Files
 
             // DataCap is saved in bits per second and reloaded through float, so very large values
             // can lose precision.
-            result.DataCap = new Bitrate((float)XmlHelper.LoadElementDouble(node, "DataCap", 0));
-            result.ModuleOffset = XmlHelper.LoadElementInt(node, "ModuleOffset", result.ModuleOffset);
-            result.ImportFieldsFromSourceData = XmlHelper.LoadElementBool(node, "ImportFields", result.ImportFieldsFromSourceData);
-            result.EraseOverlap = XmlHelper.LoadElementBool(node, "EraseOverlap", result.EraseOverlap);
-            result.FieldModuleName = XmlHelper.LoadElementString(node, "FieldModuleName", result.FieldModuleName);
-            result.FieldModuleNumber = XmlHelper.LoadElementInt(node, "FieldModuleNumber", result.FieldModuleNumber);
+            result.bc = new Bitrate((float)XmlHelper.LoadElementDouble(node, "DataCap", 0));
+            result.bd = XmlHelper.LoadElementInt(node, "ModuleOffset", result.bd);
+            result.hdcfd = XmlHelper.LoadElementBool(node, "ImportFields", result.hdcfd);
+            result.hdcfc = XmlHelper.LoadElementBool(node, "EraseOverlap", result.hdcfc);
+            result.hdcff = XmlHelper.LoadElementString(node, "FieldModuleName", result.hdcff);
+            result.hdcfe = XmlHelper.LoadElementInt(node, "FieldModuleNumber", result.hdcfe);
 
             // Only direct Field children are read, which matches the flat layout Save writes.
             foreach (XmlNode nodeField in node.SelectNodes("child::Field"))
@@ -102,7 +102,7 @@ namespace qualelia.HD.Client.Files
                 field.Key = XmlHelper.LoadElementString(nodeField, "Key", field.Key);
                 field.ChannelNumber = XmlHelper.LoadElementInt(nodeField, "ChanNr", field.ChannelNumber);
                 field.ChannelName = XmlHelper.LoadElementString(nodeField, "ChanName", field.ChannelName);
-                result.FieldsToRead.Add(field);
+                result.hdcfg.Add(field);
             }
 
             return result;

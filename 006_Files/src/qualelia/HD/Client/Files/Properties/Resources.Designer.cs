@@ -9,7 +9,7 @@ namespace qualelia.HD.Client.Files.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    internal partial class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -103,6 +103,12 @@ namespace qualelia.HD.Client.Files.Properties {
         internal static string ErrorUnexpected {
             get {
                 return ResourceManager.GetString("ErrorUnexpected", resourceCulture);
+            }
+        }
+        
+        internal static string ExceptionCorruptDatFile {
+            get {
+                return ResourceManager.GetString("ExceptionCorruptDatFile", resourceCulture);
             }
         }
         
