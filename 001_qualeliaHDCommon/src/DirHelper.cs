@@ -13,5 +13,13 @@ namespace qualelia.HD.Common
             // the process's startup executable.
             get { return System.IO.Path.GetDirectoryName(typeof(qualelia.HD.Common.DirHelper).Assembly.Location); }
         }
+
+        /// <summary>
+        /// The data folder of the HD server beside the executable (its log files are in Log)
+        /// </summary>
+        public static string DataDir
+        {
+            get { return System.IO.Path.Combine(ExecutableDir, "Data"); }
+        }
     }
 }

@@ -5,7 +5,7 @@ using System.Text;
 using System.Xml;
 using qualelia.HD.Common;
 
-internal class LicenseInfo
+internal class hdstatc
 {
     public string ContainerId;
 
@@ -13,42 +13,42 @@ internal class LicenseInfo
 
     public string Identifier;
 
-    public string Customer;
+    public string eo;
 
-    public string LastErrorMessage;
+    public string ep;
 
-    public int EupDays;
+    public int eq;
 
     public int EupBuildDays;
 
-    public int DemoDays;
+    public int es;
 
-    public int SpareHours;
+    public int et;
 
     public DateTime LicenseExpiryTime;
 
     public hdstatb State;
 
-    public List<LicenseOption> Options;
+    public List<hdstata> ew;
 
     public string DisplayName => Identifier + " | " + ContainerId;
 
-    public LicenseInfo()
+    public hdstatc()
     {
         ContainerId = "";
         ContainerType = "";
-        Customer = "";
+        eo = "";
         Identifier = "";
-        State = hdstatb.hdstatf;
+        State = global::hdstatb.hdstatf;
         LicenseExpiryTime = DateTime.MinValue;
-        LastErrorMessage = "";
-        Options = new List<LicenseOption>();
+        ep = "";
+        ew = new List<hdstata>();
     }
 
-    public string GetActiveContainerId()
+    public string hdstatb()
     {
         // An empty result means either no container id or a container not flagged as available.
-        if (string.IsNullOrEmpty(ContainerId) || !IsContainerAvailable)
+        if (string.IsNullOrEmpty(ContainerId) || !hdstatp)
         {
             return "";
         }
@@ -62,7 +62,7 @@ internal class LicenseInfo
         return ContainerId.Substring(0, index);
     }
 
-    public string GetDisplayText()
+    public string hdstatd()
     {
         if (string.IsNullOrEmpty(ContainerId))
         {
@@ -81,7 +81,7 @@ internal class LicenseInfo
         return Identifier + " (" + containerName + ")";
     }
 
-    public string GetContainerType()
+    public string ex()
     {
         if (string.IsNullOrEmpty(ContainerType))
         {
@@ -118,46 +118,46 @@ internal class LicenseInfo
         return ContainerId;
     }
 
-    public bool IsWibuContainer => ContainerType.StartsWith("WIBU");
+    public bool hdstatn => ContainerType.StartsWith("WIBU");
 
     public bool IsMarxContainer => ContainerType.StartsWith("MARX");
 
-    public bool IsContainerAvailable => State.HasFlag(hdstatb.hdstata);
+    public bool hdstatp => State.HasFlag(global::hdstatb.hdstata);
 
-    public bool IsLicenseValid => State.HasFlag(hdstatb.hdstatb);
+    public bool IsLicenseValid => State.HasFlag(global::hdstatb.hdstatb);
 
-    public bool HasStateFlagC => State.HasFlag(hdstatb.hdstatc);
+    public bool hdstatr => State.HasFlag(global::hdstatb.hdstatc);
 
-    public bool HasStateFlagD => State.HasFlag(hdstatb.hdstatd);
+    public bool HasStateFlagD => State.HasFlag(global::hdstatb.hdstatd);
 
-    public bool HasStateFlagE => State.HasFlag(hdstatb.hdstate);
+    public bool HasStateFlagE => State.HasFlag(global::hdstatb.hdstate);
 
-    public bool IsEupUnlimited => EupDays == 65535;
+    public bool hdstatu => eq == 65535;
 
-    public DateTime EupDate
+    public DateTime hdstatv
     {
         get
         {
             // Negative day counts have no date and are reported as MinValue.
-            if (EupDays >= 0)
+            if (eq >= 0)
             {
-                return LicenseProducts.DayToDate(EupDays);
+                return global::hdstatd.hdstatb(eq);
             }
             return DateTime.MinValue;
         }
     }
 
-    public DateTime EupBuildDate => LicenseProducts.DayToDate(EupBuildDays);
+    public DateTime hdstatw => global::hdstatd.hdstatb(EupBuildDays);
 
-    public bool IsDemo => DemoDays != 0;
+    public bool IsDemo => es != 0;
 
     public bool HasExpiry()
     {
-        if (DemoDays != 0)
+        if (es != 0)
         {
             return true;
         }
-        if (SpareHours != 0)
+        if (et != 0)
         {
             return true;
         }
@@ -176,15 +176,15 @@ internal class LicenseInfo
     public int GetDaysUntilExpiry()
     {
         int days = int.MaxValue;
-        if (DemoDays != 0)
+        if (es != 0)
         {
             // DemoDays is a day number on the same scale as LicenseProducts.DateToDay, so this
             // gives the days left until that day.
-            days = DemoDays - LicenseProducts.DateToDay(DateTime.UtcNow.Date);
+            days = es - global::hdstatd.DateToDay(DateTime.UtcNow.Date);
         }
-        if (SpareHours != 0)
+        if (et != 0)
         {
-            days = Math.Min(days, (int)Math.Round((double)SpareHours / 24.0));
+            days = Math.Min(days, (int)Math.Round((double)et / 24.0));
         }
         if (LicenseExpiryTime != DateTime.MinValue)
         {
@@ -214,19 +214,19 @@ internal class LicenseInfo
 
     public int GetDaysUntilOptionExpiry()
     {
-        if (Options.Count == 0)
+        if (ew.Count == 0)
         {
             return int.MaxValue;
         }
         // Options with no quantity or with DemoDays of 0 map to int.MaxValue, so they never win
         // the minimum. If all options map that way, the result is int.MaxValue and is returned
         // unchanged instead of being offset by today's day number.
-        int day = Options.Min((LicenseOption option) => (option.Quantity > 0 && option.DemoDays > 0) ? option.DemoDays : int.MaxValue);
+        int day = ew.Min((hdstata option) => (option.hdstatb > 0 && option.hdstatc > 0) ? option.hdstatc : int.MaxValue);
         if (day == int.MaxValue)
         {
             return day;
         }
-        return day - LicenseProducts.DateToDay(DateTime.UtcNow.Date);
+        return day - global::hdstatd.DateToDay(DateTime.UtcNow.Date);
     }
 
     /// <summary>
@@ -249,33 +249,33 @@ internal class LicenseInfo
 
     public bool HasDemoOptions()
     {
-        return Options.Any((LicenseOption option) => option.Quantity > 0 && option.DemoDays > 0);
+        return ew.Any((hdstata option) => option.hdstatb > 0 && option.hdstatc > 0);
     }
 
     /// <summary>
     /// Binary search over Options, so Options must stay sorted by Id. ReadXml ensures this by
     /// sorting after loading. An invalid licence reports every option as absent.
     /// </summary>
-    private LicenseOption FindOption(int id)
+    private hdstata FindOption(int id)
     {
         if (!IsLicenseValid)
         {
             return null;
         }
-        if (Options.Count == 0)
+        if (ew.Count == 0)
         {
             return null;
         }
         int low = 0;
-        int high = Options.Count - 1;
+        int high = ew.Count - 1;
         int middle;
         do
         {
             middle = (low + high) / 2;
-            int comparison = id.CompareTo(Options[middle].Id);
+            int comparison = id.CompareTo(ew[middle].ek);
             if (comparison == 0)
             {
-                return Options[middle];
+                return ew[middle];
             }
             if (comparison < 0)
             {
@@ -290,47 +290,47 @@ internal class LicenseInfo
         return null;
     }
 
-    public virtual int GetOptionQuantity(int id)
+    public virtual int hdstats(int id)
     {
-        return FindOption(id)?.Quantity ?? 0;
+        return FindOption(id)?.hdstatb ?? 0;
     }
 
-    public virtual int GetOptionQuantity(int id, out bool isDemo)
+    public virtual int hdstats(int id, out bool isDemo)
     {
-        LicenseOption option = FindOption(id);
+        hdstata option = FindOption(id);
         if (option == null)
         {
             isDemo = false;
             return 0;
         }
-        isDemo = option.DemoDays != 0;
-        return option.Quantity;
+        isDemo = option.hdstatc != 0;
+        return option.hdstatb;
     }
 
     public virtual bool IsOptionLicensed(int id)
     {
-        LicenseOption option = FindOption(id);
+        hdstata option = FindOption(id);
         if (option == null)
         {
             return false;
         }
-        return option.Quantity > 0;
+        return option.hdstatb > 0;
     }
 
     /// <summary>
     /// Compares by position, which relies on both lists being sorted by Id. DemoDays is not
     /// compared.
     /// </summary>
-    public bool HasSameOptions(LicenseInfo other)
+    public bool hdstatm(hdstatc other)
     {
-        if (Options.Count != other.Options.Count)
+        if (ew.Count != other.ew.Count)
         {
             return false;
         }
         // other must not be null.
-        for (int i = 0; i < other.Options.Count; i++)
+        for (int i = 0; i < other.ew.Count; i++)
         {
-            if (Options[i].Id != other.Options[i].Id || Options[i].Quantity != other.Options[i].Quantity)
+            if (ew[i].ek != other.ew[i].ek || ew[i].hdstatb != other.ew[i].hdstatb)
             {
                 return false;
             }
@@ -338,30 +338,44 @@ internal class LicenseInfo
         return true;
     }
 
+    /// <summary>
+    /// A quick check before the full comparison (hdstatm): equal options give equal numbers. It
+    /// covers the demo days, which hdstatm does not compare.
+    /// </summary>
+    public int hdstatg()
+    {
+        int hash = ew.Count;
+        foreach (hdstata option in ew)
+        {
+            hash = hash * 31 + (option.ek ^ option.hdstatb ^ option.hdstatc);
+        }
+        return hash;
+    }
+
     public void WriteXml(XmlWriter writer)
     {
         XmlHelper.AddElement(writer, "ContainerId", ContainerId);
         XmlHelper.AddElement(writer, "ContainerType", ContainerType);
         XmlHelper.AddElement(writer, "Identifier", Identifier);
-        XmlHelper.AddElement(writer, "Customer", Customer);
-        XmlHelper.AddElement(writer, "EupDays", EupDays);
+        XmlHelper.AddElement(writer, "Customer", eo);
+        XmlHelper.AddElement(writer, "EupDays", eq);
         XmlHelper.AddElement(writer, "EupBuildDays", EupBuildDays);
-        XmlHelper.AddElement(writer, "DemoDays", DemoDays);
-        XmlHelper.AddElement(writer, "SpareHours", SpareHours);
+        XmlHelper.AddElement(writer, "DemoDays", es);
+        XmlHelper.AddElement(writer, "SpareHours", et);
         XmlHelper.AddElement(writer, "LicenseExpiryTime", LicenseExpiryTime.Ticks);
         XmlHelper.AddElement(writer, "State", (int)State);
         // An empty message is omitted. On reading, a missing element keeps the current value.
-        if (!string.IsNullOrEmpty(LastErrorMessage))
+        if (!string.IsNullOrEmpty(ep))
         {
-            XmlHelper.AddElement(writer, "LastErrorMessage", LastErrorMessage);
+            XmlHelper.AddElement(writer, "LastErrorMessage", ep);
         }
         writer.WriteStartElement("Options");
-        foreach (LicenseOption item in Options)
+        foreach (hdstata item in ew)
         {
             writer.WriteStartElement("Option");
-            XmlHelper.WriteAttribute(writer, "Id", item.Id);
-            XmlHelper.WriteAttribute(writer, "Quantity", item.Quantity);
-            XmlHelper.WriteAttribute(writer, "DemoDays", item.DemoDays);
+            XmlHelper.WriteAttribute(writer, "Id", item.ek);
+            XmlHelper.WriteAttribute(writer, "Quantity", item.hdstatb);
+            XmlHelper.WriteAttribute(writer, "DemoDays", item.hdstatc);
             writer.WriteEndElement();
         }
         writer.WriteEndElement();
@@ -376,16 +390,16 @@ internal class LicenseInfo
         ContainerId = XmlHelper.LoadElementString(node, "ContainerId", ContainerId);
         ContainerType = XmlHelper.LoadElementString(node, "ContainerType", ContainerType);
         Identifier = XmlHelper.LoadElementString(node, "Identifier", Identifier);
-        Customer = XmlHelper.LoadElementString(node, "Customer", Customer);
-        EupDays = XmlHelper.LoadElementInt(node, "EupDays", EupDays);
+        eo = XmlHelper.LoadElementString(node, "Customer", eo);
+        eq = XmlHelper.LoadElementInt(node, "EupDays", eq);
         EupBuildDays = XmlHelper.LoadElementInt(node, "EupBuildDays", EupBuildDays);
-        DemoDays = XmlHelper.LoadElementInt(node, "DemoDays", DemoDays);
-        SpareHours = XmlHelper.LoadElementInt(node, "SpareHours", SpareHours);
+        es = XmlHelper.LoadElementInt(node, "DemoDays", es);
+        et = XmlHelper.LoadElementInt(node, "SpareHours", et);
         // Ticks are stored without the kind, so the loaded value is always tagged UTC. This keeps
         // the subtraction from DateTime.UtcNow in GetDaysUntilExpiry consistent.
         LicenseExpiryTime = new DateTime(XmlHelper.LoadElementLong(node, "LicenseExpiryTime", LicenseExpiryTime.Ticks), DateTimeKind.Utc);
         State = (hdstatb)XmlHelper.LoadElementInt(node, "State", (int)State);
-        LastErrorMessage = XmlHelper.LoadElementString(node, "LastErrorMessage", LastErrorMessage);
+        ep = XmlHelper.LoadElementString(node, "LastErrorMessage", ep);
         // Loaded options are appended to any options already in the list. FromXml always starts
         // from a new instance.
         foreach (XmlNode item in node.SelectNodes("Options/Option"))
@@ -394,15 +408,15 @@ internal class LicenseInfo
             // Options without a readable Id get -1 and are dropped.
             if (id >= 0)
             {
-                LicenseOption option = new LicenseOption(id);
-                option.Quantity = XmlHelper.LoadAttributeInt(item, "Quantity", option.Quantity);
-                option.DemoDays = XmlHelper.LoadAttributeInt(item, "DemoDays", option.DemoDays);
-                Options.Add(option);
+                hdstata option = new hdstata(id);
+                option.hdstatb = XmlHelper.LoadAttributeInt(item, "Quantity", option.hdstatb);
+                option.hdstatc = XmlHelper.LoadAttributeInt(item, "DemoDays", option.hdstatc);
+                ew.Add(option);
             }
         }
         // Required by the binary search in FindOption and by the index-by-index comparison in
         // HasSameOptions.
-        Options.Sort();
+        ew.Sort();
     }
 
     public string ToXml()
@@ -418,7 +432,7 @@ internal class LicenseInfo
         return stringBuilder.ToString();
     }
 
-    public static LicenseInfo FromXml(string xml)
+    public static hdstatc hdstatq(string xml)
     {
         if (string.IsNullOrEmpty(xml))
         {
@@ -430,7 +444,7 @@ internal class LicenseInfo
             // With no resolver, external entities and DTDs are not fetched while loading.
             xmlDocument.XmlResolver = null;
             xmlDocument.LoadXml(xml);
-            LicenseInfo obj = new LicenseInfo();
+            hdstatc obj = new hdstatc();
             // If the root element is not named LicenseInfo, the indexer yields null. ReadXml then
             // does nothing and a default instance is returned.
             obj.ReadXml(xmlDocument["LicenseInfo"]);

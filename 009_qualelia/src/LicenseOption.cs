@@ -1,22 +1,22 @@
 using System;
 
-internal class LicenseOption : IComparable<LicenseOption>
+internal class hdstata : IComparable<hdstata>
 {
-    public int Id;
+    public int ek;
 
-    public int Quantity;
+    public int hdstatb;
 
-    public int DemoDays;
+    public int hdstatc;
 
-    public LicenseOption(int id)
+    public hdstata(int id)
     {
-        Id = id;
+        ek = id;
     }
 
     public override string ToString()
     {
         // Falls back to the type name when the Id is not in the product table.
-        string text = LicenseProducts.GetOptionText(Id, Quantity);
+        string text = hdstatd.hdstata(ek, hdstatb);
         if (!string.IsNullOrEmpty(text))
         {
             return text;
@@ -24,10 +24,10 @@ internal class LicenseOption : IComparable<LicenseOption>
         return base.ToString();
     }
 
-    public int CompareTo(LicenseOption other)
+    public int CompareTo(hdstata other)
     {
         // Subtraction orders by Id. This assumes the ids are small enough that the difference
         // cannot overflow.
-        return Id - other.Id;
+        return ek - other.ek;
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-internal static class LicenseProducts
+internal static class hdstatd
 {
     public class ProductInfo
     {
@@ -11,9 +11,9 @@ internal static class LicenseProducts
 
         public string Name;
 
-        public LicenseProducts.ProductKind Kind;
+        public hdstatd.ProductKind Kind;
 
-        public ProductInfo(int id, int code, string name, LicenseProducts.ProductKind kind)
+        public ProductInfo(int id, int code, string name, hdstatd.ProductKind kind)
         {
             Id = id;
             Code = code;
@@ -52,7 +52,7 @@ internal static class LicenseProducts
         new ProductInfo(17014, -1, "qualeliaHD-Server Ultra Time Period Stores", ProductKind.Count)
     };
 
-    public static string GetOptionText(int id, int quantity)
+    public static string hdstata(int id, int quantity)
     {
         ProductInfo product = Products.FirstOrDefault((ProductInfo p) => p.Id == id);
         if (product == null)
@@ -77,7 +77,7 @@ internal static class LicenseProducts
     /// Day 0 is the fixed base date, and day 30 is 30 days after it. The result has an unspecified
     /// DateTimeKind.
     /// </summary>
-    public static DateTime DayToDate(int day)
+    public static DateTime hdstatb(int day)
     {
         return new DateTime(2016, 1, 1) + TimeSpan.FromDays(day);
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Ext;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Threading;

@@ -19,6 +19,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 {
 	//Required designer variable.
 	private System.ComponentModel.IContainer components = null;
+	private hdstatm vn;
 	private bool showAllLevels;
 	private bool canModifyStore;
 	private bool deactivateStore;
@@ -438,13 +439,13 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
             // not handled twice or for a detached client.
             if (vn != null)
             {
-                vn.hdstatf -= new Action(OnMarkersClientReset);
+                vn.UpdateSignalsEvent -= new Action(OnMarkersClientReset);
                 ((hdstatn)vn).hdstata -= new Action(OnMarkersClientReset);
             }
             vn = value;
             if (vn != null)
             {
-                vn.hdstatf += new Action(OnMarkersClientReset);
+                vn.UpdateSignalsEvent += new Action(OnMarkersClientReset);
                 ((hdstatn)vn).hdstata += new Action(OnMarkersClientReset);
             }
             UpdateContents();

@@ -205,23 +205,23 @@ internal class hdstatbm : Form
                 // hook HD Proxy event, when connection status changes
                 ((hdstatn)hdstatan).hdstata += this.OnConnectionStatusChanged;
                 // hook status messages
-                hdstatan.hdstate += this.OnStatusMessage;
+                hdstatan.StatusMessageEvent += this.OnStatusMessage;
                 // heartbeat
-                hdstatan.hdstatb += this.OnHeartbeat;
+                hdstatan.UpdateLicenseEvent += this.OnHeartbeat;
                 // hook event, when user connected/disconnected
-                hdstatan.hdstatc += this.OnUserConnectionChanged; 
+                hdstatan.UpdateReadersEvent += this.OnUserConnectionChanged; 
                 // hook backup changed event
-                hdstatan.hdstatd += this.OnBackupChanged; 
+                hdstatan.UpdateWritersEvent += this.OnBackupChanged; 
                 // configuration changed event
                 hdstatan.hdstata += this.OnConfigurationChanged;
-                hdstatan.hdstatg += this.OnDataClientChanged;
+                hdstatan.UpdateLogEvent += this.OnDataClientChanged;
                 hdstatan.hdstatj += ctrlBackup.hdstatq;
                 hdstatan.hdstati += ctrlBackup.hdstatr;
                 hdstatan.hdstatk += ctrlBackup.jx;
                 hdstatan.arc += ctrlBackup.hdstatz;
                 hdstatan.hdstatn += ctrlBackup.hdstataa;
                 hdstatan.hdstato += ctrlBackup.hdstataf;
-                hdstatan.hdstatp += ctrlBackup.hdstatag;
+                hdstatan.AttachMessageEvent += ctrlBackup.hdstatag;
                 hdstatan.hdstatq += ctrlBackup.hdstataz;
                 hdstatan.hdstatr += ctrlBackup.hdstatba;
 
@@ -230,41 +230,41 @@ internal class hdstatbm : Form
                 {
                     hdstatao.hdstatc += ctrlSnmp.hdstatb;
                     hdstatao.hdstatd += ctrlHdApi.hdstatd;
-                    hdstatao.hdstath += ctrlOpcUa.hdstatb;
-                    hdstatao.hdstatg += ctrlOpcUa.hdstatc;
+                    hdstatao.UpdateOpcGeneralEvent += ctrlOpcUa.hdstatb;
+                    hdstatao.UpdateOpcLogEvent += ctrlOpcUa.hdstatc;
                     hdstatao.hdstate += ctrlOpcUa.hdstatd;
                     hdstatao.hdstatf += ctrlOpcUa.hdstate;   
-                    hdstatao.hdstati += certificatesControl.hdstata;
+                    hdstatao.UpdateCertificatesEvent += certificatesControl.hdstata;
                 }
             }
             else
             {
                 // cleanup existing proxy (if any)
                 ((hdstatn)hdstatan).hdstata -= this.OnConnectionStatusChanged;
-                hdstatan.hdstate -= this.OnStatusMessage;
-                hdstatan.hdstatb -= this.OnHeartbeat;
-                hdstatan.hdstatc -= this.OnUserConnectionChanged;
-                hdstatan.hdstatd -= this.OnBackupChanged;
+                hdstatan.StatusMessageEvent -= this.OnStatusMessage;
+                hdstatan.UpdateLicenseEvent -= this.OnHeartbeat;
+                hdstatan.UpdateReadersEvent -= this.OnUserConnectionChanged;
+                hdstatan.UpdateWritersEvent -= this.OnBackupChanged;
                 hdstatan.hdstata -= this.OnConfigurationChanged;
-                hdstatan.hdstatg -= this.OnDataClientChanged;
+                hdstatan.UpdateLogEvent -= this.OnDataClientChanged;
                 hdstatan.hdstatj -= ctrlBackup.hdstatq;
                 hdstatan.hdstati -= ctrlBackup.hdstatr;
                 hdstatan.hdstatk -= ctrlBackup.jx;
                 hdstatan.arc -= ctrlBackup.hdstatz;
                 hdstatan.hdstatn -= ctrlBackup.hdstataa;
                 hdstatan.hdstato -= ctrlBackup.hdstataf;
-                hdstatan.hdstatp -= ctrlBackup.hdstatag;
+                hdstatan.AttachMessageEvent -= ctrlBackup.hdstatag;
                 hdstatan.hdstatq -= ctrlBackup.hdstataz;
                 hdstatan.hdstatr -= ctrlBackup.hdstatba;
 
                 // hd api events
                 hdstatao.hdstatc -= ctrlSnmp.hdstatb;
                 hdstatao.hdstatd -= ctrlHdApi.hdstatd;
-                hdstatao.hdstath -= ctrlOpcUa.hdstatb;
-                hdstatao.hdstatg -= ctrlOpcUa.hdstatc;
+                hdstatao.UpdateOpcGeneralEvent -= ctrlOpcUa.hdstatb;
+                hdstatao.UpdateOpcLogEvent -= ctrlOpcUa.hdstatc;
                 hdstatao.hdstate -= ctrlOpcUa.hdstatd;
                 hdstatao.hdstatf -= ctrlOpcUa.hdstate;   
-                hdstatao.hdstati -= certificatesControl.hdstata;
+                hdstatao.UpdateCertificatesEvent -= certificatesControl.hdstata;
             }
         }
         catch (Exception a1)

@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Ext;
 using System.ServiceModel;
 using System.Windows.Forms;
+using qualelia.HD.Client;
 using qualelia.HD.Client.Interfaces;
+using IHdSnmpCallback = qualelia.HD.Common.Status.IHdSnmpCallback;
 using qualelia.HD.Common;
 using qualelia.HD.Common.Status;
 using qualelia.HD.Status.Properties;
@@ -16,7 +18,7 @@ using System.IO;
 /// back into the service while it is running.
 /// </summary>
 [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Reentrant)]
-class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallback, IHdSnmpCallback, IHdApiCallback, IHdCertificateCallback,
+partial class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallback, IHdSnmpCallback, IHdApiCallback, IHdCertificateCallback,
                  IOpcCallback, IHdTransferCallback, qualelia.CertificateStore.ICertificateManagerProxy, IHdTransferUploader
 {
     private IHdStatusContract statusContract = null;
@@ -32,12 +34,12 @@ class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallbac
         ReaderFeature.All.ForEach(a => base.hdstatj.Add(a.Tag));
     }
 
-    protected override sealed IHdSessionContract hdstatbf
+    protected override sealed IHdSessionContract Contract
     {
         get { return this.statusContract; }
     }
 
-    protected override sealed bool hdstatbw()
+    protected override sealed bool Connect()
     {
         base.hdstate = string.Empty;
         var instanceContext = new InstanceContext(this);
@@ -60,7 +62,7 @@ class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallbac
         return false;
     }
 
-    protected override void hdstatbx()
+    protected override void DisconnectInt()
     {
         // When base.hdstatd() returns false, every pending transfer is failed and the table is
         // cleared, so no dialog keeps waiting on the lost session.
@@ -75,7 +77,7 @@ class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallbac
                 transfers.Clear();
             }
         }
-        base.hdstatbx();
+        base.DisconnectInt();
     }
 
     public override string ToString()
@@ -116,18 +118,18 @@ class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallbac
 
     public event Action hdstatf;
 
-    public event Action hdstatg;
+    public event Action UpdateOpcLogEvent;
     /// <summary>
     /// UpdateOpcStoragesNodes raises hdstate, UpdateOpcInfoNode raises hdstatf, UpdateOpcLog raises
-    /// hdstatg and UpdateOpcGeneral raises hdstath; each event is declared just before the method
-    /// after it.
+    /// UpdateOpcLogEvent and UpdateOpcGeneral raises UpdateOpcGeneralEvent; each event is declared
+    /// just before the method after it.
     /// </summary>
     public void UpdateOpcStoragesNodes()
     {
         hdstatay(hdstate);
     }
 
-    public event Action hdstath;
+    public event Action UpdateOpcGeneralEvent;
     public void UpdateOpcInfoNode()
     {
         hdstatay(hdstatf);
@@ -135,23 +137,23 @@ class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallbac
 
     public void UpdateOpcLog()
     {
-        hdstatay(hdstatg);
+        hdstatay(UpdateOpcLogEvent);
     }
 
     public void UpdateOpcGeneral()
     {
-        hdstatay(hdstath);
+        hdstatay(UpdateOpcGeneralEvent);
     }
 
-    public event Action hdstati;
+    public event Action UpdateCertificatesEvent;
     public void UpdateCertificates()
     {
-        hdstatay(hdstati);
+        hdstatay(UpdateCertificatesEvent);
     }
 
     public bool IsAvailable
     {
-        get { return (Enumeration)this.statusContract.GetConnectionStatus() == (Enumeration)HdConnectionStatus.Online; }
+        get { return (Enumeration)Invoke(() => this.statusContract.GetConnectionStatus(), HdConnectionStatus.Error) == (Enumeration)HdConnectionStatus.Online; }
     }
 
     public string ApplicationName
@@ -172,7 +174,7 @@ class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessionCallbac
         string serverName = @"Export." + name;
         var path = @"\" + Path.Combine("certificates", "Temp", serverName);
 
-        using (var fileReceiver = new hdstatp(base.hdstatd, base.hdstatc))
+        using (var fileReceiver = new global::hdstatp(base.hdstatd, base.hdstatc))
         {
             // If the server file does not exist, false is returned with a null errorMsg, unlike
             // the transfer failures below.

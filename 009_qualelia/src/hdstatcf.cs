@@ -63,6 +63,8 @@ internal partial class hdstatcf : ApplicationContext
 
 	private readonly ToolStripItem supportMenuItem;
 
+	private hdstatm alf;
+
 	private hdstatby secondaryClient;
 
 	private hdcfck userConnection;
@@ -799,7 +801,7 @@ internal partial class hdstatcf : ApplicationContext
 			if (alf != null)
 			{
 				((hdstatn)alf).hdstata -= this.UpdateTrayStatus;
-				alf.hdstath -= this.OnNotification;
+				alf.NotifyEvent -= this.OnNotification;
 				alf.Dispose();
 				alf = null;
 			}
@@ -807,7 +809,7 @@ internal partial class hdstatcf : ApplicationContext
 			{
 				alf = value;
 				((hdstatn)alf).hdstata += this.UpdateTrayStatus;
-				alf.hdstath += this.OnNotification;
+				alf.NotifyEvent += this.OnNotification;
 				if (!((hdstatn)alf).hdstatd())
 				{
 					((hdstatn)alf).hdstate();

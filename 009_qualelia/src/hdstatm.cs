@@ -19,7 +19,7 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
     /// </summary>
     private void CollectSupportedFeatures(bool preSession = false)
     {
-        hdstatj.Clear();
+        base.hdstatj.Clear();
         if (!preSession)
         {
             var features = new List<string>();
@@ -31,14 +31,14 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
 
     private void AddSupportedFeature(string feature)
     {
-        hdstatj.Add(feature);
+        base.hdstatj.Add(feature);
     }
 
 
 
     public hdstatm(string hname, int hport) :base(hname, hport)
     {
-        hdstate = string.Empty;
+        base.hdstate = string.Empty;
         InfoContract = null;
         transfersLock = new object();
         transfers = new Dictionary<int, IHdTransferCallback>();
@@ -57,7 +57,7 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
         // Emptying the list before the channel is opened means a failed attempt never leaves
         // features from an earlier session behind.
         CollectSupportedFeatures(true);
-        hdstate = string.Empty;
+        base.hdstate = string.Empty;
 
         InstanceContext context = new InstanceContext(this);
         // 1048576 is 1024 * 1024.
@@ -66,14 +66,14 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
         try
         {
             // Open channel to HD Session service
-            var infoChannelFactory = hdstatl.hdstati<IHdInfoContract>(context, hdh_sname, "HdInfoService", constants, true);
+            var infoChannelFactory = global::hdstatl.hdstati<IHdInfoContract>(context, hdh_sname, "HdInfoService", constants, true);
 
             // InfoContract is set before Connect is called, so the catch block can abort a channel
             // that was created but failed during the session handshake.
-            InfoContract = hdstatl.hdstatk<IHdInfoContract>(infoChannelFactory);
+            InfoContract = global::hdstatl.hdstatk<IHdInfoContract>(infoChannelFactory);
 
             // Connect session to HD Session service
-            InfoContract.Connect(ClientType, hdstatn.hdstatc(false, ""));
+            InfoContract.Connect(ClientType, global::hdstatn.hdstatc(false, ""));
 
             // Features can only be asked for once the session exists, so this call must come after
             // InfoContract.Connect.
@@ -128,7 +128,7 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
     /// on service threads, not the UI thread. The Reentrant mode lets a callback arrive while an
     /// outgoing call is still running.
     /// </summary>
-    public event EventHandler UpdateStoresEvent;
+    public event EventHandler hdstata;
     public event EventHandler UpdateLicenseEvent;
     public event EventHandler UpdateReadersEvent;
     public event EventHandler UpdateWritersEvent;
@@ -150,7 +150,7 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
 
     public void UpdateStores()
     {
-        hdstatay(UpdateStoresEvent, this, EventArgs.Empty);
+        hdstatay(hdstata, this, EventArgs.Empty);
     }
 
     public void UpdateLicense()
@@ -268,13 +268,13 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
 
     #region Backup Callback
 
-    public event Action UpdateBackupScheduleEvent;
-    public event Action<bool, bool> UpdateBackupsEvent;
-    public event Action<int, HdValidationMessage> BackupMessageEvent;
+    public event Action hdstati;
+    public event Action<bool, bool> hdstatj;
+    public event Action<int, HdValidationMessage> hdstatk;
 
     public void UpdateBackupSchedule()
     {
-        hdstatay(UpdateBackupScheduleEvent);
+        hdstatay(hdstati);
     }
 
     /// <summary>
@@ -284,49 +284,49 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
     /// <param name="includeNetwork">Network backups must be updated</param>
     public void UpdateBackups(bool includeLocal, bool includeNetwork)
     {
-        hdstatay(UpdateBackupsEvent, includeLocal, includeNetwork);
+        hdstatay(hdstatj, includeLocal, includeNetwork);
     }
 
     public void BackupMessage(int id, HdValidationMessage message)
     {
-        hdstatay(BackupMessageEvent, id, message);
+        hdstatay(hdstatk, id, message);
     }
 
     #endregion
 
     #region BackupScan Callback
-    public event Action<BackupInfo> BackupScannedEvent;
+    public event Action<BackupInfo> hdstatl;
 
     public void BackupScanned(BackupInfo backup)
     {
-        hdstatay(BackupScannedEvent, backup);
+        hdstatay(hdstatl, backup);
     }
 
     #endregion
     #region Restore Callback
 
-    public event Action UpdateRestoreTaskEvent;
-    public event Action<HdValidationMessage> RestoreMessageEvent;
+    public event Action arc;
+    public event Action<HdValidationMessage> hdstatn;
 
     public void UpdateRestoreTask()
     {
-        hdstatay(UpdateRestoreTaskEvent);
+        hdstatay(arc);
     }
 
     public void RestoreMessage(HdValidationMessage message)
     {
-        hdstatay(RestoreMessageEvent, message);
+        hdstatay(hdstatn, message);
     }
 
     #endregion
     #region Attach Callback
 
-    public event Action UpdateAttachmentsEvent;
+    public event Action hdstato;
     public event Action<HdValidationMessage> AttachMessageEvent;
 
     public void UpdateAttachments()
     {
-        hdstatay(UpdateAttachmentsEvent);
+        hdstatay(hdstato);
     }
 
     public void AttachMessage(HdValidationMessage message)
@@ -338,27 +338,27 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
     
     #region Mount Callback
 
-    public event Action UpdateMountsEvent;
-    public event Action<HdValidationMessage> MountMessageEvent;
+    public event Action hdstatq;
+    public event Action<HdValidationMessage> hdstatr;
 
     public void UpdateMounts()
     {
-        hdstatay(UpdateMountsEvent);
+        hdstatay(hdstatq);
     }
 
     public void MountMessage(HdValidationMessage message)
     {
-        hdstatay(MountMessageEvent, message);
+        hdstatay(hdstatr, message);
     }
     #endregion
 
     #region Erase Callback
 
-    public event Action<HdValidationMessage> EraseMessageEvent;
+    public event Action<HdValidationMessage> hdstats;
 
     public void EraseMessage(HdValidationMessage msg)
     {
-        hdstatay(EraseMessageEvent, msg);
+        hdstatay(hdstats, msg);
     }
     #endregion
 
@@ -406,14 +406,14 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
         hdstatay(StoreMigrationRequestDoneEvent, requestCode, response);
     }
 
-    public event Action<string, qualelia.HD.Common.HdStoreConfig, string, qualelia.HD.Common.HdStoreConfig> StoreMigrationStartedEvent;
+    public event Action<string, qualelia.HD.Common.HdStoreConfig, string, qualelia.HD.Common.HdStoreConfig> hdstatx;
 
     public event Action<StoreMigrationProgressMessage> StoreMigrationProgressEvent;
 
     public event Action<bool, string, bool> StoreMigrationCompletedEvent;
     public void ReportStoreMigrationStarted(string reason, HdStoreConfig sourceDefinition, string sourcePath, HdStoreConfig targetDefinition)
     {
-        hdstatay(StoreMigrationStartedEvent, reason, sourceDefinition, sourcePath, targetDefinition);
+        hdstatay(hdstatx, reason, sourceDefinition, sourcePath, targetDefinition);
     }
 
     public void ReportStoreMigrationProgress(StoreMigrationProgressMessage message)

@@ -70,6 +70,7 @@ internal partial class hdstatt : UserControl, hdcfdd, hdcfcm
 	private HdStoreConfig[] storeConfigs;			// hd storage configurations
 
 	private readonly PasswordEdit passwordEdit;
+	private readonly hdstatm ky;
 	private Action<bool> completeChanged;
 	private bool complete;
 	private Action finished;

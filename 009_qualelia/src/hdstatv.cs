@@ -78,8 +78,8 @@ public class hdstatv : UserControl {
         // Connection can be null before a server is set up. The handlers are attached only when it
         // exists, and the initial fill runs only in that case as well.
         if (Connection != null) {
-            Connection.hdstatc += OnReadersChanged;
-            Connection.hdstatd += OnWritersChanged;
+            Connection.UpdateReadersEvent += OnReadersChanged;
+            Connection.UpdateWritersEvent += OnWritersChanged;
             hdstatl();
         }
     }
@@ -90,8 +90,8 @@ public class hdstatv : UserControl {
     /// </summary>
     public void hdstata() {
         if (Connection != null) {
-            Connection.hdstatc  -= OnReadersChanged;
-            Connection.hdstatd -= OnWritersChanged;
+            Connection.UpdateReadersEvent  -= OnReadersChanged;
+            Connection.UpdateWritersEvent -= OnWritersChanged;
         }
 
         Dispose();

@@ -80,8 +80,8 @@ internal partial class hdstatx : UserControl
         if (Core != null)
         {
             Core.hdstatx += OnCoreReaderUpdate;
-            Core.hdstaty += OnStoreMigrationProgressMessage;
-            Core.hdstatz += OnStoreMigrationProcessFinished;
+            Core.StoreMigrationProgressEvent += OnStoreMigrationProgressMessage;
+            Core.StoreMigrationCompletedEvent += OnStoreMigrationProcessFinished;
         }
         ResetStatusEntries();
     }

@@ -85,14 +85,14 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
             if (currentUser is PdaClientUser pdaClientUser && pdaClientUser.HasRight(PdaClientUser.ServerFlags.Administrator))
             {
                 using hdstatm client = new hdstatm(hdstatl.ServerHost, hdstatl.ServerPort);
-                client.hdstate();
+                ((hdstatn)client).hdstate();
                 // An empty id is excluded first so that two servers with unknown ids are never
                 // treated as the same server.
-                if (client.hdstatb != Guid.Empty && client.hdstatb == hdstatcf.hdstatag.hdstatai.hdstatb)
+                if (client.ServerId != Guid.Empty && client.ServerId == hdstatcf.hdstatag.hdstatai.ServerId)
                 {
                     text = Resources.hdstatkx;
                 }
-                else if (client.hdstatd())
+                else if (((hdstatn)client).hdstatd())
                 {
                     list = client.hdstatf(saveStores: true, loadBackup: false, restore: true);
                     // Only time-based stores that are not backups are offered for migration; all

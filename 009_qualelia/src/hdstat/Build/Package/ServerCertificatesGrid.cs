@@ -42,9 +42,9 @@ namespace hdStat.Build.Package
 
       // With no connection or a disconnected certificate manager the grid stays empty; load errors
       // are swallowed so construction never throws.
-      var proxy = ServerConnection.Instance?.CertificateManager;
+      var proxy = hdstatcf.hdstatag?.hdstataj;
 
-      if (proxy == null || !proxy.IsConnected())
+      if (proxy == null || !((hdstatn)proxy).hdstatd())
         return;
 
       try
@@ -60,9 +60,9 @@ namespace hdStat.Build.Package
     {
       try
       {
-        var proxy = ServerConnection.Instance?.CertificateManager;
+        var proxy = hdstatcf.hdstatag?.hdstataj;
 
-        if (proxy == null || !proxy.IsConnected())
+        if (proxy == null || !((hdstatn)proxy).hdstatd())
           return;
 
         // Re-enables the grid that Disable turned off, but only once a connected proxy is present.
@@ -91,7 +91,7 @@ namespace hdStat.Build.Package
     /// <summary>
     /// Unlike the other lookups this one does not null-check the connection instance.
     /// </summary>
-    public ICertificateManagerProxy CertificateManagerProxy => ServerConnection.Instance.CertificateManager;
+    public ICertificateManagerProxy CertificateManagerProxy => hdstatcf.hdstatag.hdstataj;
 
     public bool IsReadOnly => false;
 
@@ -133,13 +133,13 @@ namespace hdStat.Build.Package
     public IEnumerable<ICertifiable> GetCertifiableChildItems()
     {
       var result = new List<ICertifiable>();
-      var proxy = ServerConnection.Instance?.CertificateManager;
+      var proxy = hdstatcf.hdstatag?.hdstataj;
 
-      if (proxy == null || !proxy.IsConnected())
+      if (proxy == null || !((hdstatn)proxy).hdstatd())
         yield break;
 
       // A null certificate dictionary yields no items rather than failing.
-      var dict = proxy.GetCertificates();
+      var dict = proxy.hdstatad();
 
       if (dict == null)
         yield break;

@@ -7,6 +7,7 @@ using System.Diagnostics.CodeAnalysis;
 using qualelia.Logging;
 using qualelia.HD.Common;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+using HdApiClientInfo = qualelia.HD.Common.Status.HdApiClientInfo;
 
 namespace qualelia.HD.Client
 {
@@ -27,9 +28,9 @@ namespace qualelia.HD.Client
 			m_address = "";
 			m_timer.Start();
 		}
-		private HdConfigClient m_client
+		private hdstatby m_client
 		{
-			get { return GlobalSettings.Instance.ConfigClient; }
+			get { return hdstatcf.hdstatag.hdstataj; }
 		}
 
 		private void LoadClients()
@@ -39,7 +40,7 @@ namespace qualelia.HD.Client
 			m_clients.Clear();
 			try
 			{
-				m_clients.AddRange(m_client.GetAPICallHistory(m_address));
+				m_clients.AddRange(m_client.hdstatp(m_address));
 			}
 			catch (Exception e)
 			{

@@ -354,7 +354,7 @@ namespace qualelia.HD.Status
         {
             get
             {
-                return AppCertificateManager.Instance;
+                return hdstatcf.hdstatag.hdstataj;
             }
         }
 
@@ -410,7 +410,7 @@ namespace qualelia.HD.Status
 
         public void ManageCertificates()
         {
-            using (var form = new AppCertManagementForm(new AppCertificateManager()))
+            using (var form = new hdstatct(new hdStat.Build.Package.hdstatbv()))
             {
                 form.ShowDialog();
             }

@@ -14,6 +14,7 @@ namespace qualelia.HD.Status
     public partial class hdstatbi : Form
     {
         private readonly HdStoreInfo _store;
+        private readonly hdstatm afm;
         private readonly List<Item> items;
 
         private IContainer components;

@@ -32,14 +32,14 @@ namespace qualelia.HD.Status
             ThreadPool.QueueUserWorkItem(ControlService);
             // The handler is removed again in OnClosing so that a closed form is not kept alive or
             // called.
-            hdstatcf.hdstatag.hdstatai.hdstate += OnServiceState;
+            hdstatcf.hdstatag.hdstatai.StatusMessageEvent += OnServiceState;
         }
 
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             base.OnClosing(e);
             timer1.Stop();
-            hdstatcf.hdstatag.hdstatai.hdstate -= OnServiceState;
+            hdstatcf.hdstatag.hdstatai.StatusMessageEvent -= OnServiceState;
         }
 
         private void OnServiceState(string state)

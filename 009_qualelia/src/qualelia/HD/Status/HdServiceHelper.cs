@@ -97,7 +97,8 @@ using System.Xml;
 
         public static void CreateBindingAndAddress(string hdserver, string name, HdServiceConstants constants, bool testpipe, out EndpointAddress address, out Binding binding)
         {
-            if (testpipe && IsLocalHost(hdserver))
+            // Mono's named pipes have no duplex session channel: there the net.tcp branch serves localhost too.
+            if (testpipe && IsLocalHost(hdserver) && Type.GetType("Mono.Runtime") == null)
             {
                 var netNamedPipeBinding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
 
@@ -128,8 +129,8 @@ using System.Xml;
 
                 // same settings as NetTcpBinding default settings;
                 netTcpBinding.TransferMode = TransferMode.Buffered;
-                netTcpBinding.ReliableSession.Ordered = true;
-                netTcpBinding.ReliableSession.InactivityTimeout = constants.InactivityTimeout;
+                netTcpBinding.ReliableSession?.Ordered = true; // null on Mono
+                netTcpBinding.ReliableSession?.InactivityTimeout = constants.InactivityTimeout;
                 netTcpBinding.OpenTimeout = constants.OpenTimeout;
                 netTcpBinding.CloseTimeout = constants.CloseTimeout;
                 netTcpBinding.SendTimeout = constants.SendTimeout;

@@ -14,6 +14,7 @@ namespace qualelia.HD.Status
 	partial class hdstatbq : Form
 	{
 		private IContainer components;
+		private hdstatm aho;
 		private GroupBox gbGeneral;
 		private Label label1;
 		private Label label3;

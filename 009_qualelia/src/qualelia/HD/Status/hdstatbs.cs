@@ -8,6 +8,7 @@ namespace qualelia.HD.Status
 	partial class hdstatbs : Form
 	{
 		private readonly qualelia.HD.Common.HdSupportOptions options;
+		private readonly hdstatm ahx;
 		private string result;
 		private bool succeeded, aborted;
 		private readonly System.ComponentModel.IContainer components;
@@ -34,8 +35,8 @@ namespace qualelia.HD.Status
 			base.OnLoad(e);
 
 			try {
-				ahx.hdstatu += OnProgress;
-				ahx.hdstatv += OnFinished;
+				ahx.ReportProgressEvent += OnProgress;
+				ahx.CompletedEvent += OnFinished;
 				((hdstatn)ahx).hdstata += OnConnectionChanged;
 				ahx.hdstatbi(options);
 			}
@@ -51,8 +52,8 @@ namespace qualelia.HD.Status
 		{
 			base.OnClosing(e);
 
-			ahx.hdstatu -= OnProgress;
-			ahx.hdstatv -= OnFinished;
+			ahx.ReportProgressEvent -= OnProgress;
+			ahx.CompletedEvent -= OnFinished;
 			((hdstatn)ahx).hdstata -= OnConnectionChanged;
 		}
 

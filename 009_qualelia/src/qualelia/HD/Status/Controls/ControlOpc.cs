@@ -16,12 +16,12 @@ using DevExpress.XtraTreeList.Nodes;
 using TabControl = Crownwood.DotNetMagic.Controls.TabControl;
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 
-namespace qualelia.HD.Status.Controls
+namespace qualelia.HD.Status
 {
     /// <summary>
     /// Control to manage the panel that displays the status of the OPC UA server.
     /// </summary>
-    public class ControlOpc : UserControl, IControlPosition
+    public class hdstatcq : UserControl, hdcfcm
     {
         /// <summary>
         /// Maps each tab page to its help-page key. HelpPage returns null for a page that is not in
@@ -134,7 +134,7 @@ namespace qualelia.HD.Status.Controls
         /// Builds the designer controls and binds the grids to the shared static lists. It hooks
         /// the client-config event and publishes the initial help page.
         /// </summary>
-        public ControlOpc()
+        public hdstatcq()
         {
             InitializeComponent();
 
@@ -151,16 +151,6 @@ namespace qualelia.HD.Status.Controls
             // This runs before m_pagesVersionCheckList is assigned. Any help lookup it triggers
             // therefore goes through the null guard in HelpPage.
             tabControl1.SelectedIndex = 0;
-
-            //set image list for treelist (default icon when no icon on the node)
-            treeAddressSpace.StateImageList = OpcCtrl.ObjectToSysImageList;
-
-            // The plugin root may not exist yet, for example in the designer. In that case no
-            // config-change refresh is wired up.
-            if (Status.m_pluginRoot != null)
-            {
-                Status.m_pluginRoot.OnOpcUAClientConfigChanged += OnOpcClientConfigChanged;
-            }
 
             picRequestLogWarning.Image = picTagsWarning.Image = Icons.Gui.Standard.Images.Warning(16);
             picRequestLogWarning.SizeMode = picTagsWarning.SizeMode = PictureBoxSizeMode.CenterImage;
@@ -199,9 +189,9 @@ namespace qualelia.HD.Status.Controls
             viewRequestLog.EndDataUpdate();
             gridRequestLog.Refresh();
 
-            OnGetState();
-            OnGetComponents();
-            OnGetLogs();
+            hdstatb();
+            hdstatd();
+            hdstatc();
         }
 
         protected override void Dispose(bool disposing)
@@ -217,13 +207,13 @@ namespace qualelia.HD.Status.Controls
 
         #region --- help page ---
 
-        public event EventHandler<HelpPageEventArgs> HelpPageChanged;
+        public event EventHandler<hdcfcl> hdcfac;
 
         /// <summary>
         /// Help key for the selected tab. It is null before the map exists or when the tab is not
         /// in the map.
         /// </summary>
-        public string HelpPage
+        public string hdcfab
         {
             get
             {
@@ -240,21 +230,21 @@ namespace qualelia.HD.Status.Controls
 
         private void TopLeftCtrlPageOpenHelp()
         {
-            HelpPageChanged?.Invoke(this, new HelpPageEventArgs(HelpPage));
+            hdcfac?.Invoke(this, new hdcfcl(hdcfab));
         }
 
         #endregion
 
         #region --- client stuff ---
 
-        private static OpcClient Client => Status.m_pluginRoot.OpcClient;
+        private static hdstatby Client => hdstatcf.hdstatag.hdstataj;
 
         /// <summary>
         /// Marks a state refresh as pending. A worker starts only if the panel is visible.
         /// Otherwise the pending flag is kept until OnSelectedTabChanged sees the panel become
         /// visible.
         /// </summary>
-        public void OnGetState()
+        public void hdstatb()
         {
             m_getStateEvent.Set();
 
@@ -264,7 +254,7 @@ namespace qualelia.HD.Status.Controls
             Task.Run(OnGetStateWorker);
         }
 
-        public void OnGetComponents()
+        public void hdstatd()
         {
             m_getSessionsAndSubscriptionsEvent.Set();
 
@@ -273,7 +263,7 @@ namespace qualelia.HD.Status.Controls
             Task.Run(OnGetComponentsWorker);
         }
 
-        public void OnGetLogs()
+        public void hdstatc()
         {
             m_getLogsEvent.Set();
 
@@ -282,7 +272,7 @@ namespace qualelia.HD.Status.Controls
             Task.Run(OnGetLogsWorker);
         }
 
-        public void OnGetAddressSpace()
+        public void hdstate()
         {
             m_getAddressSpace.Set();
 
@@ -296,34 +286,34 @@ namespace qualelia.HD.Status.Controls
         /// visibility. Requests made before m_visible is set stay pending, and OnSelectedTabChanged
         /// replays them.
         /// </summary>
-        public void OnPageEnter(TabPage p)
+        public void hdstatf(TabPage p)
         {
             if (InvokeRequired)
             {
-                Invoke(new MethodInvoker(() => OnPageEnter(p)));
+                Invoke(new MethodInvoker(() => hdstatf(p)));
                 return;
             }
             Enabled = true;
 
-            OnGetState();
-            OnGetComponents();
-            OnGetAddressSpace();
-            OnGetLogs();
+            hdstatb();
+            hdstatd();
+            hdstate();
+            hdstatc();
 
             // Must come after the four requests. This is where m_visible is set and the pending
             // flags are turned into running workers.
-            OnSelectedTabChanged(p);
+            hdstatq(p);
         }
 
         /// <summary>
         /// Hides and resets the panel when its page is left. It uses BeginInvoke, so a background
         /// caller does not block on the UI thread.
         /// </summary>
-        public void OnPageLeave()
+        public void hdstatg()
         {
             if (InvokeRequired)
             {
-                BeginInvoke(new Action(OnPageLeave));
+                BeginInvoke(new Action(hdstatg));
                 return;
             }
 
@@ -362,7 +352,7 @@ namespace qualelia.HD.Status.Controls
             try
             {
                 //get server state
-                var newState = Client.GetServerGeneralInfo(Status.m_pluginRoot.SelectedServerId);
+                var newState = Client.hdstatr(hdstatcf.hdstatag.hdstatak);
                 if (newState == null) return;
 
                 var task = new MethodInvoker(() =>
@@ -382,7 +372,7 @@ namespace qualelia.HD.Status.Controls
                     gridSubscriptions.DataSource = m_subscriptions;
                     colApplicationUri.BestFit();
 
-                    if (newState.Status != OpcServerState.Inactive)
+                    if (newState.Status != OpcServerState.Running)
                     {
                         btnCopyEndpoint.Enabled = false;
                         btnViewEndpoints.Enabled = false;
@@ -391,7 +381,7 @@ namespace qualelia.HD.Status.Controls
 
                     switch (newState.Status)
                     {
-                        case OpcServerState.Inactive:
+                        case OpcServerState.Running:
 
                             #region -- connected --
 
@@ -414,8 +404,8 @@ namespace qualelia.HD.Status.Controls
 
                             #endregion
 
-                        case OpcServerState.Connecting:
-                        case OpcServerState.Connected:
+                        case OpcServerState.Starting:
+                        case OpcServerState.Stopping:
 
                             #region -- connecting --
 
@@ -424,7 +414,7 @@ namespace qualelia.HD.Status.Controls
                             break;
                             #endregion
 
-                        case OpcServerState.Error:
+                        case OpcServerState.OpcModuleFailure:
 
                             #region -- error --
                             lbStatus.BackColor = Color.Red;
@@ -485,7 +475,7 @@ namespace qualelia.HD.Status.Controls
                     var lastServerLogStamp = m_serverLog.Any() ? m_serverLog.Last().Stamp.Ticks : 0;
                     var lastRequestLogStamp = m_requestLog.Any() ? m_requestLog.Last().Stamp.Ticks : 0;
                     //get log
-                    var opcLog = Client.GetOpcClientLog(Status.m_pluginRoot.SelectedServerId, lastServerLogStamp, lastRequestLogStamp);
+                    var opcLog = Client.hdstats(hdstatcf.hdstatag.hdstatak, lastServerLogStamp, lastRequestLogStamp);
                     if (opcLog == null) return;
 
                     if (opcLog.ServerLog != null && opcLog.ServerLog.Any())
@@ -579,8 +569,9 @@ namespace qualelia.HD.Status.Controls
 
             try
             {
-                var sessions = Client.GetOpcSessions(Status.m_pluginRoot.SelectedServerId);
-                var subscriptions = Client.GetOpcSubscriptions(Status.m_pluginRoot.SelectedServerId);
+                // the two storage folders: main and mounted
+                var sessions = Client.hdstatt(hdstatcf.hdstatag.hdstatak);
+                var subscriptions = Client.hdstatu(hdstatcf.hdstatag.hdstatak);
                 
                 //nothing obtained, so nothing to show, let screen be as is
                 if (sessions == null && subscriptions == null) return;
@@ -659,8 +650,8 @@ namespace qualelia.HD.Status.Controls
 
             try
             {
-                //get the tags
-                var tags = Client.GetNodesFromServer();
+                //get the tags (the properties folder)
+                var tags = Client.hdstatv();
                 //nothing obtained, so nothing to show in the addressspace
                 if (tags == null) return;
 
@@ -704,17 +695,17 @@ namespace qualelia.HD.Status.Controls
         /// Called with the page that is now selected. When it is this control's parent page, the
         /// panel is marked visible and each pending request is replayed.
         /// </summary>
-        internal void OnSelectedTabChanged(TabPage a)
+        internal void hdstatq(TabPage a)
         {
             if (a == Parent)
             {
                 m_visible.Set();
                 // WaitOne(0) consumes the pending flag. OnGetX then sets it again before starting
                 // its worker, so the worker still finds it set.
-                if (m_getStateEvent.WaitOne(0)) OnGetState();
-                if (m_getLogsEvent.WaitOne(0)) OnGetLogs();
-                if (m_getSessionsAndSubscriptionsEvent.WaitOne(0)) OnGetComponents();
-                if (m_getAddressSpace.WaitOne(0)) OnGetAddressSpace();
+                if (m_getStateEvent.WaitOne(0)) hdstatb();
+                if (m_getLogsEvent.WaitOne(0)) hdstatc();
+                if (m_getSessionsAndSubscriptionsEvent.WaitOne(0)) hdstatd();
+                if (m_getAddressSpace.WaitOne(0)) hdstate();
             }
             else
             {
@@ -734,27 +725,28 @@ namespace qualelia.HD.Status.Controls
         {
             // Returns without opening the dialog when the user lacks config rights, or when the
             // config or property lists cannot be fetched.
-            if (!Status.m_pluginRoot.CheckUserControl(this, PdaClientUser.ServerFlags.Config, out var rights))
+            if (!hdstatcf.hdstatag.hdstatab(this, PdaClientUser.ServerFlags.Config, out var rights))
             {
                 return;
             }
 
-            var opcServer = Client.GetOpcServerConfig(Status.m_pluginRoot.SelectedServerId);
+            var opcServer = Client.hdstatx(hdstatcf.hdstatag.hdstatak);
             if (opcServer == null)
             {
                 return;
             }
 
-            var allOpcServerProperties = Client.GetOpcServerProperties();
+            var allOpcServerProperties = Client.hdstaty();
             if (allOpcServerProperties == null)
             {
                 return;
             }
 
             // Disposed as soon as the modal dialog closes.
-            using (var opcForm = new FormOpcUa(opcServer, allOpcServerProperties, Client, rights))
+            using (var opcForm = new hdstatcu(opcServer, allOpcServerProperties, Client, rights))
             {
-                opcForm.ShowDialog();
+                if (opcForm.ShowDialog() == DialogResult.OK)
+                    OnOpcClientConfigChanged();
             }
         }
 
@@ -778,16 +770,14 @@ namespace qualelia.HD.Status.Controls
             Image img = null;
             switch (status)
             {
-                case OpcRequestLogMessage.OpcRequestStatusCode.NotAllowed:
-                    img = Icons.Gui.All.Images.CircleCrossFilledRed(16);
-                    break;
-                case OpcRequestLogMessage.OpcRequestStatusCode.Busy:
+                case OpcRequestLogMessage.OpcRequestStatusCode.GoodCallAgain:
                     img = Icons.Gui.All.Images.PauseRegular(16);
                     break;
-                case OpcRequestLogMessage.OpcRequestStatusCode.Error:
+                case OpcRequestLogMessage.OpcRequestStatusCode.Failed:
                     img = Icons.Gui.All.Images.CrossRed(16);
                     break;
-                case OpcRequestLogMessage.OpcRequestStatusCode.Ok:
+                case OpcRequestLogMessage.OpcRequestStatusCode.Good:
+                case OpcRequestLogMessage.OpcRequestStatusCode.GoodNoData:
                     img = Icons.Gui.All.Images.CheckmarkGreen(16);
                     break;
             }
@@ -816,7 +806,7 @@ namespace qualelia.HD.Status.Controls
             Image img = null;
             switch (status)
             {
-                case OpcServerLogMessage.ServerStatusCode.Critical:
+                case OpcServerLogMessage.ServerStatusCode.Failed:
                     img = Icons.Gui.Standard.Images.Error(16);
                     break;
                 case OpcServerLogMessage.ServerStatusCode.Warning:
@@ -960,7 +950,7 @@ namespace qualelia.HD.Status.Controls
         private void EndpointButtonClick(object sender, EventArgs e)
         {
             // Shows every endpoint URL from the last state refresh in a modal list.
-            using (var epf = new FormViewEndpoints(m_allEndPoints))
+            using (var epf = new EndpointsViewer(m_allEndPoints))
             {
                 epf.ShowDialog();
             }
@@ -980,7 +970,7 @@ namespace qualelia.HD.Status.Controls
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlOpc));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatcq));
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.btnConfig = new System.Windows.Forms.ToolStripButton();

@@ -19,8 +19,8 @@ namespace qualelia.HD.Status.Forms
     {
         #region Fields
 
-        private static readonly int[] ImageIndices = Resources.LogicalTypeImageIndices;
-        private static readonly ImageList ImageList = Resources.LogicalTypes;
+        private static readonly int[] ImageIndices = StatusImages.ImageIndices;
+        private static readonly ImageList ImageList = StatusImages.Images;
         private static readonly System.Collections.Generic.IComparer<HdSegmentFileInfo.SignalInfo> Comparer = new PdaSignalComparer();
 
         private readonly HdSegmentFileInfo fileInfo;

@@ -143,6 +143,12 @@ namespace qualelia.HD.Status.Properties {
             }
         }
         
+        internal static string All {
+            get {
+                return ResourceManager.GetString("All", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Allow.
         /// </summary>
@@ -1563,12 +1569,1680 @@ namespace qualelia.HD.Status.Properties {
             }
         }
         
+        internal static string hdstataa {
+            get {
+                return ResourceManager.GetString("hdstataa", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatab {
+            get {
+                return ResourceManager.GetString("hdstatab", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatac {
+            get {
+                return ResourceManager.GetString("hdstatac", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatad {
+            get {
+                return ResourceManager.GetString("hdstatad", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatae {
+            get {
+                return ResourceManager.GetString("hdstatae", resourceCulture);
+            }
+        }
+        
+        internal static string hdstataf {
+            get {
+                return ResourceManager.GetString("hdstataf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatag {
+            get {
+                return ResourceManager.GetString("hdstatag", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatah {
+            get {
+                return ResourceManager.GetString("hdstatah", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatai {
+            get {
+                return ResourceManager.GetString("hdstatai", resourceCulture);
+            }
+        }
+        
+        internal static string hdstataj {
+            get {
+                return ResourceManager.GetString("hdstataj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatak {
+            get {
+                return ResourceManager.GetString("hdstatak", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatam {
+            get {
+                return ResourceManager.GetString("hdstatam", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatan {
+            get {
+                return ResourceManager.GetString("hdstatan", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatao {
+            get {
+                return ResourceManager.GetString("hdstatao", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatap {
+            get {
+                return ResourceManager.GetString("hdstatap", resourceCulture);
+            }
+        }
+        
+        internal static string hdstataq {
+            get {
+                return ResourceManager.GetString("hdstataq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatar {
+            get {
+                return ResourceManager.GetString("hdstatar", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatas {
+            get {
+                return ResourceManager.GetString("hdstatas", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatat {
+            get {
+                return ResourceManager.GetString("hdstatat", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatau {
+            get {
+                return ResourceManager.GetString("hdstatau", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatav {
+            get {
+                return ResourceManager.GetString("hdstatav", resourceCulture);
+            }
+        }
+        
+        internal static string hdstataw {
+            get {
+                return ResourceManager.GetString("hdstataw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatax {
+            get {
+                return ResourceManager.GetString("hdstatax", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatay {
+            get {
+                return ResourceManager.GetString("hdstatay", resourceCulture);
+            }
+        }
+        
+        internal static string hdstataz {
+            get {
+                return ResourceManager.GetString("hdstataz", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatba {
+            get {
+                return ResourceManager.GetString("hdstatba", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbb {
+            get {
+                return ResourceManager.GetString("hdstatbb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbc {
+            get {
+                return ResourceManager.GetString("hdstatbc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbd {
+            get {
+                return ResourceManager.GetString("hdstatbd", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbe {
+            get {
+                return ResourceManager.GetString("hdstatbe", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbf {
+            get {
+                return ResourceManager.GetString("hdstatbf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbj {
+            get {
+                return ResourceManager.GetString("hdstatbj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbk {
+            get {
+                return ResourceManager.GetString("hdstatbk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbki {
+            get {
+                return ResourceManager.GetString("hdstatbki", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbkj {
+            get {
+                return ResourceManager.GetString("hdstatbkj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbkk {
+            get {
+                return ResourceManager.GetString("hdstatbkk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbl {
+            get {
+                return ResourceManager.GetString("hdstatbl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbm {
+            get {
+                return ResourceManager.GetString("hdstatbm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbn {
+            get {
+                return ResourceManager.GetString("hdstatbn", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbnb {
+            get {
+                return ResourceManager.GetString("hdstatbnb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbnc {
+            get {
+                return ResourceManager.GetString("hdstatbnc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbnd {
+            get {
+                return ResourceManager.GetString("hdstatbnd", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbo {
+            get {
+                return ResourceManager.GetString("hdstatbo", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbp {
+            get {
+                return ResourceManager.GetString("hdstatbp", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbq {
+            get {
+                return ResourceManager.GetString("hdstatbq", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatbqd {
+            get {
+                object obj = ResourceManager.GetObject("hdstatbqd", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string hdstatbr {
+            get {
+                return ResourceManager.GetString("hdstatbr", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbt {
+            get {
+                return ResourceManager.GetString("hdstatbt", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbu {
+            get {
+                return ResourceManager.GetString("hdstatbu", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbv {
+            get {
+                return ResourceManager.GetString("hdstatbv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbw {
+            get {
+                return ResourceManager.GetString("hdstatbw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbx {
+            get {
+                return ResourceManager.GetString("hdstatbx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatby {
+            get {
+                return ResourceManager.GetString("hdstatby", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatbz {
+            get {
+                return ResourceManager.GetString("hdstatbz", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatca {
+            get {
+                return ResourceManager.GetString("hdstatca", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcg {
+            get {
+                return ResourceManager.GetString("hdstatcg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatco {
+            get {
+                return ResourceManager.GetString("hdstatco", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcp {
+            get {
+                return ResourceManager.GetString("hdstatcp", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcq {
+            get {
+                return ResourceManager.GetString("hdstatcq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcs {
+            get {
+                return ResourceManager.GetString("hdstatcs", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatct {
+            get {
+                return ResourceManager.GetString("hdstatct", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcu {
+            get {
+                return ResourceManager.GetString("hdstatcu", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcv {
+            get {
+                return ResourceManager.GetString("hdstatcv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcw {
+            get {
+                return ResourceManager.GetString("hdstatcw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcx {
+            get {
+                return ResourceManager.GetString("hdstatcx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcy {
+            get {
+                return ResourceManager.GetString("hdstatcy", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatcz {
+            get {
+                return ResourceManager.GetString("hdstatcz", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatda {
+            get {
+                return ResourceManager.GetString("hdstatda", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdb {
+            get {
+                return ResourceManager.GetString("hdstatdb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdc {
+            get {
+                return ResourceManager.GetString("hdstatdc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdf {
+            get {
+                return ResourceManager.GetString("hdstatdf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdg {
+            get {
+                return ResourceManager.GetString("hdstatdg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdh {
+            get {
+                return ResourceManager.GetString("hdstatdh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdi {
+            get {
+                return ResourceManager.GetString("hdstatdi", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdj {
+            get {
+                return ResourceManager.GetString("hdstatdj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdk {
+            get {
+                return ResourceManager.GetString("hdstatdk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdl {
+            get {
+                return ResourceManager.GetString("hdstatdl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdm {
+            get {
+                return ResourceManager.GetString("hdstatdm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdn {
+            get {
+                return ResourceManager.GetString("hdstatdn", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdq {
+            get {
+                return ResourceManager.GetString("hdstatdq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdr {
+            get {
+                return ResourceManager.GetString("hdstatdr", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdt {
+            get {
+                return ResourceManager.GetString("hdstatdt", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdu {
+            get {
+                return ResourceManager.GetString("hdstatdu", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdv {
+            get {
+                return ResourceManager.GetString("hdstatdv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdw {
+            get {
+                return ResourceManager.GetString("hdstatdw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdx {
+            get {
+                return ResourceManager.GetString("hdstatdx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatdy {
+            get {
+                return ResourceManager.GetString("hdstatdy", resourceCulture);
+            }
+        }
+        
+        internal static string hdstate {
+            get {
+                return ResourceManager.GetString("hdstate", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatea {
+            get {
+                return ResourceManager.GetString("hdstatea", resourceCulture);
+            }
+        }
+        
+        internal static string hdstateb {
+            get {
+                return ResourceManager.GetString("hdstateb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatec {
+            get {
+                return ResourceManager.GetString("hdstatec", resourceCulture);
+            }
+        }
+        
+        internal static string hdstated {
+            get {
+                return ResourceManager.GetString("hdstated", resourceCulture);
+            }
+        }
+        
+        internal static string hdstateg {
+            get {
+                return ResourceManager.GetString("hdstateg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstateh {
+            get {
+                return ResourceManager.GetString("hdstateh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatej {
+            get {
+                return ResourceManager.GetString("hdstatej", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatek {
+            get {
+                return ResourceManager.GetString("hdstatek", resourceCulture);
+            }
+        }
+        
+        internal static string hdstateq {
+            get {
+                return ResourceManager.GetString("hdstateq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatex {
+            get {
+                return ResourceManager.GetString("hdstatex", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatf {
+            get {
+                return ResourceManager.GetString("hdstatf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfd {
+            get {
+                return ResourceManager.GetString("hdstatfd", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfe {
+            get {
+                return ResourceManager.GetString("hdstatfe", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfh {
+            get {
+                return ResourceManager.GetString("hdstatfh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfi {
+            get {
+                return ResourceManager.GetString("hdstatfi", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfo {
+            get {
+                return ResourceManager.GetString("hdstatfo", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfq {
+            get {
+                return ResourceManager.GetString("hdstatfq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfr {
+            get {
+                return ResourceManager.GetString("hdstatfr", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatfs {
+            get {
+                return ResourceManager.GetString("hdstatfs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatft {
+            get {
+                object obj = ResourceManager.GetObject("hdstatft", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatfu {
+            get {
+                object obj = ResourceManager.GetObject("hdstatfu", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatfv {
+            get {
+                object obj = ResourceManager.GetObject("hdstatfv", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatfw {
+            get {
+                object obj = ResourceManager.GetObject("hdstatfw", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatfx {
+            get {
+                object obj = ResourceManager.GetObject("hdstatfx", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatfy {
+            get {
+                object obj = ResourceManager.GetObject("hdstatfy", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatfz {
+            get {
+                object obj = ResourceManager.GetObject("hdstatfz", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string hdstatg {
+            get {
+                return ResourceManager.GetString("hdstatg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap hdstatgb {
+            get {
+                object obj = ResourceManager.GetObject("hdstatgb", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string hdstatgc {
+            get {
+                return ResourceManager.GetString("hdstatgc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgd {
+            get {
+                return ResourceManager.GetString("hdstatgd", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatge {
+            get {
+                return ResourceManager.GetString("hdstatge", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgf {
+            get {
+                return ResourceManager.GetString("hdstatgf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgg {
+            get {
+                return ResourceManager.GetString("hdstatgg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgh {
+            get {
+                return ResourceManager.GetString("hdstatgh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgi {
+            get {
+                return ResourceManager.GetString("hdstatgi", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgj {
+            get {
+                return ResourceManager.GetString("hdstatgj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgk {
+            get {
+                return ResourceManager.GetString("hdstatgk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgl {
+            get {
+                return ResourceManager.GetString("hdstatgl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgm {
+            get {
+                return ResourceManager.GetString("hdstatgm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgn {
+            get {
+                return ResourceManager.GetString("hdstatgn", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgo {
+            get {
+                return ResourceManager.GetString("hdstatgo", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgp {
+            get {
+                return ResourceManager.GetString("hdstatgp", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgu {
+            get {
+                return ResourceManager.GetString("hdstatgu", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatgx {
+            get {
+                return ResourceManager.GetString("hdstatgx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstath {
+            get {
+                return ResourceManager.GetString("hdstath", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathb {
+            get {
+                return ResourceManager.GetString("hdstathb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathc {
+            get {
+                return ResourceManager.GetString("hdstathc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathd {
+            get {
+                return ResourceManager.GetString("hdstathd", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathe {
+            get {
+                return ResourceManager.GetString("hdstathe", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathf {
+            get {
+                return ResourceManager.GetString("hdstathf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathg {
+            get {
+                return ResourceManager.GetString("hdstathg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathh {
+            get {
+                return ResourceManager.GetString("hdstathh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathj {
+            get {
+                return ResourceManager.GetString("hdstathj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathk {
+            get {
+                return ResourceManager.GetString("hdstathk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathl {
+            get {
+                return ResourceManager.GetString("hdstathl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathm {
+            get {
+                return ResourceManager.GetString("hdstathm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathn {
+            get {
+                return ResourceManager.GetString("hdstathn", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathq {
+            get {
+                return ResourceManager.GetString("hdstathq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathr {
+            get {
+                return ResourceManager.GetString("hdstathr", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathu {
+            get {
+                return ResourceManager.GetString("hdstathu", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathv {
+            get {
+                return ResourceManager.GetString("hdstathv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathw {
+            get {
+                return ResourceManager.GetString("hdstathw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathx {
+            get {
+                return ResourceManager.GetString("hdstathx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstathy {
+            get {
+                return ResourceManager.GetString("hdstathy", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatia {
+            get {
+                return ResourceManager.GetString("hdstatia", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatib {
+            get {
+                return ResourceManager.GetString("hdstatib", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatic {
+            get {
+                return ResourceManager.GetString("hdstatic", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatid {
+            get {
+                return ResourceManager.GetString("hdstatid", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatie {
+            get {
+                return ResourceManager.GetString("hdstatie", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatig {
+            get {
+                return ResourceManager.GetString("hdstatig", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatih {
+            get {
+                return ResourceManager.GetString("hdstatih", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatii {
+            get {
+                return ResourceManager.GetString("hdstatii", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatij {
+            get {
+                return ResourceManager.GetString("hdstatij", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatik {
+            get {
+                return ResourceManager.GetString("hdstatik", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatim {
+            get {
+                return ResourceManager.GetString("hdstatim", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatio {
+            get {
+                return ResourceManager.GetString("hdstatio", resourceCulture);
+            }
+        }
+        
+        internal static string hdstativ {
+            get {
+                return ResourceManager.GetString("hdstativ", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjc {
+            get {
+                return ResourceManager.GetString("hdstatjc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatje {
+            get {
+                return ResourceManager.GetString("hdstatje", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjf {
+            get {
+                return ResourceManager.GetString("hdstatjf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjg {
+            get {
+                return ResourceManager.GetString("hdstatjg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjh {
+            get {
+                return ResourceManager.GetString("hdstatjh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatji {
+            get {
+                return ResourceManager.GetString("hdstatji", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjj {
+            get {
+                return ResourceManager.GetString("hdstatjj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjk {
+            get {
+                return ResourceManager.GetString("hdstatjk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjl {
+            get {
+                return ResourceManager.GetString("hdstatjl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjm {
+            get {
+                return ResourceManager.GetString("hdstatjm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjn {
+            get {
+                return ResourceManager.GetString("hdstatjn", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjo {
+            get {
+                return ResourceManager.GetString("hdstatjo", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjp {
+            get {
+                return ResourceManager.GetString("hdstatjp", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjq {
+            get {
+                return ResourceManager.GetString("hdstatjq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjr {
+            get {
+                return ResourceManager.GetString("hdstatjr", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjs {
+            get {
+                return ResourceManager.GetString("hdstatjs", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjt {
+            get {
+                return ResourceManager.GetString("hdstatjt", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjv {
+            get {
+                return ResourceManager.GetString("hdstatjv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjw {
+            get {
+                return ResourceManager.GetString("hdstatjw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjx {
+            get {
+                return ResourceManager.GetString("hdstatjx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjz {
+            get {
+                return ResourceManager.GetString("hdstatjz", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatk {
+            get {
+                return ResourceManager.GetString("hdstatk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatka {
+            get {
+                return ResourceManager.GetString("hdstatka", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkb {
+            get {
+                return ResourceManager.GetString("hdstatkb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkc {
+            get {
+                return ResourceManager.GetString("hdstatkc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkd {
+            get {
+                return ResourceManager.GetString("hdstatkd", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkg {
+            get {
+                return ResourceManager.GetString("hdstatkg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkh {
+            get {
+                return ResourceManager.GetString("hdstatkh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatki {
+            get {
+                return ResourceManager.GetString("hdstatki", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkl {
+            get {
+                return ResourceManager.GetString("hdstatkl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkm {
+            get {
+                return ResourceManager.GetString("hdstatkm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkn {
+            get {
+                return ResourceManager.GetString("hdstatkn", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatko {
+            get {
+                return ResourceManager.GetString("hdstatko", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkp {
+            get {
+                return ResourceManager.GetString("hdstatkp", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkq {
+            get {
+                return ResourceManager.GetString("hdstatkq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkr {
+            get {
+                return ResourceManager.GetString("hdstatkr", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatks {
+            get {
+                return ResourceManager.GetString("hdstatks", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkt {
+            get {
+                return ResourceManager.GetString("hdstatkt", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatku {
+            get {
+                return ResourceManager.GetString("hdstatku", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkv {
+            get {
+                return ResourceManager.GetString("hdstatkv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkw {
+            get {
+                return ResourceManager.GetString("hdstatkw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkx {
+            get {
+                return ResourceManager.GetString("hdstatkx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatky {
+            get {
+                return ResourceManager.GetString("hdstatky", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatkz {
+            get {
+                return ResourceManager.GetString("hdstatkz", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatl {
+            get {
+                return ResourceManager.GetString("hdstatl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatla {
+            get {
+                return ResourceManager.GetString("hdstatla", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlb {
+            get {
+                return ResourceManager.GetString("hdstatlb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlc {
+            get {
+                return ResourceManager.GetString("hdstatlc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatld {
+            get {
+                return ResourceManager.GetString("hdstatld", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatle {
+            get {
+                return ResourceManager.GetString("hdstatle", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlf {
+            get {
+                return ResourceManager.GetString("hdstatlf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlg {
+            get {
+                return ResourceManager.GetString("hdstatlg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlh {
+            get {
+                return ResourceManager.GetString("hdstatlh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatli {
+            get {
+                return ResourceManager.GetString("hdstatli", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlj {
+            get {
+                return ResourceManager.GetString("hdstatlj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlk {
+            get {
+                return ResourceManager.GetString("hdstatlk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatll {
+            get {
+                return ResourceManager.GetString("hdstatll", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlm {
+            get {
+                return ResourceManager.GetString("hdstatlm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlo {
+            get {
+                return ResourceManager.GetString("hdstatlo", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlp {
+            get {
+                return ResourceManager.GetString("hdstatlp", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlq {
+            get {
+                return ResourceManager.GetString("hdstatlq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlr {
+            get {
+                return ResourceManager.GetString("hdstatlr", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatls {
+            get {
+                return ResourceManager.GetString("hdstatls", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlu {
+            get {
+                return ResourceManager.GetString("hdstatlu", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlv {
+            get {
+                return ResourceManager.GetString("hdstatlv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlx {
+            get {
+                return ResourceManager.GetString("hdstatlx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatly {
+            get {
+                return ResourceManager.GetString("hdstatly", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatlz {
+            get {
+                return ResourceManager.GetString("hdstatlz", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatm {
+            get {
+                return ResourceManager.GetString("hdstatm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatma {
+            get {
+                return ResourceManager.GetString("hdstatma", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmb {
+            get {
+                return ResourceManager.GetString("hdstatmb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmf {
+            get {
+                return ResourceManager.GetString("hdstatmf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmg {
+            get {
+                return ResourceManager.GetString("hdstatmg", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmh {
+            get {
+                return ResourceManager.GetString("hdstatmh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmi {
+            get {
+                return ResourceManager.GetString("hdstatmi", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmj {
+            get {
+                return ResourceManager.GetString("hdstatmj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatml {
+            get {
+                return ResourceManager.GetString("hdstatml", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmq {
+            get {
+                return ResourceManager.GetString("hdstatmq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmx {
+            get {
+                return ResourceManager.GetString("hdstatmx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatmy {
+            get {
+                return ResourceManager.GetString("hdstatmy", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatn {
+            get {
+                return ResourceManager.GetString("hdstatn", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnb {
+            get {
+                return ResourceManager.GetString("hdstatnb", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnc {
+            get {
+                return ResourceManager.GetString("hdstatnc", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatne {
+            get {
+                return ResourceManager.GetString("hdstatne", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnf {
+            get {
+                return ResourceManager.GetString("hdstatnf", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatng {
+            get {
+                return ResourceManager.GetString("hdstatng", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnh {
+            get {
+                return ResourceManager.GetString("hdstatnh", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatni {
+            get {
+                return ResourceManager.GetString("hdstatni", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnj {
+            get {
+                return ResourceManager.GetString("hdstatnj", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnk {
+            get {
+                return ResourceManager.GetString("hdstatnk", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnl {
+            get {
+                return ResourceManager.GetString("hdstatnl", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatnm {
+            get {
+                return ResourceManager.GetString("hdstatnm", resourceCulture);
+            }
+        }
+        
+        internal static string hdstato {
+            get {
+                return ResourceManager.GetString("hdstato", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatp {
+            get {
+                return ResourceManager.GetString("hdstatp", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatq {
+            get {
+                return ResourceManager.GetString("hdstatq", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatr {
+            get {
+                return ResourceManager.GetString("hdstatr", resourceCulture);
+            }
+        }
+        
+        internal static string HDStatusConfig_EmailBodyMessage {
+            get {
+                return ResourceManager.GetString("HDStatusConfig_EmailBodyMessage", resourceCulture);
+            }
+        }
+        
+        internal static string HDStatusConfig_Trigger_NotificationCaption {
+            get {
+                return ResourceManager.GetString("HDStatusConfig_Trigger_NotificationCaption", resourceCulture);
+            }
+        }
+        
+        internal static string HDStatusConfig_Trigger_NotificationMessage {
+            get {
+                return ResourceManager.GetString("HDStatusConfig_Trigger_NotificationMessage", resourceCulture);
+            }
+        }
+        
+        internal static string HDStatusConfig_TriggerMessage {
+            get {
+                return ResourceManager.GetString("HDStatusConfig_TriggerMessage", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatv {
+            get {
+                return ResourceManager.GetString("hdstatv", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatw {
+            get {
+                return ResourceManager.GetString("hdstatw", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatx {
+            get {
+                return ResourceManager.GetString("hdstatx", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatz {
+            get {
+                return ResourceManager.GetString("hdstatz", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Help and Support.
         /// </summary>
         internal static string HelpAndSupport {
             get {
                 return ResourceManager.GetString("HelpAndSupport", resourceCulture);
+            }
+        }
+        
+        internal static string ID_DISABLE {
+            get {
+                return ResourceManager.GetString("ID_DISABLE", resourceCulture);
+            }
+        }
+        
+        internal static string ID_ERROR {
+            get {
+                return ResourceManager.GetString("ID_ERROR", resourceCulture);
+            }
+        }
+        
+        internal static string ID_ERROR_DATA_SERVER_CONN {
+            get {
+                return ResourceManager.GetString("ID_ERROR_DATA_SERVER_CONN", resourceCulture);
             }
         }
         
@@ -2032,6 +3706,12 @@ namespace qualelia.HD.Status.Properties {
             }
         }
         
+        internal static string nd {
+            get {
+                return ResourceManager.GetString("nd", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Server port setting was changed. To activate the new port, close and reopen hdStatus..
         /// </summary>
@@ -2101,6 +3781,12 @@ namespace qualelia.HD.Status.Properties {
         internal static string OK {
             get {
                 return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        internal static string ok {
+            get {
+                return ResourceManager.GetString("ok", resourceCulture);
             }
         }
         
@@ -2300,6 +3986,12 @@ namespace qualelia.HD.Status.Properties {
         internal static string ProjectSaveText {
             get {
                 return ResourceManager.GetString("ProjectSaveText", resourceCulture);
+            }
+        }
+        
+        internal static string rd {
+            get {
+                return ResourceManager.GetString("rd", resourceCulture);
             }
         }
         
@@ -3019,6 +4711,36 @@ namespace qualelia.HD.Status.Properties {
         internal static string SystemLanguage {
             get {
                 return ResourceManager.GetString("SystemLanguage", resourceCulture);
+            }
+        }
+        
+        internal static string szClient {
+            get {
+                return ResourceManager.GetString("szClient", resourceCulture);
+            }
+        }
+        
+        internal static string szPanel {
+            get {
+                return ResourceManager.GetString("szPanel", resourceCulture);
+            }
+        }
+        
+        internal static string szPrimaryMark {
+            get {
+                return ResourceManager.GetString("szPrimaryMark", resourceCulture);
+            }
+        }
+        
+        internal static string szSwitchToHDClient {
+            get {
+                return ResourceManager.GetString("szSwitchToHDClient", resourceCulture);
+            }
+        }
+        
+        internal static string th {
+            get {
+                return ResourceManager.GetString("th", resourceCulture);
             }
         }
         
