@@ -1,8 +1,10 @@
 using qualelia.Logging;
+using qualelia.SqlDialect.Commands;
 using qualelia.Utility;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using System.Threading.Tasks;
 
 namespace qualelia.HD.Common
 {
@@ -299,6 +301,57 @@ namespace qualelia.HD.Common
 
 		[OperationContract()]
 		void GetDiskSpaceEx(HdStoreConfig cfg, out long dirTotal, out long diskTotal, out long diskFree);
+
+		/// <summary>
+		/// Servers above version 4: name and password both hidden (ObfuscateHelper).
+		/// </summary>
+		[OperationContract()]
+		void SetUserCredentialsV2(HdUserType type, string userName, string password);
+
+		/// <summary>
+		/// The database connections of the stores, as XML under a "Connections" root.
+		/// </summary>
+		[OperationContract()]
+		string GetDbConfigs();
+
+		[OperationContract(Name = "SetStoreConfigs2")]
+		void SetStoreConfigs(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, bool force, string dbConfigs);
+
+		[OperationContract()]
+		void SetStoreConfigsWithRenameTimePeriods(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, bool force, List<TimePeriodConfig> timePeriodsRenamed, string dbConfigs);
+
+		[OperationContract(Name = "RemoveStoreSignals2")]
+		void RemoveStoreSignals(string uncPath, string[] removedTimeperiods, bool force);
+
+		[OperationContract(Name = "TestStoragePath2")]
+		bool TestStoragePath(StorageConfig storage, out string msgError, bool checkWrite);
+
+		[OperationContract()]
+		bool TestDbConfig(string dbType, string dbConfig, ref string msgError);
+
+		/// <summary>
+		/// Validates like SetStoreConfigs (messages through Validate) without setting anything.
+		/// </summary>
+		[OperationContract()]
+		[TaskReply]
+		Task<bool> CheckStoreConfigs(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, string dbConfigs);
+
+		/// <summary>
+		/// The plan that brings the time period's tables in the request's database up to date;
+		/// empty when they are.
+		/// </summary>
+		[OperationContract()]
+		[TaskReply]
+		Task<string> GetTimeperiodSchemaDiff(string timeperiodName, TimePeriodConfig timeperiod, DiscoverDatabaseRequest request);
+
+		/// <summary>
+		/// Runs a plan from GetTimeperiodSchemaDiff; returns an empty string or "ERROR:" and the reason.
+		/// </summary>
+		[OperationContract()]
+		string ApplyTimeperiodSchemaDiff(string timeperiodName, TimePeriodConfig timeperiod, string plan, DiscoverDatabaseRequest request);
+
+		[OperationContract()]
+		string[] GetDatabaseNames(DiscoverDatabaseRequest request);
 	}
 
 	public interface IHdStoreCallback

@@ -1,7 +1,8 @@
-// Stand-in for what the HD server keeps: stores, server and store configuration, backup schedule
-// and history, users, e-mail/SNMP/HD API/OPC UA/access settings, queries, log lines and the
-// connected clients. It lives in memory and, but for the clients, in one XML file per item in the
-// data folder (written by DataContractSerializer), so it survives a restart.
+// Stand-in for what the HD server keeps: stores, server and store configuration, database
+// connections and time period tables, backup schedule and history, users, e-mail/SNMP/HD API/
+// OPC UA/access settings, queries, log lines and the connected clients. It lives in memory and,
+// but for the clients, in one XML file per item in the data folder (written by
+// DataContractSerializer), so it survives a restart.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,6 +65,14 @@ namespace HdServer
 		public static List<MultiEventQuery> Queries;
 		public static Dictionary<HdQueryType, List<MultiHdQuery>> HdQueries;
 		public static List<EventNoteConfig> Annotations;
+		/// <summary>
+		/// The stores' database connections as last set (XML under a "Connections" root).
+		/// </summary>
+		public static string DbConfigs;
+		/// <summary>
+		/// The time period tables the stand-in keeps for the connections, by "db type/database".
+		/// </summary>
+		public static Dictionary<string, List<string>> Databases;
 		public static readonly List<HdLogEntry> LogEntries = new List<HdLogEntry>();
 		public static readonly List<Session> Sessions = new List<Session>();
 		/// <summary>
@@ -134,6 +143,8 @@ namespace HdServer
 				Queries = Load("Queries", () => new List<MultiEventQuery>());
 				HdQueries = Load("HdQueries", () => new Dictionary<HdQueryType, List<MultiHdQuery>>());
 				Annotations = Load("Annotations", () => new List<EventNoteConfig>());
+				DbConfigs = Load("DbConfigs", () => "");
+				Databases = Load("Databases", () => new Dictionary<string, List<string>>());
 			}
 		}
 

@@ -1,15 +1,21 @@
 // Stand-in for the HD server's store, config and browse services ("HdStoreService",
 // "HdConfigService", "HdBrowseService"): store configurations (a store is a folder; set configs
-// are kept and their folders made), disk space and path tests on the server's file system, the
-// server's queries, annotations and users, reloading of hdGeneral.cfg and of the data folder, and
-// browsing the server's file system (a path starting with one backslash is in the data folder).
+// are kept and their folders made), the stores' database connections as set and the time period
+// tables of the databases (kept by the stand-in itself, which reaches no database server), disk
+// space and path tests on the server's file system, the server's queries, annotations and users,
+// reloading of hdGeneral.cfg and of the data folder, and browsing the server's file system (a
+// path starting with one backslash is in the data folder).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.Threading.Tasks;
+using System.Xml;
 using qualelia.HD.Common;
+using qualelia.HD.Core;
+using qualelia.SqlDialect.Commands;
 
 namespace HdServer
 {
@@ -21,14 +27,16 @@ namespace HdServer
 		private static IHdStoreCallback Callback => OperationContext.Current.GetCallbackChannel<IHdStoreCallback>();
 
 		/// <summary>
-		/// 4: takes credentials through SetUserCredentials.
+		/// 5: takes hidden credentials through SetUserCredentialsV2.
 		/// </summary>
-		public int GetVersion() => 4;
+		public int GetVersion() => 5;
 
 		/// <summary>
 		/// The password comes hashed; the stand-in only notes who works with the stores.
 		/// </summary>
 		public void SetUserCredentials(HdUserType type, string userName, string password) => user = userName;
+
+		public void SetUserCredentialsV2(HdUserType type, string userName, string password) => user = ObfuscateHelper.Deobfuscate(userName);
 
 		public HdStoreType[] GetStoreTypes() => (HdStoreType[])Enum.GetValues(typeof(HdStoreType));
 
@@ -40,24 +48,52 @@ namespace HdServer
 
 		public List<HdStoreInfo> GetStoreInfos(bool online, bool diagnostic, bool mounted) => State.StoreInfos(online, mounted);
 
+		public void SetStoreConfigs(HdStoreConfig[] oldConfigs, HdStoreConfig[] newConfigs, bool deleteData) => Set(newConfigs, oldConfigs, false, deleteData, null, null);
+
+		public void SetStoreConfigs(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, bool force, string dbConfigs) => Set(newConfigs, oldConfigs, force, false, dbConfigs, null);
+
+		public void SetStoreConfigsWithRenameTimePeriods(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, bool force, List<TimePeriodConfig> timePeriodsRenamed, string dbConfigs)
+			=> Set(newConfigs, oldConfigs, force, false, dbConfigs, timePeriodsRenamed);
+
+		public Task<bool> CheckStoreConfigs(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, string dbConfigs)
+		{
+			var messages = Check(newConfigs, dbConfigs);
+			if (messages.Count > 0)
+				Callback.Validate(messages.ToArray());
+			return Task.FromResult(messages.Count == 0);
+		}
+
 		/// <summary>
-		/// Takes the new configs if the old ones are those kept: names unique and not empty, each
-		/// with a storage folder, which is made; folders of removed stores go if deleteData.
+		/// Names unique and not empty, each with a storage folder, which is made; the database
+		/// connections, if given, XML.
 		/// </summary>
-		public void SetStoreConfigs(HdStoreConfig[] oldConfigs, HdStoreConfig[] newConfigs, bool deleteData)
+		private List<HdValidationMessage> Check(HdStoreConfig[] newConfigs, string dbConfigs)
 		{
 			var messages = new List<HdValidationMessage>();
+			foreach (var cfg in newConfigs)
+			{
+				if (string.IsNullOrEmpty(cfg.Name) || newConfigs.Count(c => c.Name == cfg.Name) > 1)
+					messages.Add(new HdValidationMessage(HdValidationType.Error, "Store names must be unique and not empty: '" + cfg.Name + "'"));
+				else if (!TestStoragePath(cfg.Storage, out var error))
+					messages.Add(new HdValidationMessage(HdValidationType.Error, cfg.Name + ": " + error));
+			}
+			if (!string.IsNullOrEmpty(dbConfigs) && TestXml(dbConfigs) is string xmlError && xmlError.Length > 0)
+				messages.Add(new HdValidationMessage(HdValidationType.Error, "Database connections: " + xmlError));
+			return messages;
+		}
+
+		/// <summary>
+		/// Takes the new configs if they pass Check and, unless forced, the old ones are those
+		/// kept; folders of removed stores go if deleteData, the tables of renamed time periods
+		/// are renamed in the databases kept, and given database connections are kept.
+		/// </summary>
+		private void Set(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, bool force, bool deleteData, string dbConfigs, List<TimePeriodConfig> renamed)
+		{
+			var messages = Check(newConfigs, dbConfigs);
 			lock (State.Lock)
 			{
-				if (!State.Stores.Select(Key).SequenceEqual(oldConfigs.Select(Key)))
+				if (!force && !State.Stores.Select(Key).SequenceEqual(oldConfigs.Select(Key)))
 					messages.Add(new HdValidationMessage(HdValidationType.Error, "The store configuration was changed meanwhile"));
-				foreach (var cfg in newConfigs)
-				{
-					if (string.IsNullOrEmpty(cfg.Name) || newConfigs.Count(c => c.Name == cfg.Name) > 1)
-						messages.Add(new HdValidationMessage(HdValidationType.Error, "Store names must be unique and not empty: '" + cfg.Name + "'"));
-					else if (!TestStoragePath(cfg.Storage, out var error))
-						messages.Add(new HdValidationMessage(HdValidationType.Error, cfg.Name + ": " + error));
-				}
 				if (messages.Count == 0)
 				{
 					foreach (var removed in oldConfigs.Where(o => !newConfigs.Any(n => n.Name == o.Name)))
@@ -66,8 +102,15 @@ namespace HdServer
 							Directory.Delete(removed.Storage.UncPath.Dir, true);
 						messages.Add(new HdValidationMessage(HdValidationType.Info, "Store " + removed.Name + " removed"));
 					}
+					foreach (var tp in renamed ?? new List<TimePeriodConfig>())
+						RenameTables(tp);
 					State.Stores = newConfigs.ToList();
 					State.Save("Stores", State.Stores);
+					if (dbConfigs != null)
+					{
+						State.DbConfigs = dbConfigs;
+						State.Save("DbConfigs", dbConfigs);
+					}
 					messages.Add(new HdValidationMessage(HdValidationType.Info, "Store configuration saved"));
 				}
 			}
@@ -81,9 +124,35 @@ namespace HdServer
 		private static string Key(HdStoreConfig cfg) => cfg.Name + "|" + cfg.Type + "|" + cfg.Storage.UncPath.Dir;
 
 		/// <summary>
-		/// The folder exists or can be made, and a file can be written in it.
+		/// Renames, in every database kept, the tables of the kept time period with the renamed
+		/// one's id to its table names; callers hold Lock.
 		/// </summary>
-		public bool TestStoragePath(StorageConfig storage, out string msgError)
+		private static void RenameTables(TimePeriodConfig renamed)
+		{
+			var old = KeptTimePeriod(t => t.Id == renamed.Id);
+			if (old == null)
+				return;
+			foreach (var tables in State.Databases.Values)
+				for (int i = 0; i < tables.Count; i++)
+					tables[i] = tables[i] == old.TimePeriodTableName ? renamed.TimePeriodTableName : tables[i] == old.MetaDataTableName ? renamed.MetaDataTableName : tables[i];
+			State.Save("Databases", State.Databases);
+		}
+
+		private static TimePeriodConfig KeptTimePeriod(Func<TimePeriodConfig, bool> match)
+			=> State.Stores.SelectMany(s => s.TimePeriods ?? new TimePeriodConfig[0]).FirstOrDefault(match);
+
+		public string GetDbConfigs()
+		{
+			lock (State.Lock)
+				return State.DbConfigs;
+		}
+
+		public bool TestStoragePath(StorageConfig storage, out string msgError) => TestStoragePath(storage, out msgError, true);
+
+		/// <summary>
+		/// The folder can be read; with checkWrite it is made if missing and a file is written in it.
+		/// </summary>
+		public bool TestStoragePath(StorageConfig storage, out string msgError, bool checkWrite)
 		{
 			msgError = "";
 			try
@@ -91,10 +160,14 @@ namespace HdServer
 				string dir = storage.UncPath.Dir;
 				if (string.IsNullOrEmpty(dir))
 					throw new ArgumentException("No storage path");
-				Directory.CreateDirectory(dir);
-				string probe = Path.Combine(dir, ".write-test");
-				File.WriteAllText(probe, "");
-				File.Delete(probe);
+				if (checkWrite)
+				{
+					Directory.CreateDirectory(dir);
+					string probe = Path.Combine(dir, ".write-test");
+					File.WriteAllText(probe, "");
+					File.Delete(probe);
+				}
+				Directory.GetFileSystemEntries(dir);
 				return true;
 			}
 			catch (Exception ex)
@@ -127,6 +200,17 @@ namespace HdServer
 		/// </summary>
 		public void RemoveStoreSignals(string storeName, string[] signalIds) => Callback.RemoveStoreSignalsDone();
 
+		/// <summary>
+		/// Stores hold no signals here; a missing storage is reported unless forced.
+		/// </summary>
+		public void RemoveStoreSignals(string uncPath, string[] removedTimeperiods, bool force)
+		{
+			var callback = Callback;
+			if (!force && !Directory.Exists(uncPath))
+				callback.Validate(new[] { new HdValidationMessage(HdValidationType.Error, "Storage not found: " + uncPath) });
+			callback.RemoveStoreSignalsDone();
+		}
+
 		public Dictionary<int, string> GetStoreLocations(string storeName)
 		{
 			var cfg = State.FindStore(storeName);
@@ -145,6 +229,103 @@ namespace HdServer
 		public void GetDiskSpace(HdStoreConfig cfg, out long diskTotal, out long diskFree) => GetDiskSpace(cfg.Storage.UncPath, out diskTotal, out diskFree, false, out _);
 
 		public void GetDiskSpaceEx(HdStoreConfig cfg, out long dirTotal, out long diskTotal, out long diskFree) => GetDiskSpace(cfg.Storage.UncPath, out diskTotal, out diskFree, true, out dirTotal);
+
+		public bool TestDbConfig(string dbType, string dbConfig, ref string msgError)
+		{
+			msgError = TestConnection(dbType, dbConfig);
+			return msgError.Length == 0;
+		}
+
+		/// <summary>
+		/// The stand-in keeps the databases itself and reaches no database server: a connection
+		/// is usable when it names its db type and its configuration is XML. Returns an error text.
+		/// </summary>
+		private static string TestConnection(string dbType, string configuration) => string.IsNullOrEmpty(dbType) ? "No database type" : TestXml(configuration);
+
+		private static string TestXml(string xml)
+		{
+			try
+			{
+				new XmlDocument().LoadXml(xml ?? "");
+				return "";
+			}
+			catch (XmlException ex)
+			{
+				return ex.Message;
+			}
+		}
+
+		private static string DbKey(DiscoverDatabaseRequest request) => request.DbType + "/" + request.Database;
+
+		/// <summary>
+		/// The steps that give the request's database the time period's table and meta table
+		/// (renaming those of the kept time period of that name where the database has them),
+		/// and the tables the database has after them; callers hold Lock.
+		/// </summary>
+		private static List<string> Diff(string timeperiodName, TimePeriodConfig timeperiod, DiscoverDatabaseRequest request, out List<string> tables)
+		{
+			string error = TestConnection(request.DbType, request.Configuration);
+			if (error.Length == 0 && string.IsNullOrEmpty(request.Database))
+				error = "No database";
+			if (error.Length > 0)
+				throw new FaultException(error);
+			var plan = new List<string>();
+			if (State.Databases.TryGetValue(DbKey(request), out var kept))
+				tables = kept.ToList();
+			else
+			{
+				tables = new List<string>();
+				plan.Add("CREATE DATABASE " + request.Database);
+			}
+			var old = KeptTimePeriod(t => t.Name == timeperiodName);
+			foreach (var (from, to) in new[] { (old?.TimePeriodTableName, timeperiod.TimePeriodTableName), (old?.MetaDataTableName, timeperiod.MetaDataTableName) })
+			{
+				if (tables.Contains(to))
+					continue;
+				if (from != null && tables.Contains(from))
+				{
+					plan.Add("RENAME TABLE " + from + " TO " + to);
+					tables[tables.IndexOf(from)] = to;
+				}
+				else
+				{
+					plan.Add("CREATE TABLE " + to);
+					tables.Add(to);
+				}
+			}
+			return plan;
+		}
+
+		public Task<string> GetTimeperiodSchemaDiff(string timeperiodName, TimePeriodConfig timeperiod, DiscoverDatabaseRequest request)
+		{
+			lock (State.Lock)
+				return Task.FromResult(string.Join("\n", Diff(timeperiodName, timeperiod, request, out _)));
+		}
+
+		/// <summary>
+		/// Runs the plan if it is still the one GetTimeperiodSchemaDiff gives.
+		/// </summary>
+		public string ApplyTimeperiodSchemaDiff(string timeperiodName, TimePeriodConfig timeperiod, string plan, DiscoverDatabaseRequest request)
+		{
+			lock (State.Lock)
+			{
+				if (string.Join("\n", Diff(timeperiodName, timeperiod, request, out var tables)) != plan)
+					return "ERROR:The tables of " + request.Database + " are no longer those the plan was made for";
+				State.Databases[DbKey(request)] = tables;
+				State.Save("Databases", State.Databases);
+			}
+			State.Log(HdValidationType.Info, "Tables of time period " + timeperiod.Name + " in " + request.Database + " brought up to date");
+			return "";
+		}
+
+		public string[] GetDatabaseNames(DiscoverDatabaseRequest request)
+		{
+			string error = TestConnection(request.DbType, request.Configuration);
+			if (error.Length > 0)
+				throw new FaultException(error);
+			lock (State.Lock)
+				return State.Databases.Keys.Where(k => k.StartsWith(request.DbType + "/")).Select(k => k.Substring(request.DbType.Length + 1)).OrderBy(n => n).ToArray();
+		}
 	}
 
 	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
