@@ -95,6 +95,7 @@ internal partial class hdstataf : UserControl, hdcfdd, hdcfcm
 
     #endregion
 
+    private readonly hdstatm tt;
     private readonly List<DiskSpaceItem> diskSpaceItems;
     private readonly List<StoreSpaceItem> storeSpaceItems;
     private BackupRestoreTask task;

@@ -13,8 +13,9 @@ using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 
-internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
+internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
 {
+    private readonly hdstatm xw;
     private readonly hdstatt.an taskType;
     private readonly List<Item> items;
     private ToolHdUploadDat uploadTool;
@@ -128,7 +129,7 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
             return null;
         }
 
-        public HdStoreType StoreType
+        public HdStoreType? StoreType
         {
             get
             {
@@ -148,10 +149,10 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
             get
             {
                 if (this.Cfg != null)
-                    return HdSourceBinding.GetImage(this.StoreType, this.cfgIsBackup, this.Cfg.Enabled);
+                    return hdcfcp.hdcfi(this.StoreType.Value, this.cfgIsBackup, this.Cfg.Enabled);
 
                 if (this.Backup != null)
-                    return HdSourceBinding.GetImage(this.StoreType, true);
+                    return hdcfcp.hdcfh(this.StoreType.Value, true);
 
                 // Data files use one fixed icon. The error icon appears only when none of the
                 // three sources is set.
@@ -759,7 +760,7 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
 
     #region Ie visual warning
 
-    public bool IeVisualWarningVisible
+    public bool hdstatag
     {
         get => this.imgWarning.Visible;
         set
@@ -773,21 +774,21 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
     
     #region IHdStatusTab
 
-    public event Action OrderUpdatedForParent;
+    public event Action hdcfa;
 
-    public Control Control => this;
+    public Control hdcfb => this;
 
-    public bool IsValid => true;
+    public bool hdcfe => true;
 
-    public string Title => Resources.hdstatnl;
+    public string hdcfd => Resources.hdstatnl;
 
-    public bool WaitForAccept()
+    public bool hdcfp()
     {
-        this.OrderUpdatedForParent?.Invoke();
+        this.hdcfa?.Invoke();
         return true;
     }
 
-    public void StartActive()
+    public void hdcfq()
     {
 
     }
@@ -796,7 +797,7 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
     /// Signals provided to the uploaded File
     /// </summary>
     /// <returns></returns>
-    public List<string> GetSignalNames()
+    public List<string> hdstatr()
     {
         // This returns the info-field keys of the first selected data file that already has them.
         // Those fields are filled only in SetTrees. Otherwise it returns an empty list.
@@ -814,21 +815,21 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
 
     #region AuditString
 
-    public event EventHandler<AuditStatusChangedEventArgs> AuditStatusChanged;
+    public event EventHandler<hdcfcl> hdcfac;
 
-    public string AuditString
+    public string hdcfab
     {
         get
         {
             switch (this.taskType)
             {
-            case hdstatt.an.AppendBackup:
+            case hdstatt.an.hdstatb:
                 return "HdSv_AppendBackup_Validation";
-            case hdstatt.an.ImportDataFile:
+            case hdstatt.an.hdstatd:
                 return "HdSv_ImportDataFile_Validation";
-            case hdstatt.an.MountBackup:
+            case hdstatt.an.hdstatc:
                 return "HdSv_MountBackup_Validation";
-            case hdstatt.an.RestoreBackup:
+            case hdstatt.an.hdstata:
                 return "HdSv_RestoreBackup_Validation";
             default:
                 return null;
@@ -838,7 +839,7 @@ internal partial class hdstatao : UserControl, IHdStatusTab, IHdAuditable
 
     private void OnAuditChanged()
     {
-        this.AuditStatusChanged?.Invoke(this, new AuditStatusChangedEventArgs(this.AuditString));
+        this.hdcfac?.Invoke(this, new hdcfcl(this.hdcfab));
     }
 
     #endregion

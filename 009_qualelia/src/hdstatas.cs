@@ -17,7 +17,7 @@ internal class hdstatas : Form
 		FormBorderStyle = FormBorderStyle.FixedDialog;
 		StartPosition = FormStartPosition.CenterScreen;
 		MinimizeBox = MaximizeBox = false;
-		var fields = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
+		var fields = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2, Padding = new Padding(8) };
 		fields.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
 		fields.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
 		fields.Controls.Add(new Label { Text = "User name:", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 0);

@@ -61,7 +61,16 @@ internal class hdstatce : NativeWindow
 			{
 			}
 		}
-		base.DestroyHandle();
+		try
+		{
+			base.DestroyHandle();
+		}
+		catch (InvalidCastException)
+		{
+			// Mono's NativeWindow cannot destroy a window that belongs to no control; the window
+			// is only released then, and goes with the process.
+			ReleaseHandle();
+		}
 	}
 
 	/// <summary>

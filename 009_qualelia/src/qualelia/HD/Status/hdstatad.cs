@@ -221,7 +221,7 @@ namespace qualelia.HD.Status
             {
                 // startUpdating follows forceUpdate, so the reader only starts updating on a
                 // forced setup such as the one after logout.
-                this.reader = hdstatcf.hdstatag.hdstatz(this, serverName: null, manUI: true, startUpdating: forceUpdate);
+                this.reader = hdstatcf.hdstatag.hdstatz(this, username: null, allowCurrentWindowsUser: true, showConnectionError: forceUpdate);
                 if (this.reader is not null)
                 {
                     ((IHdReader)this.reader).ConnectionChanged += new Action(this.OnConnectionChanged);
@@ -285,7 +285,7 @@ namespace qualelia.HD.Status
 
         bool ConnectToServer(string serverName)
         {
-            this.reader = hdstatcf.hdstatag.hdstatz(this, serverName, manUI: true, startUpdating: true);
+            this.reader = hdstatcf.hdstatag.hdstatz(this, serverName, allowCurrentWindowsUser: true, showConnectionError: true);
             if (this.reader is null)
             {
                 return false;
