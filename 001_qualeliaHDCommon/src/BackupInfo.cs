@@ -25,6 +25,8 @@ namespace qualelia.HD.Common
         public HdStoreConfig OriginConfig;  // store configuration
         [DataMember]
         public int SignalCount;
+        [DataMember]
+        public long Size;                   // bytes of the backup's files
 
         // constructor
         public BackupInfo()
@@ -47,6 +49,7 @@ namespace qualelia.HD.Common
             origin.StoreType = this.StoreType;
             origin.OriginConfig = this.OriginConfig;
             origin.SignalCount = this.SignalCount;
+            origin.Size = this.Size;
             return origin;
         }
 

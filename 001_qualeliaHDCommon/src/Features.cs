@@ -88,12 +88,13 @@ namespace qualelia.HD.Common
 		public static ReaderFeature ComputedValue = new ReaderFeature("computedValue", 0, Common.Properties.Resources.FeatureReaderComputedValue);
 		public static ReaderFeature ADUsers = new ReaderFeature("adusers", 0, Common.Properties.Resources.FeatureReaderADUsers);
 		public static ReaderFeature SignalTreeChunks = new ReaderFeature("signalTreeChunks", 0, Common.Properties.Resources.FeatureSignalTreeChunks);
+		public static ReaderFeature StoreMigration = new ReaderFeature("storeMigration", 0, Common.Properties.Resources.FeatureStoreMigration);
 
 		/// <summary>
 		/// The lists hold these same instances, so a Text refresh shows up in every list. PdaClient
 		/// and Analyzer are fixed subsets of All.
 		/// </summary>
-		public static List<ReaderFeature> All = new List<ReaderFeature>() { Time, TimeOffline, TimeMaxBytes, TimeLiveCut, Event, EventAck, EventNote, EventQuery, Length, License, LicenseRead, Diagnostic, FileTransfer, UserManagement, UserVersioning, Authentication, AdvanceCleanup, Notification, UpdateSignals, ComputedValue, ADUsers, SignalTreeChunks };
+		public static List<ReaderFeature> All = new List<ReaderFeature>() { Time, TimeOffline, TimeMaxBytes, TimeLiveCut, Event, EventAck, EventNote, EventQuery, Length, License, LicenseRead, Diagnostic, FileTransfer, UserManagement, UserVersioning, Authentication, AdvanceCleanup, Notification, UpdateSignals, ComputedValue, ADUsers, SignalTreeChunks, StoreMigration };
 		public static List<ReaderFeature> PdaClient = new List<ReaderFeature>() { Time, Event, EventNote, EventQuery, Length, License, Diagnostic, UserManagement, ADUsers };
 		public static List<ReaderFeature> Analyzer = new List<ReaderFeature>() { TimeOffline, ADUsers };
 
@@ -124,6 +125,7 @@ namespace qualelia.HD.Common
 			ReaderFeature.UpdateSignals.Text = Common.Properties.Resources.FeatureReaderUpdateSignals;
 			ReaderFeature.ComputedValue.Text = Common.Properties.Resources.FeatureReaderComputedValue;
 			ReaderFeature.ADUsers.Text = Common.Properties.Resources.FeatureReaderADUsers;
+			ReaderFeature.StoreMigration.Text = Common.Properties.Resources.FeatureStoreMigration;
 		}
 	}
 

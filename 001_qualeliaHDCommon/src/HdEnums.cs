@@ -41,6 +41,14 @@ namespace qualelia.HD.Common
 		Info = 1,
 		Warning = 2,
 		Error = 3,
+		// the names the status program's newer files use for the same values
+		UNKNOWN = Debug,
+		Success = Debug,
+		INFO = Info,
+		Information = Info,
+		OK = Info,
+		WARNING = Warning,
+		ERROR = Error,
 	}
 
 	/// <summary>

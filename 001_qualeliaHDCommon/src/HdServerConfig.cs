@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -51,6 +52,16 @@ namespace qualelia.HD.Common
         public string Language;
 
         /// <summary>
+        /// Most backups mounted or attached at the same time per store (default = 4).
+        /// </summary>
+        public int MaxBackupMounts;
+
+        /// <summary>
+        /// Free entries describing the server's system (name and value), as edited in the system information dialog.
+        /// </summary>
+        public IDictionary<string, string> SystemInformation = new Dictionary<string, string>();
+
+        /// <summary>
         /// Default constructor, giving the default values (as stated above)
         /// </summary>
         public HdServerConfig()
@@ -62,12 +73,13 @@ namespace qualelia.HD.Common
             maxLogFiles = 20;
             maxIndexSize = 500000000;
             Language = "";
+            MaxBackupMounts = 4;
             // The defaults above stay in place unless the file overrides them. Each LoadElementInt
             // call passes the same default, so a missing element leaves the value unchanged.
             LoadFromXml();
         }
 
-        private void LoadFromXml()
+        public void LoadFromXml()
         {
             try
             {
@@ -100,6 +112,14 @@ namespace qualelia.HD.Common
                         // below int.MaxValue of about 2.1 GB.
                         maxIndexSize = XmlHelper.LoadElementInt(node, "maxIndexSize", 500000000);
                         Language = XmlHelper.LoadElementString(node, "language", Language);
+                        MaxBackupMounts = XmlHelper.LoadElementInt(node, "maxBackupMounts", 4);
+                        SystemInformation.Clear();
+                        XmlNode info = node?["SystemInformation"];
+                        if (info != null)
+                        {
+                            foreach (XmlNode entry in info.SelectNodes("Entry"))
+                                SystemInformation[entry.Attributes["name"]?.Value ?? string.Empty] = entry.InnerText;
+                        }
                     }
                 }
                 if (createMissing) SaveToXml();
@@ -117,6 +137,15 @@ namespace qualelia.HD.Common
         /// </summary>
         public void SaveToXml()
         {
+            SaveToXml(out _);
+        }
+
+        /// <summary>
+        /// As SaveToXml(); error is empty when the file was written, else the reason.
+        /// </summary>
+        public bool SaveToXml(out string error)
+        {
+            error = string.Empty;
             string filepath = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
 
             try
@@ -147,13 +176,25 @@ namespace qualelia.HD.Common
                     {
                         XmlHelper.AddElement(TW, "language", Language);
                     }
+                    XmlHelper.AddElement(TW, "maxBackupMounts", MaxBackupMounts);
+                    TW.WriteStartElement("SystemInformation");
+                    foreach (KeyValuePair<string, string> entry in SystemInformation)
+                    {
+                        TW.WriteStartElement("Entry");
+                        TW.WriteAttributeString("name", entry.Key);
+                        TW.WriteString(entry.Value);
+                        TW.WriteEndElement();
+                    }
+                    TW.WriteEndElement();
                     TW.WriteEndElement();
                 }
             }
             catch (Exception ex)
             {
+                error = ex.Message;
                 qualeliaLogger.Log(Level.Debug, $"HdServerConfig.SaveToXml failed: {ex.Message}");
             }
+            return error.Length == 0;
         }
     }
 }

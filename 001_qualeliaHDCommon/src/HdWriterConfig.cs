@@ -95,6 +95,45 @@ namespace qualelia.HD.Common
 		}
 
 		/// <summary>
+		/// The configured store as a reader lists it: each time or length signal becomes a last
+		/// configured reader signal with its id, types, texts and info fields; a linked field (MOD,
+		/// GRP, 2D, ML) gives the name set with AddInfoField, else its number. Other signals have no
+		/// reader form and are left out.
+		/// </summary>
+		public HdReaderStore ToReaderStore()
+		{
+			var signals = new List<HdReaderSignal>();
+			foreach (HdWriterSignal signal in GetSignals() ?? new HdWriterSignal[0])
+			{
+				HdReaderSignal readerSignal;
+				if (signal is TimeWriterSignal time)
+					readerSignal = new TimeReaderSignal(time.Id, time.TypeLogical, time.Text, false, true, false, time.TypeData.X, time.TypeData.Y);
+				else if (signal is LengthWriterSignal length)
+					readerSignal = new LengthReaderSignal(length.Id, length.TypeLogical, length.Text, false, true, false);
+				else
+					continue;
+				foreach (string key in signal.InfoKeys)
+					signal.GetInfoFields(key).ForEach(value => readerSignal.AddInfo(key, value));
+				foreach (string key in signal.LinkedKeys)
+				{
+					SortedDictionary<int, string> names = null;
+					infoFields?.TryGetValue(key, out names);
+					signal.GetLinkedField(key).ForEach(index => readerSignal.AddInfo(key, names != null && names.TryGetValue(index, out var name) ? name : index.ToString()));
+				}
+				signals.Add(readerSignal);
+			}
+			HdReaderStore store;
+			if (Type == HdStoreType.Time)
+				store = new TimeReaderStore(storeId, new List<TimeReaderSignal>());
+			else if (Type == HdStoreType.Length)
+				store = new LengthReaderStore(storeId, new List<LengthReaderSignal>());
+			else
+				store = new EventReaderStore(storeId, new List<EventReaderSignal>());
+			store.AddSignals(signals);
+			return store;
+		}
+
+		/// <summary>
 		/// Same type, store, offline flag, info fields and signals (in order); the writer's
 		/// credentials and client id count only when not ignored.
 		/// </summary>

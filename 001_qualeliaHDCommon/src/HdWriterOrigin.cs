@@ -4,7 +4,8 @@ using System.Runtime.Serialization;
 namespace qualelia.HD.Common
 {
 	/// <summary>
-	/// Who writes: a client id, new for each writing program instance, and the program's name.
+	/// Who writes: a client id, new for each writing program instance, the program's name and the
+	/// computer it runs on.
 	/// </summary>
 	[DataContract]
 	public class HdWriterOrigin : IEquatable<HdWriterOrigin>
@@ -13,11 +14,14 @@ namespace qualelia.HD.Common
 		public Guid ClientId;
 		[DataMember]
 		public string Name;
+		[DataMember]
+		public string Host;
 
 		public HdWriterOrigin(Guid clientId, string name)
 		{
 			ClientId = clientId;
 			Name = name;
+			Host = Environment.MachineName;
 		}
 
 		public bool Equals(HdWriterOrigin other)

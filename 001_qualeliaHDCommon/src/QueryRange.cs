@@ -34,6 +34,14 @@ namespace qualelia.HD.Common
 			Infinite = infinite;
 		}
 
+		/// <summary>
+		/// A range whose span is that of the time range.
+		/// </summary>
+		public QueryRange (bool fromTo, bool infinite, TimeRangeUtc range, RangeUnit unit)
+			: this (fromTo, infinite, range, unit, range.Span)
+		{
+		}
+
 		public bool Equals (QueryRange other)
 		{
 			return Unit == other.Unit && FromTo == other.FromTo && Infinite == other.Infinite && Span == other.Span && Range == other
@@ -105,6 +113,6 @@ namespace qualelia.HD.Common
 			return qr;
 		}
 
-		public enum RangeUnit { Minutes, Hours, Days, Weeks, Months };
+		public enum RangeUnit { Minutes, Hours, Days, Weeks, Months, ExplicitUTC };
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 using System.Xml;
 
@@ -44,6 +45,23 @@ namespace qualelia.HD.Common
 			SizeGB = other.SizeGB;
 			TimeInUnits = other.TimeInUnits;
 			TimeUnit = other.TimeUnit;
+		}
+
+		/// <summary>
+		/// The time limit in days; a month counts 30.5 days and a year 365.25, as for time periods.
+		/// </summary>
+		public int TimeInDays
+		{
+			get
+			{
+				if (TimeUnit == TimeSpanUnit.Weeks)
+					return TimeInUnits * 7;
+				if (TimeUnit == TimeSpanUnit.Months)
+					return Convert.ToInt32(TimeInUnits * 30.5);
+				if (TimeUnit == TimeSpanUnit.Years)
+					return Convert.ToInt32(TimeInUnits * 365.25);
+				return TimeInUnits;
+			}
 		}
 
 		/// <summary>

@@ -507,7 +507,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 		// Modify rights are granted when the user manager is inactive, when the user has no store
 		// modify right at all, or when the right covers all stores or names this store; without a
 		// user, modifying is denied.
-		canModifyStore = user != null && (!reader.UserManager.IsActive() || modifyRight == null || modifyRight.StoreRange == PdaClientUser.HdStoreRight.StoreRightRange.ALL_STORES || modifyRight.AllowedStores.Contains(store.Name));
+		canModifyStore = user != null && (!reader.UserManager.IsActive() || modifyRight == null || modifyRight.StoreRange == PdaClientUser.HdStoreRight.StoreRightRange.AllStores || modifyRight.AllowedStores.Contains(store.Name));
 	}
 	
 	//if true, the store data read from the markers client is cached per store

@@ -191,7 +191,8 @@ partial class hdstatby
     /// </summary>
     public bool DoCommand(CertificateManagerCommandArgs cmdArgs, out string errorMsg, out object result)
     {
-        string reply = Invoke(() => statusContract.DoCommand(cmdArgs.ToJson()));
+        string json = cmdArgs.ToJson();
+        string reply = Invoke(() => statusContract.DoCommand(json));
         var answer = string.IsNullOrEmpty(reply) ? null : reply.Deserialize<CertificateManagerCommandResult>();
         errorMsg = answer?.ErrorMsg;
         result = answer?.Result;

@@ -1,7 +1,6 @@
 using qualelia.Logging;
 using System;
 using System.Collections.Generic;
-using System.Ext;
 using System.ServiceModel;
 using System.Windows.Forms;
 using qualelia.HD.Client;

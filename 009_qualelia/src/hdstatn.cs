@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using qualelia.HD.Common;
 using qualelia.Logging;
 
@@ -73,6 +74,8 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
     // Mono's duplex channel can hand a reply to the wrong caller when calls overlap, and calls
     // come from the UI, the keep-alive timer and worker threads: one call at a time.
     private readonly object callLock = new object();
+    private readonly object eventLock = new object();
+    private Task events = Task.FromResult(0);
     private Timer keepAlive;
 
     /// <summary>
@@ -135,14 +138,10 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
     /// </summary>
     protected virtual void DisconnectInt()
     {
-        lock (callLock)
-        {
-            if (!Connected && keepAlive != null)
-            {
-                keepAlive.Dispose();
-                keepAlive = null;
-            }
-        }
+        // No callLock here: this also runs on the thread that reads the channel, which must not
+        // wait for a call that waits for it.
+        if (!Connected)
+            Interlocked.Exchange(ref keepAlive, null)?.Dispose();
         hdstatay(hdstata);
     }
 
@@ -162,9 +161,9 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
         {
             if (!Connected)
                 return failed;
-            keepAlive?.Change(HdSessionConstants.KeepAlive, HdSessionConstants.KeepAlive);
             try
             {
+                keepAlive?.Change(HdSessionConstants.KeepAlive, HdSessionConstants.KeepAlive);
                 return call();
             }
             catch (FaultException ex)
@@ -192,20 +191,27 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
     }
 
     /// <summary>
-    /// Raises an event with the arguments given. A failing handler is logged, so it cannot stop
-    /// the callback or the connect.
+    /// Raises an event with the arguments given, after the events raised before it, on a worker:
+    /// Mono runs callbacks on the thread that reads the channel, so a handler calling the server
+    /// would wait for a reply that thread can no longer read. A failing handler is logged.
     /// </summary>
     protected void hdstatay(Delegate handler, params object[] args)
     {
         if (handler == null)
             return;
-        try
+        lock (eventLock)
         {
-            handler.DynamicInvoke(args);
-        }
-        catch (Exception ex)
-        {
-            qualeliaLogger.DebugFormat("{0} handler failed ({1}): {2}", ToString(), handler.Method.Name, ex.InnerException?.Message ?? ex.Message);
+            events = events.ContinueWith(previous =>
+            {
+                try
+                {
+                    handler.DynamicInvoke(args);
+                }
+                catch (Exception ex)
+                {
+                    qualeliaLogger.DebugFormat("{0} handler failed ({1}): {2}", ToString(), handler.Method.Name, ex.InnerException?.Message ?? ex.Message);
+                }
+            }, TaskScheduler.Default);
         }
     }
 

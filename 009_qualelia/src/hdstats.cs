@@ -435,7 +435,7 @@ internal class hdstats : UserControl, hdcfcm
 		{
 			list.Clear();
 			list2.Clear();
-			flag = schedule.Calculate(now, list, list2, ref now);
+			flag = schedule.Calculate(now, list, list2, out now);
 			if (flag)
 			{
 				// Tasks and triggers are paired by index. Extra entries in the longer list are

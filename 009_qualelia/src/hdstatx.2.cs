@@ -725,7 +725,7 @@ internal partial class hdstatx : UserControl
 
         try
         {
-            if (!hdstatcf.hdstatag.hdstatab(this, PdaClientUser.ServerFlags.WRITE_SETTINGS, out hdcfck _))
+            if (!hdstatcf.hdstatag.hdstatab(this, PdaClientUser.ServerFlags.AllowChangeSettings, out hdcfck _))
                 return;
 
             if (Core.hdstatbn())

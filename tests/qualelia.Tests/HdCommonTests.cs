@@ -253,5 +253,66 @@ namespace qualelia.Tests
 			var noCred = HdStoreConfig.LoadFromXml(RoundTrip(w => cfg.SaveToXml(w, true, false)).DocumentElement, true, false);
 			Assert.Equal("", noCred.Storage.UncPath.Pass);
 		}
+
+		// A user's server rights must all be held; a store right covers all stores or the named ones
+		// (or one time period of a store); the administrator holds every right.
+		[Fact]
+		public void UserRightsCombineServerFlagsAndStoreRanges()
+		{
+			var user = new PdaClientUser("op") { ServerRights = PdaClientUser.ServerFlags.View | PdaClientUser.ServerFlags.Backup };
+			Assert.True(user.HasRight(PdaClientUser.ServerFlags.Backup));
+			Assert.False(user.HasRight(PdaClientUser.ServerFlags.Backup | PdaClientUser.ServerFlags.ConfigAdmin));
+			user.StoreRights[(int)PdaClientUser.StoreFlags.Write].AllowedStores.Add("Line1\\Shifts");
+			Assert.True(user.HasRight(PdaClientUser.StoreFlags.Write, "Line1", "Shifts"));
+			Assert.False(user.HasRight(PdaClientUser.StoreFlags.Write, "Line1", "Batches"));
+			user.StoreRights[(int)PdaClientUser.StoreFlags.ModStore].StoreRange = PdaClientUser.HdStoreRight.StoreRightRange.AllStores;
+			Assert.True(user.HasRight(PdaClientUser.StoreFlags.ModStore, "Line2"));
+			user.IsAdmin = true;
+			Assert.True(user.HasRight(PdaClientUser.ServerFlags.ConfigAdmin));
+		}
+
+		// 001-J2: the system information entries are kept in hdGeneral.cfg and read again.
+		[Fact]
+		public void ServerConfigKeepsSystemInformation()
+		{
+			string path = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
+			File.Delete(path);
+			var cfg = new HdServerConfig();
+			cfg.SystemInformation["Site"] = "Hall 3";
+			Assert.True(cfg.SaveToXml(out string error), error);
+			cfg.SystemInformation.Clear();
+			cfg.LoadFromXml();
+			Assert.Equal("Hall 3", cfg.SystemInformation["Site"]);
+			File.Delete(path);
+		}
+
+		// A DAT file's writer configuration is shown as the reader store it makes; linked fields
+		// take the names given to their numbers.
+		[Fact]
+		public void WriterConfigBecomesReaderStore()
+		{
+			var sig = new TimeWriterSignal("T1", LogicalType.TimeAnalog, new DataType(DataTypeX.EquiTime, DataTypeY.Float), 1000, new HdSegmentText("Temp"));
+			sig.AddLinkedField("MOD", 3);
+			var cfg = new TimeWriterConfig(null, new HdStoreId("srv", 9180, "Line1"), new[] { sig }, new HdWriterProfile[0], 0, true);
+			cfg.AddInfoField("MOD", 3, "Press");
+			var store = Assert.IsType<TimeReaderStore>(cfg.ToReaderStore());
+			Assert.Equal("T1", store.SignalAt(0).Id);
+			Assert.Equal(new List<string> { "Press" }, store.SignalAt(0).GetInfoStrings("MOD"));
+		}
+
+		// The stores' database connections go to the server as XML with the connection string hidden.
+		[Fact]
+		public void SqlConfigurationsRoundTripWithHiddenSecrets()
+		{
+			var configs = new qualelia.SqlDialect.Configuration.SqlConfigurationCollection();
+			configs.AddConfiguration(new qualelia.SqlDialect.Configuration.SqlDialectConfiguration(2, "MySql", "Server=db;Password=pw"));
+			string xml = configs.SaveToXml(qualelia.HD.Core.ObfuscateHelper.Obfuscate, "Connections");
+			Assert.DoesNotContain("pw", xml);
+			var loaded = new qualelia.SqlDialect.Configuration.SqlConfigurationCollection();
+			loaded.LoadFromXml(xml, qualelia.HD.Core.ObfuscateHelper.Deobfuscate);
+			var config = Assert.IsType<qualelia.SqlDialect.Configuration.SqlDialectConfiguration>(Assert.Single(loaded.Configurations));
+			Assert.Equal("MySql", config.DbType);
+			Assert.Equal("Server=db;Password=pw", config.ConnectionString);
+		}
 	}
 }

@@ -133,7 +133,12 @@ namespace qualelia.HD.Common.General
             Started = 1,
             Finished = 2,
             Retry = 3,
-            AlreadyExists = 4
+            AlreadyExists = 4,
+            WAITING = Waiting,
+            STARTED = Started,
+            FINISHED = Finished,
+            RETRY = Retry,
+            RESTARTED = AlreadyExists
         }
     }
 

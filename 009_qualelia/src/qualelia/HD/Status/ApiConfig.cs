@@ -4,6 +4,8 @@ using qualelia.HD.Client;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.HD.Common.Status;
+using ApiKey = qualelia.HD.Common.Status.ApiKey;
+using HdApiConfig = qualelia.HD.Common.Status.HdApiConfig;
 using qualelia.HD.Status.Properties;
 using qualelia.Icons.Gui.Standard;
 using qualelia.Logging;
@@ -212,7 +214,7 @@ namespace qualelia.HD.Status
             {
                 gbKeys.Enabled = true;
             }
-            bool isAdmin = currentUser?.HasRight(PdaClientUser.ServerFlags.Admin) ?? false;
+            bool isAdmin = currentUser?.HasRight(PdaClientUser.ServerFlags.Administrator) ?? false;
             try
             {
                 foreach (HdUser user in users)

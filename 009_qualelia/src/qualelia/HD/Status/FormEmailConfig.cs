@@ -76,8 +76,8 @@ namespace qualelia.HD.Status
             emailFields.listBoxFields = listBoxFields;
             emailMessage.SetEmailFieldsTree(emailFields);
 
-            Core.TestResultArrived += Core_EmailTestFinished;
-            Core.TestResultArrived += Core_AccountTestResultArrived;
+            Core.hdstatb += Core_EmailTestFinished;
+            Core.hdstatb += Core_AccountTestResultArrived;
 
             comboBoxEdit.SelectedValueChanged += OnTriggerChanged;
             form.btnTestMail.Click += OnTestMail;
@@ -94,8 +94,8 @@ namespace qualelia.HD.Status
             form.btnTestMail.Click -= OnTestMail;
             comboBoxEdit.SelectedValueChanged -= OnTriggerChanged;
             comboBoxEdit?.Dispose();
-            Core.TestResultArrived -= Core_EmailTestFinished;
-            Core.TestResultArrived -= Core_AccountTestResultArrived;
+            Core.hdstatb -= Core_EmailTestFinished;
+            Core.hdstatb -= Core_AccountTestResultArrived;
             emailFields.listBoxFields = null;
             if (disposing && (this.components != null))
             {
@@ -121,9 +121,9 @@ namespace qualelia.HD.Status
             get { return StatusApplication.Instance.ConfigurationManager; }
         }
 
-        private static Core Core
+        private static hdstatby Core
         {
-            get { return StatusApplication.Instance.Core; }
+            get { return hdstatcf.hdstatag.hdstataj; }
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using qualelia.HD.Common;
 
 namespace qualelia.HD.Status
 {

@@ -84,7 +84,7 @@ namespace qualelia.HD.Status
             {
                 // Both proxies must return data before the panel is enabled; if either returns
                 // null, the panel falls back to the not-connected state.
-                var conf = Plugin.Current.ClientProxy.GetEmailInfo();
+                var conf = hdstatcf.hdstatag.hdstataj.GetEmailInfo();
                 var notificationSettings = Plugin.Current.NotificationProxy.GetNotificationSettings();
                 if ((conf != null) && (notificationSettings != null))
                 {
@@ -138,7 +138,7 @@ namespace qualelia.HD.Status
         {
             // The config is fetched before the dialog opens, so a lost connection is reported
             // without showing an empty dialog.
-            HdEmailConfig config = Plugin.Current.ClientProxy.GetEmailConfig();
+            HdEmailConfig config = hdstatcf.hdstatag.hdstataj.GetEmailConfig();
             if (config == null)
             {
                 // connection lost
@@ -155,7 +155,7 @@ namespace qualelia.HD.Status
                     config = dlg.GetInformationFromGui();
                     // The grid is reloaded only after the server accepts the change. A refused
                     // change leaves the old rows on screen.
-                    if (Plugin.Current.ClientProxy.ModifyEmailConfig(config))
+                    if (hdstatcf.hdstatag.hdstataj.ModifyEmailConfig(config))
                     {
                         hdstatb();
                     }

@@ -725,7 +725,7 @@ namespace qualelia.HD.Status
         {
             // Returns without opening the dialog when the user lacks config rights, or when the
             // config or property lists cannot be fetched.
-            if (!hdstatcf.hdstatag.hdstatab(this, PdaClientUser.ServerFlags.Config, out var rights))
+            if (!hdstatcf.hdstatag.hdstatab(this, PdaClientUser.ServerFlags.Configuration, out var rights))
             {
                 return;
             }

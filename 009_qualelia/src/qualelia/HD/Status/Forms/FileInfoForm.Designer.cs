@@ -1,6 +1,7 @@
 namespace qualelia.HD.Status.Forms
 {
     using System.Windows.Forms;
+    using qualelia.HD.Common;
     using qualelia.Utility;
 
     public partial class hdstatbb
