@@ -2,9 +2,9 @@
 // licence (none), clients, stores, log, server access control, and the jobs run on stores:
 // backups (manual and scheduled: the store folders are copied into the destination, each copy
 // with a BackupInfo.xml that scans find), backup scans, restore (copy back), attach and mount
-// (kept as lists), support files (a zip of the log and kept files). Stores hold no time-indexed
-// data here, so signal, segment, erase and lost-segment answers are empty; store migration is
-// refused.
+// (kept as lists), support files (a zip of the log and kept files). Stores list the signals the
+// writer service wrote to them, but data is not read back here, so segment, erase and lost-segment
+// answers are empty; store migration is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,7 +58,7 @@ namespace HdServer
 		public List<HdReaderInfo> GetReaderList()
 		{
 			lock (State.Lock)
-				return State.Sessions.Select(s => s.Info).ToList();
+				return State.Sessions.Where(s => s.Writer == null).Select(s => s.Info).ToList();
 		}
 
 		public List<HdWriterInfo> GetWriterList()
@@ -88,7 +88,7 @@ namespace HdServer
 
 		#region signals, segments, notification, log
 
-		private static HdReaderStore ReaderStore(HdStoreConfig cfg) => new TimeReaderStore(new HdStoreId("localhost", State.Port, cfg.Name), new List<TimeReaderSignal>());
+		private static HdReaderStore ReaderStore(HdStoreConfig cfg) => State.ReaderStore(cfg);
 
 		public List<HdReaderStore> GetSignals()
 		{
@@ -102,7 +102,7 @@ namespace HdServer
 			return cfg == null ? null : ReaderStore(cfg);
 		}
 
-		public IEnumerable<HdReaderSignal> GetStoreSignalsChunks(string storeName, int startIndex, int maxSignals) => new List<HdReaderSignal>();
+		public IEnumerable<HdReaderSignal> GetStoreSignalsChunks(string storeName, int startIndex, int maxSignals) => GetStoreSignals(storeName, maxSignals)?.GetSignals(startIndex, maxSignals).ToList() ?? new List<HdReaderSignal>();
 
 		public List<string> GetStoreNames(bool online, bool diagnostic, bool mounted) => State.StoreInfos(online, mounted).Select(s => s.Name).ToList();
 

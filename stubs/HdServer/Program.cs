@@ -23,8 +23,8 @@ namespace HdServer
 	internal static class Program
 	{
 		/// <summary>
-		/// (endpoint name, service class, contract) of every service hosted. The HD client's
-		/// reader, user, writer and transfer services join this table when they are written.
+		/// (endpoint name, service class, contract) of every service hosted. The reader service
+		/// also carries the HD client's user and transfer operations.
 		/// </summary>
 		private static readonly (string Name, Type Service, Type Contract)[] Services =
 		{
@@ -33,6 +33,8 @@ namespace HdServer
 			("HdStoreService", typeof(StoreService), typeof(IHdStoreContract)),
 			("HdConfigService", typeof(ConfigService), typeof(IHdConfigContract)),
 			("HdBrowseService", typeof(BrowseService), typeof(IHdBrowseContract)),
+			("HdReaderService", typeof(ReaderService), typeof(IHdReaderContract)),
+			("HdWriterService", typeof(WriterService), typeof(IHdWriterContract)),
 		};
 
 		/// <summary>

@@ -52,13 +52,15 @@ namespace HdServer
 		}
 	}
 
-	internal abstract class SessionService<T> : SessionHolder where T : class, IHdTransferCallback
+	internal abstract class SessionService<T> : SessionHolder where T : class, IHdSessionCallback
 	{
 		private const int ChunkSize = 65536;
 		private readonly Dictionary<int, TransferRequest> transfers = new Dictionary<int, TransferRequest>();
 		private readonly Dictionary<int, MemoryStream> uploads = new Dictionary<int, MemoryStream>();
 
 		protected T Callback => (T)session.Callback;
+
+		private IHdTransferCallback Transfer => (IHdTransferCallback)session.Callback;
 
 		/// <summary>
 		/// info is the program id (machine, user, program, licence hash, version, merged by
@@ -84,7 +86,7 @@ namespace HdServer
 		/// <summary>
 		/// The features of the client that the server knows ("Tag" or "Tag:Version").
 		/// </summary>
-		public List<string> GetSupportedFeatures(List<string> clientFeatures)
+		public virtual List<string> GetSupportedFeatures(List<string> clientFeatures)
 		{
 			return clientFeatures.Where(f => ReaderFeature.All.Any(r => f == r.Tag || f.StartsWith(r.Tag + ":"))).ToList();
 		}
@@ -128,7 +130,7 @@ namespace HdServer
 				CancelTransfer(transferId);
 				return false;
 			}
-			var callback = Callback;
+			var callback = Transfer;
 			Task.Run(() =>
 			{
 				int order = 0;
@@ -194,12 +196,12 @@ namespace HdServer
 					Directory.CreateDirectory(Path.GetDirectoryName(path));
 					File.WriteAllBytes(path, upload.ToArray());
 				}
-				Callback.TransferFinished(transferId, order);
+				Transfer.TransferFinished(transferId, order);
 			}
 			catch (Exception ex)
 			{
-				Callback.TransferMessage(transferId, new HdValidationMessage(HdValidationType.Error, ex.Message));
-				Callback.TransferFailed(transferId);
+				Transfer.TransferMessage(transferId, new HdValidationMessage(HdValidationType.Error, ex.Message));
+				Transfer.TransferFailed(transferId);
 			}
 		}
 

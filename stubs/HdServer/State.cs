@@ -30,6 +30,14 @@ namespace HdServer
 		/// </summary>
 		public DateTime LastCall = DateTime.UtcNow;
 		public bool LogSubscribed;
+		/// <summary>
+		/// The logged-in user (null: none, as for "anonymous").
+		/// </summary>
+		public StoredUser User;
+		/// <summary>
+		/// Set for a writer session: it shows in the writer list instead of the reader list.
+		/// </summary>
+		public HdWriterInfo Writer;
 	}
 
 	[DataContract]
@@ -76,7 +84,7 @@ namespace HdServer
 		public static readonly List<HdLogEntry> LogEntries = new List<HdLogEntry>();
 		public static readonly List<Session> Sessions = new List<Session>();
 		/// <summary>
-		/// Filled by the writer service once it exists.
+		/// The writer sessions' entries (Session.Writer).
 		/// </summary>
 		public static readonly List<HdWriterInfo> Writers = new List<HdWriterInfo>();
 		private static int lastId;
@@ -242,21 +250,39 @@ namespace HdServer
 
 		public static void Connect(Session session)
 		{
+			if (session.Callback is IHdWriterCallback)
+				session.Writer = WriterInfo(session, "", 0);
 			lock (Lock)
+			{
 				Sessions.Add(session);
+				if (session.Writer != null)
+					Writers.Add(session.Writer);
+			}
 			Log(HdValidationType.Info, "Client connected: " + session.Info.Source + " (" + session.Info.IpAddress + ")");
-			Send<IHdInfoCallback>(c => c.UpdateReaders());
+			Send<IHdInfoCallback>(c => { if (session.Writer != null) c.UpdateWriters(); else c.UpdateReaders(); });
+		}
+
+		/// <summary>
+		/// A writer session's entry in the writer list, for the store it writes.
+		/// </summary>
+		public static HdWriterInfo WriterInfo(Session session, string store, int signals)
+		{
+			var info = session.Info;
+			return new HdWriterInfo(info.Source, info.Version, info.IpAddress, session.User?.Name ?? info.Username, info.StampConnect, store, signals, false, info.Type);
 		}
 
 		public static void Drop(Session session)
 		{
 			bool removed;
 			lock (Lock)
+			{
 				removed = Sessions.Remove(session);
+				Writers.Remove(session.Writer);
+			}
 			if (!removed)
 				return;
 			Log(HdValidationType.Info, "Client disconnected: " + session.Info.Source);
-			Send<IHdInfoCallback>(c => c.UpdateReaders());
+			Send<IHdInfoCallback>(c => { if (session.Writer != null) c.UpdateWriters(); else c.UpdateReaders(); });
 		}
 
 		/// <summary>
@@ -322,13 +348,54 @@ namespace HdServer
 				if (online)
 				{
 					foreach (var cfg in Stores)
+					{
+						var signals = ReaderStore(cfg);
 						list.Add(new HdStoreInfo(cfg, DirSize(cfg.Storage.UncPath.Dir) / 1e9f, cfg.TempStorage.Enabled ? DirSize(cfg.TempStorage.UncPath.Dir) / 1e9f : 0,
-							0, false, 0, null, false));
+							0, Enumerable.Range(0, signals.SignalCount).Any(i => signals.SignalAt(i).Active), signals.SignalCount, null, false));
+					}
 				}
 				if (mounted)
 					list.AddRange(Mounts.Select(m => new HdStoreInfo(m)));
 			}
 			return list;
+		}
+
+		/// <summary>
+		/// The file that keeps the data written for a signal of the store (in its folder).
+		/// </summary>
+		public static string SignalFile(HdStoreConfig cfg, string id)
+		{
+			return Path.Combine(cfg.Storage.UncPath.Dir, string.Concat(id.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c)) + ".dat");
+		}
+
+		/// <summary>
+		/// The signals written to the store, as writers configured them (Signals.xml in its folder).
+		/// </summary>
+		public static List<TimeReaderSignal> ReadSignals(HdStoreConfig cfg)
+		{
+			string file = Path.Combine(cfg.Storage.UncPath.Dir, "Signals.xml");
+			return File.Exists(file) ? ReadXml<List<TimeReaderSignal>>(file) : new List<TimeReaderSignal>();
+		}
+
+		public static void SaveSignals(HdStoreConfig cfg, List<TimeReaderSignal> signals)
+		{
+			Directory.CreateDirectory(cfg.Storage.UncPath.Dir);
+			WriteXml(Path.Combine(cfg.Storage.UncPath.Dir, "Signals.xml"), signals);
+		}
+
+		/// <summary>
+		/// The store as readers see it: its signals, each active once data was written for it.
+		/// </summary>
+		public static HdReaderStore ReaderStore(HdStoreConfig cfg)
+		{
+			var signals = ReadSignals(cfg).Select(s =>
+			{
+				var signal = new TimeReaderSignal(s.Id, s.Type, s.Text, File.Exists(SignalFile(cfg, s.Id)), true, false, s.DataTypeX, s.DataTypeY);
+				foreach (var field in s.InfoFields)
+					field.Value.ForEach(v => signal.AddInfo(field.Key, v));
+				return signal;
+			});
+			return new TimeReaderStore(new HdStoreId("localhost", Port, cfg.Name), signals.ToList());
 		}
 
 		public static HdStoreConfig FindStore(string name)
