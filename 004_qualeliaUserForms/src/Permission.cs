@@ -15,7 +15,7 @@ namespace qualelia.User.Forms
         protected string forcedFinalValueText = null;
 
         public Permission(PermissionScope scope, int mask, int minUserVersion, string description,
-            string tooltip = null, UserType editableFilter = UserType.Admin | UserType.LocalUser | UserType.ADUser, UserType visibleFilter = UserType.All)
+            string tooltip = null, UserType editableFilter = UserType.Admin | UserType.Local | UserType.ADUser, UserType visibleFilter = UserType.All)
         {
             this.Scope = scope;
             this.RightMask = mask;
@@ -43,10 +43,10 @@ namespace qualelia.User.Forms
                         return Resources.PermissionScope_PdaClient;
                     case PermissionScope.HdServer:
                         return Resources.PermissionScope_HdServer;
-                    case PermissionScope.DataOfflineTasks:
-                    case PermissionScope.TimeBaseAccess:
+                    case PermissionScope.HdStore:
+                    case PermissionScope.HdStoreWithTimePeriods:
                         return Resources.PermissionScope_HdStore;
-                    case PermissionScope.TimePeriodAccess:
+                    case PermissionScope.TimePeriodStore:
                         return Resources.PermissionScope_TimePeriodStore;
                     default:
                         return "";

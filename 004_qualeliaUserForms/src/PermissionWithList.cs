@@ -12,7 +12,7 @@ namespace qualelia.User.Forms
     {
         public PermissionWithList(PermissionScope scope, int mask, int minUserVersion, List<PermissionValue> values,
             string description, string tooltip = null, 
-            UserType editableFilter = UserType.Admin | UserType.LocalUser | UserType.ADUser, UserType visibleFilter = UserType.All,
+            UserType editableFilter = UserType.Admin | UserType.Local | UserType.ADUser, UserType visibleFilter = UserType.All,
             PermissionCombineMode combineMode = PermissionCombineMode.First)  //default value First for backward compatibility
             : base(scope, mask, minUserVersion, description, tooltip, editableFilter, visibleFilter)
         {
@@ -82,7 +82,7 @@ namespace qualelia.User.Forms
             {
                 case PermissionCombineMode.First:    //first non zero value wins
                     return CombineValuesFirst(ref curValue, newValue);
-                case PermissionCombineMode.MinimumExcludingZero:   //the smallest nonzero value wins, zero is ignored
+                case PermissionCombineMode.MinExcludingZero:   //the smallest nonzero value wins, zero is ignored
                     return CombineValuesMinExcludingZero(ref curValue, newValue);
                 case PermissionCombineMode.SameNonZero:    //the same nonzero value wins, on conflict the value is cleared
                     return CombineValuesSameNonZero(ref curValue, newValue);

@@ -99,7 +99,7 @@ namespace qualelia.User.Forms.Controls
 
 		protected virtual void ShowHidePermissions()
 		{
-			UserType userType = user?.GetUserType() ?? UserType.TypeNone;
+			UserType userType = user?.GetUserType() ?? UserType.None;
 			foreach (Permission perm in permissions)
 			{
 				// A permission is hidden when its visibility filter shares no flag with the user
@@ -150,7 +150,7 @@ namespace qualelia.User.Forms.Controls
 		public virtual void SetReadOnly(bool bReadOnly)
 		{
 			// In read-only mode or without a user, every permission is tested against TypeNone.
-			UserType userType = UserType.TypeNone;
+			UserType userType = UserType.None;
 			if (!bReadOnly && user != null)
 				userType = user.GetUserType();
 
@@ -160,7 +160,7 @@ namespace qualelia.User.Forms.Controls
 			}
 
 			//copy/paste is only allowed for local users and AD users/groups
-			bPasteAllowed = ((userType & (UserType.TypeUser | UserType.TypeADUser | UserType.TypeGroup)) != 0);
+			bPasteAllowed = ((userType & (UserType.Local | UserType.ADUser | UserType.ADGroup)) != 0);
 
 			gridView.LayoutChanged();
 		}

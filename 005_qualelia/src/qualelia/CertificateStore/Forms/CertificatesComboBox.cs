@@ -10,6 +10,7 @@ using Microsoft.Extensions.Logging;
 using Org.BouncyCastle.Asn1.X509;
 using qualelia.Icons.Gui.All;
 using qualelia.Icons.Gui.Standard;
+using Images = qualelia.Icons.Gui.All.Images;
 using qualelia.Utilities;
 using qualelia.Utilities.Interfaces;
 using qualelia.CertificateStore.Forms.Properties;
@@ -168,7 +169,7 @@ namespace qualelia.CertificateStore.Forms
                 }
                 // If the list is null or cannot be retrieved, the method returns before clearing,
                 // so the previous items stay.
-                certs = certs?.Where(c => c.MeetsRequirements(Target.CertificateRequirements, out _, ignoreCertKeyUsage:false))
+                certs = certs?.Where(c => c.MeetsRequirements(Target.CertificateRequirements, out _, certs))
                       .ToList();
                 if (certs == null)
                     return;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using qualelia.Icons.Gui.All;
 using qualelia.Icons.Gui.Standard;
+using Ico = qualelia.Icons.Gui.All.Ico;
 using Org.BouncyCastle.X509;
 
 namespace qualelia.CertificateStore.Forms
@@ -40,6 +41,11 @@ namespace qualelia.CertificateStore.Forms
             // characters are entered.
             btOK.Enabled = tbPassword.Text.Length >= minPassLength;
             tbPassword.TextChanged += (s, e) => btOK.Enabled = tbPassword.Text.Length >= minPassLength;
+        }
+
+        public CertificatesEnterPasswordForm(CertificatesEnterPasswordMode mode)
+            : this(mode == CertificatesEnterPasswordMode.ForExportWithNewPassword ? 1 : 0)
+        {
         }
         public string Password => tbPassword.Text;
 

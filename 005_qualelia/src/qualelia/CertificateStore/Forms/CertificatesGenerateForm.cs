@@ -1,6 +1,8 @@
 using qualelia.CertificateStore.Forms.Utility;
 using qualelia.Icons.Gui.All;
 using qualelia.Icons.Gui.Standard;
+using Ico = qualelia.Icons.Gui.All.Ico;
+using Images = qualelia.Icons.Gui.All.Images;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
