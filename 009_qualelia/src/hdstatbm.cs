@@ -10,6 +10,8 @@ using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.HD.Common.Status;
 using qualelia.Icons.Gui;
+using All = qualelia.Icons.Gui.All;
+using Standard = qualelia.Icons.Gui.Standard;
 using qualelia.Logging;
 using qualelia.User.Forms;
 using qualelia.Utilities;

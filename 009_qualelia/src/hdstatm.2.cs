@@ -6,6 +6,7 @@ using System.Xml;
 using qualelia.HD.Common;
 using qualelia.HD.Common.General;
 using qualelia.SqlDialect.Commands;
+using qualelia.SqlDialect.Configuration;
 
 /// <summary>
 /// The calls of the info service. Each goes through Invoke: not connected, or when the channel

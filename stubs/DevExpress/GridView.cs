@@ -343,7 +343,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private void BindList()
 		{
 			object source = base.DataSource;
-			IList newList = source == null ? null : ListBindingHelper.GetList(source) as IList;
+			object data = source == null ? null : ListBindingHelper.GetList(source);
+			// A plain sequence is shown read-only, as a copy of its items.
+			IList newList = data as IList ?? (data is IEnumerable items && !(data is string) ? new ArrayList(items.Cast<object>().ToList()) : null);
 			if (!ReferenceEquals(newList, list))
 			{
 				if (boundList != null)

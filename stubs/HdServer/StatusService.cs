@@ -81,7 +81,7 @@ namespace HdServer
 				foreach (var message in State.Email.MessageList)
 				{
 					var account = State.Email.GetAccountSettings(message.AccountID);
-					info.messageInfo.Add(new HdMessageInfo { Subject = message.Subject, Trigger = message.Trigger, Account = account?.Name ?? "", To = message.ToField, Active = message.Enabled && account != null && account.Enabled });
+					info.messageInfo.Add(new HdMessageInfo { Subject = message.Subject, Trigger = message.Trigger, TriggerTag = message.Trigger, Account = account?.Name ?? "", To = message.ToField, Active = message.Enabled && account != null && account.Enabled });
 				}
 				return info;
 			}
@@ -198,7 +198,12 @@ namespace HdServer
 
 			public void LogError(object sender, string message) => Report(Level.Exception, message, false);
 
-			public void Finish(Level level, string message) => Report(level, message, true);
+			public void Finish(Level level, string message)
+			{
+				// The last line is a report of its own; the finished report only ends the test.
+				Report(level, message, false);
+				Report(level, message, true);
+			}
 
 			private void Report(Level level, string message, bool finished)
 			{

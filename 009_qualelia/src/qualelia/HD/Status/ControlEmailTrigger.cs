@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using qualelia.Icons.Gui;
+using Standard = qualelia.Icons.Gui.Standard;
 
 namespace qualelia.HD.Status
 {
@@ -8,13 +9,13 @@ namespace qualelia.HD.Status
     /// Trigger picker: an image combo plus a properties button, both exposed internally so the host
     /// form can fill the list and handle clicks.
     /// </summary>
-    public class ControlEmailTrigger : UserControl
+    public class MainFormElement : UserControl
     {
         private System.ComponentModel.IContainer components = null;
         private ImageComboBoxEdit imageCombo;
         private Button btnProperties;
 
-        public ControlEmailTrigger()
+        public MainFormElement()
         {
             InitializeComponent();
             Style();
@@ -25,9 +26,9 @@ namespace qualelia.HD.Status
             btnProperties.Image = Standard.Images.Settings(16);
         }
 
-        internal Button PropertiesButton => btnProperties;
+        internal Button btnTestMail => btnProperties;
 
-        internal ImageComboBoxEdit ImageCombo => imageCombo;
+        internal ImageComboBoxEdit CbTrigger => imageCombo;
 
         protected override void Dispose(bool disposing)
         {

@@ -403,7 +403,7 @@ namespace qualelia.HD.Status
                 get
                 {
                     if (string.IsNullOrEmpty(Item.Subject))
-                        return CommunicationTrigger.GetTriggerText(CommunicationTrigger.FromTag(Item.Trigger), parent.nc);
+                        return Item.Trigger;
                     return Item.ToString();
                 }
             }

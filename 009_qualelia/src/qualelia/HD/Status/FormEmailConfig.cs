@@ -15,8 +15,6 @@ using qualelia.Logging;
 using qualelia.Mail.Common;
 using qualelia.Mail.Forms;
 using qualelia.Utility;
-using qualelia.Utility.Forms;
-using qualelia.Utility.Xml;
 using qualelia.HD.Common;
 using qualelia.HD.Common.Status;
 using qualelia.HD.Status.Properties;
@@ -58,7 +56,7 @@ namespace qualelia.HD.Status
                 qualelia.Icons.Gui.Standard.Images.Warning(16),
             });
             comboBoxEdit.Properties.SmallImages = il;
-            nc = ConfigurationManager.RestoreConfig();
+            nc = Core.GetNotificationSettings();
             if (nc == null)
             {
                 MessageBox.Show(this, Resources.HDStatusConfig_Trigger_NotificationMessage,
@@ -71,7 +69,7 @@ namespace qualelia.HD.Status
 
             emailMessage.SetTriggerSignalTree(form, DoSetTrigger, DoGetTrigger);
             emailFields = new EmailFields();
-            emailFields.AdditionalFields.Add(new EmailFieldConfig(Status.EmailFields.TriggerMessage,
+            emailFields.AdditionalFields.Add(new EmailFieldConfig(global::emailFields.TriggerMessage,
                 Resources.HDStatusConfig_TriggerMessage, string.Empty, string.Empty, true));
             emailFields.listBoxFields = listBoxFields;
             emailMessage.SetEmailFieldsTree(emailFields);
@@ -114,11 +112,6 @@ namespace qualelia.HD.Status
             Messages.Image = Images.Edit(16);
             Accounts.Image = Images.MailMultiple(16);
             Icon = Ico.Mail();
-        }
-
-        private static ConfigurationManager ConfigurationManager
-        {
-            get { return StatusApplication.Instance.ConfigurationManager; }
         }
 
         private static hdstatby Core
@@ -166,10 +159,9 @@ namespace qualelia.HD.Status
        
         private void FillTriggerList()
         {
-            foreach (CommunicationTrigger t in CommunicationTrigger.All)
+            foreach (string t in nc.Triggers)
             {
-                ImageComboBoxItem item = new ImageComboBoxItem(CommunicationTrigger.GetTriggerText(t, nc), t.Tag,
-                    t.Level == Level.Info ? 0 : 1);
+                ImageComboBoxItem item = new ImageComboBoxItem(t, t, -1);
                 form.CbTrigger.Properties.Items.Add(item);
             }
         }
@@ -201,14 +193,14 @@ namespace qualelia.HD.Status
                 title = null;
             }
 
-            HelpManager.SetTitle(this, title);
+            hdstatcw.hdstatc(this, title);
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
             EmailMessageSettings messageSettings = new EmailMessageSettings()
             {
-                Body = "[" + Status.EmailFields.TriggerMessage + "]",
+                Body = "[" + global::emailFields.TriggerMessage + "]",
                 Subject = comboBoxEdit.Properties.Items[0].ToString(),
                 DeadTime = 60,
             };

@@ -9,6 +9,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using qualelia.HD.Status.Properties;
 using qualelia.Icons.Gui;
+using All = qualelia.Icons.Gui.All;
 using qualelia.Utilities;
 
 namespace qualelia.HD.Status

@@ -8,6 +8,7 @@ using qualelia.HD.Common;
 using qualelia.HD.Common.Status;
 using qualelia.HD.Status.Properties;
 using qualelia.Icons.Gui;
+using All = qualelia.Icons.Gui.All;
 
 namespace qualelia.HD.Status
 {
@@ -85,7 +86,7 @@ namespace qualelia.HD.Status
                 // Both proxies must return data before the panel is enabled; if either returns
                 // null, the panel falls back to the not-connected state.
                 var conf = hdstatcf.hdstatag.hdstataj.GetEmailInfo();
-                var notificationSettings = Plugin.Current.NotificationProxy.GetNotificationSettings();
+                var notificationSettings = hdstatcf.hdstatag.hdstataj.GetNotificationSettings();
                 if ((conf != null) && (notificationSettings != null))
                 {
                     toolStrip.Enabled = true;
@@ -401,8 +402,7 @@ namespace qualelia.HD.Status
             {
                 // The displayed text is always derived from TriggerTag. The setter writes
                 // Info.Trigger, which this getter never reads.
-                return CommunicationTrigger.GetTriggerText(CommunicationTrigger.FromTag(Info.TriggerTag),
-                    notificationConfig);
+                return Info.TriggerTag;
             }
             set
             {

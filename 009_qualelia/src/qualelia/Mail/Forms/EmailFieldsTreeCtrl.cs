@@ -13,11 +13,11 @@ namespace qualelia.Mail.Forms
     /// Exposes a list box of AdditionalFields; a double-click raises FieldDoubleClick and a left
     /// drag starts a copy drag of an EmailFieldDragObject.
     /// </summary>
-    public class EmailFieldsTreeCtrl : IEmailFieldsTreeCtrl
+    public class EmailFields : IEmailFieldsTreeCtrl
     {
         #region Fields
 
-        internal ListBoxControl HeaderBox
+        internal ListBoxControl listBoxFields
         {
             get => headerBox;
             set
