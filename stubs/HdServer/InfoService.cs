@@ -21,9 +21,9 @@ namespace HdServer
 	internal class InfoService : SessionService<IHdInfoCallback>, IHdInfoContract
 	{
 		/// <summary>
-		/// Ends a started job in the job's message callback.
+		/// Ends a started job in the job's message callback; the program takes it by type 0 (Debug).
 		/// </summary>
-		private static HdValidationMessage Finished => new HdValidationMessage(HdValidationType.Info, "$OPERATION_FINISHED");
+		private static HdValidationMessage Finished => new HdValidationMessage(HdValidationType.Debug, "$OPERATION_FINISHED");
 
 		private class BackupRun
 		{

@@ -77,12 +77,28 @@ namespace HdServer
 
 		public bool VerifyUser(HdUserType type, string userName, string password) => Check(userName, password) != null;
 
-		public HdUser GetCurrentUser() => session.User == null ? null : new PdaClientUser(session.User.Name);
+		/// <summary>
+		/// The user as the program reads it: an admin holds every server right and each store right
+		/// on all stores; the stand-in keeps no other rights, so other users hold none.
+		/// </summary>
+		private static PdaClientUser ClientUser(StoredUser user)
+		{
+			var client = new PdaClientUser(user.Name) { IsAdmin = user.Admin };
+			if (user.Admin)
+			{
+				client.ServerRights = ((PdaClientUser.ServerFlags[])Enum.GetValues(typeof(PdaClientUser.ServerFlags))).Aggregate((a, b) => a | b);
+				foreach (var right in client.StoreRights)
+					right.StoreRange = PdaClientUser.HdStoreRight.StoreRightRange.AllStores;
+			}
+			return client;
+		}
+
+		public HdUser GetCurrentUser() => session.User == null ? null : ClientUser(session.User);
 
 		public HdUser[] GetUsers(HdUserType type)
 		{
 			lock (State.Lock)
-				return State.Users.Select(u => (HdUser)new PdaClientUser(u.Name)).ToArray();
+				return State.Users.Select(u => (HdUser)ClientUser(u)).ToArray();
 		}
 
 		/// <summary>

@@ -84,11 +84,17 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// The features of the client that the server knows ("Tag" or "Tag:Version").
+		/// The reader features the stand-in serves: no signal data, events, length or diagnostic
+		/// stores, licences, user versions, computed values, AD users or store migration.
+		/// </summary>
+		private static readonly ReaderFeature[] Served = { ReaderFeature.EventQuery, ReaderFeature.FileTransfer, ReaderFeature.UserManagement, ReaderFeature.Authentication, ReaderFeature.Notification, ReaderFeature.UpdateSignals, ReaderFeature.SignalTreeChunks };
+
+		/// <summary>
+		/// The features of the client that the server serves ("Tag" or "Tag:Version").
 		/// </summary>
 		public virtual List<string> GetSupportedFeatures(List<string> clientFeatures)
 		{
-			return clientFeatures.Where(f => ReaderFeature.All.Any(r => f == r.Tag || f.StartsWith(r.Tag + ":"))).ToList();
+			return clientFeatures.Where(f => Served.Any(r => f == r.Tag || f.StartsWith(r.Tag + ":"))).ToList();
 		}
 
 		public void Ping()

@@ -392,9 +392,14 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// The usage groups of the certificate store (ids as text): HD API and OPC UA.
+		/// The parts of the server that use a certificate, by display name, to the thumbprint
+		/// their settings name (empty: none chosen).
 		/// </summary>
-		public Dictionary<string, string> GetCertificatesUsageParts() => new Dictionary<string, string> { { "0", "HD API" }, { "1", "OPC UA" } };
+		public Dictionary<string, string> GetCertificatesUsageParts()
+		{
+			lock (State.Lock)
+				return new Dictionary<string, string> { { "HD API", State.Api.Certificate ?? "" }, { "OPC UA", State.Opc.Certificate ?? "" } };
+		}
 
 		public List<CertificateKeyUsage> GetCertificateKeyUsages(string thumbprint)
 		{

@@ -196,12 +196,31 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// Stores hold no signals here, so there are none to remove.
+		/// Removes the signals from the store's signal list, with their data files; the readers
+		/// are told.
 		/// </summary>
-		public void RemoveStoreSignals(string storeName, string[] signalIds) => Callback.RemoveStoreSignalsDone();
+		public void RemoveStoreSignals(string storeName, string[] signalIds)
+		{
+			var callback = Callback;
+			var cfg = State.FindStore(storeName);
+			if (cfg == null)
+				callback.Validate(new[] { new HdValidationMessage(HdValidationType.Error, "Unknown store " + storeName) });
+			else
+			{
+				lock (State.Lock)
+				{
+					State.SaveSignals(cfg, State.ReadSignals(cfg).Where(s => !signalIds.Contains(s.Id)).ToList());
+					foreach (var id in signalIds)
+						File.Delete(State.SignalFile(cfg, id));
+				}
+				State.Log(HdValidationType.Info, "Signals removed from store " + storeName + ": " + string.Join(", ", signalIds));
+				State.Send<IHdSignalCallback>(c => c.UpdateSignals());
+			}
+			callback.RemoveStoreSignalsDone();
+		}
 
 		/// <summary>
-		/// Stores hold no signals here; a missing storage is reported unless forced.
+		/// Time periods keep no data here; a missing storage is reported unless forced.
 		/// </summary>
 		public void RemoveStoreSignals(string uncPath, string[] removedTimeperiods, bool force)
 		{
