@@ -9,6 +9,7 @@ namespace qualelia.HD.Common
 	[DataContract]
 	[KnownType(typeof(PdaClientUser))]
 	[KnownType(typeof(PdaClientADUser))]
+	[KnownType(typeof(PdaClientADFinalUser))]
 	public class HdUser : IComparable<HdUser>
 	{
 		[DataMember]

@@ -13,6 +13,7 @@ namespace qualelia.HD.Common
 	[KnownType(typeof(SourceDynEventWriterConfig))]
 	[KnownType(typeof(TimeWriterConfig))]
 	[KnownType(typeof(LengthWriterConfig))]
+	[KnownType(typeof(SlimEventWriterConfig))]
 	public abstract class HdWriterConfig
 	{
 		[DataMember]

@@ -10,6 +10,7 @@ namespace qualelia.HD.Common
 	/// </summary>
 	[DataContract]
 	[KnownType(typeof(PdaClientADUser))]
+	[KnownType(typeof(PdaClientADFinalUser))]
 	public class PdaClientUser : HdUser
 	{
 		/// <summary>

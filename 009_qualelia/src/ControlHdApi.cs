@@ -259,7 +259,7 @@ public class hdstatac : UserControl
 
 	private void btnGetKey_Click(object? sender, EventArgs e)
 	{
-		if (hdstatcf.hdstatag.hdstatz(this, null, force: true, shouldLogin: false) == null)
+		if (hdstatcf.hdstatag.hdstatz(this, null, true, false) == null)
 		{
 			return;
 		}

@@ -14,6 +14,7 @@ using qualelia.Utilities.Forms;
 using DevExpress.Utils;
 using qualelia.HD.Status;
 using qualelia.HD.Status.Forms;
+using HdTreeMode = qualelia.HD.Client.Interfaces.HdTreeMode;
 
 internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 {

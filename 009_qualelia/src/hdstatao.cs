@@ -18,7 +18,7 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
     private readonly hdstatm xw;
     private readonly hdstatt.an taskType;
     private readonly List<Item> items;
-    private ToolHdUploadDat uploadTool;
+    private hdcfj uploadTool;
     private readonly RepositoryItemColorDialogEdit colorEdit;
     private string dataFolder;
 
@@ -352,7 +352,7 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
 
         if (this.uploadTool == null)
         {
-            this.uploadTool = new ToolHdUploadDat(hdstatcf.hdstatag.hdstatam);
+            this.uploadTool = new hdcfj(hdstatcf.hdstatag.hdstatam);
         }
 
         //add dat items
@@ -544,10 +544,10 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
                 var dat = destA.Dat;
                 var cfg = this.items[0].Cfg;
                 var hostId = new HdStoreId(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, cfg.Name);
-                this.uploadTool.SetFile(new UncPath(dat.File.DirectoryName), dat.File.Name, this.dataFolder, hostId, cfg.Type, false);
-                dat.InfoFields = this.uploadTool.GetInfoFields();
-                dat.Config = this.uploadTool.CreateConfig(null);
-                this.uploadTool.Cleanup();
+                this.uploadTool.hdcfr(new UncPath(dat.File.DirectoryName), dat.File.Name, this.dataFolder, hostId, cfg.Type, false);
+                dat.InfoFields = this.uploadTool.hdcfs();
+                dat.Config = this.uploadTool.hdcft(null);
+                this.uploadTool.hdcfu();
             }
             folder = ((hdstatn)this.xw).IsLocalMachine();
             store = destA.GetReaderStore(this.xw);
@@ -572,10 +572,10 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
                 var dat = b.Dat;
                 var cfg = this.items[0].Cfg;
                 var hostId = new HdStoreId(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, cfg.Name);
-                this.uploadTool.SetFile(new UncPath(dat.File.DirectoryName), dat.File.Name, this.dataFolder, hostId, cfg.Type, false);
-                dat.InfoFields = this.uploadTool.GetInfoFields();
-                dat.Config = this.uploadTool.CreateConfig(null);
-                this.uploadTool.Cleanup();
+                this.uploadTool.hdcfr(new UncPath(dat.File.DirectoryName), dat.File.Name, this.dataFolder, hostId, cfg.Type, false);
+                dat.InfoFields = this.uploadTool.hdcfs();
+                dat.Config = this.uploadTool.hdcft(null);
+                this.uploadTool.hdcfu();
             }
             folder = ((hdstatn)this.xw).IsLocalMachine();
             destB = b.GetReaderStore(this.xw);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 
 /// <summary>
@@ -15,7 +16,7 @@ internal class hdstatcc
 	/// Opens the share of a folder for a job; a local folder needs no share. False, with the
 	/// error text, when the share cannot be read.
 	/// </summary>
-	public bool hdstata(string path, out string error)
+	public bool hdstata(UncPath path, out string error)
 	{
 		error = string.Empty;
 		hdstatca share = Share(path);
@@ -39,7 +40,7 @@ internal class hdstatcc
 	/// <summary>
 	/// Releases the share of a folder opened with hdstata.
 	/// </summary>
-	public void hdstatb(string path)
+	public void hdstatb(UncPath path)
 	{
 		hdstatca share = Share(path);
 		if (share == null)
@@ -65,8 +66,9 @@ internal class hdstatcc
 	/// <summary>
 	/// The disk share of a UNC path \\host\share\..., else null.
 	/// </summary>
-	private static hdstatca Share(string path)
+	private static hdstatca Share(UncPath uncPath)
 	{
+		string path = uncPath?.Dir;
 		if (string.IsNullOrEmpty(path) || !path.StartsWith(@"\\"))
 		{
 			return null;

@@ -590,7 +590,7 @@ internal partial class hdstatx : UserControl
                         else
                         {
                             datItem.StateIndex = 2;
-                            OnHdValidationMessageMulti(report.Errors);
+                            OnHdValidationMessageMulti(report.Errors.ToArray());
                             OnHdValidationMessage(new HdValidationMessage(HdValidationType.ERROR,
                                 string.Format(Resources.hdstatge, datItem.Path)));
                         }

@@ -7,6 +7,7 @@ using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.HD.Core;
 using qualelia.Logging;
+using qualelia.SqlDialect.Configuration;
 
 /// <summary>
 /// Factory of the user connections.
@@ -35,6 +36,11 @@ public static class hdcds
 /// </summary>
 public static class hdcbu
 {
+    public static string hdcb(string hidden)
+    {
+        return ObfuscateHelper.Deobfuscate(hidden);
+    }
+
     public static string hdcd(string plain)
     {
         return ObfuscateHelper.Obfuscate(plain);
@@ -67,6 +73,8 @@ public class hdcda : IHdStoreCallback, IDisposable
     public const string ServiceName = "HdStoreService";
 
     private readonly IHdStoreContract channel;
+    private readonly System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+    private HdValidatorMulti validator;
 
     /// <summary>
     /// Opens the store service of the server; with a user type and login the server gets the
@@ -103,6 +111,51 @@ public class hdcda : IHdStoreCallback, IDisposable
         }
     }
 
+    /// <summary>
+    /// The store types the server offers, null when it cannot be asked.
+    /// </summary>
+    internal HdStoreType[] GetStoreTypes()
+    {
+        try
+        {
+            return channel == null ? null : channel.GetStoreTypes();
+        }
+        catch (Exception ex)
+        {
+            qualeliaLogger.DebugFormat("GetStoreTypes failed: {0}", ex.Message);
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// The database connections of the stores (empty when the server has none).
+    /// </summary>
+    internal SqlConfigurationCollection GetDbConfigs()
+    {
+        var collection = new SqlConfigurationCollection();
+        string xml = channel.GetDbConfigs();
+        if (!string.IsNullOrEmpty(xml))
+            collection.LoadFromXml(xml, hdcbu.hdce);
+        return collection;
+    }
+
+    internal List<HdStoreInfo> GetStoreInfos(bool online, bool diagnostic, bool mounted)
+    {
+        return channel.GetStoreInfos(online, diagnostic, mounted);
+    }
+
+    /// <summary>
+    /// Replaces the store configurations oldConfigs (as read) by newConfigs; the server's
+    /// messages go to validator. True when the server reported the configurations set.
+    /// </summary>
+    internal bool SetStoreConfigs(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, SqlConfigurationCollection dbConfig, HdValidatorMulti validator)
+    {
+        this.validator = validator;
+        done.Reset();
+        channel.SetStoreConfigs(newConfigs, oldConfigs, false, dbConfig.SaveToXml(hdcbu.hdcd, "Connections"));
+        return done.WaitOne(TimeSpan.FromSeconds(30));
+    }
+
     public void Dispose()
     {
         HdClient.Abort(channel);
@@ -112,11 +165,13 @@ public class hdcda : IHdStoreCallback, IDisposable
     {
         foreach (var message in messages)
             qualeliaLogger.DebugFormat("Store service: {0}", message.Text);
+        validator?.Invoke(messages);
     }
 
     void IHdStoreCallback.SetStoreConfigsDone()
     {
         qualeliaLogger.DebugFormat("Store service: store configurations set");
+        done.Set();
     }
 
     void IHdStoreCallback.RemoveStoreSignalsDone()

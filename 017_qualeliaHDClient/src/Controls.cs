@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 using qualelia.HD.Client;
+using qualelia.HD.Client.Common;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.Utilities.Forms.DX.ServerSelection;
@@ -146,8 +147,7 @@ public class hdcfaq : Control
     }
 
     private hdcfa[] items = new hdcfa[0];
-    private long start;
-    private long stop;
+    private readonly TimeLineView view = new TimeLineView();
 
     public hdcfaq()
     {
@@ -173,11 +173,7 @@ public class hdcfaq : Control
     /// </summary>
     public void hdcfo()
     {
-        var ranges = items.SelectMany(i => i.Ranges).Where(r => r.IsValid()).ToList();
-        if (ranges.Count == 0)
-            return;
-        start = ranges.Min(r => r.StartTicks);
-        stop = Math.Max(ranges.Max(r => r.StopTicks), start + TimeSpan.TicksPerSecond);
+        view.Fit(items.SelectMany(i => i.Ranges));
     }
 
     /// <summary>
@@ -185,12 +181,7 @@ public class hdcfaq : Control
     /// </summary>
     public void hdcfq(double position, double factor)
     {
-        if (stop <= start || factor <= 0)
-            return;
-        double center = start + (stop - start) * position;
-        double span = (stop - start) / factor;
-        start = (long)(center - span * position);
-        stop = Math.Max(start + 1, (long)(center + span * (1 - position)));
+        view.Zoom(position, factor);
         Invalidate();
     }
 
@@ -199,7 +190,7 @@ public class hdcfaq : Control
         e.Graphics.Clear(BackColor);
         Rectangle area = Rectangle.Inflate(ClientRectangle, -hdcfam, -hdcfam);
         hdcfa[] rows = items;
-        if (rows.Length == 0 || stop <= start || area.Width <= 0)
+        if (rows.Length == 0 || !view.IsValid || area.Width <= 0)
             return;
         int rowHeight = Math.Max(8, (area.Height - hdcfas.Height) / rows.Length);
         for (int i = 0; i < rows.Length; i++)
@@ -209,9 +200,8 @@ public class hdcfaq : Control
             using (var pen = new Pen(rows[i].hdcfr))
                 foreach (TimeRangeUtc range in rows[i].Ranges.Where(r => r.IsValid()))
                 {
-                    float x0 = area.X + (float)(range.StartTicks - start) / (stop - start) * area.Width;
-                    float x1 = area.X + (float)(range.StopTicks - start) / (stop - start) * area.Width;
-                    var rect = new RectangleF(x0, y + 2, Math.Max(1f, x1 - x0), rowHeight - 4);
+                    RectangleF rect = view.Bar(range, area.Width, y + 2, rowHeight - 4);
+                    rect.Offset(area.X, 0);
                     if (rows[i].hdcfq)
                         e.Graphics.FillRectangle(brush, rect);
                     else
@@ -220,8 +210,8 @@ public class hdcfaq : Control
             if (!string.IsNullOrEmpty(rows[i].hdcfp))
                 TextRenderer.DrawText(e.Graphics, rows[i].hdcfp, hdcfas, new Point(area.X, y), ForeColor);
         }
-        string from = new DateTime(start, DateTimeKind.Utc).ToLocalTime().ToString("g");
-        string to = new DateTime(stop, DateTimeKind.Utc).ToLocalTime().ToString("g");
+        string from = view.TimeAt(0).ToLocalTime().ToString("g");
+        string to = view.TimeAt(1).ToLocalTime().ToString("g");
         TextRenderer.DrawText(e.Graphics, from, hdcfas, new Point(area.X, area.Bottom - hdcfas.Height), ForeColor);
         Size size = TextRenderer.MeasureText(to, hdcfas);
         TextRenderer.DrawText(e.Graphics, to, hdcfas, new Point(area.Right - size.Width, area.Bottom - hdcfas.Height), ForeColor);

@@ -64,6 +64,11 @@ public class hdcfck : IHdReader, IHdReaderCallback
     public event Action<EventAckResponse> Acknowledged;
 
     /// <summary>
+    /// Raised with every answer to a request of Request but the event acknowledgements.
+    /// </summary>
+    internal event Action<HdReaderResponse> Responded;
+
+    /// <summary>
     /// The session channel; throws when not connected.
     /// </summary>
     internal IHdReaderContract Channel
@@ -315,6 +320,18 @@ public class hdcfck : IHdReader, IHdReaderCallback
         }
     }
 
+    /// <summary>
+    /// The note configurations of the server: per store the signals notes are written to.
+    /// </summary>
+    public List<EventNoteConfig> NoteConfigs
+    {
+        get
+        {
+            lock (sync)
+                return Channel.GetNoteSignals();
+        }
+    }
+
     private HdReaderSignal FindSignal(string idSignal)
     {
         foreach (HdReaderStore store in Stores)
@@ -402,6 +419,14 @@ public class hdcfck : IHdReader, IHdReaderCallback
             return call(Channel);
     }
 
+    /// <summary>
+    /// Sends a request; its answers come through Responded.
+    /// </summary>
+    internal void Request(HdReaderRequest request)
+    {
+        Call(c => c.Request(request));
+    }
+
     internal void Call(Action<IHdReaderContract> call)
     {
         lock (sync)
@@ -459,6 +484,8 @@ public class hdcfck : IHdReader, IHdReaderCallback
         var ack = response as EventAckResponse;
         if (ack != null)
             Acknowledged?.Invoke(ack);
+        else if (Responded != null)
+            Responded(response);
         else
             qualeliaLogger.DebugFormat("Response to request {0} of {1} bytes without a request of this client", response.RequestId, response.ByteSize);
     }

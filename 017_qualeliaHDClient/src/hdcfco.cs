@@ -202,14 +202,29 @@ public class hdcfco : UserControl, IHdSignalTree
                 string name = signal.Text != null && !string.IsNullOrEmpty(signal.Text.Name) ? signal.Text.Name : signal.Id;
                 var node = parent.Add(signal.Id + " " + name);
                 node.Tag = signal.Id;
-                if (!store.IsEnabled())
-                    node.ForeColor = hdcfas;
+                node.ForeColor = SignalForeColor(store, signal);
             }
         }
         foreach (TreeNode custom in customNodes)
             tree.Nodes.Add(custom);
         EndStateChange();
         updating = false;
+    }
+
+    /// <summary>
+    /// Text colour of a signal's node: hdcfas for the signals of disabled stores.
+    /// </summary>
+    protected virtual Color SignalForeColor(HdReaderStore store, HdReaderSignal signal)
+    {
+        return store.IsEnabled() ? Color.Empty : hdcfas;
+    }
+
+    /// <summary>
+    /// Makes the nodes again.
+    /// </summary>
+    protected void Refill()
+    {
+        Rebuild();
     }
 
     private static string IdOf(TreeNode node)

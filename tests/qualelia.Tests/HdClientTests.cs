@@ -72,5 +72,22 @@ namespace qualelia.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void StoreConfigurationIsCompleteOnlyWithAStoragePathForEachStore()
+        {
+            var id = new HdStoreId("srv", 9180, string.Empty);
+            var withPath = new HdStoreConfig("A", HdStoreType.Time) { TimePeriods = new[] { new TimePeriodConfig("A_TP1") } };
+            withPath.Storage.UncPath = new UncPath("/data/A");
+            using (var tree = new hdcfcd())
+            {
+                tree.hdcfd("srv", id, id, null, new[] { HdStoreType.Time }, new[] { withPath, new HdStoreConfig("B", HdStoreType.Time) }, null, false, false, false, null);
+                Assert.False(tree.hdcfaa);
+                tree.hdcfb();
+                tree.hdcfd("srv", id, id, null, new[] { HdStoreType.Time }, new[] { withPath }, null, false, false, false, null);
+                Assert.True(tree.hdcfaa);
+                Assert.Equal("A_TP1", tree.hdcff("srv").Single().TimePeriods.Single().Name);
+            }
+        }
     }
 }

@@ -189,7 +189,7 @@ namespace hdstat
                 // takes place on the cell.
                 e.Appearance.DrawBackground(e.Cache, bounds);
 
-                var iconStore = GraphicsUtils.GetImageForStoreInfo(storeInfo.Type, false, storeInfo.Enabled);
+                var iconStore = hdcfcp.hdcfi(storeInfo.Type, false, storeInfo.Enabled);
                 if (iconStore != null)
                 {
                     var iconRect = e.Bounds;

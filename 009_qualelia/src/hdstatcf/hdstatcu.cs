@@ -27,6 +27,7 @@
     using qualelia.Logging.Abstractions;
     using Microsoft.Extensions.Logging;
     using SecurityMode = qualelia.HD.Common.Status.OpcConfig.SecurityPolicy.SecurityMode;
+    using HdTreeMode = qualelia.HD.Client.Interfaces.HdTreeMode;
     using TabControl = Crownwood.DotNetMagic.Controls.TabControl;
     using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 
@@ -712,7 +713,7 @@
             // Saves the display mode along with the checked ids, so the tree is restored in the
             // same mode next time.
             config.Nodes = signalTree.GetCheckedSignalIds(String.Empty, true).ToList();
-            config.HdNodesSelectionMode = (HdTreeMode)this.cbDisplayMode.SelectedIndex;
+            config.HdNodesSelectionMode = (qualelia.HD.Common.HdTreeMode)this.cbDisplayMode.SelectedIndex;
 
             return config;
         }

@@ -16,8 +16,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using qualelia.HD.Status.Properties;
 using qualelia.Utility;
 using qualelia.HD.Common;
-using qualelia.Utility.Forms;
-using qualelia.Utility.Forms.DX;
 
 namespace qualelia.HD.Status
 {
@@ -117,8 +115,8 @@ namespace qualelia.HD.Status
         {
             try
             {
-                List<HdReaderInfo> clients = StatusForm.Instance.server.GetConnectedReaders();
-                HdSACConfig sacConfig = StatusForm.Instance.server.GetSACConfig();
+                List<HdReaderInfo> clients = hdstatcf.hdstatag.hdstatai.hdstatd();
+                HdSACConfig sacConfig = hdstatcf.hdstatag.hdstatai.hdstatbj();
                 if (sacConfig != null && sacConfig.EnableReservedLicenses)
                 {
                     List<HdSACReservedLicense> reservedLicenses = sacConfig.ReservedLicenses;

@@ -87,8 +87,8 @@ namespace qualelia.HD.Status
 
             tbUsernameStore.Text = strUserName;
 
-            cbStores.Properties.SmallImages = StoreIcons.StoreTypeImages;
-            cbStores.Properties.LargeImages = StoreIcons.StoreTypeImages;
+            cbStores.Properties.SmallImages = hdcfcp.hdcfa;
+            cbStores.Properties.LargeImages = hdcfcp.hdcfa;
 
             var fmt = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat;
             var strDateTimeFinnish = fmt.ShortDatePattern
@@ -144,9 +144,9 @@ namespace qualelia.HD.Status
             catch
             { }
 
-            using (var ci = new ControlStore(m_strStatyName, m_iIniKey, false, null, null))   // get all settings .. stores
+            using (var ci = new hdstato(m_strStatyName, m_iIniKey, false, null, null))   // get all settings .. stores
             {
-                HdStoreConfig[] hdcs = ci.GetStoreConfigs();     // read store configs
+                HdStoreConfig[] hdcs = ci.hdstatd();     // read store configs
                 if (hdcs != null)
                 {
                     // Only enabled time-based stores can receive the files; the filtered array is
@@ -160,7 +160,7 @@ namespace qualelia.HD.Status
                     foreach (HdStoreConfig cfg in hdcs)
                         cbStores.Properties.Items.Add(
                             new ImageComboBoxItem(cfg.Name,
-                                                  StoreIcons.GetStoreTypeIconIndex(cfg.Type, false, cfg.Enabled)));
+                                                  hdcfcp.hdcff(cfg.Type, false, cfg.Enabled)));
                     // A single store is preselected so the user can refresh at once.
                     if (hdcs.Length == 1)
                         cbStores.SelectedIndex = 0;
@@ -213,7 +213,7 @@ namespace qualelia.HD.Status
         {
             // The network password is taken from the store password editor, which cbDirTextChanged
             // enables only for paths starting with two backslashes.
-            get { return new UncPath(cbDir.Text, tbUser.Text, ExtString.FixDecode(m_pwStore.Password)); }
+            get { return new UncPath(cbDir.Text, tbUser.Text, hdcbu.hdcd(m_pwStore.Password)); }
         }
 
         public TimeRangeUtc hdstatbq
@@ -375,10 +375,10 @@ namespace qualelia.HD.Status
 
         private void btnSearchClick(object sender, EventArgs e)
         {
-            using (var dlg = new DirSearchDlg())
+            using (var dlg = new hdcfas())
             {
-                if (dlg.ShowDialog(this) == DialogResult.OK)
-                    cbDir.Text = Win32Functions.ConvertToMappedPath(dlg.SelectedTargetPath, false);
+                if (dlg.hdcfb(this) == DialogResult.OK)
+                    cbDir.Text = hdstatcb.hdstatm(dlg.hdcfr, false);
             }
         }
 

@@ -44,7 +44,7 @@ namespace qualelia.HD.Status
             public static qualelia.HD.Common.PdaClientUser hdstata(qualelia.User.IUser a)
             {
                 // Returns null when the IUser is not an hdcfbn.hdcfa.
-                var b = a as hdcfbn.hdcfa;
+                var b = a as hdcfbn.hdcfa1;
                 return b?.hdcfa;
             }
 
@@ -60,10 +60,10 @@ namespace qualelia.HD.Status
                 // hdcfbn.hdcfa.
                 if (a is PdaClientADUser b)
                 {
-                    return new hdcfbn.hdcfb(b);
+                    return new hdcfbn.hdcfb1(b);
                 }
 
-                return new hdcfbn.hdcfa(a);
+                return new hdcfbn.hdcfa1(a);
             }
 
             public override bool LoginUser(IWin32Window owner, string username)
@@ -232,7 +232,7 @@ namespace qualelia.HD.Status
                 this.reader = null;
             }
 
-            this.userProvider.hdcfa(this.reader);
+            this.userProvider.hdcfa2(this.reader);
             this.userManagementControl.StartEditing();
 
             this.UpdateStatus();
@@ -252,7 +252,7 @@ namespace qualelia.HD.Status
 
             this.isSetUp = false;
             this.userManagementControl.StopEditing();
-            this.userProvider.hdcfa(null);
+            this.userProvider.hdcfa2(null);
         }
 
         // Handle connection changed
@@ -278,7 +278,7 @@ namespace qualelia.HD.Status
                 ((IHdReader)this.reader).ConnectionChanged -= new Action(this.OnConnectionChanged);
                 this.reader = null;
 
-                this.userProvider.hdcfa(null);
+                this.userProvider.hdcfa2(null);
                 this.userManagementControl.StopEditing();
             }
         }
@@ -303,7 +303,7 @@ namespace qualelia.HD.Status
             this.userManagementControl.StopEditing();
             hdstatcf.hdstatag.hdstatac();
 
-            this.userProvider.hdcfa(this.reader);
+            this.userProvider.hdcfa2(this.reader);
             this.userManagementControl.StartEditing();
 
             this.UpdateStatus();

@@ -16,7 +16,7 @@ namespace qualelia.HD.Status
 			UpdateHelpTopic(false);
 		}
 
-		private void OnModeChanged(object sender, hdcfcd.hdcfb e)
+		private void OnModeChanged(object sender, hdcfcd.hdcfb1 e)
 		{
 			UpdateHelpTopic(e.hdcfb);
 		}

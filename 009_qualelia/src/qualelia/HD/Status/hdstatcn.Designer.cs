@@ -27,7 +27,7 @@ namespace qualelia.HD.Status
 			// 
 			resources.ApplyResources(this.storeConfigTree, "storeConfigTree");
 			this.storeConfigTree.Name = "storeConfigTree";
-			this.storeConfigTree.hdcfb += new System.EventHandler(this.storeConfigTree_NodeConfigurationModified);
+			this.storeConfigTree.hdcfb2 += new System.EventHandler(this.storeConfigTree_NodeConfigurationModified);
 			// 
 			// hdstatcn
 			// 

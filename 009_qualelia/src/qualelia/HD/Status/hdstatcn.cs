@@ -1,4 +1,3 @@
-using qualelia.HD.Client.Common;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.HD.Common.General;

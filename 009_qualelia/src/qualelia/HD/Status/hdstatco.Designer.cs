@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using qualelia.HD.Client.Common;
 using qualelia.HD.Common;
 using qualelia.HD.Common.General;
 

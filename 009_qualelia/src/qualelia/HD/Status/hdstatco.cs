@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using qualelia.HD.Client.Common;
 using qualelia.HD.Common;
 using qualelia.HD.Common.General;
 using qualelia.HD.Status.Properties;

@@ -5,6 +5,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
+using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.Utility;
 using System;
@@ -38,7 +39,7 @@ namespace qualelia.HD.Status.Forms
             InitializeComponent();
             LoadResources();
 
-            HelpHelper.SetHelpTopic(this, "HdSv_HDManager_HD_store_Segment_detail");
+            hdstatcw.hdstatc(this, "HdSv_HDManager_HD_store_Segment_detail");
         }
 
         public hdstatbb(HdSegmentFileInfo info, string signalId) : this()

@@ -2517,6 +2517,12 @@ namespace qualelia.HD.Status.Properties {
             }
         }
         
+        internal static string hdstathz {
+            get {
+                return ResourceManager.GetString("hdstathz", resourceCulture);
+            }
+        }
+        
         internal static string hdstatia {
             get {
                 return ResourceManager.GetString("hdstatia", resourceCulture);
@@ -2592,6 +2598,12 @@ namespace qualelia.HD.Status.Properties {
         internal static string hdstativ {
             get {
                 return ResourceManager.GetString("hdstativ", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatjb {
+            get {
+                return ResourceManager.GetString("hdstatjb", resourceCulture);
             }
         }
         
@@ -2748,6 +2760,12 @@ namespace qualelia.HD.Status.Properties {
         internal static string hdstatkd {
             get {
                 return ResourceManager.GetString("hdstatkd", resourceCulture);
+            }
+        }
+        
+        internal static string hdstatke {
+            get {
+                return ResourceManager.GetString("hdstatke", resourceCulture);
             }
         }
         
