@@ -326,7 +326,10 @@ namespace qualelia.HD.Common.Status
                 None,
                 Sign,
                 SignEncrypt,
-                SignSignEncrypt
+                SignSignEncrypt,
+                // the names the status program uses for the same modes
+                SignAndEncrypt = SignEncrypt,
+                All = SignSignEncrypt,
             }
 
             [DataMember]

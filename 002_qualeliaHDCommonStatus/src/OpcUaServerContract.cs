@@ -36,7 +36,10 @@ namespace qualelia.HD.Common.Status
         String,
         Boolean,
         DateTime,
-        Unknown
+        Unknown,
+        // the names the status program uses for the same types
+        Text = String,
+        Digital = Boolean,
     }
 
     /// <summary>

@@ -1424,8 +1424,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			var column = ColumnAt(grid.CurrentCell.ColumnIndex);
 			if (h == GridControl.AutoFilterRowHandle)
 			{
-				// the auto filter row is edited in place but never becomes the focused row
-				MoveCurrentCell();
+				// the auto filter row is edited in place but never becomes the focused row; the cell
+				// moves back once the DataGridView has finished its own move (Mono's reads the new
+				// current row after raising this event, and throws when it was taken away meanwhile)
+				if (grid.IsHandleCreated)
+					grid.BeginInvoke(new Action(MoveCurrentCell));
 				return;
 			}
 			if (column != focusedColumn)

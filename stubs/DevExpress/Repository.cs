@@ -242,11 +242,27 @@ namespace DevExpress.XtraEditors.Repository
 
 	public class RepositoryItemColorDialogEdit : RepositoryItemButtonEdit
 	{
-		public ColorDialog ColorDialog { get; } = new ColorDialog();
+		public PaletteColorDialog ColorDialog { get; } = new PaletteColorDialog();
 
 		internal override BaseEdit CreateEditor() => new ColorDialogEdit();
 
 		internal override string GetDisplayText(object value) => value is Color c ? c.Name : base.GetDisplayText(value);
+	}
+
+	/// <summary>The colour editor's dialog: its palette is offered as the dialog's custom colours.</summary>
+	public class PaletteColorDialog : ColorDialog
+	{
+		private Color[] palette = new Color[0];
+
+		public Color[] ColorPalette
+		{
+			get => palette;
+			set
+			{
+				palette = value ?? new Color[0];
+				CustomColors = Array.ConvertAll(palette, c => c.R | c.G << 8 | c.B << 16);
+			}
+		}
 	}
 
 	public class CheckEditImageOptions

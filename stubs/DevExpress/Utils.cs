@@ -107,6 +107,11 @@ namespace DevExpress.Utils
 			DrawString(cache, text, bounds, GetForeBrush(cache), GetStringFormat());
 		}
 
+		public void DrawString(GraphicsCache cache, string text, Rectangle bounds, StringFormat format)
+		{
+			DrawString(cache, text, bounds, GetForeBrush(cache), format);
+		}
+
 		public void DrawString(GraphicsCache cache, string text, Rectangle bounds, Brush brush)
 		{
 			DrawString(cache, text, bounds, brush, GetStringFormat());

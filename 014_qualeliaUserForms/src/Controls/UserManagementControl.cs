@@ -271,7 +271,8 @@ namespace qualelia.User.Forms.Controls
 		private Node CreateADUserNode(IADUser user, IUserProvider provider)
         {
             var imgIdx = user.IsGroup ? 7 : 4;
-            return new Node(user.Name, imgIdx) { Tag = new TreeItemData(provider, user, UserContext.ADUser, ControlUserRights) };
+            string name = NameMode == ADUserNameMode.DisplayName && user is IADUser2 named && !string.IsNullOrEmpty(named.DisplayName) ? named.DisplayName : user.Name;
+            return new Node(name, imgIdx) { Tag = new TreeItemData(provider, user, UserContext.ADUser, ControlUserRights) };
         }
 
 		private Node GetRootNodeForProvider(IUserProvider provider)
@@ -808,6 +809,10 @@ namespace qualelia.User.Forms.Controls
         public Button CloseButton => btClose;
 
         public event Func<IUserProvider, IUser, bool> IsSaveLayoutAllowed;
+        /// <summary>
+        /// How directory users are named in the tree; takes effect when the tree is filled.
+        /// </summary>
+        public ADUserNameMode NameMode { get; set; }
         public int SplitterDistance { get { return splitContainer.SplitterDistance; } set { splitContainer.SplitterDistance = value; } }
     }
 }

@@ -7,15 +7,11 @@ using DevExpress.Utils;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Layout;
 
 using qualelia.HD.Common;
-using qualelia.HD.Common.HdUtil;
 using qualelia.HD.Client.Common;
 using qualelia.Utility;
-using qualelia.Controls;
 
-using qualelia.Plugins;
 using qualelia.HD.Status;
 
 namespace qualelia.HD.Client.PlugIn.Status
