@@ -14,6 +14,7 @@ namespace qualelia.HD.Common
     [KnownType(typeof(LengthRequest))]
     [KnownType(typeof(TimePeriodRequest))]
     [KnownType(typeof(TimePeriodQueryRequest))]
+    [KnownType(typeof(TimePeriodCancelRequest))]
     [KnownType(typeof(HdStartStreamRequest))]
     [KnownType(typeof(HdStartTimeStreamRequest))]
     [KnownType(typeof(HdStartEventStreamRequest))]

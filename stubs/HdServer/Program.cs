@@ -35,6 +35,7 @@ namespace HdServer
 			("HdBrowseService", typeof(BrowseService), typeof(IHdBrowseContract)),
 			("HdReaderService", typeof(ReaderService), typeof(IHdReaderContract)),
 			("HdWriterService", typeof(WriterService), typeof(IHdWriterContract)),
+			("HdTimePeriodService", typeof(TimePeriodService), typeof(IHdTimePeriodContract)),
 		};
 
 		/// <summary>

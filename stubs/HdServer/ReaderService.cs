@@ -2,7 +2,8 @@
 // of the HD client's user connection, and for the user part (IHdUserContract) it shares with the
 // writer service: log-in against the stand-in's users (Users.xml; a wrong name or password is a
 // fault), user administration by an admin, the stores and the signals written to them (answered
-// as the info service does), the program's challenge/answer, transfers and notifications.
+// as the info service does), the program's challenge/answer, time period queries (answered from
+// the rows TimePeriodService keeps), transfers and notifications.
 // Refused: signal data requests (written data is kept, not read back here), licences (none),
 // Active Directory users (none here).
 using System;
@@ -187,7 +188,17 @@ namespace HdServer
 				return new[] { (byte)(challenge != null && sha.ComputeHash(challenge).SequenceEqual(data) ? 1 : 0) };
 		}
 
-		public void Request(HdReaderRequest request) => throw new FaultException("The HD server stand-in does not read signal data back");
+		/// <summary>
+		/// A time period query is answered at once through the callback; no query stays open, so
+		/// a cancel has nothing to end. Other requests are refused.
+		/// </summary>
+		public void Request(HdReaderRequest request)
+		{
+			if (request is TimePeriodQueryRequest query)
+				TimePeriodService.Answer(query).ForEach(Callback.Response);
+			else if (!(request is TimePeriodCancelRequest))
+				throw new FaultException("The HD server stand-in does not read signal data back");
+		}
 
 		public List<MultiEventQuery> GetQueries()
 		{

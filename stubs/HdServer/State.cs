@@ -384,6 +384,13 @@ namespace HdServer
 		}
 
 		/// <summary>
+		/// The file keeping the rows of a time period of the store (TimePeriod/{its id}.xml in the
+		/// store folder, so they follow a renamed time period).
+		/// </summary>
+		public static string TimePeriodFile(HdStoreConfig cfg, TimePeriodConfig tp)
+			=> Path.Combine(TimePeriodConfig.GetInternalDbDirectoryPath(cfg.Storage.UncPath.Dir), tp.Id + ".xml");
+
+		/// <summary>
 		/// The store as readers see it: its signals, each active once data was written for it.
 		/// </summary>
 		public static HdReaderStore ReaderStore(HdStoreConfig cfg)
