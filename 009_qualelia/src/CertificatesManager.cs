@@ -14,6 +14,9 @@ public class hdstatct : Form {
 		InitializeComponent();
 		InitializeIcon();
 		control.Dock = DockStyle.Fill;
+		// The row styles of the designer's layout settings, which Mono cannot read from the .resx.
+		tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+		tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
 		// The hosted control fills row 0, above the close button in row 1.
 		tableLayoutPanel.Controls.Add(control, 0, 0);
 	}

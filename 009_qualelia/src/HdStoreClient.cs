@@ -112,6 +112,8 @@ internal class hdstato : IHdStoreCallback, IDisposable
         {
             try
             {
+                // Mono: Close of a duplex channel waits for its whole timeout; Abort ends it at once.
+                if (Type.GetType("Mono.Runtime") != null) communicationObject.Abort(); else
                 communicationObject.Close();
             }
             catch

@@ -12,6 +12,8 @@ using qualelia.HD.Common;
 using qualelia.HD.Common.Status;
 using qualelia.Utility;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("qualelia.Tests")]
+
 static class Program
 {
     [STAThread]

@@ -77,6 +77,7 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
     private readonly object eventLock = new object();
     private Task events = Task.FromResult(0);
     private Timer keepAlive;
+    private bool failedOnce;
 
     /// <summary>
     /// Connected, disconnected, or the server reported a change of its state.
@@ -124,8 +125,18 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
     {
         lock (callLock)
         {
-            if (Connected || !Connect())
+            if (Connected)
                 return;
+            if (!Connect())
+            {
+                // A first attempt that failed is told too: the tray then shows the server as not reached.
+                if (!failedOnce)
+                {
+                    failedOnce = true;
+                    hdstatay(hdstata);
+                }
+                return;
+            }
             ((ICommunicationObject)Contract).Faulted += OnChannelFaulted;
             keepAlive = new Timer(state => Invoke(() => Contract.Ping()), null, HdSessionConstants.KeepAlive, HdSessionConstants.KeepAlive);
         }
@@ -233,7 +244,8 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
                 }
                 catch { }
             }
-            ((ICommunicationObject)Contract).Abort();
+            // Mono, at exit: the finalizer may have closed the channel's stream already.
+            try { ((ICommunicationObject)Contract).Abort(); } catch (ObjectDisposedException) { }
         }
         DisconnectInt();
     }

@@ -473,7 +473,8 @@ public class hdcfck : IHdReader, IHdReaderCallback
 
     public void Dispose()
     {
-        Disconnect();
+        // Listeners are not told: a finalizer disposes too, when their windows are gone.
+        Disconnect(true);
     }
 
     #region IHdReaderCallback

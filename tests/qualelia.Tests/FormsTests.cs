@@ -19,6 +19,7 @@ namespace qualelia.Tests
 	/// <summary>
 	/// The user rights pane (004/014) and the certificate grid and generate form (005), opened under X.
 	/// </summary>
+	[Collection("forms")]
 	public class FormsTests : IDisposable
 	{
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "certforms-" + Guid.NewGuid().ToString("N"));

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace qualelia.Tests
 {
+	[Collection("forms")]
 	public class HdCommonTests
 	{
 		private static XmlDocument RoundTrip(Action<XmlWriter> write)

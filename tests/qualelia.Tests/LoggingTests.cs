@@ -7,6 +7,7 @@ using Xunit;
 
 namespace qualelia.Tests
 {
+    [Collection("forms")]
     public class LoggingTests
     {
         [Fact]

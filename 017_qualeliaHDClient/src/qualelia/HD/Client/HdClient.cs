@@ -88,7 +88,10 @@ namespace qualelia.HD.Client
         {
             var communication = channel as ICommunicationObject;
             if (communication != null)
-                communication.Abort();
+            {
+                // Mono, at exit: the finalizer may have closed the channel's stream already.
+                try { communication.Abort(); } catch (ObjectDisposedException) { }
+            }
         }
 
         /// <summary>
