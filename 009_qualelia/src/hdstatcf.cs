@@ -704,7 +704,8 @@ internal partial class hdstatcf : ApplicationContext
 			IWin32Window win32Window2 = messageWindow;
 			win32Window = win32Window2;
 		}
-		IWin32Window parentControl = win32Window;
+		// Mono: a dialog's owner must be a control there (the message window, a NativeWindow, throws).
+		IWin32Window parentControl = Type.GetType("Mono.Runtime") != null && !(win32Window is Control) ? null : win32Window;
 		if (stop && showPrompt && MessageBox.Show(Resources.hdstatkr, Resources.hdstatkq, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 		{
 			return;

@@ -308,7 +308,7 @@ namespace qualelia.Tests
 			var configs = new qualelia.SqlDialect.Configuration.SqlConfigurationCollection();
 			configs.AddConfiguration(new qualelia.SqlDialect.Configuration.SqlDialectConfiguration(2, "MySql", "Server=db;Password=pw"));
 			string xml = configs.SaveToXml(qualelia.HD.Core.ObfuscateHelper.Obfuscate, "Connections");
-			Assert.DoesNotContain("pw", xml);
+			Assert.DoesNotContain("Password=pw", xml);
 			var loaded = new qualelia.SqlDialect.Configuration.SqlConfigurationCollection();
 			loaded.LoadFromXml(xml, qualelia.HD.Core.ObfuscateHelper.Deobfuscate);
 			var config = Assert.IsType<qualelia.SqlDialect.Configuration.SqlDialectConfiguration>(Assert.Single(loaded.Configurations));

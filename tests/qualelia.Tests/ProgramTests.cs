@@ -1,0 +1,212 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceProcess;
+using System.Threading;
+using System.Windows.Forms;
+using qualelia.HD.Common;
+using Xunit;
+using SnmpConfig = qualelia.HD.Common.Status.SnmpConfig;
+
+namespace qualelia.Tests
+{
+	/// <summary>
+	/// The status program (009) through its own start: Program, the tray context hdstatcf and its clients.
+	/// </summary>
+	[Collection("forms")]
+	public class ProgramTests
+	{
+		private static void Call(string method, params object[] args)
+		{
+			typeof(hdstatcf).Assembly.GetType("Program").GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+		}
+
+		private static int FreePort()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			return port;
+		}
+
+		/// <summary>
+		/// Program.Main with these arguments while another thread holds the program's mutex: after 5 s
+		/// it hands over to that "running instance" instead of running the tray (a message loop would
+		/// not run here under Mono once another test thread has used WinForms).
+		/// </summary>
+		private static void RunMainBesideInstance(params string[] args)
+		{
+			var held = new ManualResetEvent(false);
+			var done = new ManualResetEvent(false);
+			var instance = new Thread(() =>
+			{
+				using (var mutex = new Mutex(true, "HdStatusMutex"))
+				{
+					held.Set();
+					done.WaitOne();
+					mutex.ReleaseMutex();
+				}
+			});
+			instance.Start();
+			held.WaitOne();
+			try
+			{
+				Call("Main", (object)args);
+			}
+			finally
+			{
+				done.Set();
+				instance.Join();
+			}
+		}
+
+		[Fact]
+		public void ShowOpensTheTrayAndTheStatusWindowWithEveryTab()
+		{
+			// the program's clients go to the port in hdGeneral.cfg beside it: here no server listens
+			string cfg = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
+			File.WriteAllText(cfg, "<Server><port>" + FreePort() + "</port></Server>");
+			Assert.True(hdstatcf.hdstata(false, true, false, false, hdstatcd.hdstata));
+			try
+			{
+				var form = Assert.Single(Application.OpenForms.OfType<hdstatbm>());
+				Assert.True(form.Visible);
+				var tabs = (TabControl)form.Controls.Find("tabControl", true)[0];
+				Assert.Equal(11, tabs.TabPages.Count);
+				foreach (TabPage page in tabs.TabPages)
+				{
+					tabs.SelectedTab = page;
+					Application.DoEvents();
+					Assert.NotEmpty(page.Controls);
+				}
+			}
+			finally
+			{
+				hdstatcf.hdstatag.ExitThread();
+				hdstatcf.hdstatag.Dispose();
+				File.Delete(cfg);
+			}
+		}
+
+		[Fact]
+		public void ChangeLanguageStoresAKnownCultureInHdGeneralCfgOnly()
+		{
+			var ui = Thread.CurrentThread.CurrentUICulture;
+			try
+			{
+				// the unknown culture comes last: had it been stored, it would have replaced "de"
+				RunMainBesideInstance("/changelanguage:de", "/changelanguage:xx-nonsense");
+				Assert.Equal("de", new HdServerConfig().Language);
+			}
+			finally
+			{
+				File.Delete(Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg"));
+				Thread.CurrentThread.CurrentUICulture = ui;
+				CultureInfo.DefaultThreadCurrentUICulture = null;
+			}
+		}
+
+		[Fact]
+		public void LangSetsTheUiCulture()
+		{
+			var ui = Thread.CurrentThread.CurrentUICulture;
+			try
+			{
+				Call("InitCulture", (object)new[] { "show", "/lang:fr-FR" });
+				Assert.Equal("fr-FR", Thread.CurrentThread.CurrentUICulture.Name);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentUICulture = ui;
+				CultureInfo.DefaultThreadCurrentUICulture = null;
+			}
+		}
+
+		[Fact]
+		public void ConnectsToTheServerAndShowsItsStoresAndSettings()
+		{
+			// the HD server stand-in as HdClientTests starts it: on a free port, with its own data folder
+			var bin = new DirectoryInfo(Path.GetDirectoryName(new Uri(typeof(ProgramTests).Assembly.CodeBase).LocalPath));
+			string exe = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "HdServer", "bin", bin.Parent.Name, bin.Name, "HdServer.exe");
+			int port = FreePort();
+			string dir = Path.Combine(Path.GetTempPath(), "hdprogram-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(Path.Combine(dir, "hdGeneral.cfg"), "<Server><port>" + port + "</port></Server>");
+			var server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --data \"" + Path.Combine(dir, "data") + "\" --config \"" + Path.Combine(dir, "hdGeneral.cfg") + "\"") { UseShellExecute = false });
+			try
+			{
+				var info = new hdstatm("localhost", port);
+				var status = new hdstatby("localhost", port);
+				for (int i = 0; !((hdstatn)info).hdstatd() || !((hdstatn)status).hdstatd(); i++)
+				{
+					Assert.True(i < 300 && !server.HasExited, "no connection");
+					Thread.Sleep(100);
+					((hdstatn)info).hdstate();
+					((hdstatn)status).hdstate();
+				}
+				using (info)
+				using (status)
+				{
+					Assert.Equal(HdConnectionStatus.Online, info.hdstatb());
+					Assert.Equal(new[] { "Default" }, info.hdstatf(true, false, false).Select(s => s.Name));
+					Assert.NotEmpty(info.hdstatd());
+					SnmpConfig snmp = status.hdstath();
+					snmp.Port = 1700;
+					snmp.Community = "plant";
+					Assert.True(status.hdstatg(snmp));
+					Assert.Equal(snmp, status.hdstath());
+				}
+			}
+			finally
+			{
+				if (!server.HasExited)
+					server.Kill();
+				server.WaitForExit();
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void TheTrayStartsAndStopsTheServiceAndItsClientsReachTheServer()
+		{
+			// "start" as the tray's service command runs it: the service stand-in starts HdServer/HdServer.exe
+			// beside the program (the test build copies it there) on the port of the program's hdGeneral.cfg
+			string cfg = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
+			File.WriteAllText(cfg, "<Server><port>" + FreePort() + "</port></Server>");
+			var service = new ServiceController("qualeliaHdService");
+			try
+			{
+				Assert.Equal(ServiceControllerStatus.Stopped, service.Status);
+				Assert.True(hdstatcf.hdstata(false, false, false, true, hdstatcd.hdstata));
+				Assert.Equal(ServiceControllerStatus.Running, service.Status);
+				var status = (hdstatn)hdstatcf.hdstatag.hdstataj;
+				for (int i = 0; !status.hdstatd(); i++)
+				{
+					Assert.True(i < 300, "no connection");
+					Thread.Sleep(100);
+					status.hdstate();
+				}
+				Assert.Equal(HdConnectionStatus.Online, hdstatcf.hdstatag.hdstatai.hdstatb());
+
+				hdstatcf.hdstatag.hdstatw(stop: true, start: false, showPrompt: false);
+				Assert.Equal(ServiceControllerStatus.Stopped, service.Status);
+			}
+			finally
+			{
+				if (service.Status == ServiceControllerStatus.Running)
+					service.Stop();
+				hdstatcf.hdstatag.ExitThread();
+				hdstatcf.hdstatag.Dispose();
+				File.Delete(cfg);
+				if (Directory.Exists(DirHelper.DataDir))
+					Directory.Delete(DirHelper.DataDir, true);
+			}
+		}
+	}
+}
