@@ -15,6 +15,8 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
+using Mono.Unix;
+using Mono.Unix.Native;
 using qualelia.HD.Common;
 using qualelia.HD.Common.Status;
 
@@ -74,6 +76,14 @@ namespace HdServer
 				hosts.Add(host);
 			}
 
+			// A service stop (SIGTERM, from the service manager stand-in) tells the clients before the end.
+			new Thread(() =>
+			{
+				new UnixSignal(Signum.SIGTERM).WaitOne();
+				State.Log(HdValidationType.Info, "HD server stand-in stopped");
+				State.Send<IHdSessionCallback>(c => c.Disconnect("The HD server was stopped."));
+				Environment.Exit(0);
+			}) { IsBackground = true }.Start();
 			InfoService.StartScheduler();
 			State.StartSessionCheck();
 			var front = new TcpListener(IPAddress.Any, State.Port);

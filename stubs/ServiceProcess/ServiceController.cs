@@ -5,7 +5,7 @@
 // a server started from another folder is not the service).
 // Start launches it with the program's hdGeneral.cfg (so both use the same port) and the program's
 // data folder (DirHelper.DataDir: <program folder>/Data, where the program reads the server log);
-// Stop ends it.
+// Stop ends it as a service stop (SIGTERM: the server tells its clients first).
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -81,7 +81,7 @@ namespace System.ServiceProcess
 			{
 				if (server == null)
 					throw new InvalidOperationException("Cannot stop service " + ServiceName + " on computer '.': it is not running.");
-				server.Kill();
+				Mono.Unix.Native.Syscall.kill(server.Id, Mono.Unix.Native.Signum.SIGTERM);
 			}
 		}
 

@@ -196,6 +196,12 @@ namespace qualelia.Tests
 
 				hdstatcf.hdstatag.hdstatw(stop: true, start: false, showPrompt: false);
 				Assert.Equal(ServiceControllerStatus.Stopped, service.Status);
+				// the stopped server has told its clients
+				for (int i = 0; status.hdstatd(); i++)
+				{
+					Assert.True(i < 50, "still connected");
+					Thread.Sleep(100);
+				}
 			}
 			finally
 			{
