@@ -28,25 +28,13 @@ namespace qualelia.Tests
         [Fact]
         public void LogsInAndListsStoresOfTheServer()
         {
-            // the HD server stand-in, built beside the tests (tests/qualelia.Tests/bin/<config>/<tfm>,
-            // the place before the test host's shadow copy)
-            var bin = new DirectoryInfo(Path.GetDirectoryName(new Uri(typeof(HdClientTests).Assembly.CodeBase).LocalPath));
-            string exe = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "HdServer", "bin", bin.Parent.Name, bin.Name, "HdServer.exe");
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string dir = Path.Combine(Path.GetTempPath(), "hdclient-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "hdGeneral.cfg"), "<hdGeneral><Server><port>" + port + "</port></Server></hdGeneral>");
-            var server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --data \"" + Path.Combine(dir, "data") + "\" --config \"" + Path.Combine(dir, "hdGeneral.cfg") + "\"") { UseShellExecute = false });
-            try
+            using (var server = new ServerStandIn())
             {
                 for (int i = 0; ; i++)
                 {
                     try
                     {
-                        new TcpClient("127.0.0.1", port).Close();
+                        new TcpClient("127.0.0.1", server.Port).Close();
                         break;
                     }
                     catch (SocketException) when (i < 300 && !server.HasExited)
@@ -55,21 +43,14 @@ namespace qualelia.Tests
                     }
                 }
 
-                using (Connect(port, "wrong", out var refused))
+                using (Connect(server.Port, "wrong", out var refused))
                     Assert.Equal(HdConnectResult.ConnectionRefused, refused);
-                using (var reader = Connect(port, "", out var result))
+                using (var reader = Connect(server.Port, "", out var result))
                 {
                     Assert.Equal(HdConnectResult.Connected, result);
                     Assert.Equal("admin", reader.UserManager.GetCurrentUser().UserName);
                     Assert.Equal(new[] { "Default" }, reader.Stores.Select(s => s.Id.StoreName));
                 }
-            }
-            finally
-            {
-                if (!server.HasExited)
-                    server.Kill();
-                server.WaitForExit();
-                Directory.Delete(dir, true);
             }
         }
 

@@ -26,15 +26,6 @@ namespace qualelia.Tests
 			typeof(hdstatcf).Assembly.GetType("Program").GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
 		}
 
-		private static int FreePort()
-		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			return port;
-		}
-
 		/// <summary>
 		/// Program.Main with these arguments while another thread holds the program's mutex: after 5 s
 		/// it hands over to that "running instance" instead of running the tray (a message loop would
@@ -71,7 +62,7 @@ namespace qualelia.Tests
 		{
 			// the program's clients go to the port in hdGeneral.cfg beside it: here no server listens
 			string cfg = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
-			File.WriteAllText(cfg, "<Server><port>" + FreePort() + "</port></Server>");
+			File.WriteAllText(cfg, "<Server><port>" + ServerStandIn.FreePort() + "</port></Server>");
 			Assert.True(hdstatcf.hdstata(false, true, false, false, hdstatcd.hdstata));
 			try
 			{
@@ -131,18 +122,10 @@ namespace qualelia.Tests
 		[Fact]
 		public void ConnectsToTheServerAndShowsItsStoresAndSettings()
 		{
-			// the HD server stand-in as HdClientTests starts it: on a free port, with its own data folder
-			var bin = new DirectoryInfo(Path.GetDirectoryName(new Uri(typeof(ProgramTests).Assembly.CodeBase).LocalPath));
-			string exe = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "HdServer", "bin", bin.Parent.Name, bin.Name, "HdServer.exe");
-			int port = FreePort();
-			string dir = Path.Combine(Path.GetTempPath(), "hdprogram-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			File.WriteAllText(Path.Combine(dir, "hdGeneral.cfg"), "<Server><port>" + port + "</port></Server>");
-			var server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --data \"" + Path.Combine(dir, "data") + "\" --config \"" + Path.Combine(dir, "hdGeneral.cfg") + "\"") { UseShellExecute = false });
-			try
+			using (var server = new ServerStandIn())
 			{
-				var info = new hdstatm("localhost", port);
-				var status = new hdstatby("localhost", port);
+				var info = new hdstatm("localhost", server.Port);
+				var status = new hdstatby("localhost", server.Port);
 				for (int i = 0; !((hdstatn)info).hdstatd() || !((hdstatn)status).hdstatd(); i++)
 				{
 					Assert.True(i < 300 && !server.HasExited, "no connection");
@@ -163,13 +146,6 @@ namespace qualelia.Tests
 					Assert.Equal(snmp, status.hdstath());
 				}
 			}
-			finally
-			{
-				if (!server.HasExited)
-					server.Kill();
-				server.WaitForExit();
-				Directory.Delete(dir, true);
-			}
 		}
 
 		[Fact]
@@ -178,7 +154,7 @@ namespace qualelia.Tests
 			// "start" as the tray's service command runs it: the service stand-in starts HdServer/HdServer.exe
 			// beside the program (the test build copies it there) on the port of the program's hdGeneral.cfg
 			string cfg = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
-			File.WriteAllText(cfg, "<Server><port>" + FreePort() + "</port></Server>");
+			File.WriteAllText(cfg, "<Server><port>" + ServerStandIn.FreePort() + "</port></Server>");
 			var service = new ServiceController("qualeliaHdService");
 			try
 			{
