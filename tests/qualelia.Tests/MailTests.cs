@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using MimeKit;
 using qualelia.Logging;
 using qualelia.Mail;
@@ -17,7 +19,8 @@ namespace qualelia.Tests
         private class ErrorLog : IXplorerLogger
         {
             public readonly List<string> Errors = new List<string>();
-            public void Log(object sender, bool important, string message) { }
+            public readonly List<string> Lines = new List<string>();
+            public void Log(object sender, bool important, string message) { lock (Lines) Lines.Add(message); }
             public void LogError(object sender, string message) { Errors.Add(message); }
         }
 
@@ -85,6 +88,58 @@ namespace qualelia.Tests
             Assert.False(manager.SendPending(msg, account, DateTime.Now));
             Assert.StartsWith("Email error: '", log.Errors.Single());
             Assert.True(msg.IsMessagePending());
+        }
+
+        [Fact]
+        public void SendingLogsTheSmtpDialogueWithTheLoginMasked()
+        {
+            // a plain SMTP server on loopback that takes AUTH PLAIN and the message
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var server = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                using (var reader = new StreamReader(stream, Encoding.ASCII))
+                using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+                {
+                    writer.WriteLine("220 test ESMTP");
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        string verb = line.Split(' ')[0].ToUpperInvariant();
+                        if (verb == "EHLO") writer.WriteLine("250-test\r\n250 AUTH PLAIN");
+                        else if (verb == "AUTH") writer.WriteLine("235 accepted");
+                        else if (verb == "DATA")
+                        {
+                            writer.WriteLine("354 go on");
+                            while (reader.ReadLine() != ".") { }
+                            writer.WriteLine("250 queued");
+                        }
+                        else if (verb == "QUIT") { writer.WriteLine("221 bye"); break; }
+                        else writer.WriteLine("250 ok");
+                    }
+                }
+            });
+            var account = new EmailAccountSettings("main") { EmailAddress = "hd@example.com", SmtpServer = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port, UserName = "hd", Password = "s3cret" };
+            var log = new ErrorLog();
+            EmailMessage msg = Message(account, "");
+            var manager = new Manager(log, false);
+            msg.Enqueue(manager, DateTime.Now, 0, "P3");
+            try
+            {
+                Assert.True(manager.SendPending(msg, account, DateTime.Now), string.Join("; ", log.Errors));
+                server.Wait(10000);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            string secret = Convert.ToBase64String(Encoding.ASCII.GetBytes("\0hd\0s3cret"));
+            string auth = Assert.Single(log.Lines, l => l.Contains("client protocol logger:\nAUTH PLAIN"));
+            Assert.Contains("********", auth);
+            Assert.DoesNotContain(secret, auth);
+            Assert.Contains(log.Lines, l => l.Contains("RCPT TO:<ops@example.com>"));
         }
     }
 }
