@@ -687,8 +687,17 @@ internal partial class hdstatcf : ApplicationContext
 				IWin32Window win32Window = messageWindow;
 				win32Window2 = win32Window;
 			}
-			MessageBox.Show(win32Window2, ex.Message, Resources.hdstatej, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			MessageBox.Show(DialogOwner(win32Window2), ex.Message, Resources.hdstatej, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 		}
+	}
+
+	/// <summary>
+	/// The owner of a dialog or message box. Under Mono only a control can own one (the message
+	/// window, a NativeWindow, throws InvalidCastException there), so it is then null.
+	/// </summary>
+	private static IWin32Window DialogOwner(IWin32Window window)
+	{
+		return Type.GetType("Mono.Runtime") != null && !(window is Control) ? null : window;
 	}
 
 	public void hdstatw(bool stop, bool start, bool showPrompt = true, bool force = false)
@@ -704,8 +713,7 @@ internal partial class hdstatcf : ApplicationContext
 			IWin32Window win32Window2 = messageWindow;
 			win32Window = win32Window2;
 		}
-		// Mono: a dialog's owner must be a control there (the message window, a NativeWindow, throws).
-		IWin32Window parentControl = Type.GetType("Mono.Runtime") != null && !(win32Window is Control) ? null : win32Window;
+		IWin32Window parentControl = DialogOwner(win32Window);
 		if (stop && showPrompt && MessageBox.Show(Resources.hdstatkr, Resources.hdstatkq, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 		{
 			return;
