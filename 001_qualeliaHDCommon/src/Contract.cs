@@ -320,9 +320,6 @@ namespace qualelia.HD.Common
 		[OperationContract()]
 		void SetStoreConfigsWithRenameTimePeriods(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, bool force, List<TimePeriodConfig> timePeriodsRenamed, string dbConfigs);
 
-		[OperationContract(Name = "RemoveStoreSignals2")]
-		void RemoveStoreSignals(string uncPath, string[] removedTimeperiods, bool force);
-
 		[OperationContract(Name = "TestStoragePath2")]
 		bool TestStoragePath(StorageConfig storage, out string msgError, bool checkWrite);
 

@@ -304,7 +304,7 @@ internal class hdstato : IHdStoreCallback, IDisposable
             try
             {
                 // Throws on a null list, which is caught and logged, returning false.
-                _hdStore.RemoveStoreSignals(uncPath, removedTimeperiods.ToArray(), force);
+                _hdStore.RemoveStoreSignals(uncPath, removedTimeperiods.ToArray());
                 result = true;
             }
             catch (Exception ex)

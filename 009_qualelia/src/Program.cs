@@ -104,7 +104,7 @@ static class Program
         if (show || restartServer || ((int)slot != 0))
             timeout = TimeSpan.FromSeconds(10.0);
 
-        if (hdstatcf.akn.WaitOne(timeout, false))
+        if (hdstatcf.akn.WaitOne(timeout, false) && hdstatbw.Lock("HdStatusMessageWindow", timeout))
         {
             try
             {
@@ -118,6 +118,7 @@ static class Program
             {
                 CloseLogging();
                 try { hdstatcf.akn.ReleaseMutex(); } catch { }
+                hdstatbw.Unlock();
             }
         }
         else

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 
 /// <summary>
 /// Finds a window of another instance by name and sends it a message, as Win32's FindWindow and
@@ -16,6 +17,42 @@ internal static class hdstatbw
 	public static string PortFile(string windowName)
 	{
 		return Path.Combine(Path.GetTempPath(), windowName + ".port");
+	}
+
+	private static FileStream instanceLock;
+
+	/// <summary>
+	/// Mono shares no named mutex between processes: there the instance also holds a lock on
+	/// the file beside the port file of its window, waiting up to the timeout for it.
+	/// </summary>
+	public static bool Lock(string windowName, TimeSpan timeout)
+	{
+		if (Type.GetType("Mono.Runtime") == null)
+			return true;
+		var file = new FileStream(Path.ChangeExtension(PortFile(windowName), ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+		for (DateTime end = DateTime.UtcNow + timeout; ; Thread.Sleep(200))
+		{
+			try
+			{
+				file.Lock(0, 1);
+				instanceLock = file;
+				return true;
+			}
+			catch (IOException) when (DateTime.UtcNow < end)
+			{
+			}
+			catch (IOException)
+			{
+				file.Dispose();
+				return false;
+			}
+		}
+	}
+
+	public static void Unlock()
+	{
+		instanceLock?.Dispose();
+		instanceLock = null;
 	}
 
 	/// <summary>

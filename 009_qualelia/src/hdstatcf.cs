@@ -479,7 +479,9 @@ internal partial class hdstatcf : ApplicationContext
 	{
 		try
 		{
-			Process.Start(new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), fileName)));
+			string path = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), fileName);
+			// Mono's shell start runs no viewer for a document: there the desktop's opener does
+			Process.Start(Type.GetType("Mono.Runtime") != null ? new ProcessStartInfo("xdg-open", "\"" + path + "\"") : new ProcessStartInfo(path));
 		}
 		catch
 		{
@@ -598,6 +600,7 @@ internal partial class hdstatcf : ApplicationContext
 		// can acquire it; the order matters because the new process would otherwise find the mutex
 		// held.
 		akn.ReleaseMutex();
+		hdstatbw.Unlock();
 		ExitThread();
 		Process.Start(startInfo);
 	}

@@ -334,6 +334,12 @@ public class hdcfcz : Form, IHdTransferCallback
     protected override void OnShown(EventArgs e)
     {
         base.OnShown(e);
+        // a transfer that ended before the dialog had its window ends here
+        if (done)
+        {
+            ShowFinished();
+            return;
+        }
         Report("0 bytes");
         if (source == null || uploader == null)
             return;
@@ -409,16 +415,18 @@ public class hdcfcz : Form, IHdTransferCallback
         if (id != transferId)
             return;
         done = true;
-        OnUi(() =>
+        OnUi(ShowFinished);
+    }
+
+    private void ShowFinished()
+    {
+        lblState.Text = bytes + " bytes, finished";
+        btnClose.Text = "OK";
+        if (closeWhenDone)
         {
-            lblState.Text = bytes + " bytes, finished";
-            btnClose.Text = "OK";
-            if (closeWhenDone)
-            {
-                DialogResult = DialogResult.OK;
-                Close();
-            }
-        });
+            DialogResult = DialogResult.OK;
+            Close();
+        }
     }
 
     public void Disconnect(string message)

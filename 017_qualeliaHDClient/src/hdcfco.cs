@@ -12,7 +12,7 @@ using qualelia.Utilities.Forms;
 /// <summary>
 /// Tree of the signals of HD stores: a store node per store, below it the signals, grouped by
 /// module ("MOD") or group ("GRP") as Mode asks, or custom nodes added by the program. A node's
-/// id is its signal id (or the Key of a custom node).
+/// id is its signal's HD id (HdId.GetId, as the program parses it) or the Key of a custom node.
 /// </summary>
 public class hdcfco : UserControl, IHdSignalTree
 {
@@ -162,7 +162,9 @@ public class hdcfco : UserControl, IHdSignalTree
             : t == LogicalType.TimeCamera || t == LogicalType.LengthCamera ? HdTreeLogicalFilter.Camera
             : t == LogicalType.Event || t == LogicalType.DynEvent ? HdTreeLogicalFilter.Event
             : t == LogicalType.TimePeriod ? HdTreeLogicalFilter.TimePeriod : HdTreeLogicalFilter.Analog;
-        return (kinds & kind) != 0;
+        // a filter that names only further kinds (levels, time periods, events …) keeps the plain signal kinds
+        const HdTreeLogicalFilter plain = HdTreeLogicalFilter.Analog | HdTreeLogicalFilter.Digital | HdTreeLogicalFilter.Text | HdTreeLogicalFilter.Camera | HdTreeLogicalFilter.Vector | HdTreeLogicalFilter.Annotation;
+        return (kinds & kind) != 0 || (kinds & plain) == 0 && (kind & plain) != 0;
     }
 
     private string GroupOf(HdReaderSignal signal)
@@ -201,7 +203,7 @@ public class hdcfco : UserControl, IHdSignalTree
                 }
                 string name = signal.Text != null && !string.IsNullOrEmpty(signal.Text.Name) ? signal.Text.Name : signal.Id;
                 var node = parent.Add(signal.Id + " " + name);
-                node.Tag = signal.Id;
+                node.Tag = HdId.GetId(store, signal, HdSignalAggregate.Average);
                 node.ForeColor = SignalForeColor(store, signal);
             }
         }

@@ -952,6 +952,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (grid == null)
 				return;
 			ApplyOptions();
+			int prev = lastReportedFocus;
 			syncing = true;
 			try
 			{
@@ -977,9 +978,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 				syncing = false;
 			}
 			int shown = focusedRowHandle;
-			if (lastReportedFocus != shown)
+			if (prev != shown)
 			{
-				int prev = lastReportedFocus;
 				lastReportedFocus = shown;
 				FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, shown));
 			}

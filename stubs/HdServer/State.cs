@@ -304,15 +304,17 @@ namespace HdServer
 		/// <summary>
 		/// A path starting with one backslash is relative to the data folder (as the program
 		/// names files the server made for it, e.g. \certificates\Temp\Export.pfx); others are
-		/// server paths as given.
+		/// server paths as given. As on Windows, the file name's case does not matter.
 		/// </summary>
 		public static string MapPath(string path)
 		{
 			if (string.IsNullOrEmpty(path))
 				return path;
-			if (path.StartsWith("\\") && !path.StartsWith("\\\\"))
-				return Path.Combine(DataDir, path.Replace('\\', '/').TrimStart('/'));
-			return TransferRequest.Resolve(path);
+			path = path.StartsWith("\\") && !path.StartsWith("\\\\") ? Path.Combine(DataDir, path.Replace('\\', '/').TrimStart('/')) : TransferRequest.Resolve(path);
+			string dir = Path.GetDirectoryName(path);
+			if (File.Exists(path) || Directory.Exists(path) || !Directory.Exists(dir))
+				return path;
+			return Directory.EnumerateFileSystemEntries(dir).FirstOrDefault(e => string.Equals(Path.GetFileName(e), Path.GetFileName(path), StringComparison.OrdinalIgnoreCase)) ?? path;
 		}
 
 		/// <summary>

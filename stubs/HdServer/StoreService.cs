@@ -219,17 +219,6 @@ namespace HdServer
 			callback.RemoveStoreSignalsDone();
 		}
 
-		/// <summary>
-		/// Time periods keep no data here; a missing storage is reported unless forced.
-		/// </summary>
-		public void RemoveStoreSignals(string uncPath, string[] removedTimeperiods, bool force)
-		{
-			var callback = Callback;
-			if (!force && !Directory.Exists(uncPath))
-				callback.Validate(new[] { new HdValidationMessage(HdValidationType.Error, "Storage not found: " + uncPath) });
-			callback.RemoveStoreSignalsDone();
-		}
-
 		public Dictionary<int, string> GetStoreLocations(string storeName)
 		{
 			var cfg = State.FindStore(storeName);

@@ -5,13 +5,15 @@
 // a server started from another folder is not the service).
 // Start launches it with the program's hdGeneral.cfg (so both use the same port) and the program's
 // data folder (DirHelper.DataDir: <program folder>/Data, where the program reads the server log);
-// Stop ends it as a service stop (SIGTERM: the server tells its clients first).
+// Stop ends it as a service stop (SIGTERM: the server tells its clients first). The start mode
+// (Start in the service's registry key) is kept for the program to read and set.
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Microsoft.Win32;
 
 namespace System.ServiceProcess
 {
@@ -34,9 +36,21 @@ namespace System.ServiceProcess
 		private static readonly string ProgramDir = AppDomain.CurrentDomain.BaseDirectory;
 		private static readonly string ServerPath = Path.Combine(ProgramDir, "HdServer", ServerExe);
 
+		/// <summary>
+		/// An installed service has its key with the start mode (2, automatic, at first), as
+		/// installing it makes on Windows.
+		/// </summary>
 		public ServiceController(string name)
 		{
 			ServiceName = name;
+			if (name == HdServiceName && File.Exists(ServerPath))
+			{
+				using (var key = Registry.LocalMachine.CreateSubKey("SYSTEM\\CurrentControlSet\\Services\\" + HdServiceName))
+				{
+					if (key.GetValue("Start") == null)
+						key.SetValue("Start", 2);
+				}
+			}
 		}
 
 		public string ServiceName { get; }

@@ -130,7 +130,8 @@ namespace Crownwood.DotNetMagic.Controls
 
 		public new Node SelectedNode
 		{
-			get { return base.SelectedNode as Node; }
+			// Mono's TreeView may keep a node removed from it (by Clear) as its selection.
+			get { return base.SelectedNode is Node node && node.TreeView == this ? node : null; }
 			set { base.SelectedNode = value; }
 		}
 

@@ -99,7 +99,8 @@ namespace qualelia.Utilities.Forms
 		{
 			try
 			{
-				Process.Start(file);
+				// Mono's shell start runs no viewer for a document: there the desktop's opener does
+				Process.Start(Type.GetType("Mono.Runtime") != null ? new ProcessStartInfo("xdg-open", "\"" + file + "\"") : new ProcessStartInfo(file));
 			}
 			catch (Exception ex)
 			{
