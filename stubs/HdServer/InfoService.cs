@@ -4,7 +4,7 @@
 // with a BackupInfo.xml that scans find), backup scans, restore (copy back), attach and mount
 // (kept as lists), support files (a zip of the log and kept files). Stores list the signals the
 // writer service wrote to them, but data is not read back here, so segment, erase and lost-segment
-// answers are empty; store migration is refused.
+// answers are empty; a store migration runs in StoreMigration.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -584,18 +584,21 @@ namespace HdServer
 			}
 		}
 
-		public bool IsStoreMigrationActive() => false;
+		public bool IsStoreMigrationActive() => StoreMigration.Active;
 
+		/// <summary>
+		/// Starts the worker (StoreMigration), which reports to this session; one migration at a time.
+		/// </summary>
 		public bool StartStoreMigration(string host, int port, string user, string password, List<KeyValuePair<HdStoreConfig, HdStoreConfig>> stores,
 			string dbConfigXml, StoreMigrationOptions options)
 		{
-			Callback.ReportStoreMigrationCompleted(false, "The HD server stand-in does not migrate stores", false);
+			if (StoreMigration.Start(Callback, host, port, user, password, stores, dbConfigXml, options))
+				return true;
+			Callback.ReportStoreMigrationCompleted(false, "A store migration is running", false);
 			return false;
 		}
 
-		public void CancelStoreMigration()
-		{
-		}
+		public void CancelStoreMigration() => StoreMigration.Cancel();
 
 		public List<SegmentReactivationInfo> GetLostSegments(string storeName) => State.FindStore(storeName) == null ? null : new List<SegmentReactivationInfo>();
 

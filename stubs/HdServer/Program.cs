@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -66,7 +67,7 @@ namespace HdServer
 			{
 				var host = new ServiceHost(service.Service);
 				var name = service.Name + "_1.2.1";
-				foreach (var alias in new[] { "localhost", "127.0.0.1", Environment.MachineName }.Distinct(StringComparer.OrdinalIgnoreCase))
+				foreach (var alias in new[] { "localhost", "127.0.0.1", Environment.MachineName }.Concat(OwnAddresses()).Distinct(StringComparer.OrdinalIgnoreCase))
 				{
 					var listen = new Uri("net.tcp://127.0.0.1:" + FreePort() + "/" + name);
 					host.AddServiceEndpoint(service.Contract, CreateBinding(), "net.tcp://" + alias + ":" + State.Port + "/" + name, listen).EndpointBehaviors.Add(new CallNoter());
@@ -98,9 +99,16 @@ namespace HdServer
 		}
 
 		/// <summary>
+		/// The IPv4 addresses of this machine, by which other computers reach it (as a store
+		/// migration source, which may not be this computer by name).
+		/// </summary>
+		private static IEnumerable<string> OwnAddresses() => NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses)
+			.Where(a => a.Address.AddressFamily == AddressFamily.InterNetwork).Select(a => a.Address.ToString());
+
+		/// <summary>
 		/// The binding the program builds (HdServiceHelper.CreateBindingAndAddress, TCP branch).
 		/// </summary>
-		private static Binding CreateBinding()
+		internal static Binding CreateBinding()
 		{
 			var constants = new HdSessionConstants(State.Port, 1024 * 1024);
 			return new NetTcpBinding(SecurityMode.None, false)

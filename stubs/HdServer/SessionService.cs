@@ -85,9 +85,9 @@ namespace HdServer
 
 		/// <summary>
 		/// The reader features the stand-in serves: no signal data, events, length or diagnostic
-		/// stores, licences, user versions, computed values, AD users or store migration.
+		/// stores, licences, user versions, computed values or AD users.
 		/// </summary>
-		private static readonly ReaderFeature[] Served = { ReaderFeature.EventQuery, ReaderFeature.FileTransfer, ReaderFeature.UserManagement, ReaderFeature.Authentication, ReaderFeature.Notification, ReaderFeature.UpdateSignals, ReaderFeature.SignalTreeChunks };
+		private static readonly ReaderFeature[] Served = { ReaderFeature.EventQuery, ReaderFeature.FileTransfer, ReaderFeature.UserManagement, ReaderFeature.Authentication, ReaderFeature.Notification, ReaderFeature.UpdateSignals, ReaderFeature.SignalTreeChunks, ReaderFeature.StoreMigration };
 
 		/// <summary>
 		/// The features of the client that the server serves ("Tag" or "Tag:Version").

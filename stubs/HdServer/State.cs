@@ -351,7 +351,7 @@ namespace HdServer
 					{
 						var signals = ReaderStore(cfg);
 						list.Add(new HdStoreInfo(cfg, DirSize(cfg.Storage.UncPath.Dir) / 1e9f, cfg.TempStorage.Enabled ? DirSize(cfg.TempStorage.UncPath.Dir) / 1e9f : 0,
-							0, Enumerable.Range(0, signals.SignalCount).Any(i => signals.SignalAt(i).Active), signals.SignalCount, null, false));
+							0, Enumerable.Range(0, signals.SignalCount).Any(i => signals.SignalAt(i).Active), signals.SignalCount, null, StoreMigration.Targets(cfg.Name)));
 					}
 				}
 				if (mounted)

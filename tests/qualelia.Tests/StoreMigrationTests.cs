@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using qualelia.HD.Client.Interfaces;
+using qualelia.HD.Common;
+using qualelia.HD.Common.General;
+using Xunit;
+
+namespace qualelia.Tests
+{
+	public class StoreMigrationTests
+	{
+		private static hdstatm Connect(ServerStandIn server)
+		{
+			var info = new hdstatm("localhost", server.Port);
+			for (int i = 0; !((hdstatn)info).hdstatd(); i++)
+			{
+				Assert.True(i < 300 && !server.HasExited, "no connection");
+				Thread.Sleep(100);
+				((hdstatn)info).hdstate();
+			}
+			return info;
+		}
+
+		[Fact]
+		public void MigratesTheSignalsWrittenOnAnotherServerIntoTheStoreHere()
+		{
+			using (var local = new ServerStandIn())
+			using (var source = new ServerStandIn())
+			using (var info = Connect(local))
+			using (Connect(source))
+			{
+				// two signals written into the source's store by the HD client's writer
+				var type = new DataType(DataTypeX.EquiTime, DataTypeY.Float);
+				var signals = new[] { "Force", "Speed" }.Select(n => new TimeWriterSignal(n, LogicalType.TimeAnalog, type, 1000, new HdSegmentText(n))).ToArray();
+				var config = new TimeWriterConfig(new HdWriterOrigin(Guid.NewGuid(), "test"), new HdStoreId("localhost", source.Port, "Default"), signals, new HdWriterProfile[0], DateTime.UtcNow.Ticks, true);
+				var ignore = new HdValidatorMulti(HdValidationMessage.Ignore);
+				using (var writers = new hdcdy())
+				{
+					writers.StartConfig();
+					var summary = writers.SetConfig(config, null, ignore);
+					writers.EndConfig();
+					writers.StartCreate();
+					var writer = writers.CreateWriter(summary, true, ignore);
+					writers.EndCreate();
+					writer.Write(new TimeWriterData(new List<TimeWriterSlice> { new TimeWriterSlice(type, 0, new byte[] { 1 }, new byte[] { 2, 3 }), new TimeWriterSlice(type, 1, new byte[] { 4 }, new byte[] { 5 }) }, new List<HdWriterBlob>()));
+				}
+
+				HdStoreConfig from;
+				using (var store = new hdstato("localhost", source.Port))
+					from = store.hdstatd().Single();
+				var done = new TaskCompletionSource<(bool, string)>();
+				info.StoreMigrationCompletedEvent += (success, text, over) => { if (over) done.TrySetResult((success, text)); };
+				info.hdstatbo("localhost", source.Port, hdcbu.hdcd("admin"), hdcbu.hdcd(""), new[] { (from, from) }, null, new StoreMigrationOptions());
+				Assert.True(done.Task.Wait(60000), "no end of the migration");
+				Assert.True(done.Task.Result.Item1, done.Task.Result.Item2);
+				Assert.False(info.hdstatbn());
+
+				var target = info.hdstatf(true, false, false).Single();
+				Assert.Equal(2, target.SignalCount);
+				foreach (var file in Directory.GetFiles(from.Storage.UncPath.Dir, "*.dat"))
+					Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(target.UncPath.Dir, Path.GetFileName(file))));
+				Assert.Equal(2, Directory.GetFiles(target.UncPath.Dir, "*.dat").Length);
+			}
+		}
+	}
+}
