@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using Xunit;
@@ -27,18 +25,7 @@ namespace qualelia.Tests
         {
             using (var server = new ServerStandIn())
             {
-                for (int i = 0; ; i++)
-                {
-                    try
-                    {
-                        new TcpClient("127.0.0.1", server.Port).Close();
-                        break;
-                    }
-                    catch (SocketException) when (i < 300 && !server.HasExited)
-                    {
-                        Thread.Sleep(100);
-                    }
-                }
+                server.WaitUntilListening();
 
                 using (Connect(server.Port, "wrong", out var refused))
                     Assert.Equal(HdConnectResult.ConnectionRefused, refused);

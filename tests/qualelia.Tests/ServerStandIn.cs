@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 
 namespace qualelia.Tests
@@ -29,6 +32,47 @@ namespace qualelia.Tests
 		}
 
 		public bool HasExited => server.HasExited;
+
+		/// <summary>
+		/// Waits until the stand-in takes connections on its port (at most 30 s).
+		/// </summary>
+		public void WaitUntilListening()
+		{
+			for (int i = 0; ; i++)
+			{
+				try
+				{
+					new TcpClient("127.0.0.1", Port).Close();
+					return;
+				}
+				catch (SocketException) when (i < 300 && !server.HasExited)
+				{
+					System.Threading.Thread.Sleep(100);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes an analog signal of each name into the Default store, a slice each, through the HD
+		/// client's writer as the DAT import does.
+		/// </summary>
+		public void WriteSignals(params string[] names)
+		{
+			var type = new DataType(DataTypeX.EquiTime, DataTypeY.Float);
+			var signals = names.Select(n => new TimeWriterSignal(n, LogicalType.TimeAnalog, type, 1000, new HdSegmentText(n))).ToArray();
+			var config = new TimeWriterConfig(new HdWriterOrigin(Guid.NewGuid(), "test"), new HdStoreId("localhost", Port, "Default"), signals, new HdWriterProfile[0], DateTime.UtcNow.Ticks, true);
+			var ignore = new HdValidatorMulti(HdValidationMessage.Ignore);
+			using (var writers = new hdcdy())
+			{
+				writers.StartConfig();
+				var summary = writers.SetConfig(config, null, ignore);
+				writers.EndConfig();
+				writers.StartCreate();
+				var writer = writers.CreateWriter(summary, true, ignore);
+				writers.EndCreate();
+				writer.Write(new TimeWriterData(names.Select((n, i) => new TimeWriterSlice(type, i, new byte[] { 1 }, new byte[] { 2, 3 })).ToList(), new List<HdWriterBlob>()));
+			}
+		}
 
 		public static int FreePort()
 		{

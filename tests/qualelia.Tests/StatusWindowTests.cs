@@ -91,6 +91,23 @@ namespace qualelia.Tests
 		}
 
 		[Fact]
+		public void StoreDetailsRemoveTheChosenSignalsFromTheStore()
+		{
+			using (var server = new ServerStandIn())
+			{
+				server.WaitUntilListening();
+				server.WriteSignals("Force", "Speed");
+				using (var store = new hdstato("localhost", server.Port))
+				{
+					// as the store details' Delete calls it (hdstatah.RemoveStores)
+					Assert.True(store.hdstati("Default", new List<string> { "Force" }, false, new HdValidatorMulti(HdValidationMessage.Ignore)));
+					Pump(store.hdstatb);
+					Assert.Equal(1, store.hdstath(true, false, false).Single().SignalCount);
+				}
+			}
+		}
+
+		[Fact]
 		public void SecondInstanceHandsOverToTheRunningOneAndEnds()
 		{
 			// this process stands for the running instance: it holds the instance lock and listens as its message window

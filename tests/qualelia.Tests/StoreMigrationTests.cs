@@ -33,21 +33,7 @@ namespace qualelia.Tests
 			using (var info = Connect(local))
 			using (Connect(source))
 			{
-				// two signals written into the source's store by the HD client's writer
-				var type = new DataType(DataTypeX.EquiTime, DataTypeY.Float);
-				var signals = new[] { "Force", "Speed" }.Select(n => new TimeWriterSignal(n, LogicalType.TimeAnalog, type, 1000, new HdSegmentText(n))).ToArray();
-				var config = new TimeWriterConfig(new HdWriterOrigin(Guid.NewGuid(), "test"), new HdStoreId("localhost", source.Port, "Default"), signals, new HdWriterProfile[0], DateTime.UtcNow.Ticks, true);
-				var ignore = new HdValidatorMulti(HdValidationMessage.Ignore);
-				using (var writers = new hdcdy())
-				{
-					writers.StartConfig();
-					var summary = writers.SetConfig(config, null, ignore);
-					writers.EndConfig();
-					writers.StartCreate();
-					var writer = writers.CreateWriter(summary, true, ignore);
-					writers.EndCreate();
-					writer.Write(new TimeWriterData(new List<TimeWriterSlice> { new TimeWriterSlice(type, 0, new byte[] { 1 }, new byte[] { 2, 3 }), new TimeWriterSlice(type, 1, new byte[] { 4 }, new byte[] { 5 }) }, new List<HdWriterBlob>()));
-				}
+				source.WriteSignals("Force", "Speed");
 
 				HdStoreConfig from;
 				using (var store = new hdstato("localhost", source.Port))
