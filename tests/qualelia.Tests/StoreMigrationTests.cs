@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using qualelia.HD.Common.General;
 using Xunit;
