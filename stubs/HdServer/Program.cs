@@ -82,9 +82,13 @@ namespace HdServer
 				new UnixSignal(Signum.SIGTERM).WaitOne();
 				State.Log(HdValidationType.Info, "HD server stand-in stopped");
 				State.Send<IHdSessionCallback>(c => c.Disconnect("The HD server was stopped."));
+				ApiService.Stop();
 				Environment.Exit(0);
 			}) { IsBackground = true }.Start();
 			InfoService.StartScheduler();
+			// WCF's listeners keep pool threads waiting; gRPC's calls and its end need free ones at once.
+			ThreadPool.SetMinThreads(64, 64);
+			ApiService.Apply();
 			State.StartSessionCheck();
 			var front = new TcpListener(IPAddress.Any, State.Port);
 			front.Start();

@@ -2,8 +2,9 @@
 // e-mail, SNMP, HD API and OPC UA settings (what is set is what is read back, and the clients are
 // told), tests SMTP accounts and sends test e-mails for real (MailKit through part 011), and hands
 // certificate commands to part 008's CertificateManager on the data folder's "certificates" store.
-// It runs no SNMP agent, HD API server or OPC UA server: their state says so, and their client,
-// value, call-history and log lists are empty.
+// SNMP values and the MIB file come from Snmp, the HD API server and its calls from ApiService.
+// It runs no SNMP agent or OPC UA server: their state says so, and their client and log lists
+// are empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -239,13 +240,13 @@ namespace HdServer
 				return new SnmpInfo { Port = State.Snmp.Port.ToString(), Enabled = State.Snmp.Enabled, Error = State.Snmp.Enabled ? "The HD server stand-in runs no SNMP agent" : "", EngineID = new byte[0], Clients = new List<qualelia.HD.Common.Status.SnmpClientInfo>() };
 		}
 
-		public SnmpValue GetSnmpValue(string oid) => null;
+		public SnmpValue GetSnmpValue(string oid) => Snmp.Value(oid);
 
 		public void ClearSnmpClients()
 		{
 		}
 
-		public KeyValuePair<List<string>, string> CreateMibFiles() => new KeyValuePair<List<string>, string>(new List<string>(), "The HD server stand-in has no MIB files");
+		public KeyValuePair<List<string>, string> CreateMibFiles() => new KeyValuePair<List<string>, string>(new List<string> { Snmp.WriteMib() }, "");
 
 		#endregion
 
@@ -254,6 +255,7 @@ namespace HdServer
 		public bool SetApiConfig(HdApiConfig cfg, HdUser user)
 		{
 			Keep("HdApi", cfg, v => State.Api = v, c => c.UpdateApi());
+			ApiService.Apply();
 			return true;
 		}
 
@@ -263,13 +265,9 @@ namespace HdServer
 				return State.Api;
 		}
 
-		public HdApiInfo GetApiInfo()
-		{
-			lock (State.Lock)
-				return new HdApiInfo { Host = State.Api.Host, Port = State.Api.Port, Enabled = State.Api.Enabled, CertificateThumbprint = State.Api.Certificate, Streams = new List<HdApiStreamInfo>(), Error = State.Api.Enabled ? "The HD server stand-in runs no HD API server" : "" };
-		}
+		public HdApiInfo GetApiInfo() => ApiService.Info();
 
-		public List<HdApiClientInfo> GetApiCallHistory(string ip) => new List<HdApiClientInfo>();
+		public List<HdApiClientInfo> GetApiCallHistory(string ip) => ApiService.History(ip);
 
 		public string GetApiKey(HdUser user)
 		{

@@ -13,7 +13,7 @@ namespace qualelia.Tests
 {
     public class DatImportTests
     {
-        private static string WriteDat(string dir, string name, string start, string end, bool complete = true)
+        internal static string WriteDat(string dir, string name, string start, string end, bool complete = true)
         {
             var text = new MemoryStream();
             var w = new BinaryWriter(text);
@@ -33,7 +33,7 @@ namespace qualelia.Tests
             return path;
         }
 
-        private static string NewDir()
+        internal static string NewDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "datimport-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

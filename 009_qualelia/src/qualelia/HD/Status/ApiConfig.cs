@@ -298,9 +298,9 @@ namespace qualelia.HD.Status
 
         private void CopyQuickConnectData(object sender, EventArgs e)
         {
-            // An empty host name makes Dns.GetHostEntry resolve the local machine, so the copied
-            // data points at this computer.
-            string host = Dns.GetHostEntry(string.Empty).HostName;
+            // The local machine's name resolved by Dns.GetHostEntry, so the copied data points at
+            // this computer (an empty name resolves to "" under Mono).
+            string host = Dns.GetHostEntry(Dns.GetHostName()).HostName;
 
             Clipboard.SetText(JsonSerializer.Serialize(new QuickConnectJson()
             {

@@ -53,7 +53,7 @@ namespace qualelia.HD.Status
         {
             // Quick connect data takes the local machine's DNS name; port and PEM certificate come
             // from the server's HdApiInfo rather than from local settings.
-            string host = Dns.GetHostEntry("").HostName;
+            string host = Dns.GetHostEntry(Dns.GetHostName()).HostName;
 
             Clipboard.SetText(JsonSerializer.Serialize(new QuickConnectJson()
             {
