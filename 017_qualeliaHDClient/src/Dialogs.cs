@@ -334,7 +334,10 @@ public class hdcfcz : Form, IHdTransferCallback
     protected override void OnShown(EventArgs e)
     {
         base.OnShown(e);
-        Report("0 bytes");
+        Report(bytes + " bytes");
+        // A transfer can end before the dialog shows (its window did not yet take the report).
+        if (done)
+            Finished();
         if (source == null || uploader == null)
             return;
         var thread = new Thread(() =>
@@ -409,16 +412,18 @@ public class hdcfcz : Form, IHdTransferCallback
         if (id != transferId)
             return;
         done = true;
-        OnUi(() =>
+        OnUi(Finished);
+    }
+
+    private void Finished()
+    {
+        lblState.Text = bytes + " bytes, finished";
+        btnClose.Text = "OK";
+        if (closeWhenDone)
         {
-            lblState.Text = bytes + " bytes, finished";
-            btnClose.Text = "OK";
-            if (closeWhenDone)
-            {
-                DialogResult = DialogResult.OK;
-                Close();
-            }
-        });
+            DialogResult = DialogResult.OK;
+            Close();
+        }
     }
 
     public void Disconnect(string message)

@@ -12,7 +12,7 @@ using qualelia.Utilities.Forms;
 /// <summary>
 /// Tree of the signals of HD stores: a store node per store, below it the signals, grouped by
 /// module ("MOD") or group ("GRP") as Mode asks, or custom nodes added by the program. A node's
-/// id is its signal id (or the Key of a custom node).
+/// id is its signal's HdId (or the Key of a custom node).
 /// </summary>
 public class hdcfco : UserControl, IHdSignalTree
 {
@@ -154,7 +154,9 @@ public class hdcfco : UserControl, IHdSignalTree
         if (AttachedSignalFilter && !signal.Attached)
             return false;
         HdTreeLogicalFilter kinds = LogicalFilter & HdTreeLogicalFilter.All;
-        if (kinds == HdTreeLogicalFilter.None)
+        // A filter naming no channel kind (as the store details' levels, time periods, events,
+        // dynamic and length signals) adds to the channels: every signal shows.
+        if ((kinds & (HdTreeLogicalFilter.Analog | HdTreeLogicalFilter.Digital | HdTreeLogicalFilter.Text)) == HdTreeLogicalFilter.None)
             return true;
         LogicalType t = signal.Type;
         HdTreeLogicalFilter kind = t == LogicalType.TimeDigital || t == LogicalType.LengthDigital ? HdTreeLogicalFilter.Digital
@@ -201,7 +203,7 @@ public class hdcfco : UserControl, IHdSignalTree
                 }
                 string name = signal.Text != null && !string.IsNullOrEmpty(signal.Text.Name) ? signal.Text.Name : signal.Id;
                 var node = parent.Add(signal.Id + " " + name);
-                node.Tag = signal.Id;
+                node.Tag = HdId.GetId(store, signal, HdSignalAggregate.Average);
                 node.ForeColor = SignalForeColor(store, signal);
             }
         }
