@@ -2,9 +2,10 @@
 // licence (none), clients, stores, log, server access control, and the jobs run on stores:
 // backups (manual and scheduled: the store folders are copied into the destination, each copy
 // with a BackupInfo.xml that scans find), backup scans, restore (copy back), attach and mount
-// (kept as lists), support files (a zip of the log and kept files). Stores list the signals the
-// writer service wrote to them, but data is not read back here, so segment, erase and lost-segment
-// answers are empty; store migration is refused.
+// (kept as lists), support files (a zip of the kept files and the log). Stores list the signals
+// the writer service wrote to them; their data (Slice) gives segments (each slice one), time
+// ranges, erasing and lost segments (signal files Signals.xml no longer lists); store migration is
+// refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,16 +56,23 @@ namespace HdServer
 				return new LicenseInformation(null) { EnabledHdStores = State.Stores.Count(s => s.Enabled) };
 		}
 
+		/// <summary>
+		/// Each with the bytes per second its session moved lately; the stand-in keeps no buffer.
+		/// </summary>
 		public List<HdReaderInfo> GetReaderList()
 		{
 			lock (State.Lock)
-				return State.Sessions.Where(s => s.Writer == null).Select(s => s.Info).ToList();
+				return State.Sessions.Where(s => s.Writer == null).Select(s => { s.Info.ThroughputDisk = s.Moved.Bitrate; return s.Info; }).ToList();
 		}
 
 		public List<HdWriterInfo> GetWriterList()
 		{
 			lock (State.Lock)
+			{
+				foreach (var session in State.Sessions.Where(s => s.Writer != null))
+					session.Writer.ThroughputDisk = session.Moved.Bitrate;
 				return State.Writers.ToList();
+			}
 		}
 
 		public List<HdReaderInfoVar> GetReaderListVar() => GetReaderList().Select(r => new HdReaderInfoVar { ThroughputDisk = r.ThroughputDisk, ThroughputBuffer = r.ThroughputBuffer }).ToList();
@@ -74,12 +82,12 @@ namespace HdServer
 		public List<HdStoreInfo> GetStoreList(bool online, bool diagnostic, bool mounted) => State.StoreInfos(online, mounted);
 
 		/// <summary>
-		/// A backup covers the range written into its BackupInfo; stores have no time data here.
+		/// The merged time ranges of the data in the store's folder or the backup's copy of one.
 		/// </summary>
 		public List<TimeRangeUtc> FindBackupRanges(UncPath path, bool isStore)
 		{
-			var info = isStore ? null : ReadBackup(path.Dir);
-			return info != null && info.Range != TimeRangeUtc.Invalid ? new List<TimeRangeUtc> { info.Range } : new List<TimeRangeUtc>();
+			lock (State.Lock)
+				return Slice.Ranges(path.Dir);
 		}
 
 		public long EstimateRestoreSize(BackupInfo backup, UncPath destination) => State.DirSize(backup.Path.Dir);
@@ -106,14 +114,22 @@ namespace HdServer
 
 		public List<string> GetStoreNames(bool online, bool diagnostic, bool mounted) => State.StoreInfos(online, mounted).Select(s => s.Name).ToList();
 
+		/// <summary>
+		/// The signals of the store at the path, or of the backup there.
+		/// </summary>
 		public HdReaderStore GetSignalsAt(UncPath uncPath)
 		{
 			lock (State.Lock)
 			{
-				var cfg = State.Stores.FirstOrDefault(s => s.Storage.UncPath.Dir == uncPath.Dir);
-				return cfg == null ? null : ReaderStore(cfg);
+				string name = NameAt(uncPath.Dir);
+				return name == null ? null : State.ReaderStore(uncPath.Dir, name);
 			}
 		}
+
+		/// <summary>
+		/// The name of the store whose folder, or of the backup whose copy, the folder is.
+		/// </summary>
+		private static string NameAt(string dir) => State.Stores.FirstOrDefault(s => s.Storage.UncPath.Dir == dir)?.Name ?? ReadBackup(dir)?.StoreName;
 
 		public List<EventNoteConfig> GetNoteSignals() => new List<EventNoteConfig>();
 
@@ -121,13 +137,46 @@ namespace HdServer
 
 		public List<EventConfig> GetEventSignals() => new List<EventConfig>();
 
-		public HdSegmentInfo GetSegmentFirst(HdSegmentRequest request) => null;
+		public HdSegmentInfo GetSegmentFirst(HdSegmentRequest request) => GetSegmentRange(request).FirstOrDefault();
 
-		public HdSegmentInfo GetSegmentLast(HdSegmentRequest request) => null;
+		public HdSegmentInfo GetSegmentLast(HdSegmentRequest request) => GetSegmentRange(request).LastOrDefault();
 
-		public List<HdSegmentInfo> GetSegmentRange(HdSegmentRequest request) => new List<HdSegmentInfo>();
+		/// <summary>
+		/// The slices of the signal in the range, each a segment on level 0, in time order; a
+		/// segment's id is the signal's index in Signals.xml (high 32 bits) and the slice's index
+		/// in the signal's file.
+		/// </summary>
+		public List<HdSegmentInfo> GetSegmentRange(HdSegmentRequest request)
+		{
+			string dir = request.StorePath?.Dir ?? State.FindStore(request.StoreName)?.Storage.UncPath.Dir;
+			if (dir == null || (request as TimeSegmentRequest)?.Level > 0)
+				return new List<HdSegmentInfo>();
+			lock (State.Lock)
+			{
+				long index = State.ReadSignals(dir).FindIndex(s => s.Id == request.SignalId);
+				return Slice.Read(index < 0 ? "" : State.SignalFile(dir, request.SignalId), false).Select((s, i) => new HdSegmentInfo((index << 32) + i, s.Range))
+					.Where(s => s.Range.Intersects(request.Range, true)).OrderBy(s => s.Range.StartTicks).ToList();
+			}
+		}
 
-		public HdSegmentFileInfo GetFileInfo(UncPath storePath, long segmentId) => null;
+		/// <summary>
+		/// The segment's range and the signals of the store with data in it.
+		/// </summary>
+		public HdSegmentFileInfo GetFileInfo(UncPath storePath, long segmentId)
+		{
+			lock (State.Lock)
+			{
+				var signals = State.ReadSignals(storePath.Dir);
+				int index = (int)(segmentId >> 32), slice = (int)(segmentId & uint.MaxValue);
+				var slices = index < signals.Count ? Slice.Read(State.SignalFile(storePath.Dir, signals[index].Id), false) : new List<Slice>();
+				if (slice >= slices.Count)
+					return null;
+				var info = new HdSegmentFileInfo(NameAt(storePath.Dir), segmentId) { Range = slices[slice].Range };
+				info.Signals.AddRange(signals.Where(s => Slice.Read(State.SignalFile(storePath.Dir, s.Id), false).Any(d => d.Range.Intersects(info.Range, true)))
+					.Select(s => new HdSegmentFileInfo.SignalInfo(s.Id, s.Type, s.Text)));
+				return info;
+			}
+		}
 
 		public void NotifyClients(HdNotification notification) => State.Send<IHdNotifyCallback>(c => c.Notify(notification));
 
@@ -277,9 +326,11 @@ namespace HdServer
 				{
 					string target = Path.Combine(run.Task.UncPath.Dir, cfg.Name + "_" + started.ToLocalTime().ToString("yyyyMMdd_HHmmss"));
 					CopyDir(cfg.Storage.UncPath.Dir, target, () => run.Cancel);
-					var info = new BackupInfo { Path = new UncPath(target), StoreName = cfg.Name, StoreType = cfg.Type, OriginConfig = cfg, Range = new TimeRangeUtc(started.Ticks, started.Ticks, true) };
+					var info = new BackupInfo { Path = new UncPath(target), StoreName = cfg.Name, StoreType = cfg.Type, OriginConfig = cfg, SignalCount = State.ReadSignals(target).Count, Size = State.DirSize(target) };
+					lock (State.Lock)
+						info.Range = info.RangeRaw = TimeRangeUtc.MergeAll(Slice.Ranges(target));
 					State.WriteXml(Path.Combine(target, "BackupInfo.xml"), info);
-					Message(HdValidationType.Info, "Store " + cfg.Name + " backed up to " + target);
+					Message(HdValidationType.Info, "Store " + cfg.Name + (run.Cancel ? " partly" : "") + " backed up to " + target);
 				}
 				catch (Exception ex)
 				{
@@ -298,7 +349,7 @@ namespace HdServer
 				State.Save("BackupHistory", State.History);
 			}
 			State.Log(failed ? HdValidationType.Error : HdValidationType.Info, result.TriggerName + ": " + result.Summary[0].Text);
-			State.Send<IHdBackupCallback>(c => c.UpdateBackups(true, false));
+			State.Send<IHdBackupCallback>(c => c.UpdateBackups(true, true));
 			return result;
 		}
 
@@ -336,7 +387,8 @@ namespace HdServer
 
 		/// <summary>
 		/// Reports every backup in the folder (deep: in any subfolder, else the folder and its
-		/// children) that fits the store type, name (if given) and range; null ends the scan.
+		/// children) that fits the store type and name ("*" or none: any name; "**": any store)
+		/// and the range; null ends the scan.
 		/// </summary>
 		public bool StartBackupScan(UncPath path, HdStoreType type, string storeName, TimeRangeUtc range, bool deep)
 		{
@@ -352,7 +404,7 @@ namespace HdServer
 					foreach (var dir in dirs.TakeWhile(_ => !cancelScan))
 					{
 						var info = ReadBackup(dir);
-						if (info != null && info.StoreType == type && (string.IsNullOrEmpty(storeName) || info.StoreName == storeName)
+						if (info != null && (storeName == "**" || info.StoreType == type && (string.IsNullOrEmpty(storeName) || storeName == "*" || info.StoreName == storeName))
 							&& (range == TimeRangeUtc.Invalid || info.Range.StopTicks >= range.StartTicks && info.Range.StartTicks <= range.StopTicks))
 							callback.BackupScanned(info);
 					}
@@ -504,13 +556,24 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// Stores keep no time-indexed data here, so no range holds anything to erase.
+		/// Removes the samples of the store's signals in the range, at once.
 		/// </summary>
 		public KeyValuePair<bool, string> StartErase(string storeName, TimeRangeUtc range)
 		{
-			if (State.FindStore(storeName) == null)
+			var cfg = State.FindStore(storeName);
+			if (cfg == null)
 				return new KeyValuePair<bool, string>(false, "Unknown store " + storeName);
-			Callback.EraseMessage(new HdValidationMessage(HdValidationType.Info, "No data of store " + storeName + " in " + range));
+			int erased = 0;
+			lock (State.Lock)
+			{
+				foreach (var signal in State.ReadSignals(cfg))
+					erased += Slice.Erase(State.SignalFile(cfg, signal.Id), range);
+			}
+			string text = erased + " samples of store " + storeName + " erased in " + range;
+			State.Log(HdValidationType.Info, text);
+			if (erased > 0)
+				State.Send<IHdSignalCallback>(c => c.UpdateSignals());
+			Callback.EraseMessage(new HdValidationMessage(HdValidationType.Info, text));
 			Callback.EraseMessage(Finished);
 			return new KeyValuePair<bool, string>(true, "");
 		}
@@ -526,8 +589,9 @@ namespace HdServer
 		#region support, access control, migration, lost segments
 
 		/// <summary>
-		/// Zips the log folder and the kept files into Support\ of the data folder; the name
-		/// given to Completed is that file as the program downloads and deletes it.
+		/// Zips the kept files and the log as the options ask into Support\ of the data folder;
+		/// Completed gets that file as the program downloads and deletes it and true, or the
+		/// error and false.
 		/// </summary>
 		public void CreateSupportFile(HdSupportOptions options)
 		{
@@ -535,11 +599,19 @@ namespace HdServer
 			Task.Run(() =>
 			{
 				string name = "qualeliaHDSupport_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".zip";
-				Directory.CreateDirectory(Path.Combine(State.DataDir, "Support"));
-				using (var zip = File.Create(Path.Combine(State.DataDir, "Support", name)))
-					State.WriteSupportZip(zip, (pct, file) => callback.ReportProgress(pct, file));
+				try
+				{
+					Directory.CreateDirectory(Path.Combine(State.DataDir, "Support"));
+					using (var zip = File.Create(Path.Combine(State.DataDir, "Support", name)))
+						State.WriteSupportZip(zip, options, (pct, file) => callback.ReportProgress(pct, file));
+				}
+				catch (Exception ex)
+				{
+					callback.Completed(ex.Message, false);
+					return;
+				}
 				callback.ReportProgress(100, name);
-				callback.Completed("\\Support\\" + name, false);
+				callback.Completed("\\Support\\" + name, true);
 			});
 		}
 
@@ -597,12 +669,66 @@ namespace HdServer
 		{
 		}
 
-		public List<SegmentReactivationInfo> GetLostSegments(string storeName) => State.FindStore(storeName) == null ? null : new List<SegmentReactivationInfo>();
+		/// <summary>
+		/// The signal files of the store's folder that its Signals.xml does not list; callers hold
+		/// State.Lock.
+		/// </summary>
+		private static IEnumerable<string> LostFiles(HdStoreConfig cfg)
+		{
+			var listed = State.ReadSignals(cfg).Select(s => State.SignalFile(cfg, s.Id)).ToList();
+			return Directory.Exists(cfg.Storage.UncPath.Dir) ? Directory.GetFiles(cfg.Storage.UncPath.Dir, "*.dat").Where(f => !listed.Contains(f)) : new string[0];
+		}
 
-		public string FindLostSegment(string storeName, SegmentReactivationInfo segment) => null;
+		/// <summary>
+		/// Each lost signal file: its time range and when it was written last.
+		/// </summary>
+		public List<SegmentReactivationInfo> GetLostSegments(string storeName)
+		{
+			var cfg = State.FindStore(storeName);
+			if (cfg == null)
+				return null;
+			lock (State.Lock)
+			{
+				return LostFiles(cfg).Select(file =>
+				{
+					var range = TimeRangeUtc.MergeAll(Slice.Read(file, false).Where(s => s.Count > 0).Select(s => s.Range));
+					return (SegmentReactivationInfo)new TimeSegmentReactivationInfo { Filename = Path.GetFileName(file), T_from = range.StartTicks, T_to = range.StopTicks, T_unknown = File.GetLastWriteTimeUtc(file).Ticks };
+				}).ToList();
+			}
+		}
 
+		public string FindLostSegment(string storeName, SegmentReactivationInfo segment)
+		{
+			var cfg = State.FindStore(storeName);
+			if (cfg == null)
+				return null;
+			lock (State.Lock)
+				return LostFiles(cfg).FirstOrDefault(f => Path.GetFileName(f) == segment.Filename);
+		}
+
+		/// <summary>
+		/// Lists the segments' signal files in Signals.xml again, each as a signal named by its
+		/// file, of the data type of its first slice.
+		/// </summary>
 		public void ReactivateSegments(string storeName, List<SegmentReactivationInfo> segments)
 		{
+			var cfg = State.FindStore(storeName);
+			if (cfg == null)
+				return;
+			lock (State.Lock)
+			{
+				var signals = State.ReadSignals(cfg);
+				foreach (var file in LostFiles(cfg).Where(f => segments.Any(s => s.Filename == Path.GetFileName(f))).ToList())
+				{
+					string id = Path.GetFileNameWithoutExtension(file);
+					var type = Slice.Read(file, false).FirstOrDefault()?.Type ?? new DataType(DataTypeX.EquiTime, DataTypeY.Float);
+					var logical = type.Y.IsText() ? LogicalType.TimeText : type.Y.IsDigital() ? LogicalType.TimeDigital : LogicalType.TimeAnalog;
+					signals.Add(new TimeReaderSignal(id, logical, new HdSegmentText(id), true, true, false, type.X, type.Y));
+				}
+				State.SaveSignals(cfg, signals);
+			}
+			State.Log(HdValidationType.Info, "Segments of store " + storeName + " reactivated: " + string.Join(", ", segments.Select(s => s.Filename)));
+			State.Send<IHdSignalCallback>(c => c.UpdateSignals());
 		}
 
 		#endregion

@@ -150,6 +150,7 @@ namespace HdServer
 					var chunk = new byte[Math.Min(ChunkSize, data.Length - offset)];
 					Buffer.BlockCopy(data, offset, chunk, 0, chunk.Length);
 					callback.TransferData(transferId, ++order, chunk);
+					session.Moved.Add(chunk.Length);
 				}
 				CancelTransfer(transferId);
 				callback.TransferFinished(transferId, order);
@@ -172,6 +173,7 @@ namespace HdServer
 			{
 				if (uploads.TryGetValue(transferId, out var upload))
 					upload.Write(data, 0, data.Length);
+				session.Moved.Add(data.Length);
 			}
 		}
 

@@ -15,9 +15,9 @@ using qualelia.HD.Common;
 namespace HdServer
 {
 	/// <summary>
-	/// One slice of a signal's file: where it stands in the file, its data type, the time of each
-	/// sample (UTC ticks) and the samples (float, double, short, int, long, bool, string or ushort
-	/// by the data type).
+	/// One slice of a signal's file: where it stands in the file, its data type, its samples'
+	/// count and first and last time, and if read with them the time of each sample (UTC ticks)
+	/// and the samples (float, double, short, int, long, bool, string or ushort by the data type).
 	/// </summary>
 	internal class Slice
 	{
@@ -28,18 +28,104 @@ namespace HdServer
 		/// Spacing of equidistant samples in ticks; 0 for samples with own times.
 		/// </summary>
 		public long Spacing;
+		public int Count;
+		public long Start;
+		public long Stop;
 		public readonly List<long> Times = new List<long>();
 		public readonly List<object> Values = new List<object>();
 
-		public long Start => Times.Count > 0 ? Times[0] : 0;
-
-		public long Stop => Times.Count > 0 ? Times[Times.Count - 1] : 0;
+		/// <summary>
+		/// The time the slice covers: from its first sample to its last, and the spacing after
+		/// it for equidistant samples (so slices that follow each other touch).
+		/// </summary>
+		public TimeRangeUtc Range => new TimeRangeUtc(Start, Stop + Spacing, true);
 
 		/// <summary>
-		/// The slices kept in the file, in the order written (none if there is no file); callers
-		/// hold State.Lock, as the writer does while it appends.
+		/// The time ranges the slices of the signals listed in a store folder (or a copy of one)
+		/// cover, touching and overlapping ones merged, in time order; callers hold State.Lock.
 		/// </summary>
-		public static List<Slice> Read(string file)
+		public static List<TimeRangeUtc> Ranges(string dir)
+		{
+			var merged = new List<TimeRangeUtc>();
+			var ranges = State.ReadSignals(dir).SelectMany(s => Read(State.SignalFile(dir, s.Id), false)).Where(s => s.Count > 0).Select(s => s.Range);
+			foreach (var range in ranges.OrderBy(r => r.StartTicks))
+			{
+				if (merged.Count > 0 && range.StartTicks <= merged[merged.Count - 1].StopTicks)
+					merged[merged.Count - 1] = TimeRangeUtc.Merge(merged[merged.Count - 1], range);
+				else
+					merged.Add(range);
+			}
+			return merged;
+		}
+
+		/// <summary>
+		/// Removes the samples in the range (its ends included) from a signal's file, which is
+		/// written anew: each run of kept samples of a slice becomes a slice of plain values with
+		/// its own first time; a file left without samples is deleted. Returns the samples
+		/// removed; callers hold State.Lock.
+		/// </summary>
+		public static int Erase(string file, TimeRangeUtc range)
+		{
+			var slices = Read(file);
+			int erased = slices.Sum(s => s.Times.Count(t => range.Contains(t)));
+			if (erased == 0)
+				return 0;
+			using (var writer = new BinaryWriter(File.Create(file)))
+			{
+				foreach (var slice in slices)
+				{
+					for (int i = 0; i < slice.Times.Count; )
+					{
+						int first = i;
+						while (i < slice.Times.Count && !range.Contains(slice.Times[i]))
+							i++;
+						if (i > first)
+							slice.Write(writer, first, i - first);
+						else
+							i++;
+					}
+				}
+			}
+			if (new FileInfo(file).Length == 0)
+				File.Delete(file);
+			return erased;
+		}
+
+		/// <summary>
+		/// Appends samples first to first + count - 1 as one slice: equidistant ones with their
+		/// spacing, others with their steps, the values plain (not as runs).
+		/// </summary>
+		private void Write(BinaryWriter file, int first, int count)
+		{
+			var x = new BinaryWriter(new MemoryStream());
+			x.Write(Spacing > 0 ? 0 : 1);
+			x.Write(Times[first]);
+			if (Spacing > 0)
+				x.Write((int)Spacing);
+			else
+			{
+				x.Write(count - 1);
+				for (int i = first + 1; i < first + count; i++)
+					x.Write(Times[i] - Times[i - 1]);
+			}
+			var y = new BinaryWriter(new MemoryStream());
+			foreach (object value in Values.GetRange(first, count))
+				WriteValue(y, value);
+			file.Write(new DataType(Spacing > 0 ? DataTypeX.EquiTime : DataTypeX.NequiTime, (DataTypeY)(32 + (int)Type.Y % 32)).ToShort());
+			foreach (var part in new[] { x, y })
+			{
+				byte[] bytes = ((MemoryStream)part.BaseStream).ToArray();
+				file.Write(bytes.Length);
+				file.Write(bytes);
+			}
+		}
+
+		/// <summary>
+		/// The slices kept in the file, in the order written (none if there is no file), with
+		/// their samples unless samples is false; callers hold State.Lock, as the writer does
+		/// while it appends.
+		/// </summary>
+		public static List<Slice> Read(string file, bool samples = true)
 		{
 			var slices = new List<Slice>();
 			if (!File.Exists(file))
@@ -50,7 +136,7 @@ namespace HdServer
 				{
 					var slice = new Slice { Offset = reader.BaseStream.Position, Type = DataType.FromShort(reader.ReadInt16()) };
 					var x = new BinaryReader(new MemoryStream(reader.ReadBytes(reader.ReadInt32())));
-					slice.ReadValues(reader.ReadBytes(reader.ReadInt32()));
+					slice.Count = slice.ReadValues(reader.ReadBytes(reader.ReadInt32()), samples);
 					slice.Length = reader.BaseStream.Position - slice.Offset;
 					bool own = x.ReadInt32() == 1;
 					long time = x.ReadInt64();
@@ -61,9 +147,12 @@ namespace HdServer
 						slice.Spacing = x.ReadInt32();
 					if (time == 0 && slices.Count > 0)
 						time = slices[slices.Count - 1].Stop + slice.Spacing;
-					for (int i = 0; i < slice.Values.Count; i++)
+					slice.Start = time;
+					for (int i = 0; i < slice.Count; i++)
 					{
-						slice.Times.Add(time);
+						slice.Stop = time;
+						if (samples)
+							slice.Times.Add(time);
 						time += own ? (i < steps.Count ? steps[i] : 0) : slice.Spacing;
 					}
 					slices.Add(slice);
@@ -72,10 +161,16 @@ namespace HdServer
 			return slices;
 		}
 
-		private void ReadValues(byte[] y)
+		/// <summary>
+		/// Counts the samples of DataY, keeping them in Values if asked.
+		/// </summary>
+		private int ReadValues(byte[] y, bool keep)
 		{
-			var data = new BinaryReader(new MemoryStream(y));
 			int raw = (int)Type.Y % 32;
+			if (!keep && Type.Y.IsValue() && raw != 6)
+				return y.Length / new[] { 4, 8, 2, 4, 8, 1, 0, 2 }[raw];
+			var data = new BinaryReader(new MemoryStream(y));
+			int total = 0;
 			while (data.BaseStream.Position < y.Length)
 			{
 				int count = 1;
@@ -86,20 +181,24 @@ namespace HdServer
 					int head = data.ReadByte();
 					if ((head & 0x80) != 0)
 					{
-						for (int i = 0; i < (head & 0x7f); i++)
-							Values.Add(ReadValue(data, raw));
-						continue;
-					}
-					if (head == 0x7f)
-					{
-						object value = ReadValue(data, raw);
-						Values.AddRange(Enumerable.Repeat(value, data.ReadUInt16()));
+						for (int i = 0; i < (head & 0x7f); i++, total++)
+						{
+							object single = ReadValue(data, raw);
+							if (keep)
+								Values.Add(single);
+						}
 						continue;
 					}
 					count = head;
 				}
-				Values.AddRange(Enumerable.Repeat(ReadValue(data, raw), count));
+				object value = ReadValue(data, raw);
+				if (Type.Y.IsRle3() && count == 0x7f)
+					count = data.ReadUInt16();
+				if (keep)
+					Values.AddRange(Enumerable.Repeat(value, count));
+				total += count;
 			}
+			return total;
 		}
 
 		/// <summary>
@@ -123,6 +222,21 @@ namespace HdServer
 					return Encoding.UTF8.GetString(text.ToArray());
 				case 7: return data.ReadUInt16();
 				default: throw new InvalidDataException("Unknown data type " + raw);
+			}
+		}
+
+		private static void WriteValue(BinaryWriter data, object value)
+		{
+			switch (value)
+			{
+				case float f: data.Write(f); break;
+				case double d: data.Write(d); break;
+				case short i16: data.Write(i16); break;
+				case int i32: data.Write(i32); break;
+				case long i64: data.Write(i64); break;
+				case bool b: data.Write(b); break;
+				case string text: data.Write(Encoding.UTF8.GetBytes(text)); data.Write((byte)0); break;
+				case ushort u16: data.Write(u16); break;
 			}
 		}
 	}

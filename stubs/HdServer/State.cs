@@ -38,6 +38,10 @@ namespace HdServer
 		/// Set for a writer session: it shows in the writer list instead of the reader list.
 		/// </summary>
 		public HdWriterInfo Writer;
+		/// <summary>
+		/// Bytes the session moved (written, transferred) in the last 2 s, per second.
+		/// </summary>
+		public readonly BitrateCalculator Moved = new BitrateCalculator(TimeSpan.FromSeconds(2));
 	}
 
 	[DataContract]
@@ -316,11 +320,14 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// Zips the kept files and the log folder into the stream, naming each file to progress.
+		/// Zips the kept files into the stream, naming each file to progress, and the log folder:
+		/// all of it without options, else only with diagnostic data and then its lines of the
+		/// diagnostic range (lines start with their local stamp; a line without one goes with the
+		/// line before). There are no Windows logs to add here.
 		/// </summary>
-		public static void WriteSupportZip(Stream target, Action<int, string> progress)
+		public static void WriteSupportZip(Stream target, HdSupportOptions options, Action<int, string> progress)
 		{
-			var files = Directory.GetFiles(DataDir, "*.xml").Concat(Directory.GetFiles(Path.Combine(DataDir, "Log"))).ToArray();
+			var files = Directory.GetFiles(DataDir, "*.xml").Concat(options == null || options.DiagnosticData ? Directory.GetFiles(Path.Combine(DataDir, "Log")) : new string[0]).ToArray();
 			using (var zip = new ZipArchive(target, ZipArchiveMode.Create, true))
 			{
 				for (int i = 0; i < files.Length; i++)
@@ -328,7 +335,25 @@ namespace HdServer
 					progress?.Invoke(100 * i / files.Length, Path.GetFileName(files[i]));
 					using (var stream = new FileStream(files[i], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 					using (var entry = zip.CreateEntry(files[i].Substring(DataDir.Length + 1).Replace('\\', '/')).Open())
-						stream.CopyTo(entry);
+					{
+						if (options == null || !files[i].StartsWith(Path.Combine(DataDir, "Log")))
+						{
+							stream.CopyTo(entry);
+							continue;
+						}
+						bool inRange = false;
+						using (var reader = new StreamReader(stream))
+						using (var writer = new StreamWriter(entry))
+						{
+							for (string line = reader.ReadLine(); line != null; line = reader.ReadLine())
+							{
+								if (line.Length >= 19 && DateTime.TryParseExact(line.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", null, System.Globalization.DateTimeStyles.AssumeLocal, out var stamp))
+									inRange = options.DiagnosticRange.Contains(stamp);
+								if (inRange)
+									writer.WriteLine(line);
+							}
+						}
+					}
 				}
 			}
 		}
@@ -350,8 +375,9 @@ namespace HdServer
 					foreach (var cfg in Stores)
 					{
 						var signals = ReaderStore(cfg);
+						var ranges = Slice.Ranges(cfg.Storage.UncPath.Dir);
 						list.Add(new HdStoreInfo(cfg, DirSize(cfg.Storage.UncPath.Dir) / 1e9f, cfg.TempStorage.Enabled ? DirSize(cfg.TempStorage.UncPath.Dir) / 1e9f : 0,
-							0, Enumerable.Range(0, signals.SignalCount).Any(i => signals.SignalAt(i).Active), signals.SignalCount, null, false));
+							ranges.Count > 0 ? ranges.Last().StopTicks - ranges[0].StartTicks : 0, Enumerable.Range(0, signals.SignalCount).Any(i => signals.SignalAt(i).Active), signals.SignalCount, null, false));
 					}
 				}
 				if (mounted)
@@ -363,17 +389,27 @@ namespace HdServer
 		/// <summary>
 		/// The file that keeps the data written for a signal of the store (in its folder).
 		/// </summary>
-		public static string SignalFile(HdStoreConfig cfg, string id)
+		public static string SignalFile(HdStoreConfig cfg, string id) => SignalFile(cfg.Storage.UncPath.Dir, id);
+
+		/// <summary>
+		/// The file that keeps the data written for a signal in a store folder (or a copy of one).
+		/// </summary>
+		public static string SignalFile(string dir, string id)
 		{
-			return Path.Combine(cfg.Storage.UncPath.Dir, string.Concat(id.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c)) + ".dat");
+			return Path.Combine(dir, string.Concat(id.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c)) + ".dat");
 		}
 
 		/// <summary>
 		/// The signals written to the store, as writers configured them (Signals.xml in its folder).
 		/// </summary>
-		public static List<TimeReaderSignal> ReadSignals(HdStoreConfig cfg)
+		public static List<TimeReaderSignal> ReadSignals(HdStoreConfig cfg) => ReadSignals(cfg.Storage.UncPath.Dir);
+
+		/// <summary>
+		/// The signals listed in a store folder (or a copy of one).
+		/// </summary>
+		public static List<TimeReaderSignal> ReadSignals(string dir)
 		{
-			string file = Path.Combine(cfg.Storage.UncPath.Dir, "Signals.xml");
+			string file = Path.Combine(dir, "Signals.xml");
 			return File.Exists(file) ? ReadXml<List<TimeReaderSignal>>(file) : new List<TimeReaderSignal>();
 		}
 
@@ -393,16 +429,21 @@ namespace HdServer
 		/// <summary>
 		/// The store as readers see it: its signals, each active once data was written for it.
 		/// </summary>
-		public static HdReaderStore ReaderStore(HdStoreConfig cfg)
+		public static HdReaderStore ReaderStore(HdStoreConfig cfg) => ReaderStore(cfg.Storage.UncPath.Dir, cfg.Name);
+
+		/// <summary>
+		/// A store folder (or a copy of one, as a backup) as readers see it, under the store's name.
+		/// </summary>
+		public static HdReaderStore ReaderStore(string dir, string name)
 		{
-			var signals = ReadSignals(cfg).Select(s =>
+			var signals = ReadSignals(dir).Select(s =>
 			{
-				var signal = new TimeReaderSignal(s.Id, s.Type, s.Text, File.Exists(SignalFile(cfg, s.Id)), true, false, s.DataTypeX, s.DataTypeY);
+				var signal = new TimeReaderSignal(s.Id, s.Type, s.Text, File.Exists(SignalFile(dir, s.Id)), true, false, s.DataTypeX, s.DataTypeY);
 				foreach (var field in s.InfoFields)
 					field.Value.ForEach(v => signal.AddInfo(field.Key, v));
 				return signal;
 			});
-			return new TimeReaderStore(new HdStoreId("localhost", Port, cfg.Name), signals.ToList());
+			return new TimeReaderStore(new HdStoreId("localhost", Port, name), signals.ToList());
 		}
 
 		public static HdStoreConfig FindStore(string name)

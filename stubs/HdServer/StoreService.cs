@@ -355,7 +355,7 @@ namespace HdServer
 		public Tuple<string, byte[]> GetSupportFiles()
 		{
 			var zip = new MemoryStream();
-			State.WriteSupportZip(zip, null);
+			State.WriteSupportZip(zip, null, null);
 			return new Tuple<string, byte[]>("qualeliaHDSupport_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".zip", zip.ToArray());
 		}
 

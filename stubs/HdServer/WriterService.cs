@@ -116,6 +116,7 @@ namespace HdServer
 						writer.Write(slice.DataY.Length);
 						writer.Write(slice.DataY);
 					}
+					session.Moved.Add(10 + slice.DataX.Length + slice.DataY.Length);
 				}
 			}
 			if (added)
