@@ -13,7 +13,7 @@ namespace qualelia.Tests
 {
     public class DatImportTests
     {
-        private static string WriteDat(string dir, string name, string start, string end, bool complete = true)
+        internal static string WriteDat(string dir, string name, string start, string end, bool complete = true)
         {
             var text = new MemoryStream();
             var w = new BinaryWriter(text);
