@@ -154,7 +154,9 @@ public class hdcfco : UserControl, IHdSignalTree
         if (AttachedSignalFilter && !signal.Attached)
             return false;
         HdTreeLogicalFilter kinds = LogicalFilter & HdTreeLogicalFilter.All;
-        if (kinds == HdTreeLogicalFilter.None)
+        // A filter naming no channel kind (as the store details' levels, time periods, events,
+        // dynamic and length signals) adds to the channels: every signal shows.
+        if ((kinds & (HdTreeLogicalFilter.Analog | HdTreeLogicalFilter.Digital | HdTreeLogicalFilter.Text)) == HdTreeLogicalFilter.None)
             return true;
         LogicalType t = signal.Type;
         HdTreeLogicalFilter kind = t == LogicalType.TimeDigital || t == LogicalType.LengthDigital ? HdTreeLogicalFilter.Digital
@@ -162,9 +164,7 @@ public class hdcfco : UserControl, IHdSignalTree
             : t == LogicalType.TimeCamera || t == LogicalType.LengthCamera ? HdTreeLogicalFilter.Camera
             : t == LogicalType.Event || t == LogicalType.DynEvent ? HdTreeLogicalFilter.Event
             : t == LogicalType.TimePeriod ? HdTreeLogicalFilter.TimePeriod : HdTreeLogicalFilter.Analog;
-        // a filter that names only further kinds (levels, time periods, events …) keeps the plain signal kinds
-        const HdTreeLogicalFilter plain = HdTreeLogicalFilter.Analog | HdTreeLogicalFilter.Digital | HdTreeLogicalFilter.Text | HdTreeLogicalFilter.Camera | HdTreeLogicalFilter.Vector | HdTreeLogicalFilter.Annotation;
-        return (kinds & kind) != 0 || (kinds & plain) == 0 && (kind & plain) != 0;
+        return (kinds & kind) != 0;
     }
 
     private string GroupOf(HdReaderSignal signal)

@@ -53,8 +53,8 @@ namespace qualelia.Tests
 		}
 
 		/// <summary>
-		/// Writes an analog signal of each name into the Default store, a slice each, through the HD
-		/// client's writer as the DAT import does.
+		/// Writes an analog signal of each name into the Default store, through the HD client's
+		/// writer as the DAT import does: a slice each of two samples, 1 ms apart, from now on.
 		/// </summary>
 		public void WriteSignals(params string[] names)
 		{
@@ -70,7 +70,9 @@ namespace qualelia.Tests
 				writers.StartCreate();
 				var writer = writers.CreateWriter(summary, true, ignore);
 				writers.EndCreate();
-				writer.Write(new TimeWriterData(names.Select((n, i) => new TimeWriterSlice(type, i, new byte[] { 1 }, new byte[] { 2, 3 })).ToList(), new List<HdWriterBlob>()));
+				var x = BitConverter.GetBytes(0).Concat(BitConverter.GetBytes(DateTime.UtcNow.Ticks)).Concat(BitConverter.GetBytes((int)TimeSpan.TicksPerMillisecond)).ToArray();
+				var y = BitConverter.GetBytes(1.5f).Concat(BitConverter.GetBytes(2.5f)).ToArray();
+				writer.Write(new TimeWriterData(names.Select((n, i) => new TimeWriterSlice(type, i, x, y)).ToList(), new List<HdWriterBlob>()));
 			}
 		}
 
