@@ -121,15 +121,8 @@ namespace qualelia.Tests
 		{
 			using (var server = new ServerStandIn())
 			{
-				var info = new hdstatm("localhost", server.Port);
-				var status = new hdstatby("localhost", server.Port);
-				for (int i = 0; !((hdstatn)info).hdstatd() || !((hdstatn)status).hdstatd(); i++)
-				{
-					Assert.True(i < 300 && !server.HasExited, "no connection");
-					Thread.Sleep(100);
-					((hdstatn)info).hdstate();
-					((hdstatn)status).hdstate();
-				}
+				var info = server.Connect(new hdstatm("localhost", server.Port));
+				var status = server.Connect(new hdstatby("localhost", server.Port));
 				using (info)
 				using (status)
 				{

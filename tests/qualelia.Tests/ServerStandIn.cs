@@ -34,6 +34,21 @@ namespace qualelia.Tests
 		public bool HasExited => server.HasExited;
 
 		/// <summary>
+		/// Waits until the program's session client (info, status …) is connected to the stand-in
+		/// (at most 30 s) and gives it back.
+		/// </summary>
+		public T Connect<T>(T client) where T : hdstatn
+		{
+			for (int i = 0; !client.hdstatd(); i++)
+			{
+				Xunit.Assert.True(i < 300 && !server.HasExited, "no connection");
+				System.Threading.Thread.Sleep(100);
+				client.hdstate();
+			}
+			return client;
+		}
+
+		/// <summary>
 		/// Waits until the stand-in takes connections on its port (at most 30 s).
 		/// </summary>
 		public void WaitUntilListening()

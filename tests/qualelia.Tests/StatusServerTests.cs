@@ -17,23 +17,11 @@ namespace qualelia.Tests
 	/// </summary>
 	public class StatusServerTests
 	{
-		private static hdstatby Connect(ServerStandIn server)
-		{
-			var status = new hdstatby("localhost", server.Port);
-			for (int i = 0; !((hdstatn)status).hdstatd(); i++)
-			{
-				Assert.True(i < 300 && !server.HasExited, "no connection");
-				Thread.Sleep(100);
-				((hdstatn)status).hdstate();
-			}
-			return status;
-		}
-
 		[Fact]
 		public void ApiClientListsStoresChannelsAndSamplesWithAKeyOnly()
 		{
 			using (var server = new ServerStandIn())
-			using (var status = Connect(server))
+			using (var status = server.Connect(new hdstatby("localhost", server.Port)))
 			{
 				using (var importer = new hdcfj(new HdWriterOrigin(Guid.NewGuid(), "test")))
 				{
@@ -73,7 +61,7 @@ namespace qualelia.Tests
 		public void SnmpValuesComeFromTheServerAndItsMibFile()
 		{
 			using (var server = new ServerStandIn())
-			using (var status = Connect(server))
+			using (var status = server.Connect(new hdstatby("localhost", server.Port)))
 			{
 				var store = status.hdstatj("1.3.6.1.4.1.45120.4.1.2.1.1");
 				Assert.Equal("storeName", store.Name);

@@ -18,18 +18,6 @@ namespace qualelia.Tests
 	{
 		private static readonly long Start = new DateTime(2024, 1, 2, 9, 0, 0, DateTimeKind.Utc).Ticks;
 
-		private static hdstatm Connect(ServerStandIn server)
-		{
-			var info = new hdstatm("localhost", server.Port);
-			for (int i = 0; !((hdstatn)info).hdstatd(); i++)
-			{
-				Assert.True(i < 300 && !server.HasExited, "no connection");
-				Thread.Sleep(100);
-				((hdstatn)info).hdstate();
-			}
-			return info;
-		}
-
 		/// <summary>
 		/// Imports a.dat (Force: 3 samples from 10:00:00 local, +01:00, every 0.5 s; Note: a text at
 		/// 5 s) into the store Default and gives its folder.
@@ -76,7 +64,7 @@ namespace qualelia.Tests
 		public void StoreDetailsShowTheSegmentsTimeAndFileInfoOfTheImportedSignals()
 		{
 			using (var server = new ServerStandIn())
-			using (var info = Connect(server))
+			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
 				Import(server);
 				var store = info.hdstatf(true, false, false).Single();
@@ -94,7 +82,7 @@ namespace qualelia.Tests
 		public void ErasingRemovesTheSamplesOfTheRangeSoAnImportAgainKeepsOneCopy()
 		{
 			using (var server = new ServerStandIn())
-			using (var info = Connect(server))
+			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
 				string dir = Import(server);
 				var store = info.hdstatf(true, false, false).Single();
@@ -111,7 +99,7 @@ namespace qualelia.Tests
 		public void ASignalFileTheStoreNoLongerListsIsFoundAndReactivated()
 		{
 			using (var server = new ServerStandIn())
-			using (var info = Connect(server))
+			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
 				Import(server);
 				var store = info.hdstatf(true, false, false).Single();
@@ -129,7 +117,7 @@ namespace qualelia.Tests
 		public void AReaderThatDownloadsShowsItsThroughput()
 		{
 			using (var server = new ServerStandIn())
-			using (var info = Connect(server))
+			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
 				Assert.NotEmpty(Get(info, "\\Log\\hdServerLog.txt"));
 				Assert.Contains(info.hdstatg(), r => r.ThroughputDisk.Bps > 0);
@@ -140,7 +128,7 @@ namespace qualelia.Tests
 		public void BackupsShowInTheHistoryAndScansForAnyStoreFindThemWithTheirRangeAndSignals()
 		{
 			using (var server = new ServerStandIn())
-			using (var info = Connect(server))
+			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
 				Import(server);
 				int refreshed = 0;
@@ -174,7 +162,7 @@ namespace qualelia.Tests
 		public void SupportFilesAreMadeAsChosenAndHoldTheLogOnlyWithDiagnosticData()
 		{
 			using (var server = new ServerStandIn())
-			using (var info = Connect(server))
+			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
 				foreach (bool diagnostic in new[] { true, false })
 				{

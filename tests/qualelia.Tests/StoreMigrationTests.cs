@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using qualelia.HD.Common;
 using qualelia.HD.Common.General;
@@ -11,25 +10,13 @@ namespace qualelia.Tests
 {
 	public class StoreMigrationTests
 	{
-		private static hdstatm Connect(ServerStandIn server)
-		{
-			var info = new hdstatm("localhost", server.Port);
-			for (int i = 0; !((hdstatn)info).hdstatd(); i++)
-			{
-				Assert.True(i < 300 && !server.HasExited, "no connection");
-				Thread.Sleep(100);
-				((hdstatn)info).hdstate();
-			}
-			return info;
-		}
-
 		[Fact]
 		public void MigratesTheSignalsWrittenOnAnotherServerIntoTheStoreHere()
 		{
 			using (var local = new ServerStandIn())
 			using (var source = new ServerStandIn())
-			using (var info = Connect(local))
-			using (Connect(source))
+			using (var info = local.Connect(new hdstatm("localhost", local.Port)))
+			using (source.Connect(new hdstatm("localhost", source.Port)))
 			{
 				source.WriteSignals("Force", "Speed");
 
