@@ -13,12 +13,24 @@ namespace qualelia.HD.Common
 	}
 
 	/// <summary>
-	/// Active Directory users known to the server.
+	/// Active Directory users known to the server and the directory they come from.
 	/// </summary>
 	[ServiceContract(SessionMode = SessionMode.Required, CallbackContract = typeof(IHdSessionCallback))]
 	public interface IHdADUserContract : IHdSessionContract
 	{
 		[OperationContract(IsInitiating = false, IsTerminating = false)]
 		List<PdaClientADUser> GetADUserList();
+
+		/// <summary>
+		/// The directory the server's directory users come from; its password travels obfuscated.
+		/// </summary>
+		[OperationContract(IsInitiating = false, IsTerminating = false)]
+		ADConnectionConfig GetADConnectionConfig();
+
+		/// <summary>
+		/// Changed, as the users are, after StartEditUser.
+		/// </summary>
+		[OperationContract(IsInitiating = false, IsTerminating = false)]
+		void SetADConnectionConfig(ADConnectionConfig config);
 	}
 }

@@ -80,8 +80,6 @@ public class hdcfbn : IUserProvider
 		}
 	}
 
-	private IADConnectionConfig adConfig = new ADConnectionConfig();
-
 	/// <summary>
 	/// The connection whose users are shown; null when none.
 	/// </summary>
@@ -104,9 +102,9 @@ public class hdcfbn : IUserProvider
 	public string ConnectedServer => hdcfa?.ServerHost;
 
 	/// <summary>
-	/// This client imports and exports no user lists.
+	/// Users files are ASCII text (the user forms' users file filter names *.ascii).
 	/// </summary>
-	public string FileExtension => null;
+	public string FileExtension => "ascii";
 
 	public event EventHandler ADConnectionChanged;
 
@@ -259,17 +257,17 @@ public class hdcfbn : IUserProvider
 	}
 
 	/// <summary>
-	/// The directory this client asks for the groups of directory users; none when the server
-	/// has no directory users.
+	/// The server's directory settings, which this client also asks for the groups of directory
+	/// users; none when the server has no directory users.
 	/// </summary>
 	public IADConnectionConfig GetADConnectionConfig()
 	{
-		return IsADSupported() ? adConfig : null;
+		return IsADSupported() ? hdcfa.Call(c => c.GetADConnectionConfig()) : null;
 	}
 
 	public void SetADConnectionConfig(IADConnectionConfig config)
 	{
-		adConfig = config;
+		hdcfa.Call(c => c.SetADConnectionConfig((ADConnectionConfig)config));
 		ADConnectionChanged?.Invoke(this, EventArgs.Empty);
 	}
 
@@ -282,7 +280,7 @@ public class hdcfbn : IUserProvider
 	{
 		try
 		{
-			return new ADConnection(adConfig).GetGroupsForUser(user.Sid);
+			return new ADConnection(GetADConnectionConfig()).GetGroupsForUser(user.Sid);
 		}
 		catch (Exception)
 		{

@@ -1,13 +1,15 @@
 // Stand-in for the HD server's reader service ("HdReaderService", IHdReaderContract), the session
 // of the HD client's user connection, and for the user part (IHdUserContract) it shares with the
 // writer service: log-in against the stand-in's users (Users.xml; a wrong name or password is a
-// fault), user administration by an admin, the stores and the signals written to them (answered
-// as the info service does), the program's challenge/answer, time period queries (answered from
-// the rows TimePeriodService keeps), transfers and notifications.
+// fault), user administration by an administrator (users with their rights, directory users and
+// groups, the directory settings in ADConnection.xml), the stores and the signals written to them
+// (answered as the info service does), the program's challenge/answer, time period queries
+// (answered from the rows TimePeriodService keeps), transfers and notifications.
 // Refused: signal data requests (written data is kept, not read back here), licences (none),
-// Active Directory users (none here).
+// log-in of directory users (the stand-in asks no directory).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.ServiceModel;
@@ -38,12 +40,12 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// The user of that name and password; null if there is none.
+		/// The local user of that name and password; null if there is none.
 		/// </summary>
 		internal static StoredUser Check(string userName, string password)
 		{
 			var user = Find(userName);
-			return user != null && user.Password == Hash(password) ? user : null;
+			return user != null && !(user.User is PdaClientADUser) && user.Password == Hash(password) ? user : null;
 		}
 
 		/// <summary>
@@ -52,14 +54,9 @@ namespace HdServer
 		public int GetUserVersion(HdUserType type) => 0;
 
 		/// <summary>
-		/// User administration is in force once a user has a password; before, anyone may log in
-		/// as admin.
+		/// User administration is always in force: a client logs in as one of the users.
 		/// </summary>
-		public bool IsAdminActive()
-		{
-			lock (State.Lock)
-				return State.Users.Any(u => u.Password != "");
-		}
+		public bool IsAdminActive() => true;
 
 		public void LoginUser(HdUserType type, string userName, string password)
 		{
@@ -80,36 +77,44 @@ namespace HdServer
 
 		/// <summary>
 		/// The user as the program reads it: an admin holds every server right and each store right
-		/// on all stores; the stand-in keeps no other rights, so other users hold none.
+		/// on all stores, other users the rights last given to them.
 		/// </summary>
 		private static PdaClientUser ClientUser(StoredUser user)
 		{
-			var client = new PdaClientUser(user.Name) { IsAdmin = user.Admin };
-			if (user.Admin)
-			{
-				client.ServerRights = ((PdaClientUser.ServerFlags[])Enum.GetValues(typeof(PdaClientUser.ServerFlags))).Aggregate((a, b) => a | b);
-				foreach (var right in client.StoreRights)
-					right.StoreRange = PdaClientUser.HdStoreRight.StoreRightRange.AllStores;
-			}
+			if (!user.Admin)
+				return user.User ?? new PdaClientUser(user.Name);
+			var client = new PdaClientUser(user.Name) { IsAdmin = true };
+			client.ServerRights = ((PdaClientUser.ServerFlags[])Enum.GetValues(typeof(PdaClientUser.ServerFlags))).Aggregate((a, b) => a | b);
+			foreach (var right in client.StoreRights)
+				right.StoreRange = PdaClientUser.HdStoreRight.StoreRightRange.AllStores;
 			return client;
 		}
 
 		public HdUser GetCurrentUser() => session.User == null ? null : ClientUser(session.User);
 
+		/// <summary>
+		/// The local users; GetADUserList lists the directory users and groups.
+		/// </summary>
 		public HdUser[] GetUsers(HdUserType type)
 		{
 			lock (State.Lock)
-				return State.Users.Select(u => (HdUser)ClientUser(u)).ToArray();
+				return State.Users.Where(u => !(u.User is PdaClientADUser)).Select(u => (HdUser)ClientUser(u)).ToArray();
+		}
+
+		public List<PdaClientADUser> GetADUserList()
+		{
+			lock (State.Lock)
+				return State.Users.Select(u => u.User).OfType<PdaClientADUser>().ToList();
 		}
 
 		/// <summary>
-		/// Only an admin may edit the users, one session at a time.
+		/// Only a user with the Administrator right may edit the users, one session at a time.
 		/// </summary>
 		public bool StartEditUser()
 		{
 			lock (State.Lock)
 			{
-				if (session.User == null || !session.User.Admin || (editor != null && editor != session && State.Sessions.Contains(editor)))
+				if (session.User == null || !ClientUser(session.User).HasRight(PdaClientUser.ServerFlags.Administrator) || (editor != null && editor != session && State.Sessions.Contains(editor)))
 					return false;
 				editor = session;
 				return true;
@@ -117,21 +122,27 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// Mode 0 adds the user, 1 edits it (a user carries nothing but its name here), 2 removes
-		/// it, 3 sets its password; the users are saved at once.
+		/// Mode 0 adds the user (a directory user or group without password) with its rights, 1
+		/// keeps its rights (but for admin, who holds all), 2 removes it, 3 sets its password; the
+		/// users are saved at once. A user is known by its encoded name.
 		/// </summary>
 		public void EditUser(HdUserEditCommand cmd)
 		{
-			string name = cmd.User?.UserName;
+			string key = cmd.User?.GetEncodedName(), name = cmd.User?.UserName;
+			var rights = cmd.User as PdaClientUser;
+			if (rights != null)
+				rights.IsAdmin = false;
 			lock (State.Lock)
 			{
 				if (editor != session)
 					throw new FaultException("Users are edited after StartEditUser");
-				var user = State.Users.FirstOrDefault(u => u.Name == name);
+				var user = State.Users.FirstOrDefault(u => u.Name == key);
 				if (cmd.Mode == 0 ? user != null || string.IsNullOrEmpty(name) : user == null)
 					throw new FaultException((user != null ? "The user exists: " : "Unknown user: ") + name);
 				if (cmd.Mode == 0)
-					State.Users.Add(new StoredUser { Name = name, Password = Hash(cmd.Password) });
+					State.Users.Add(new StoredUser { Name = key, Password = rights is PdaClientADUser ? "" : Hash(cmd.Password), User = rights });
+				else if (cmd.Mode == 1)
+					user.User = rights;
 				else if (cmd.Mode == 2)
 					State.Users.Remove(user);
 				else if (cmd.Mode == 3)
@@ -139,6 +150,28 @@ namespace HdServer
 				State.Save("Users", State.Users);
 			}
 			State.Log(HdValidationType.Info, "User " + name + (cmd.Mode == 0 ? " added" : cmd.Mode == 2 ? " removed" : cmd.Mode == 3 ? ": password changed" : " changed") + " by " + session.User.Name);
+		}
+
+		/// <summary>
+		/// The directory settings as last set (ADConnection.xml of the data folder, the password
+		/// obfuscated as ADConnectionConfig keeps it); at first the connected domain.
+		/// </summary>
+		public ADConnectionConfig GetADConnectionConfig()
+		{
+			string file = Path.Combine(State.DataDir, "ADConnection.xml");
+			lock (State.Lock)
+				return File.Exists(file) ? State.ReadXml<ADConnectionConfig>(file) : new ADConnectionConfig();
+		}
+
+		public void SetADConnectionConfig(ADConnectionConfig config)
+		{
+			lock (State.Lock)
+			{
+				if (editor != session)
+					throw new FaultException("The directory settings are changed after StartEditUser");
+				State.Save("ADConnection", config);
+			}
+			State.Log(HdValidationType.Info, "Directory settings changed by " + session.User.Name);
 		}
 
 		public void StopEditUser()
@@ -200,6 +233,14 @@ namespace HdServer
 				throw new FaultException("The HD server stand-in does not read signal data back");
 		}
 
+		/// <summary>
+		/// The reader serves directory users besides the features all sessions serve.
+		/// </summary>
+		public override List<string> GetSupportedFeatures(List<string> clientFeatures)
+		{
+			return base.GetSupportedFeatures(clientFeatures).Concat(clientFeatures.Where(f => f.Split(':')[0] == ReaderFeature.ADUsers.Tag)).ToList();
+		}
+
 		public List<MultiEventQuery> GetQueries()
 		{
 			lock (State.Lock)
@@ -213,8 +254,6 @@ namespace HdServer
 		public void ReleaseLicense(int license)
 		{
 		}
-
-		public List<PdaClientADUser> GetADUserList() => new List<PdaClientADUser>();
 
 		public List<HdReaderStore> GetSignals() => info.GetSignals();
 

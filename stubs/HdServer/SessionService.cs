@@ -85,7 +85,8 @@ namespace HdServer
 
 		/// <summary>
 		/// The reader features the stand-in serves: no signal data, events, length or diagnostic
-		/// stores, licences, user versions, computed values, AD users or store migration.
+		/// stores, licences, user versions, computed values or store migration (the reader adds
+		/// AD users).
 		/// </summary>
 		private static readonly ReaderFeature[] Served = { ReaderFeature.EventQuery, ReaderFeature.FileTransfer, ReaderFeature.UserManagement, ReaderFeature.Authentication, ReaderFeature.Notification, ReaderFeature.UpdateSignals, ReaderFeature.SignalTreeChunks };
 

@@ -46,6 +46,11 @@ namespace HdServer
 		[DataMember] public string Name;
 		[DataMember] public string Password;
 		[DataMember] public bool Admin;
+		/// <summary>
+		/// The user with the rights last given to it (a PdaClientADUser for a directory user or
+		/// group, whose Name is its encoded name); null: no rights.
+		/// </summary>
+		[DataMember] public PdaClientUser User;
 	}
 
 	internal static class State

@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 
@@ -125,14 +128,30 @@ namespace qualelia.HD.Client
             throw new NotSupportedException("This client keeps no user layouts");
         }
 
+        /// <summary>
+        /// Writes the users and directory users of the server with their rights, as XML in
+        /// ASCII; the server hands out no passwords.
+        /// </summary>
         public void GetUsers(IWin32Window owner, Stream writeStream)
         {
-            throw new NotSupportedException("This client exports no users");
+            using (var writer = XmlWriter.Create(writeStream, new XmlWriterSettings { Encoding = Encoding.ASCII, Indent = true }))
+                new DataContractSerializer(typeof(HdUser[])).WriteObject(writer, GetAllUsers());
         }
 
+        /// <summary>
+        /// Gives the users that GetUsers wrote their rights on the server; a user the server
+        /// lacks is added, without a password.
+        /// </summary>
         public void SetUsers(IWin32Window owner, Stream readStream)
         {
-            throw new NotSupportedException("This client imports no users");
+            var known = new HashSet<string>(GetAllUsers().Select(u => u.GetEncodedName()));
+            foreach (var user in (HdUser[])new DataContractSerializer(typeof(HdUser[])).ReadObject(XmlReader.Create(readStream)))
+            {
+                if (known.Contains(user.GetEncodedName()))
+                    EditUser(user);
+                else
+                    AddUser(user, string.Empty);
+            }
         }
     }
 }

@@ -1,0 +1,133 @@
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using qualelia.HD.Client.Interfaces;
+using qualelia.HD.Common;
+using Xunit;
+using static qualelia.HD.Common.PdaClientUser;
+
+namespace qualelia.Tests
+{
+	/// <summary>
+	/// The Users tab's provider (hdcfbn) on the user connection the program makes, against the stand-in.
+	/// </summary>
+	public class UserManagementTests
+	{
+		private static hdcfck Connect(ServerStandIn server, string user, string password, out HdConnectResult result)
+		{
+			for (int i = 0; ; i++)
+			{
+				try
+				{
+					new TcpClient("127.0.0.1", server.Port).Close();
+					break;
+				}
+				catch (SocketException) when (i < 300 && !server.HasExited)
+				{
+					Thread.Sleep(100);
+				}
+			}
+			var reader = hdcfae.hdcfa(HdUserType.PdaClient);
+			reader.Authenticate(hdcds.hdca(reader.Authenticate(null)));
+			reader.DisableAutoReconnect = true;
+			reader.UserLoginOptions = HdUserLoginOptions.Never;
+			reader.UserLoginInfo.UserName = user;
+			reader.UserLoginInfo.Password = password;
+			result = reader.ConnectEx("localhost", server.Port);
+			return reader;
+		}
+
+		private static hdcfbn Editing(hdcfck reader)
+		{
+			var provider = new hdcfbn();
+			provider.hdcfa2(reader);
+			Assert.True(provider.StartEditing(null));
+			return provider;
+		}
+
+		private static PdaClientUser Added(hdcfbn provider, string name, string password)
+		{
+			return ((hdcfbn.hdcfa1)provider.AddUser(name, password)).hdcfa;
+		}
+
+		[Fact]
+		public void AdminOfANewServerGivesAUserRightsThatHoldAtItsLogin()
+		{
+			using (var server = new ServerStandIn())
+			{
+				using (var reader = Connect(server, "admin", "", out _))
+				{
+					var alice = Added(Editing(reader), "alice", "pw");
+					alice.ServerRights = ServerFlags.View | ServerFlags.SystemStatus;
+					alice.StoreRights[(int)StoreFlags.ModStore].StoreRange = HdStoreRight.StoreRightRange.AllStores;
+					reader.UserManager.EditUser(alice);
+				}
+				using (Connect(server, "alice", "wrong", out var refused))
+					Assert.Equal(HdConnectResult.ConnectionRefused, refused);
+				using (var reader = Connect(server, "alice", "pw", out _))
+				{
+					var alice = (PdaClientUser)reader.UserManager.GetCurrentUser();
+					Assert.True(alice.HasRight(ServerFlags.View | ServerFlags.SystemStatus));
+					Assert.False(alice.HasRight(ServerFlags.Backup));
+					Assert.True(alice.HasRight(StoreFlags.ModStore, "Default"));
+					Assert.False(alice.HasRight(StoreFlags.Write, "Default"));
+				}
+			}
+		}
+
+		[Fact]
+		public void UsersFileOfOneServerBringsItsUsersAndRightsToAnotherWithoutPasswords()
+		{
+			string file = Path.GetTempFileName();
+			using (var first = new ServerStandIn())
+			using (var reader = Connect(first, "admin", "", out _))
+			{
+				var provider = Editing(reader);
+				var bob = Added(provider, "bob", "s3cret-pw");
+				bob.ServerRights = ServerFlags.Backup;
+				reader.UserManager.EditUser(bob);
+				provider.SaveUsersToFile(null, file);
+			}
+			Assert.DoesNotContain("s3cret-pw", File.ReadAllText(file));
+			using (var second = new ServerStandIn())
+			using (var reader = Connect(second, "admin", "", out _))
+			{
+				var provider = Editing(reader);
+				provider.LoadUsersFromFile(null, file);
+				var bob = provider.GetUsers().Cast<hdcfbn.hdcfa1>().Single(u => u.Name == "bob").hdcfa;
+				Assert.True(bob.HasRight(ServerFlags.Backup));
+				Assert.False(bob.HasRight(ServerFlags.View));
+			}
+			File.Delete(file);
+		}
+
+		[Fact]
+		public void DirectorySettingsAndDirectoryUsersAreKeptByTheServer()
+		{
+			using (var server = new ServerStandIn())
+			{
+				using (var reader = Connect(server, "admin", "", out _))
+				{
+					var provider = Editing(reader);
+					var config = provider.GetADConnectionConfig();
+					config.UseConnectedDomain = false;
+					config.Domain = "dc.example.org";
+					config.User = "reader";
+					config.Password = "s3cret";
+					provider.SetADConnectionConfig(config);
+					provider.AddADUser("example.org", "operators", "S-1-5-21-1-2-3-1102", true);
+				}
+				using (var reader = Connect(server, "admin", "", out _))
+				{
+					var provider = new hdcfbn();
+					provider.hdcfa2(reader);
+					var config = provider.GetADConnectionConfig();
+					Assert.Equal(("dc.example.org", "reader", "s3cret", false), (config.Domain, config.User, config.Password, config.UseConnectedDomain));
+					var group = provider.GetADUsers().Single();
+					Assert.Equal(("example.org", "S-1-5-21-1-2-3-1102", true), (group.Domain, group.Sid, group.IsGroup));
+				}
+			}
+		}
+	}
+}
