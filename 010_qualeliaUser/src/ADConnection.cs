@@ -303,7 +303,7 @@ namespace qualelia.User
 			try
 			{
 				string rootPath;
-				using (DirectoryEntry directoryEntry = new DirectoryEntry("LDAP://" + domain + "RootDSE", user, pass, AuthenticationTypes.Secure))
+				using (DirectoryEntry directoryEntry = new DirectoryEntry(ADHelper.RootDsePath("LDAP://" + domain), user, pass, AuthenticationTypes.Secure))
 				{
 					// The global catalog path uses the forest root naming context so lookups cover
 					// the whole forest.

@@ -16,7 +16,7 @@ namespace qualelia.User
 			try
 			{
 				string result;
-				using (DirectoryEntry directoryEntry = new DirectoryEntry("LDAP://" + config.Domain + "/RootDSE", config.User, config.Password, AuthenticationTypes.Secure))
+				using (DirectoryEntry directoryEntry = new DirectoryEntry(ADHelper.RootDsePath("LDAP://" + config.Domain + "/"), config.User, config.Password, AuthenticationTypes.Secure))
 				{
 					result = ((directoryEntry.Properties["dnsHostName"].Value != null) ? directoryEntry.Properties["dnsHostName"].Value.ToString() : null);
 				}
@@ -26,6 +26,15 @@ namespace qualelia.User
 			{
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The root DSE of the directory at "LDAP://server/": Mono's DirectoryEntry reads it at that
+		/// path and takes "RootDSE" for a DN.
+		/// </summary>
+		public static string RootDsePath(string serverPath)
+		{
+			return Type.GetType("Mono.Runtime") != null ? serverPath : serverPath + "RootDSE";
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 
 namespace qualelia.User.Forms.Controls.ObjectPicker
@@ -148,10 +149,24 @@ namespace qualelia.User.Forms.Controls.ObjectPicker
 						ADHelper.ParseDomainFromDistinguishedName(item.Properties["distinguishedName"][0] as string),
 						item.Properties["sAMAccountName"][0] as string,
 						classes[classes.Count - 1] as string,
-						(byte[])item.Properties["objectSid"][0]));
+						SidBytes(item.Properties["objectSid"][0])));
 				}
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// The bytes of a SID as found. Mono hands binary values over as UTF-8 text, which keeps the
+		/// bytes only where they form valid UTF-8 (no replacement character).
+		/// </summary>
+		private static byte[] SidBytes(object value)
+		{
+			var text = value as string;
+			if (text == null)
+				return (byte[])value;
+			if (text.IndexOf('\uFFFD') >= 0)
+				throw new NotSupportedException("The directory's SID arrived as text with bytes lost (as Mono reads binary values).");
+			return Encoding.UTF8.GetBytes(text);
 		}
 
 		/// <summary>
