@@ -128,9 +128,10 @@ namespace Crownwood.DotNetMagic.Controls
 
 		public new NodeCollection Nodes => new NodeCollection(base.Nodes);
 
+		// Mono keeps the selected node of a cleared tree though it left the tree; WinForms has none.
 		public new Node SelectedNode
 		{
-			get { return base.SelectedNode as Node; }
+			get { return base.SelectedNode is Node node && node.TreeView == this ? node : null; }
 			set { base.SelectedNode = value; }
 		}
 
