@@ -85,7 +85,7 @@ namespace HdServer
 
 		/// <summary>
 		/// The reader features the stand-in serves: no signal data, events, length or diagnostic
-		/// stores, licences, user versions, computed values or AD users.
+		/// stores, licences, user versions or computed values (the reader adds AD users).
 		/// </summary>
 		private static readonly ReaderFeature[] Served = { ReaderFeature.EventQuery, ReaderFeature.FileTransfer, ReaderFeature.UserManagement, ReaderFeature.Authentication, ReaderFeature.Notification, ReaderFeature.UpdateSignals, ReaderFeature.SignalTreeChunks, ReaderFeature.StoreMigration };
 

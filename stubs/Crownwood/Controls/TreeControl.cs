@@ -128,9 +128,9 @@ namespace Crownwood.DotNetMagic.Controls
 
 		public new NodeCollection Nodes => new NodeCollection(base.Nodes);
 
+		// Mono keeps the selected node of a cleared tree though it left the tree; WinForms has none.
 		public new Node SelectedNode
 		{
-			// Mono's TreeView may keep a node removed from it (by Clear) as its selection.
 			get { return base.SelectedNode is Node node && node.TreeView == this ? node : null; }
 			set { base.SelectedNode = value; }
 		}
