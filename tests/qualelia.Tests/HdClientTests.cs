@@ -8,28 +8,14 @@ namespace qualelia.Tests
 {
     public class HdClientTests
     {
-        private static hdcfck Connect(int port, string password, out HdConnectResult result)
-        {
-            var reader = hdcfae.hdcfa(HdUserType.PdaClient);
-            reader.Authenticate(hdcds.hdca(reader.Authenticate(null)));
-            reader.DisableAutoReconnect = true;
-            reader.UserLoginOptions = HdUserLoginOptions.Never;
-            reader.UserLoginInfo.UserName = "admin";
-            reader.UserLoginInfo.Password = password;
-            result = reader.ConnectEx("localhost", port);
-            return reader;
-        }
-
         [Fact]
         public void LogsInAndListsStoresOfTheServer()
         {
             using (var server = new ServerStandIn())
             {
-                server.WaitUntilListening();
-
-                using (Connect(server.Port, "wrong", out var refused))
+                using (server.ConnectUser("admin", "wrong", out var refused))
                     Assert.Equal(HdConnectResult.ConnectionRefused, refused);
-                using (var reader = Connect(server.Port, "", out var result))
+                using (var reader = server.ConnectUser("admin", "", out var result))
                 {
                     Assert.Equal(HdConnectResult.Connected, result);
                     Assert.Equal("admin", reader.UserManager.GetCurrentUser().UserName);

@@ -49,6 +49,23 @@ namespace qualelia.Tests
 		}
 
 		/// <summary>
+		/// The HD client's user connection, as the program makes it, logged in with that user and
+		/// password once the stand-in listens.
+		/// </summary>
+		public hdcfck ConnectUser(string user, string password, out HdConnectResult result)
+		{
+			WaitUntilListening();
+			var reader = hdcfae.hdcfa(HdUserType.PdaClient);
+			reader.Authenticate(hdcds.hdca(reader.Authenticate(null)));
+			reader.DisableAutoReconnect = true;
+			reader.UserLoginOptions = HdUserLoginOptions.Never;
+			reader.UserLoginInfo.UserName = user;
+			reader.UserLoginInfo.Password = password;
+			result = reader.ConnectEx("localhost", Port);
+			return reader;
+		}
+
+		/// <summary>
 		/// Waits until the stand-in takes connections on its port (at most 30 s).
 		/// </summary>
 		public void WaitUntilListening()

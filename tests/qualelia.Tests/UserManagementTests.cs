@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
 using Xunit;
@@ -14,30 +12,6 @@ namespace qualelia.Tests
 	/// </summary>
 	public class UserManagementTests
 	{
-		private static hdcfck Connect(ServerStandIn server, string user, string password, out HdConnectResult result)
-		{
-			for (int i = 0; ; i++)
-			{
-				try
-				{
-					new TcpClient("127.0.0.1", server.Port).Close();
-					break;
-				}
-				catch (SocketException) when (i < 300 && !server.HasExited)
-				{
-					Thread.Sleep(100);
-				}
-			}
-			var reader = hdcfae.hdcfa(HdUserType.PdaClient);
-			reader.Authenticate(hdcds.hdca(reader.Authenticate(null)));
-			reader.DisableAutoReconnect = true;
-			reader.UserLoginOptions = HdUserLoginOptions.Never;
-			reader.UserLoginInfo.UserName = user;
-			reader.UserLoginInfo.Password = password;
-			result = reader.ConnectEx("localhost", server.Port);
-			return reader;
-		}
-
 		private static hdcfbn Editing(hdcfck reader)
 		{
 			var provider = new hdcfbn();
@@ -56,16 +30,16 @@ namespace qualelia.Tests
 		{
 			using (var server = new ServerStandIn())
 			{
-				using (var reader = Connect(server, "admin", "", out _))
+				using (var reader = server.ConnectUser("admin", "", out _))
 				{
 					var alice = Added(Editing(reader), "alice", "pw");
 					alice.ServerRights = ServerFlags.View | ServerFlags.SystemStatus;
 					alice.StoreRights[(int)StoreFlags.ModStore].StoreRange = HdStoreRight.StoreRightRange.AllStores;
 					reader.UserManager.EditUser(alice);
 				}
-				using (Connect(server, "alice", "wrong", out var refused))
+				using (server.ConnectUser("alice", "wrong", out var refused))
 					Assert.Equal(HdConnectResult.ConnectionRefused, refused);
-				using (var reader = Connect(server, "alice", "pw", out _))
+				using (var reader = server.ConnectUser("alice", "pw", out _))
 				{
 					var alice = (PdaClientUser)reader.UserManager.GetCurrentUser();
 					Assert.True(alice.HasRight(ServerFlags.View | ServerFlags.SystemStatus));
@@ -81,7 +55,7 @@ namespace qualelia.Tests
 		{
 			string file = Path.GetTempFileName();
 			using (var first = new ServerStandIn())
-			using (var reader = Connect(first, "admin", "", out _))
+			using (var reader = first.ConnectUser("admin", "", out _))
 			{
 				var provider = Editing(reader);
 				var bob = Added(provider, "bob", "s3cret-pw");
@@ -91,7 +65,7 @@ namespace qualelia.Tests
 			}
 			Assert.DoesNotContain("s3cret-pw", File.ReadAllText(file));
 			using (var second = new ServerStandIn())
-			using (var reader = Connect(second, "admin", "", out _))
+			using (var reader = second.ConnectUser("admin", "", out _))
 			{
 				var provider = Editing(reader);
 				provider.LoadUsersFromFile(null, file);
@@ -107,7 +81,7 @@ namespace qualelia.Tests
 		{
 			using (var server = new ServerStandIn())
 			{
-				using (var reader = Connect(server, "admin", "", out _))
+				using (var reader = server.ConnectUser("admin", "", out _))
 				{
 					var provider = Editing(reader);
 					var config = provider.GetADConnectionConfig();
@@ -118,7 +92,7 @@ namespace qualelia.Tests
 					provider.SetADConnectionConfig(config);
 					provider.AddADUser("example.org", "operators", "S-1-5-21-1-2-3-1102", true);
 				}
-				using (var reader = Connect(server, "admin", "", out _))
+				using (var reader = server.ConnectUser("admin", "", out _))
 				{
 					var provider = new hdcfbn();
 					provider.hdcfa2(reader);
