@@ -131,14 +131,24 @@ namespace HdServer
 			};
 		}
 
+		/// <summary>
+		/// A port no listener holds, and none given before (a port just let go may come again).
+		/// </summary>
 		private static int FreePort()
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port;
+			do
+			{
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+			}
+			while (!givenPorts.Add(port));
 			return port;
 		}
+
+		private static readonly HashSet<int> givenPorts = new HashSet<int>();
 
 		/// <summary>
 		/// Reads the preamble up to the via (version record 00 01 00, mode record 01 xx, via

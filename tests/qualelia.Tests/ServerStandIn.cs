@@ -108,13 +108,29 @@ namespace qualelia.Tests
 			}
 		}
 
+		/// <summary>
+		/// A port no listener holds, and none given before (a port just let go may come again).
+		/// </summary>
 		public static int FreePort()
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port;
+			do
+			{
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+			}
+			while (!Remember(port));
 			return port;
+		}
+
+		private static readonly HashSet<int> givenPorts = new HashSet<int>();
+
+		private static bool Remember(int port)
+		{
+			lock (givenPorts)
+				return givenPorts.Add(port);
 		}
 
 		public void Dispose()
