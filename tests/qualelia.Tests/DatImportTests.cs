@@ -33,7 +33,7 @@ namespace qualelia.Tests
             return path;
         }
 
-        internal static string NewDir()
+        private static string NewDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "datimport-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

@@ -5,8 +5,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
+using qualelia.HD.Client.Files;
 using qualelia.HD.Client.Interfaces;
 using qualelia.HD.Common;
+using Xunit;
 
 namespace qualelia.Tests
 {
@@ -34,6 +37,26 @@ namespace qualelia.Tests
 		public bool HasExited => server.HasExited;
 
 		/// <summary>
+		/// Imports a.dat (Force: 3 samples from 10:00:00 local, +01:00, every 0.5 s; Note: a text at
+		/// 5 s) into the store Default and gives its folder.
+		/// </summary>
+		public string ImportDat()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "datimport-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			DatImportTests.WriteDat(dir, "a.dat", "2024-01-02 10:00:00", "2024-01-02 10:00:05");
+			using (var importer = new hdcfj(new HdWriterOrigin(Guid.NewGuid(), "test")))
+			{
+				Assert.True(importer.hdcfv(new UncPath(dir), "a.dat", "", new HdStoreId("localhost", Port, "Default"), "admin", "", new hdcfi()).Activatable);
+				importer.hdcfz();
+				while (importer.hdcfw())
+					Thread.Sleep(100);
+				Assert.Null(importer.hdcfaz);
+			}
+			return dir;
+		}
+
+		/// <summary>
 		/// Waits until the program's session client (info, status …) is connected to the stand-in
 		/// (at most 30 s) and gives it back.
 		/// </summary>
@@ -41,8 +64,8 @@ namespace qualelia.Tests
 		{
 			for (int i = 0; !client.hdstatd(); i++)
 			{
-				Xunit.Assert.True(i < 300 && !server.HasExited, "no connection");
-				System.Threading.Thread.Sleep(100);
+				Assert.True(i < 300 && !server.HasExited, "no connection");
+				Thread.Sleep(100);
 				client.hdstate();
 			}
 			return client;
@@ -79,7 +102,7 @@ namespace qualelia.Tests
 				}
 				catch (SocketException) when (i < 300 && !server.HasExited)
 				{
-					System.Threading.Thread.Sleep(100);
+					Thread.Sleep(100);
 				}
 			}
 		}

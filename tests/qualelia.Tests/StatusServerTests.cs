@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Grpc.Core;
-using qualelia.HD.Client.Files;
 using qualelia.HD.Common;
 using selnoNix.V1;
 using Xunit;
@@ -23,14 +21,7 @@ namespace qualelia.Tests
 			using (var server = new ServerStandIn())
 			using (var status = server.Connect(new hdstatby("localhost", server.Port)))
 			{
-				using (var importer = new hdcfj(new HdWriterOrigin(Guid.NewGuid(), "test")))
-				{
-					string dat = DatImportTests.WriteDat(DatImportTests.NewDir(), "a.dat", "2024-01-02 10:00:00", "2024-01-02 10:00:01.5");
-					Assert.True(importer.hdcfv(new UncPath(System.IO.Path.GetDirectoryName(dat)), "a.dat", null, new HdStoreId("localhost", server.Port, "Default"), "admin", "", new hdcfi(), false, true, false).Activatable);
-					importer.hdcfz();
-					while (importer.hdcfw())
-						Thread.Sleep(100);
-				}
+				server.ImportDat();
 				int port = ServerStandIn.FreePort();
 				var config = new HdApiConfig { Enabled = true, Port = port };
 				config.ApiKeys.Add(new ApiKey("admin", "key1"));

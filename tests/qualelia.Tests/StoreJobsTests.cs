@@ -18,26 +18,6 @@ namespace qualelia.Tests
 	{
 		private static readonly long Start = new DateTime(2024, 1, 2, 9, 0, 0, DateTimeKind.Utc).Ticks;
 
-		/// <summary>
-		/// Imports a.dat (Force: 3 samples from 10:00:00 local, +01:00, every 0.5 s; Note: a text at
-		/// 5 s) into the store Default and gives its folder.
-		/// </summary>
-		private static string Import(ServerStandIn server)
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "storejobs-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			DatImportTests.WriteDat(dir, "a.dat", "2024-01-02 10:00:00", "2024-01-02 10:00:05");
-			using (var importer = new hdcfj(new HdWriterOrigin(Guid.NewGuid(), "test")))
-			{
-				Assert.True(importer.hdcfv(new UncPath(dir), "a.dat", "", new HdStoreId("localhost", server.Port, "Default"), "admin", "", new hdcfi()).Activatable);
-				importer.hdcfz();
-				while (importer.hdcfw())
-					Thread.Sleep(100);
-				Assert.Null(importer.hdcfaz);
-			}
-			return dir;
-		}
-
 		private static List<HdSegmentInfo> Segments(hdstatm info, HdStoreInfo store, string signal)
 			=> info.hdstaty(new TimeSegmentRequest(store.UncPath, signal, 0, TimeRangeUtc.Infinite));
 
@@ -66,7 +46,7 @@ namespace qualelia.Tests
 			using (var server = new ServerStandIn())
 			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
-				Import(server);
+				server.ImportDat();
 				var store = info.hdstatf(true, false, false).Single();
 				var segment = Segments(info, store, "[1:1]").Single();
 				Assert.Equal(new TimeRangeUtc(Start, Start + 15000000, true), segment.Range);
@@ -84,12 +64,12 @@ namespace qualelia.Tests
 			using (var server = new ServerStandIn())
 			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
-				string dir = Import(server);
+				string dir = server.ImportDat();
 				var store = info.hdstatf(true, false, false).Single();
 				Assert.True(info.hdstatbd("Default", new TimeRangeUtc(Start + 4000000, Start + 6000000, true), out _));
 				Assert.Equal(new[] { new TimeRangeUtc(Start, Start + 5000000, true), new TimeRangeUtc(Start + 10000000, Start + 15000000, true) }, Segments(info, store, "[1:1]").Select(s => s.Range));
 				Assert.True(info.hdstatbd("Default", hdcfj.hdcfq(new UncPath(dir), "a.dat"), out _));
-				Import(server);
+				server.ImportDat();
 				Assert.Single(Segments(info, store, "[1:1]"));
 				Assert.Single(Segments(info, store, "[1:2]"));
 			}
@@ -101,7 +81,7 @@ namespace qualelia.Tests
 			using (var server = new ServerStandIn())
 			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
-				Import(server);
+				server.ImportDat();
 				var store = info.hdstatf(true, false, false).Single();
 				File.Copy(Path.Combine(store.Dir, "[1:1].dat"), Path.Combine(store.Dir, "[9:9].dat"));
 				var lost = info.hdstatt("Default").Single();
@@ -130,7 +110,7 @@ namespace qualelia.Tests
 			using (var server = new ServerStandIn())
 			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
 			{
-				Import(server);
+				server.ImportDat();
 				int refreshed = 0;
 				info.hdstatj += (local, network) => { if (local && network) Interlocked.Increment(ref refreshed); };
 				string target = Path.Combine(Path.GetTempPath(), "backups-" + Guid.NewGuid().ToString("N"));
