@@ -19,7 +19,7 @@ internal class hdstatce : NativeWindow
 
 	private readonly hdstatcf owner;
 
-	private SynchronizationContext uiContext;
+	internal SynchronizationContext uiContext;
 
 	private UdpClient listener;
 

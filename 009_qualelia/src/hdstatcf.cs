@@ -892,11 +892,15 @@ internal partial class hdstatcf : ApplicationContext
 			return;
 		}
 		// Only overflow warnings with at least one string are shown; the first string fills both
-		// title and text. The balloon timeout of 60000 ms is 60 seconds.
+		// title and text. The balloon timeout of 60000 ms is 60 seconds. The notification comes
+		// on a callback thread; the balloon is shown on the tray's UI thread.
 		if (notification.Strings != null && notification.Strings.Count >= 1)
 		{
 			string text = string.Format(Resources.hdstatgn, notification.Strings[0]);
-			notifyIcon.ShowBalloonTip(60000, string.Format(Resources.hdstatld, notification.Strings[0]), text, ToolTipIcon.Warning);
+			messageWindow.uiContext.Post(delegate
+			{
+				notifyIcon.ShowBalloonTip(60000, string.Format(Resources.hdstatld, notification.Strings[0]), text, ToolTipIcon.Warning);
+			}, null);
 		}
 	}
 

@@ -310,7 +310,8 @@ public class hdcfbn : IUserProvider
 /// The rights of an HD server user: its server rights (PdaClientUser.ServerFlags) and, per
 /// store right, whether it covers all stores. A user's rights are packed into one value, the
 /// server rights in the low bits and the store rights from bit 16 on. For a directory user the
-/// final value combines its own rights with those of its groups.
+/// final value combines its own rights with those of its groups. Every user type but the
+/// anonymous user can be given rights, directory groups too.
 /// </summary>
 public class hdcfbk : UserRightsControl
 {
@@ -329,9 +330,9 @@ public class hdcfbk : UserRightsControl
 		permissions = new List<Permission>();
 		foreach (var flag in Enum.GetValues(typeof(PdaClientUser.ServerFlags)).Cast<PdaClientUser.ServerFlags>().Distinct())
 			if (flag != PdaClientUser.ServerFlags.None)
-				permissions.Add(new Permission(PermissionScope.HdServer, (int)flag, 0, flag.ToString()));
+				permissions.Add(new Permission(PermissionScope.HdServer, (int)flag, 0, flag.ToString(), editableFilter: UserType.Admin | UserType.Standard));
 		foreach (PdaClientUser.StoreFlags right in Enum.GetValues(typeof(PdaClientUser.StoreFlags)))
-			permissions.Add(new Permission(PermissionScope.HdStore, 1 << (StoreRightShift + (int)right), 0, right + " (all stores)"));
+			permissions.Add(new Permission(PermissionScope.HdStore, 1 << (StoreRightShift + (int)right), 0, right + " (all stores)", editableFilter: UserType.Admin | UserType.Standard));
 	}
 
 	private static int Pack(PdaClientUser user)

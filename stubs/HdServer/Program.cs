@@ -188,7 +188,17 @@ namespace HdServer
 					}
 					start.Write(uri, 0, uri.Length);
 					output.Write(start.ToArray(), 0, (int)start.Length);
-					var back = Task.Factory.StartNew(() => Copy(output, input), TaskCreationOptions.LongRunning);
+					var answered = new ManualResetEventSlim();
+					var back = Task.Factory.StartNew(() => Copy(output, input, answered), TaskCreationOptions.LongRunning);
+					// Mono's WCF listener misses a connection that comes while it starts to wait (it looks
+					// at its queue before it registers its wait); one more connection wakes it, and it
+					// takes the waiting one first. So a service that has not answered is woken.
+					Task.Run(() =>
+					{
+						while (!answered.Wait(3000) && !back.IsCompleted)
+							using (var wake = new TcpClient())
+								wake.Connect(IPAddress.Loopback, listen.Port);
+					});
 					Copy(input, output);
 					back.Wait();
 				}
@@ -216,13 +226,19 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// Copies until the source ends, then ends the other direction too.
+		/// Copies until the source ends, then ends the other direction too; read is set once data
+		/// came.
 		/// </summary>
-		private static void Copy(NetworkStream from, NetworkStream to)
+		private static void Copy(NetworkStream from, NetworkStream to, ManualResetEventSlim read = null)
 		{
 			try
 			{
-				from.CopyTo(to, 32768);
+				var buffer = new byte[32768];
+				for (int n; (n = from.Read(buffer, 0, buffer.Length)) > 0;)
+				{
+					read?.Set();
+					to.Write(buffer, 0, n);
+				}
 			}
 			catch (IOException)
 			{

@@ -123,7 +123,8 @@ namespace HdServer
 		/// <summary>
 		/// The slices kept in the file, in the order written (none if there is no file), with
 		/// their samples unless samples is false; callers hold State.Lock, as the writer does
-		/// while it appends.
+		/// while it appends. A damaged file gives the slices before the first one that
+		/// does not fit.
 		/// </summary>
 		public static List<Slice> Read(string file, bool samples = true)
 		{
@@ -132,33 +133,50 @@ namespace HdServer
 				return slices;
 			using (var reader = new BinaryReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
 			{
-				while (reader.BaseStream.Position < reader.BaseStream.Length)
+				try
 				{
-					var slice = new Slice { Offset = reader.BaseStream.Position, Type = DataType.FromShort(reader.ReadInt16()) };
-					var x = new BinaryReader(new MemoryStream(reader.ReadBytes(reader.ReadInt32())));
-					slice.Count = slice.ReadValues(reader.ReadBytes(reader.ReadInt32()), samples);
-					slice.Length = reader.BaseStream.Position - slice.Offset;
-					bool own = x.ReadInt32() == 1;
-					long time = x.ReadInt64();
-					var steps = new List<long>();
-					if (own)
-						steps.AddRange(Enumerable.Range(0, x.ReadInt32()).Select(_ => x.ReadInt64()));
-					else
-						slice.Spacing = x.ReadInt32();
-					if (time == 0 && slices.Count > 0)
-						time = slices[slices.Count - 1].Stop + slice.Spacing;
-					slice.Start = time;
-					for (int i = 0; i < slice.Count; i++)
+					while (reader.BaseStream.Position < reader.BaseStream.Length)
 					{
-						slice.Stop = time;
-						if (samples)
-							slice.Times.Add(time);
-						time += own ? (i < steps.Count ? steps[i] : 0) : slice.Spacing;
+						var slice = new Slice { Offset = reader.BaseStream.Position, Type = DataType.FromShort(reader.ReadInt16()) };
+						var x = new BinaryReader(new MemoryStream(Bytes(reader)));
+						slice.Count = slice.ReadValues(Bytes(reader), samples);
+						slice.Length = reader.BaseStream.Position - slice.Offset;
+						bool own = x.ReadInt32() == 1;
+						long time = x.ReadInt64();
+						var steps = new List<long>();
+						if (own)
+							steps.AddRange(Enumerable.Range(0, x.ReadInt32()).Select(_ => x.ReadInt64()));
+						else
+							slice.Spacing = x.ReadInt32();
+						if (time == 0 && slices.Count > 0)
+							time = slices[slices.Count - 1].Stop + slice.Spacing;
+						slice.Start = time;
+						for (int i = 0; i < slice.Count; i++)
+						{
+							slice.Stop = time;
+							if (samples)
+								slice.Times.Add(time);
+							time += own ? (i < steps.Count ? steps[i] : 0) : slice.Spacing;
+						}
+						slices.Add(slice);
 					}
-					slices.Add(slice);
+				}
+				catch (Exception e) when (e is EndOfStreamException || e is InvalidDataException || e is ArgumentOutOfRangeException)
+				{
 				}
 			}
 			return slices;
+		}
+
+		/// <summary>
+		/// A block of bytes that its length precedes.
+		/// </summary>
+		private static byte[] Bytes(BinaryReader reader)
+		{
+			int length = reader.ReadInt32();
+			if (length < 0 || length > reader.BaseStream.Length - reader.BaseStream.Position)
+				throw new EndOfStreamException();
+			return reader.ReadBytes(length);
 		}
 
 		/// <summary>
@@ -167,7 +185,7 @@ namespace HdServer
 		private int ReadValues(byte[] y, bool keep)
 		{
 			int raw = (int)Type.Y % 32;
-			if (!keep && Type.Y.IsValue() && raw != 6)
+			if (!keep && Type.Y.IsValue() && raw != 6 && raw < 8)
 				return y.Length / new[] { 4, 8, 2, 4, 8, 1, 0, 2 }[raw];
 			var data = new BinaryReader(new MemoryStream(y));
 			int total = 0;

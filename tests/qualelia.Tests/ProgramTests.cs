@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -134,6 +136,49 @@ namespace qualelia.Tests
 					snmp.Community = "plant";
 					Assert.True(status.hdstatg(snmp));
 					Assert.Equal(snmp, status.hdstath());
+				}
+			}
+		}
+
+		/// <summary>
+		/// Keeps what is posted to it, to run it on the test's thread.
+		/// </summary>
+		private sealed class PostedCalls : SynchronizationContext
+		{
+			public readonly BlockingCollection<Action> Calls = new BlockingCollection<Action>();
+
+			public override void Post(SendOrPostCallback d, object state) => Calls.Add(() => d(state));
+		}
+
+		[Fact]
+		public void AnOverflowNotificationShowsItsBalloonOnTheTraysThread()
+		{
+			using (var server = new ServerStandIn())
+			{
+				string cfg = Path.Combine(DirHelper.ExecutableDir, "hdGeneral.cfg");
+				File.WriteAllText(cfg, "<Server><port>" + server.Port + "</port></Server>");
+				Assert.True(hdstatcf.hdstata(false, false, false, false, hdstatcd.hdstata));
+				try
+				{
+					// the tray's thread, as the message window keeps it (Mono's own context goes to the process's first forms thread)
+					var tray = new PostedCalls();
+					((hdstatce)typeof(hdstatcf).GetField("messageWindow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hdstatcf.hdstatag)).uiContext = tray;
+					server.Connect((hdstatm)hdstatcf.hdstatag.hdstatai);
+					using (var reader = server.ConnectUser("admin", "", out _))
+					{
+						var channel = (IHdReaderContract)typeof(hdcfck).GetProperty("Channel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(reader);
+						channel.NotifyClients(new HdNotification(HdNotificationType.IntermediateOverflow) { Strings = new List<string> { "Default" } });
+					}
+					Assert.True(tray.Calls.TryTake(out var show, 10000));
+					show();
+					var balloon = Assert.Single(Application.OpenForms.Cast<Form>(), f => f.GetType().Name == "BalloonWindow");
+					balloon.Close();
+				}
+				finally
+				{
+					hdstatcf.hdstatag.ExitThread();
+					hdstatcf.hdstatag.Dispose();
+					File.Delete(cfg);
 				}
 			}
 		}

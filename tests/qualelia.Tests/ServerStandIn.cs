@@ -20,18 +20,35 @@ namespace qualelia.Tests
 	/// </summary>
 	internal sealed class ServerStandIn : IDisposable
 	{
-		public readonly int Port = FreePort();
+		public readonly int Port;
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "hdserver-" + Guid.NewGuid().ToString("N"));
 		private readonly Process server;
 
+		/// <summary>
+		/// Starts the stand-in and waits until it listens. Another stand-in's own endpoints may take
+		/// the port given here before this one binds it; this one then ends and starts again on
+		/// another port.
+		/// </summary>
 		public ServerStandIn()
 		{
 			Directory.CreateDirectory(dir);
 			string cfg = Path.Combine(dir, "hdGeneral.cfg");
-			File.WriteAllText(cfg, "<Server><port>" + Port + "</port></Server>");
 			var bin = new DirectoryInfo(DirHelper.ExecutableDir);
 			string exe = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "HdServer", "bin", bin.Parent.Name, bin.Name, "HdServer.exe");
-			server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --data \"" + Path.Combine(dir, "data") + "\" --config \"" + cfg + "\"") { UseShellExecute = false });
+			while (true)
+			{
+				Port = FreePort();
+				File.WriteAllText(cfg, "<Server><port>" + Port + "</port></Server>");
+				server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --data \"" + Path.Combine(dir, "data") + "\" --config \"" + cfg + "\"") { UseShellExecute = false });
+				try
+				{
+					WaitUntilListening();
+					return;
+				}
+				catch (SocketException) when (server.HasExited)
+				{
+				}
+			}
 		}
 
 		public bool HasExited => server.HasExited;

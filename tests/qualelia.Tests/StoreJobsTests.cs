@@ -94,6 +94,19 @@ namespace qualelia.Tests
 		}
 
 		[Fact]
+		public void ADamagedSignalFileLeavesTheStoreListedWithTheRangeOfItsOtherSignals()
+		{
+			using (var server = new ServerStandIn())
+			using (var info = server.Connect(new hdstatm("localhost", server.Port)))
+			{
+				server.ImportDat();
+				File.WriteAllText(Path.Combine(info.hdstatf(true, false, false).Single().Dir, "[1:1].dat"), "damaged");
+				var store = info.hdstatf(true, false, false).Single();
+				Assert.Equal(new[] { new TimeRangeUtc(Start + 50000000, Start + 50000000, true) }, info.hdstataa(store.UncPath, true));
+			}
+		}
+
+		[Fact]
 		public void AReaderThatDownloadsShowsItsThroughput()
 		{
 			using (var server = new ServerStandIn())

@@ -9,7 +9,9 @@ namespace qualelia.Tests
 {
 	/// <summary>
 	/// The Users tab's provider (hdcfbn) on the user connection the program makes, against the stand-in.
+	/// Its rights pane is a control, so the tests run with the other forms tests.
 	/// </summary>
+	[Collection("forms")]
 	public class UserManagementTests
 	{
 		private static hdcfbn Editing(hdcfck reader)
@@ -23,6 +25,19 @@ namespace qualelia.Tests
 		private static PdaClientUser Added(hdcfbn provider, string name, string password)
 		{
 			return ((hdcfbn.hdcfa1)provider.AddUser(name, password)).hdcfa;
+		}
+
+		/// <summary>
+		/// The Users tab's rights pane, double-clicked on a right as a user does.
+		/// </summary>
+		private sealed class RightsPane : hdcfbk
+		{
+			public RightsPane(hdcfbn owner) : base(owner) { }
+
+			public void DoubleClick(string right)
+			{
+				HandleDoubleClickOnValue(permissions.FindIndex(p => p.Description == right));
+			}
 		}
 
 		[Fact]
@@ -74,6 +89,35 @@ namespace qualelia.Tests
 				Assert.False(bob.HasRight(ServerFlags.View));
 			}
 			File.Delete(file);
+		}
+
+		[Fact]
+		public void DirectoryGroupGetsRightsInItsPaneThatTheServerKeeps()
+		{
+			using (var server = new ServerStandIn())
+			{
+				using (var reader = server.ConnectUser("admin", "", out _))
+				{
+					var provider = Editing(reader);
+					var group = provider.AddADUser("example.org", "operators", "S-1-5-21-1-2-3-1102", true);
+					using (var pane = new RightsPane(provider))
+					{
+						pane.LoadDataSource(group);
+						pane.SetReadOnly(false);
+						pane.DoubleClick("View");
+						pane.DoubleClick("Backup");
+						pane.SaveDataSource();
+					}
+				}
+				using (var reader = server.ConnectUser("admin", "", out _))
+				{
+					var provider = new hdcfbn();
+					provider.hdcfa2(reader);
+					var group = ((hdcfbn.hdcfa1)provider.GetADUsers().Single()).hdcfa;
+					Assert.True(group.HasRight(ServerFlags.View | ServerFlags.Backup));
+					Assert.False(group.HasRight(ServerFlags.SystemStatus));
+				}
+			}
 		}
 
 		[Fact]
