@@ -151,9 +151,9 @@ namespace HdServer
 		private static readonly HashSet<int> givenPorts = new HashSet<int>();
 
 		/// <summary>
-		/// Reads the preamble up to the via (version record 00 01 00, mode record 01 xx, via
-		/// record 02, 7-bit length, URI), connects to the service the via names with the via
-		/// changed to its listen address, and copies both ways.
+		/// Reads the preamble (version record 00 01 00, mode record 01 xx, via record 02, 7-bit
+		/// length, URI, then the rest up to the end record 0C), hands it to the service the via names
+		/// with the via changed to its listen address, and copies both ways once the service answers.
 		/// </summary>
 		private static void Forward(TcpClient client)
 		{
@@ -174,31 +174,49 @@ namespace HdServer
 				if (!routes.TryGetValue(via.Host + via.AbsolutePath, out var listen) && !routes.TryGetValue("localhost" + via.AbsolutePath, out listen))
 					return;
 
-				using (var service = new TcpClient())
+				var uri = Encoding.UTF8.GetBytes(listen.ToString());
+				var start = new MemoryStream();
+				start.Write(head, 0, 6);
+				for (int n = uri.Length; ; n >>= 7)
 				{
+					start.WriteByte((byte)(n < 0x80 ? n : (n & 0x7F) | 0x80));
+					if (n < 0x80) break;
+				}
+				start.Write(uri, 0, uri.Length);
+				// The rest up to the preamble end (record 0C); the client then waits for the answer.
+				for (int b; (b = ReadBytes(input, 1)[0]) != 0x0C;)
+					start.WriteByte((byte)b);
+				start.WriteByte(0x0C);
+				// Mono's WCF listener can leave a connection untaken: it misses one that comes while it
+				// starts to wait (it looks at its queue before it registers its wait), and under load one
+				// was seen taken from the queue and never read. So a service that has not answered the
+				// preamble in 3 s is offered it again on a new connection.
+				TcpClient service;
+				NetworkStream output;
+				int answer;
+				while (true)
+				{
+					service = new TcpClient();
 					service.Connect(IPAddress.Loopback, listen.Port);
-					var output = service.GetStream();
-					var uri = Encoding.UTF8.GetBytes(listen.ToString());
-					var start = new MemoryStream();
-					start.Write(head, 0, 6);
-					for (int n = uri.Length; ; n >>= 7)
-					{
-						start.WriteByte((byte)(n < 0x80 ? n : (n & 0x7F) | 0x80));
-						if (n < 0x80) break;
-					}
-					start.Write(uri, 0, uri.Length);
+					output = service.GetStream();
 					output.Write(start.ToArray(), 0, (int)start.Length);
-					var answered = new ManualResetEventSlim();
-					var back = Task.Factory.StartNew(() => Copy(output, input, answered), TaskCreationOptions.LongRunning);
-					// Mono's WCF listener misses a connection that comes while it starts to wait (it looks
-					// at its queue before it registers its wait); one more connection wakes it, and it
-					// takes the waiting one first. So a service that has not answered is woken.
-					Task.Run(() =>
+					output.ReadTimeout = 3000;
+					try
 					{
-						while (!answered.Wait(3000) && !back.IsCompleted)
-							using (var wake = new TcpClient())
-								wake.Connect(IPAddress.Loopback, listen.Port);
-					});
+						answer = output.ReadByte();
+						break;
+					}
+					catch (IOException)
+					{
+						service.Close();
+					}
+				}
+				using (service)
+				{
+					output.ReadTimeout = Timeout.Infinite;
+					if (answer >= 0)
+						input.WriteByte((byte)answer);
+					var back = Task.Factory.StartNew(() => Copy(output, input), TaskCreationOptions.LongRunning);
 					Copy(input, output);
 					back.Wait();
 				}
@@ -226,19 +244,15 @@ namespace HdServer
 		}
 
 		/// <summary>
-		/// Copies until the source ends, then ends the other direction too; read is set once data
-		/// came.
+		/// Copies until the source ends, then ends the other direction too.
 		/// </summary>
-		private static void Copy(NetworkStream from, NetworkStream to, ManualResetEventSlim read = null)
+		private static void Copy(NetworkStream from, NetworkStream to)
 		{
 			try
 			{
 				var buffer = new byte[32768];
 				for (int n; (n = from.Read(buffer, 0, buffer.Length)) > 0;)
-				{
-					read?.Set();
 					to.Write(buffer, 0, n);
-				}
 			}
 			catch (IOException)
 			{

@@ -25,9 +25,9 @@ namespace qualelia.Tests
 		private readonly Process server;
 
 		/// <summary>
-		/// Starts the stand-in and waits until it listens. Another stand-in's own endpoints may take
-		/// the port given here before this one binds it; this one then ends and starts again on
-		/// another port.
+		/// Starts the stand-in and waits until it says that it listens. Another stand-in's own
+		/// endpoints may take the port given here before this one binds it, and then answer on it in
+		/// its place; this one then ends and starts again on another port.
 		/// </summary>
 		public ServerStandIn()
 		{
@@ -39,15 +39,10 @@ namespace qualelia.Tests
 			{
 				Port = FreePort();
 				File.WriteAllText(cfg, "<Server><port>" + Port + "</port></Server>");
-				server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --data \"" + Path.Combine(dir, "data") + "\" --config \"" + cfg + "\"") { UseShellExecute = false });
-				try
-				{
-					WaitUntilListening();
+				server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --data \"" + Path.Combine(dir, "data") + "\" --config \"" + cfg + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+				if (server.StandardOutput.ReadLine() != null)
 					return;
-				}
-				catch (SocketException) when (server.HasExited)
-				{
-				}
+				server.WaitForExit();
 			}
 		}
 
