@@ -121,10 +121,9 @@ namespace qualelia.HD.Common
             // A missing TriggerId falls back to Guid.Empty, the value used for manually invoked
             // tasks; a malformed one makes Guid.Parse throw.
             res.TriggerId = Guid.Parse(XmlHelper.LoadElementString(xmlIn, "TriggerId", Guid.Empty.ToString()));
-            // Ticks are read through the double loader and cast back to long, which can drop the
-            // lowest digits of large tick counts.
-            long start = (long)XmlHelper.LoadElementDouble(xmlIn, "Start",0);
-            long stop = (long)XmlHelper.LoadElementDouble(xmlIn, "Stop",0);
+            // Ticks are read as whole numbers, keeping every digit.
+            long start = XmlHelper.LoadElementLong(xmlIn, "Start", 0);
+            long stop = XmlHelper.LoadElementLong(xmlIn, "Stop", 0);
             res.Range = new TimeRangeUtc(start, stop, true);
             res.Messages = new List<HdValidationMessage>();
             // Only direct children are selected, so Msg elements nested inside the saved task are
