@@ -256,6 +256,7 @@ namespace qualelia.HD.Common
             // and the result is 14:00. When from falls exactly on a slot, the next slot is
             // returned, so the result is always strictly after from.
             long n = (long)Math.Floor((from.Ticks - Start.Ticks) / (double)TimeSpan.FromHours(Period).Ticks);
+            if (n < -1) n = -1;
             return Start.AddHours((++n) * Period);
         }
     }
@@ -313,6 +314,7 @@ namespace qualelia.HD.Common
             from = from.ToLocalTime();
             // Same floor-and-step rule as the hourly trigger, but with whole periods of days.
             long n = (long)Math.Floor((from.Ticks - dt0.Ticks) / (double)TimeSpan.FromDays(Period).Ticks);
+            if (n < -1) n = -1;
             return dt0.AddDays((++n) * Period).ToUniversalTime();
         }
     }
@@ -415,6 +417,8 @@ namespace qualelia.HD.Common
             DateTime dtLast;
             DateTime dt0 = Start.ToLocalTime();
             from = from.ToLocalTime();
+            // A from before Start counts as just before Start, so the first run is never before it.
+            if (from < dt0) from = dt0.AddTicks(-1);
             weekCalc = dt0;
             // This first scan checks whether any selected day falls between Start and the end of
             // its week.
