@@ -524,7 +524,7 @@ namespace qualelia.HD.Common
 		public static bool operator == (DataType d1, DataType d2)
 		{
 			if (ReferenceEquals(d1, null) || ReferenceEquals(d2, null))
-				return false;
+				return ReferenceEquals(d1, d2);
 			return d1.Equals(d2);
 		}
 
@@ -592,7 +592,7 @@ namespace qualelia.HD.Common
 			DataType type = new DataType();
 			try
 			{
-				string[] parts = s.Split('X', 'Y');
+				string[] parts = s.Split(new[] { 'X', 'Y' }, StringSplitOptions.RemoveEmptyEntries);
 				type.x_type = (DataTypeX) Int32.Parse(parts[0], NumberFormat);
 				type.y_type = (DataTypeY) Int32.Parse(parts[1], NumberFormat);
 			}
