@@ -213,8 +213,7 @@ namespace qualelia.HD.Common
                 AddInfoField("TrendSignal", signal.SignalId);
                 AddInfoField("TrendGraph", signal.GraphIndex.ToString());
                 AddInfoField("TrendYAxis", signal.YAxisIndex.ToString());
-                if (signal.YAxisConfig != null)
-                    AddInfoField("TrendYConfig", signal.YAxisConfig.SaveToString());
+                AddInfoField("TrendYConfig", signal.YAxisConfig != null ? signal.YAxisConfig.SaveToString() : "");
             }
         }
 
