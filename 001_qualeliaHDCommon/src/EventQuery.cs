@@ -364,15 +364,13 @@ namespace qualelia.HD.Common
                 // A missing Type element loads as 0, which is GroupType.And.
                 result.Type = (GroupType)XmlHelper.LoadElementInt(xmlIn, "Type", 0);
 
-                var groupNodes = xmlIn.SelectNodes("child::Group");
+                var groupNodes = xmlIn.SelectNodes("child::Group | child::Binary");
                 foreach (XmlNode node in groupNodes)
                 {
-                    result.Expressions.Add(LoadFromXml(node, false));
-                }
-                var exprNodes = xmlIn.SelectNodes("child::Binary");
-                foreach (XmlNode node in exprNodes)
-                {
-                    result.Expressions.Add(BinaryExpression.LoadFromXml(node, false));
+                    if (node.Name == "Group")
+                        result.Expressions.Add(LoadFromXml(node, false));
+                    else
+                        result.Expressions.Add(BinaryExpression.LoadFromXml(node, false));
                 }
 
                 return result;
