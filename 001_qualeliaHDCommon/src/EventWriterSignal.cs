@@ -117,9 +117,9 @@ namespace qualelia.HD.Common
             // arrays than the source. For example, {"a", "", "b"} becomes {"a", "b"}, and Equals
             // will then report the two as different because their lengths differ.
             FloatFields = Array.FindAll(other.FloatFields, s => !string.IsNullOrEmpty(s));
-            // Formats are filtered on their own, so if only a field name was empty the later
-            // FloatFields and FloatFormats entries shift against each other.
-            FloatFormats = Array.FindAll(other.FloatFormats, s => !string.IsNullOrEmpty(s));
+            // Formats are kept or dropped together with the field name at the same index, so
+            // FloatFields and FloatFormats entries stay paired.
+            FloatFormats = other.FloatFormats.Where((s, i) => i < other.FloatFields.Length ? !string.IsNullOrEmpty(other.FloatFields[i]) : !string.IsNullOrEmpty(s)).ToArray();
             TextFields = Array.FindAll(other.TextFields, s => !string.IsNullOrEmpty(s));
             BlobFields = Array.FindAll(other.BlobFields, s => !string.IsNullOrEmpty(s));
             // When the source has not yet built its graph list, the copy leaves its own list null
@@ -157,11 +157,9 @@ namespace qualelia.HD.Common
                 AddInfoField("TrendSignal", s.SignalId);
                 AddInfoField("TrendGraph", s.GraphIndex.ToString());
                 AddInfoField("TrendYAxis", s.YAxisIndex.ToString());
-                // A null axis config adds no "TrendYConfig" entry, so that list can become shorter
-                // than the others and drift out of alignment for later signals. The getter pairs
-                // configs by index.
-                if (s.YAxisConfig != null)
-                    AddInfoField("TrendYConfig", s.YAxisConfig.SaveToString());
+                // A null axis config adds an empty "TrendYConfig" entry, so that list stays aligned
+                // with the others. The getter pairs configs by index.
+                AddInfoField("TrendYConfig", s.YAxisConfig != null ? s.YAxisConfig.SaveToString() : "");
             }
         }
 
@@ -775,9 +773,9 @@ namespace qualelia.HD.Common
             hash = unchecked((hash * FnvPrime) ^ GetHashCode(FloatFields));
             hash = unchecked((hash * FnvPrime) ^ GetHashCode(FloatFormats));
             hash = unchecked((hash * FnvPrime) ^ GetHashCode(BlobFields));
-            // Folders are hashed with their position prefixes included, while Equals ignores those
-            // prefixes. So "1. A" and "2. A" compare equal but can hash differently.
-            hash = unchecked((hash * FnvPrime) ^ GetHashCode(Folders)); 
+            // Folders are hashed with their position prefixes stripped, as Equals ignores those
+            // prefixes. So "1. A" and "2. A" compare equal and hash the same.
+            hash = unchecked((hash * FnvPrime) ^ GetHashCode(Folders.Select(f => f == null ? null : f.Substring(FindFolderNameStartIndex(f))))); 
             return unchecked((int)hash);
         }
 
