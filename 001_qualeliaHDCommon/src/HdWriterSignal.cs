@@ -605,7 +605,7 @@ namespace qualelia.HD.Common
 
 		/// <summary>
 		/// Compares id, mode and each layer's Tb in order, but not Name. A null aggregationLayers
-		/// list, as in AutoProfile, throws here.
+		/// list, as in AutoProfile, matches only another null list.
 		/// </summary>
 		public bool IsSame(HdWriterProfile other)
 		{
@@ -613,6 +613,8 @@ namespace qualelia.HD.Common
 				return false;
 			if (this.AggregationMode != other.AggregationMode)
 				return false;
+			if (aggregationLayers == null || other.aggregationLayers == null)
+				return aggregationLayers == other.aggregationLayers;
 			if (aggregationLayers.Count != other.aggregationLayers.Count)
 				return false;
 			for (int i = 0; i < aggregationLayers.Count; ++i)
