@@ -89,8 +89,12 @@ namespace qualelia.HD.Common.Query
                     configNode = xmlIn["MultiEvent"];
                 }
             }
-            // Returns null rather than an empty object when neither tag is present, and also
-            // whenever outerTag is false; callers must check for null.
+            else
+            {
+                configNode = xmlIn;
+            }
+            // Returns null rather than an empty object when neither tag is present; callers
+            // must check for null.
             if (configNode == null) 
                 return null; //This is not a MultiSignal
             MultiExpression expr = new MultiExpression();
