@@ -30,7 +30,7 @@ namespace qualelia.HD.Common
 			Unit = unit;
 			Range = range;
 			FromTo = fromTo;
-			Span = range.Span;
+			Span = span;
 			Infinite = infinite;
 		}
 
@@ -95,8 +95,8 @@ namespace qualelia.HD.Common
 				qr.FromTo = XmlHelper.LoadElementBool (xmlIn, "FromTo", false);
 				qr.Infinite = XmlHelper.LoadElementBool (xmlIn, "Infinite", false);
 				qr.Unit = (QueryRange.RangeUnit)XmlHelper.LoadElementInt (xmlIn, "Unit", 0);
-				long start = (long)XmlHelper.LoadElementDouble (xmlIn, "Start", 0);
-				long stop = (long)XmlHelper.LoadElementDouble (xmlIn, "Stop", 0);
+				long start = XmlHelper.LoadElementLong (xmlIn, "Start", 0);
+				long stop = XmlHelper.LoadElementLong (xmlIn, "Stop", 0);
 				qr.Range = new TimeRangeUtc (start, stop, true);
 				// NaN marks an absent Span element, so the span is then taken from Start and Stop.
 				double rSpan = XmlHelper.LoadElementDouble (xmlIn, "Span", double.NaN);
