@@ -105,9 +105,9 @@ namespace qualelia.HD.Common
                         newSignals.RemoveAt(i);
                     }
                 }
-                // Rebuilding from the set drops duplicates and nulls are kept once, and the
-                // positional order is not preserved, which matters to the index-based overload.
-                sourceIDs = tmp.ToList();
+                // New ids are appended so existing slots, including null padding, keep their
+                // positions, which matters to the index-based overload.
+                sourceIDs.AddRange(newSignals.Select(s => s.SourceId));
             }
         }
 
