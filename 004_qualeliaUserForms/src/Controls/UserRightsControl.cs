@@ -223,7 +223,12 @@ namespace qualelia.User.Forms.Controls
 					// The control can be disposed between this check and BeginInvoke. The empty
 					// catch absorbs the resulting exceptions.
 					if (!IsDisposed)
-						BeginInvoke(new Action<List<string>>(CalculateAndShowFinalValue), sids);
+						BeginInvoke(new Action(() =>
+						{
+							// Results for a user that is no longer loaded are not shown.
+							if (ReferenceEquals(user, adUser))
+								CalculateAndShowFinalValue(sids);
+						}));
 				}
 				// ReSharper disable once EmptyGeneralCatchClause
 				catch (Exception)
