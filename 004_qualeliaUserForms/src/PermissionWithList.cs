@@ -94,7 +94,7 @@ namespace qualelia.User.Forms
         protected bool CombineValuesFirst(ref int curValue, int newValue)
         {
             // Once any value is set, later sources are ignored and not recorded.
-            if (curValue != 0)
+            if ((curValue & RightMask) != 0)
                 return false;
 
             int value = newValue & RightMask;
