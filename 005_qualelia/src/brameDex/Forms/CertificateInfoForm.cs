@@ -96,11 +96,13 @@ namespace brameDex.Forms
                     }
 
                     // Whenever the certificate has an issuer DN, the issuer's CN takes precedence
-                    // over the hex authority key id. The CN lookup may still return null, and then
-                    // the placeholder is dropped even if a key id was found.
+                    // over the hex authority key id. A DN without a CN gives an empty string, and then
+                    // the key id label is kept.
                     if (cert.Cert.IssuerDN != null)
                     {
-                        displayName = Certificate.GetCertificateAttribute(cert.Cert.IssuerDN, X509Name.CN);
+                        var issuerCn = Certificate.GetCertificateAttribute(cert.Cert.IssuerDN, X509Name.CN);
+                        if (!string.IsNullOrEmpty(issuerCn) || displayName == null)
+                            displayName = issuerCn;
                     }
 
                     // With neither a key id nor an issuer CN there is nothing to label the
