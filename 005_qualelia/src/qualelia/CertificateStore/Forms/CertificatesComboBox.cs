@@ -133,7 +133,7 @@ namespace qualelia.CertificateStore.Forms
             c.registrySuffix = registrySuffix;
             // Only instances built here get a profiler and a suffix, so remembering a choice works
             // only for them.
-            c.profiler = new Profiler(host?.CertificateManagerProxy.ApplicationName ?? "brameDex", true);
+            c.profiler = new Profiler(host?.CertificateManagerProxy?.ApplicationName ?? "brameDex", true);
             cbDummy.Parent.Controls.Add(c);
             cbDummy.Parent.Controls.Remove(cbDummy);
             cbDummy.Dispose();
