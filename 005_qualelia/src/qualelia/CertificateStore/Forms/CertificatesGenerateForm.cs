@@ -206,7 +206,8 @@ namespace qualelia.CertificateStore.Forms
 			args.ApplicationUri = tbAppUri.Text;
 			args.Lifetime = (int)numLifeTime.Value;
 			HashAlgoItem hashAlgo = (HashAlgoItem)cbCertAlgorithm.SelectedItem;
-			args.Algorithm = hashAlgo.Value;
+			if (hashAlgo != null)
+				args.Algorithm = hashAlgo.Value;
 			args.KeySize = 2048;
 			args.Password = CertificateStoreSerializer.Crypt.EncryptWithTime(tbPassword.Password);
 			// DN
