@@ -352,11 +352,11 @@ internal static class DatFileExtensions
             return false;
 
         var visualMin = self.Header("visualmin");
-        // Parses with the current culture, unlike ScaleRange, which uses the invariant culture.
-        if (!String.IsNullOrEmpty(visualMin) && double.TryParse(visualMin, out min))
+        // Parses with the invariant culture, like ScaleRange.
+        if (!String.IsNullOrEmpty(visualMin) && double.TryParse(visualMin, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out min))
         {
             var visualMax = self.Header("visualmax");
-            if (!String.IsNullOrEmpty(visualMin) && double.TryParse(visualMax, out max))
+            if (!String.IsNullOrEmpty(visualMin) && double.TryParse(visualMax, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out max))
                 return true;
         }
 
