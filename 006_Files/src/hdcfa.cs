@@ -87,6 +87,7 @@ public class hdcfa : UserControl, hdcfdd
         grid.DataSource = source.hdcfg;
         viewInfoFields.RefreshData();
         loading = false;
+        OnSettingChanged(cbInfoFields, EventArgs.Empty);
     }
 
     private void OnSettingChanged(object sender, EventArgs e)
