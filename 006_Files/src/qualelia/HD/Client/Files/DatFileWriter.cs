@@ -614,7 +614,7 @@ namespace qualelia.HD.Client.Files
 				{
 					long offset = info.UtcOffset;
 					if (!info.UtcOffsetValid) //estimate UTC offset
-						offset = (long)(info.StartTime.ToUniversalTime() - info.StartTime).TotalMinutes;
+						offset = (long)(info.StartTime - info.StartTime.ToUniversalTime()).TotalMinutes;
 					long offset2 = offset * TimeSpan.TicksPerMinute; // convert offset to 100ns
 					return new TimeRangeUtc(info.StartTime.Ticks - offset2, info.EndTime.Ticks - offset2, true);
 				}
