@@ -81,9 +81,12 @@ namespace qualelia.HD.Client.Files
 
             if (isRootNode)
             {
-                // If the element is missing, node becomes null, and the loads below then depend on
-                // XmlHelper's handling of null.
+                // If the element is missing, the default options are returned.
                 node = node["DatFileWriterOptions"];
+                if (node == null)
+                {
+                    return result;
+                }
             }
 
             // DataCap is saved in bits per second and reloaded through float, so very large values
