@@ -188,7 +188,7 @@ namespace qualelia.CertificateStore
 				X509CertificateEntry[] ce = new X509CertificateEntry[1];
 				ce[0] = new X509CertificateEntry(Cert);
 
-				if (PrivateKey != null)
+				if (PrivateKey != null && !(PrivateKey is DummyPrivateKey))
 					store.SetKeyEntry("privKey", new AsymmetricKeyEntry(PrivateKey), ce);
 				else
 					store.SetCertificateEntry("cert", ce[0]);
@@ -238,7 +238,7 @@ namespace qualelia.CertificateStore
 
 		public X509Certificate2 GetX509Certificate2()
 		{
-			if (!HasPrivateKey)
+			if (!HasPrivateKey || PrivateKey is DummyPrivateKey)
 				return new X509Certificate2(Cert.GetEncoded());
 			// Exporting with an empty password gives PKCS12 that X509Certificate2 can open;
 			// Exportable keeps the key retrievable afterwards.
