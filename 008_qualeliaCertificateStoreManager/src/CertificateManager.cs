@@ -675,18 +675,19 @@ namespace qualelia.CertificateStore.Manager
                             AddCertificateResult aCres = new AddCertificateResult(true, null);
                             HashSet<string> dThumbprints = new HashSet<string>(); // duplicate thumbprints
                             HashSet<string> addThumbprints = new HashSet<string>(); // added thumbprints
+                            Dictionary<string, Certificate> replacedCerts = new Dictionary<string, Certificate>(); // replaced entries
                             foreach (var cert in parsedCertificates)
                             {
                                 if (certificates.TryGetValue(cert.Thumbprint, out var currentCert))
                                 {
                                     dThumbprints.Add(cert.Thumbprint);
                                     if (currentCert.HasPrivateKey && !cert.HasPrivateKey) continue; // Dont add certificates without private key if we already have one with private key
+                                    if (!addThumbprints.Contains(cert.Thumbprint)) replacedCerts[cert.Thumbprint] = currentCert;
                                 }
                                 // A thumbprint that is already present is overwritten unless the
                                 // existing entry has a private key and the new one does not.
-                                // Replaced entries are not restored if the save fails, because
-                                // only addThumbprints is rolled back, and that set also holds the
-                                // replaced thumbprints.
+                                // Replaced entries are kept in replacedCerts and restored if the
+                                // save fails.
                                 certificates[cert.Thumbprint] = cert;
                                 addThumbprints.Add(cert.Thumbprint);
                             }
@@ -701,6 +702,10 @@ namespace qualelia.CertificateStore.Manager
                                 foreach (string thumbprint in addThumbprints)
                                 {
                                     certificates.Remove(thumbprint);
+                                }
+                                foreach (var replaced in replacedCerts)
+                                {
+                                    certificates[replaced.Key] = replaced.Value;
                                 }
                                 Logger?.LogWarning("The welrofen may be in an invalid state, because the settings file is not writable");
                             }
@@ -733,8 +738,8 @@ namespace qualelia.CertificateStore.Manager
 
         /// <summary>
         /// Stores the certificate as trusted or untrusted with Read permission and an encrypted
-        /// empty password. A failed save removes the entry, but the method still returns true with
-        /// no message. Any earlier entry under the same thumbprint is lost in that case.
+        /// empty password. A failed save removes the entry, restores any earlier entry under the
+        /// same thumbprint, and returns false with a message.
         /// </summary>
         public bool AddCertificate(X509Certificate2 cert, bool bTrust, out string errorMsg)
         {
@@ -743,6 +748,7 @@ namespace qualelia.CertificateStore.Manager
                 errorMsg = Properties.Resources.InvalidCertificate;
                 return false;
             }
+            certificates.TryGetValue(cert.Thumbprint, out var previousCert);
             certificates[cert.Thumbprint] = new Certificate(cert, cert.HasPrivateKey, bTrust, CertificatePermissions.Read, null)
             {
                 Password = Crypt.Encrypt("")
@@ -750,6 +756,9 @@ namespace qualelia.CertificateStore.Manager
             if (!SaveXml().Success)
             {
                 certificates.Remove(cert.Thumbprint);
+                if (previousCert != null) certificates[cert.Thumbprint] = previousCert;
+                errorMsg = string.Format(Properties.Resources.ErrorAddingCertificate, cert.Thumbprint);
+                return false;
             }
             errorMsg = null;
             return true;
@@ -767,10 +776,14 @@ namespace qualelia.CertificateStore.Manager
             }
             var newCert = new Certificate(cert, null, bTrust, CertificatePermissions.Read, null) { Password = Crypt.Encrypt("") };
             string thumbprint = newCert.Thumbprint; // Compute the thumbprint before adding the certificate (in bouncy thumbprint computation is already costly and done with a lock)
+            certificates.TryGetValue(thumbprint, out var previousCert);
             certificates[thumbprint] = newCert;
             if (!SaveXml().Success)
             {
                 certificates.Remove(thumbprint);
+                if (previousCert != null) certificates[thumbprint] = previousCert;
+                errorMsg = string.Format(Properties.Resources.ErrorAddingCertificate, thumbprint);
+                return false;
             }
             errorMsg = null;
             return true;
