@@ -391,7 +391,7 @@ public class hdstataw : Form {
         suppressStore = true;
         viewSchedule.RefreshData();
         viewSchedule.FocusedRowHandle = Math.Min(rowHandle, viewSchedule.RowCount - 1);
-        viewSchedule_FocusedRowChanged(this, new FocusedRowChangedEventArgs(rowHandle, viewSchedule.FocusedRowHandle));
+        viewSchedule_FocusedRowChanged(this, new FocusedRowChangedEventArgs(GridControl.InvalidRowHandle, viewSchedule.FocusedRowHandle));
         suppressStore = false;
     }
 

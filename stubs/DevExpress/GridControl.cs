@@ -30,7 +30,7 @@ namespace DevExpress.XtraGrid
 	/// </summary>
 	public class GridControl : UserControl, ISupportInitialize
 	{
-		internal const int InvalidRowHandle = int.MinValue;
+		public const int InvalidRowHandle = int.MinValue;
 		public const int NewItemRowHandle = int.MinValue + 1;
 		internal const int AutoFilterRowHandle = int.MinValue + 2;
 
