@@ -145,6 +145,16 @@ public class FormHdApiConfig : Form
 		{
 			result.ApiKeys.Add(new ApiKey(key.User, key.ApiKey));
 		}
+		if (config?.ApiKeys != null)
+		{
+			foreach (ApiKey stored in config.ApiKeys)
+			{
+				if (!apiKeys.Exists(k => k.User == stored.UserName))
+				{
+					result.ApiKeys.Add(new ApiKey(stored.UserName, stored.Key));
+				}
+			}
+		}
 		result.Certificate = controlCertificates.Config.Certificate;
 		return result;
 	}
