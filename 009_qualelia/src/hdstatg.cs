@@ -917,6 +917,7 @@ partial class hdstatg : UserControl
                     frm.Tag = attachlist[row].Attachment;
                     frm.hdcdde(AttachAsk);
                     frm.ShowDialog(this);
+                    restoreWnd = null;
                 }
             }
         }
@@ -1098,6 +1099,7 @@ partial class hdstatg : UserControl
                     frm.Tag = mountlist[row].Backup;
                     frm.hdcdde(MountAbortAsk);
                     frm.ShowDialog(this);
+                    restoreWnd = null;
                 }
             }
         }
@@ -2659,7 +2661,8 @@ partial class hdstatg : UserControl
             if (iend >= 0)
             {
                 // The estimate is parsed with the current culture, unlike the progress value.
-                endTimeEstimation = DateTime.Parse(text.Substring(0, iend));
+                if (DateTime.TryParse(text.Substring(0, iend), out DateTime est))
+                    endTimeEstimation = est;
                 text = text.Substring(iend + 1);
             }
             return text;
