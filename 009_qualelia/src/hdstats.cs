@@ -1380,11 +1380,10 @@ internal class hdstats : UserControl, hdcfcm
 		using (hdcfdc a2 = new hdcfdc(Resources.hdstatae))
 		{
 			this.itemEdit = a2;
-			// Unlike the remove-all path, itemEdit is not reset here once the dialog closes. It
-			// stays set until a finish message or the timeout clears it.
 			a2.Tag = attachments[i2].Attachment;
 			a2.hdcfd(RemoveAttachment);
 			a2.ShowDialog(this);
+			this.itemEdit = null;
 		}
 	}
 
@@ -1676,11 +1675,10 @@ internal class hdstats : UserControl, hdcfcm
 		using (hdcfdc a2 = new hdcfdc(Resources.hdstathm))
 		{
 			this.itemEdit = a2;
-			// As in OnAttachRemoveClick, itemEdit stays set after the dialog closes until a finish
-			// message or the timeout clears it.
 			a2.Tag = mounts[i2].Backup;
 			a2.hdcfd(RemoveMount);
 			a2.ShowDialog(this);
+			this.itemEdit = null;
 		}
 	}
 
@@ -3328,8 +3326,9 @@ internal class hdstats : UserControl, hdcfcm
 
 		public TimeRangeUtc ProcessRange
 		{
-			// Built from local times, compared with BackupResult.Range in UpdateHistory.
-			get { return new TimeRangeUtc(start.Ticks, stop.Ticks, false); }
+			// Built from the local times converted back to UTC, compared with BackupResult.Range
+			// in UpdateHistory.
+			get { return new TimeRangeUtc(start.ToUniversalTime().Ticks, stop.ToUniversalTime().Ticks, false); }
 		}
 
 		/// <summary>
@@ -3350,7 +3349,8 @@ internal class hdstats : UserControl, hdcfcm
 			index = text.IndexOf('|');
 			if (index >= 0)
 			{
-				endTimeEstimation = DateTime.Parse(text.Substring(0, index));
+				if (DateTime.TryParse(text.Substring(0, index), out DateTime estimation))
+					endTimeEstimation = estimation;
 				text = text.Substring(index + 1);
 			}
 
