@@ -635,6 +635,7 @@ internal partial class hdstatt : UserControl, hdcfdd, hdcfcm
 		// never mixes hits from different settings.
 		ky.hdstatas();
 		items.Clear();
+		SetComplete(false);
 		viewScan.RefreshData();
 		lblScan.Visible = false;
 		btnRefresh.Enabled = true;
