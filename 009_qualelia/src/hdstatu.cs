@@ -43,7 +43,7 @@ partial class hdstatu : UserControl {
     }
     public bool hdstataep {
         get {
-            return !gbSignals.Visible;
+            return treeControl.Parent == splitter.Panel1;
         }
         set {
             // Only re-parent when the mode actually changes, to avoid needless layout.
@@ -112,7 +112,7 @@ partial class hdstatu : UserControl {
         // Deleting needs a current user. It is then allowed if the user manager is inactive, if
         // the user has no View store right, if that right covers all stores, or if it lists this
         // store's name.
-        canDelete = user != null && (!reader.UserManager.IsActive() || rights == null || rights.StoreRange == PdaClientUser.HdStoreRight.StoreRightRange.All || rights.AllowedStores.Contains(store.Name));
+        canDelete = user != null && (!reader.UserManager.IsActive() || rights == null || rights.StoreRange == PdaClientUser.HdStoreRight.StoreRightRange.All || (store != null && rights.AllowedStores.Contains(store.Name)));
     }
     public bool hdstataer {
         get {
