@@ -121,9 +121,9 @@ namespace qualelia.HD.Status
             HdApiConfig c = new HdApiConfig();
             c.Enabled = cbEnabled.Checked;
             c.Port = decimal.ToInt32(udPort.Value);
-            c.ApiKeys = new List<ApiKey>();
-            // Only rows in the grid are written back, so keys in the incoming config for users not
-            // listed by the server are not carried over.
+            c.ApiKeys = apiKeys.Count == 0 && config?.ApiKeys is not null ? new List<ApiKey>(config.ApiKeys) : new List<ApiKey>();
+            // When the grid is filled, only its rows are written back, so keys in the incoming config
+            // for users not listed by the server are not carried over. An empty grid keeps the stored keys.
             foreach (ApiKeyAuth key in apiKeys)
             {
                 c.ApiKeys.Add(new ApiKey(key.User, key.ApiKey));
