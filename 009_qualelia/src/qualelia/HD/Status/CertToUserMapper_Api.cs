@@ -62,7 +62,7 @@ namespace qualelia.HD.Status
 		protected override void OnItemRemoved(object sender, EventArgs e)
 		{
 			// removed certificate was the API certificate: clear it from the settings
-			if (CurrentCert.Certificate.Thumbprint == ApiConfig.Certificate)
+			if (ApiConfig != null && CurrentCert.Certificate.Thumbprint == ApiConfig.Certificate)
 			{
 				CurrentApiCert = null;
 				ApiConfig.Certificate = null;
