@@ -316,7 +316,7 @@ namespace qualelia.HD.Status
         public bool ControlVerifySelection()
         {
             bool hasVerified = true;
-            if (Format.Backup == format)
+            if (Format.Restore == format)
             {
                 // verify that backups to restore are not expired
                 hasVerified = false;
