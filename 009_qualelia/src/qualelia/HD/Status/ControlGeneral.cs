@@ -906,8 +906,18 @@ public class hdstatab : UserControl
         // When the service is stopped or stopping, no prompt appears and the No action is used.
         DialogResult dialogResult = DialogResult.No;
         ServiceController serviceController = new ServiceController("qualeliaHdService");
-        if (serviceController.Status != ServiceControllerStatus.Stopped &&
-            serviceController.Status != ServiceControllerStatus.StopPending)
+        bool serviceRunning;
+        try
+        {
+            serviceRunning = serviceController.Status != ServiceControllerStatus.Stopped &&
+                             serviceController.Status != ServiceControllerStatus.StopPending;
+        }
+        catch (Exception ex) when (ex is InvalidOperationException || ex is Win32Exception)
+        {
+            // A service that is missing or cannot be queried is treated as stopped.
+            serviceRunning = false;
+        }
+        if (serviceRunning)
         {
             dialogResult = MessageBox.Show(this, Properties.Resources.hdstatgp, this.Text,
                 MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation,
