@@ -137,6 +137,7 @@ namespace qualelia.HD.Status
                 hdReader = null;
                 userProvider.hdcaxk(null);
                 userManagementControl.StopEditing();
+                UpdateStatus();
             }
         }
 
@@ -147,11 +148,14 @@ namespace qualelia.HD.Status
         /// <returns><c>true</c> if login succeeded.</returns>
         private bool TryLogin(string userName)
         {
-            // This replaces hdReader without unsubscribing the previous reader's ConnectionChanged
-            // handler.
+            // This replaces hdReader, moving the ConnectionChanged handler from the previous reader
+            // to the new one.
+            if (hdReader != null)
+                hdReader.ConnectionChanged -= OnConnectionChanged;
             hdReader = hdstatbf.hdstatbic.hdstatbhx(this, userName, true, true);
             if (hdReader == null)
                 return false;
+            hdReader.ConnectionChanged += OnConnectionChanged;
 
             Restart();
             return true;
