@@ -324,7 +324,6 @@ namespace qualelia.HD.Status
                 number = number + 1;
                 trigger.Name = Resources.hdstatbkw + " " + number.ToString();
             }
-            triggers.Add(trigger);
 
             BackupTask task = new BackupTask(false);
             // A new job targets every store that is currently enabled on the server. This opens a
@@ -341,6 +340,7 @@ namespace qualelia.HD.Status
                     }
                 }
             }
+            triggers.Add(trigger);
             tasks.Add(task);
             viewSchedule.RefreshData();
             // Focusing the last row fires FocusedRowChanged, which saves the previous row and
@@ -369,7 +369,7 @@ namespace qualelia.HD.Status
             // Math.Min keeps focus on the previous position, or moves it to the new last row. When
             // the list becomes empty this is -1, and the editors are disabled.
             viewSchedule.FocusedRowHandle = Math.Min(rowHandle, viewSchedule.RowCount - 1);
-            viewSchedule_FocusedRowChanged(this, new FocusedRowChangedEventArgs(rowHandle, viewSchedule.FocusedRowHandle));
+            viewSchedule_FocusedRowChanged(this, new FocusedRowChangedEventArgs(GridControl.InvalidRowHandle, viewSchedule.FocusedRowHandle));
             suppressUpdate = false;
         }
 
