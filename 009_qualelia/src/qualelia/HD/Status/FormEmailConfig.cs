@@ -237,16 +237,17 @@ namespace qualelia.HD.Status
                     return;
 
                 int index = gvMessages.FocusedRowHandle;
-                EmailMessageSettings tmpSettings = messageList[index].Item;
+                // With no message in the list, only the trigger list is taken over.
+                EmailMessageSettings tmpSettings = index >= 0 ? messageList[index].Item : null;
                 emailMessage.SaveData();
 
-                bool empty = string.IsNullOrEmpty(tmpSettings.Subject);
+                bool empty = string.IsNullOrEmpty(tmpSettings?.Subject);
 
                 nc = dlg.myConfig;
 
                 form.CbTrigger.Properties.Items.Clear();
                 FillTriggerList();
-                comboBoxEdit.EditValue = tmpSettings.Trigger;
+                comboBoxEdit.EditValue = tmpSettings?.Trigger;
                
                 emailMessage.SetDefaultSubject((comboBoxEdit.SelectedItem)?.ToString());
                 if(empty)
