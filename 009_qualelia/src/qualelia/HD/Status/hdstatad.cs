@@ -334,7 +334,11 @@ namespace qualelia.HD.Status
 
                 // Sets editable message
                 var a = hdstatcf.hdstatag.hdstatak;
-                if (a.HasRight(PdaClientUser.ServerFlags.RenameObjects))
+                if (a is null)
+                {
+                    this.UpdateEditableInfo(null);
+                }
+                else if (a.HasRight(PdaClientUser.ServerFlags.RenameObjects))
                 {
                     this.UpdateEditableInfo(string.Format(Resources.hdstatmg, a.UserName), Images.Info(16));
                 }
