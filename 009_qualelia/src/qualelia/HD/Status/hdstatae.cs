@@ -89,7 +89,7 @@ namespace qualelia.HD.Status
                 // avoids shifting the list on every fetch. Example: 1105 rows become 1005. Oldest
                 // rows sit at the front, so they go first.
                 if (m_allrows.Count > 1100)
-                    m_allrows.RemoveRange(0, 100);
+                    m_allrows.RemoveRange(0, (m_allrows.Count - 1001) / 100 * 100);
 
                 viewLog.EndDataUpdate();
             }
