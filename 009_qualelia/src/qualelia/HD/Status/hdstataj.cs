@@ -340,7 +340,7 @@ namespace qualelia.HD.Status
 				return;
 			}
 
-			if (reader.UserManager.IsActive())
+			if (reader != null && reader.UserManager != null && reader.UserManager.IsActive())
 			{
 				if (!(reader.UserManager.GetCurrentUser() is PdaClientUser user &&
 				      user.HasRight(PdaClientUser.StoreFlags.Write, hdstatar.Name, hdstataq)))
