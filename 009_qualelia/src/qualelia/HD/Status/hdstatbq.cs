@@ -31,6 +31,7 @@ namespace qualelia.HD.Status
 		private Label label2;
 		private GroupBox gbTimeline;
 		private hdcfaq ctrlTimeline;
+		private System.Threading.SynchronizationContext uiContext;
 
 
 		public event EventHandler hdstata;
@@ -153,6 +154,7 @@ namespace qualelia.HD.Status
 			if (ctrlTimeline == null)
 				return;
 			// Range loading runs off the UI thread so the form opens without waiting.
+			uiContext = System.Threading.SynchronizationContext.Current;
 			Task.Run(FillTimeline);
 		}
 
@@ -339,24 +341,27 @@ namespace qualelia.HD.Status
 		}
 
 		/// <summary>
-		/// Runs on a worker thread and assigns the timeline items there.
+		/// Loads the ranges on a worker thread and assigns the timeline items on the UI thread.
 		/// </summary>
 		private void FillTimeline()
 		{
 			var store = ctrlDetails.hdstatan;
 			var ranges = aho.hdstataa(store.UncPath, true);
-			var item = new hdcfaq.hdcfa(ctrlTimeline, ranges)
+			uiContext.Post(_ =>
 			{
-				hdcfr = Color.DarkBlue,
-				hdcfq = false,
-				hdcfp = string.Empty
-			};
-			ctrlTimeline.hdcfap = new[]
-						{
-							item
-						};
-			ctrlTimeline.hdcfo();
-			ctrlTimeline.Invalidate();
+				var item = new hdcfaq.hdcfa(ctrlTimeline, ranges)
+				{
+					hdcfr = Color.DarkBlue,
+					hdcfq = false,
+					hdcfp = string.Empty
+				};
+				ctrlTimeline.hdcfap = new[]
+							{
+								item
+							};
+				ctrlTimeline.hdcfo();
+				ctrlTimeline.Invalidate();
+			}, null);
 		}
 	}
 }
