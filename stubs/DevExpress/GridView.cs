@@ -293,6 +293,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
 		public event CustomColumnSortEventHandler CustomColumnSort;
 		public event RowFilterEventHandler CustomRowFilter;
+		public event EventHandler<DevExpress.Data.SubstituteFilterEventArgs> SubstituteFilter;
 		public event RowCellCustomDrawEventHandler CustomDrawCell;
 		public event CustomDrawEventHandler CustomDrawEmptyForeground;
 		public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
@@ -786,7 +787,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 				}
 			}
 			parts.RemoveAll(p => p == null);
-			return parts.Count == 0 ? null : parts.Count == 1 ? parts[0] : new GroupOperator(GroupOperatorType.And, parts);
+			var e = new DevExpress.Data.SubstituteFilterEventArgs { Filter = parts.Count == 0 ? null : parts.Count == 1 ? parts[0] : new GroupOperator(GroupOperatorType.And, parts) };
+			if (e.Filter != null)
+				SubstituteFilter?.Invoke(this, e);
+			return e.Filter;
 		}
 
 		/// <summary>Turns the text typed into the auto filter row into a value of the column's type where it converts.</summary>

@@ -112,6 +112,7 @@ namespace qualelia.HD.Status
 		public hdstatck(GridControl gridControl)
 			: base(gridControl)
 		{
+			SubstituteFilter += OnSubstituteFilter;
 		}
 
 		/// <summary>
