@@ -726,7 +726,7 @@ namespace qualelia.HD.Status
                                     else
                                     {
                                         UpdateScannedRange(dat.Range); // min/max for time range filter
-                                        viewScan.RefreshRow(viewScan.GetRowHandle(index)); // only update row
+                                        BeginInvoke((Action)delegate { viewScan.RefreshRow(viewScan.GetRowHandle(index)); }); // only update row
                                     }
                                     if (stopThreads)
                                         break;
