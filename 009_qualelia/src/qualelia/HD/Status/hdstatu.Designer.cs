@@ -293,7 +293,7 @@ namespace qualelia.HD.Status
                     storageConfig.UncPath = new qualelia.HD.Common.UncPath(tbDir.Text, tbUser.Text, hdcbu.hdcd(passwordEdit.Password));
                     storageConfig.SizeGB = 0;
                 }));
-                using (hdstato client = new hdstato(Environment.MachineName, new qualelia.HD.Common.HdServerConfig().Port, false, null, null))
+                using (hdstato client = new hdstato(this.hdstataz, this.hdstatba, false, null, null))
                 {
                     success = client.hdstatj(storageConfig, out message, true);
                 }
