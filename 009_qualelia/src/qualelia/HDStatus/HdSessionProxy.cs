@@ -288,7 +288,14 @@ namespace qualelia.HDStatus
 
         private void _KeepAlive(object state)
         {
-            this.Ping();
+            try
+            {
+                this.Ping();
+            }
+            catch (FaultException)
+            {
+                // Already logged in Invoke; a server fault must not escape the timer thread.
+            }
         }
 
         public void Connect(string username, string authdata)
