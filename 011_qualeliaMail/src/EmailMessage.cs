@@ -248,6 +248,21 @@ namespace qualelia.Mail
             if (currMsg.Attachments.Length > 0)
             {
                 //file attachment
+                // The body builder is new on every attempt, so files attached earlier are added again.
+                foreach (var attach in currMsg.Attachments)
+                {
+                    if (!attach.Attached) continue;
+                    try
+                    {
+                        builder.Attachments.Add(attach.Path.Trim());
+                    }
+                    catch (Exception)
+                    {
+                        attach.Attached = false;
+                        bAttachOk = false;
+                    }
+                }
+
                 if (!bAttachOk)
                 {
                     bAttachOk = true;
