@@ -430,6 +430,7 @@ namespace qualelia.nordaVo
         public void SetTimeQueryParameters(string storeName, DateTime start, DateTime stop, TimeSpan requestedTimeBase)
         {
             m_storeName = storeName;
+            m_bDirty = true;
             // When not connected, only the name is kept and Connect resolves the store later.
             var hd = m_hdReader;
             if (hd != null && hd.IsConnected())
@@ -458,6 +459,7 @@ namespace qualelia.nordaVo
             // The store object is taken directly and needs no name lookup.
             m_hdStore = timeStore.m_hdStore;
             m_storeName = timeStore.StoreName;
+            m_bDirty = true;
             m_startTime = start.ToUniversalTime().Ticks;
             m_stopTime = stop.ToUniversalTime().Ticks;
             m_reqTimeBase = requestedTimeBase.Ticks;
