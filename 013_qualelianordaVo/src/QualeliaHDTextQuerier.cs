@@ -54,8 +54,8 @@ namespace qualelia.nordaVo
 
                 long timeAvg;
                 long lastPacketRequest = lastX;
-                // Skip samples earlier than lastX so they are not read again. lastX is never
-                // advanced here, so it stays at the range start.
+                // Skip samples earlier than lastX so they are not read again. lastX is advanced
+                // past each sample that is added.
                 if(AvgIt.XStart < lastPacketRequest)
                     AvgIt.GotoX(lastPacketRequest);
                 if (!AvgIt.IsEob()){
@@ -72,6 +72,7 @@ namespace qualelia.nordaVo
                             // Ticks of 100 ns become seconds from the range start. For example,
                             // 25,000,000 ticks after the start gives 2.5.
                             TimeStamps.Add((timeAvg - m_startTime) * 1e-07);
+                            lastX = timeAvg + 1;
                         }
 
                         AvgIt.Next();
