@@ -301,7 +301,12 @@ namespace qualelia.User.Forms.Controls
                     // the control is disposed or loses its handle after the IsDisposed check, and
                     // such exceptions end the background task without effect.
                     if (!IsDisposed)
-                        BeginInvoke(new Action<List<string>>(CalculateAndShowFinalValue), groups);
+                        BeginInvoke(new Action(() =>
+                        {
+                            // Only the user that is still shown receives the result.
+                            if (user is IADUser current && current.Domain + "\\" + current.Name == adUser.Domain + "\\" + adUser.Name)
+                                CalculateAndShowFinalValue(groups);
+                        }));
                 }
                 catch (Exception)
                 {
@@ -788,6 +793,7 @@ namespace qualelia.User.Forms.Controls
             this.gridView.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.gridView_RowCellStyle);
             this.gridView.CustomRowCellEdit += new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.gridView_CustomRowCellEdit);
             this.gridView.CustomColumnSort += new DevExpress.XtraGrid.Views.Base.CustomColumnSortEventHandler(this.gridView_CustomColumnSort);
+            this.gridView.CustomRowFilter += new DevExpress.XtraGrid.Views.Base.RowFilterEventHandler(this.gridView_CustomRowFilter);
             this.gridView.DoubleClick += new System.EventHandler(this.gridView_DoubleClick);
             // 
             // colScope
