@@ -396,7 +396,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 	//shows the signal tree and the segments grid without their group boxes
 	public bool hdstatai
 	{
-        get { return !gbSignals.Visible; }
+        get { return treeControl.Parent == splitter.Panel1; }
         set
         {
             // Unchanged values return early to avoid moving the controls between containers again.
@@ -508,7 +508,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 		// Modify rights are granted when the user manager is inactive, when the user has no store
 		// modify right at all, or when the right covers all stores or names this store; without a
 		// user, modifying is denied.
-		canModifyStore = user != null && (!reader.UserManager.IsActive() || modifyRight == null || modifyRight.StoreRange == PdaClientUser.HdStoreRight.StoreRightRange.AllStores || modifyRight.AllowedStores.Contains(store.Name));
+		canModifyStore = user != null && (!reader.UserManager.IsActive() || modifyRight == null || modifyRight.StoreRange == PdaClientUser.HdStoreRight.StoreRightRange.AllStores || (store != null && modifyRight.AllowedStores.Contains(store.Name)));
 	}
 	
 	//if true, the store data read from the markers client is cached per store
