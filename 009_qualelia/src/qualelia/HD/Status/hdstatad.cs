@@ -280,16 +280,22 @@ namespace qualelia.HD.Status
 
                 this.userProvider.hdcfa2(null);
                 this.userManagementControl.StopEditing();
+                this.UpdateStatus();
             }
         }
 
         bool ConnectToServer(string serverName)
         {
+            if (this.reader is not null)
+            {
+                ((IHdReader)this.reader).ConnectionChanged -= new Action(this.OnConnectionChanged);
+            }
             this.reader = hdstatcf.hdstatag.hdstatz(this, serverName, allowCurrentWindowsUser: true, showConnectionError: true);
             if (this.reader is null)
             {
                 return false;
             }
+            ((IHdReader)this.reader).ConnectionChanged += new Action(this.OnConnectionChanged);
 
             this.RefreshUserManagement();
             return true;
