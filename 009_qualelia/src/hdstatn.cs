@@ -138,7 +138,8 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
                 return;
             }
             ((ICommunicationObject)Contract).Faulted += OnChannelFaulted;
-            keepAlive = new Timer(state => Invoke(() => Contract.Ping()), null, HdSessionConstants.KeepAlive, HdSessionConstants.KeepAlive);
+            // A fault from the server is logged in Invoke and must not escape the timer thread.
+            keepAlive = new Timer(state => { try { Invoke(() => Contract.Ping()); } catch (FaultException) { } }, null, HdSessionConstants.KeepAlive, HdSessionConstants.KeepAlive);
         }
         hdstatay(hdstata);
     }
