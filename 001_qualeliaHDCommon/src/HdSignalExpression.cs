@@ -170,13 +170,13 @@ namespace qualelia.HD.Common
                 var ge = new GroupExpression();
                 // A missing Type element falls back to 0, which casts to GroupType.And.
                 ge.Type = (GroupType)XmlHelper.LoadElementInt(xmlIn, "Type", 0);
-                // All Group children are added before all Binary children, so a saved order that
-                // mixes the two comes back with groups first. Equals compares by position, so such
-                // a round trip can compare unequal to the original.
-                foreach (XmlNode n in xmlIn.SelectNodes("child::Group"))
-                    ge.Expressions.Add(LoadFromXml(n, false));
-                foreach (XmlNode n in xmlIn.SelectNodes("child::Binary"))
-                    ge.Expressions.Add(BinaryExpression.LoadFromXml(n, false));
+                // Group and Binary children are read in their saved order, which Equals compares
+                // by position.
+                foreach (XmlNode n in xmlIn.SelectNodes("child::Group | child::Binary"))
+                    if (n.Name == "Group")
+                        ge.Expressions.Add(LoadFromXml(n, false));
+                    else
+                        ge.Expressions.Add(BinaryExpression.LoadFromXml(n, false));
 
                 return ge;
             }
