@@ -146,16 +146,14 @@ namespace qualelia.HD.Common.Query
             }
             GroupExpression ex = new GroupExpression();
             ex.Type = (GroupType) XmlHelper.LoadElementInt(xmlIn, "Type", 0);
-            // Groups are read before binaries, so a saved mix of Group and Binary children reloads
-            // in a different order, and Equals, which compares by position, then reports it
-            // unequal to the original.
-            foreach (XmlNode child in xmlIn.SelectNodes("child::Group"))
+            // Group and Binary children are read in their saved order, which Equals compares by
+            // position.
+            foreach (XmlNode child in xmlIn.SelectNodes("child::Group | child::Binary"))
             {
-                ex.Expressions.Add(LoadFromXml(child, false));
-            }
-            foreach (XmlNode child in xmlIn.SelectNodes("child::Binary"))
-            {
-                ex.Expressions.Add(BinaryExpression.LoadFromXml(child, false));
+                if (child.Name == "Group")
+                    ex.Expressions.Add(LoadFromXml(child, false));
+                else
+                    ex.Expressions.Add(BinaryExpression.LoadFromXml(child, false));
             }
             return ex;
         }
