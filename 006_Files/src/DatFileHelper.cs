@@ -314,10 +314,10 @@ internal static class hdcfg
         if (!a.Digital)
         {
             string hh = a.hdcfh("visualmin");
-            // visualmin and visualmax are parsed with the current culture, unlike the minscale and
-            // maxscale values, which use the invariant culture.
-            if (!string.IsNullOrEmpty(hh) && double.TryParse(hh, out visualmin))
-                if (!string.IsNullOrEmpty(hh) && double.TryParse(a.hdcfh("visualmax"), out visualmax))
+            // visualmin and visualmax are parsed with the invariant culture, like the minscale and
+            // maxscale values.
+            if (!string.IsNullOrEmpty(hh) && double.TryParse(hh, NumberStyles.Float, CultureInfo.InvariantCulture, out visualmin))
+                if (!string.IsNullOrEmpty(hh) && double.TryParse(a.hdcfh("visualmax"), NumberStyles.Float, CultureInfo.InvariantCulture, out visualmax))
                     return true;
         }
         return false;
