@@ -21,6 +21,7 @@ namespace qualelia.nordaVo
         private long m_startTime;
         private long m_stopTime;
         private long firstX = -1;
+        private long lastX = long.MinValue;
         private int storedID;
         private bool loadStarted;
         private int readPosition;
@@ -89,11 +90,13 @@ namespace qualelia.nordaVo
                     long x = it.X;
                     if (x > m_stopTime)
                         break;
-                    if (x >= m_startTime)
+                    // A sample at or before the last one added came in an earlier packet.
+                    if (x >= m_startTime && x > lastX)
                     {
                         if (firstX < 0)
                             firstX = x;
                         values.Add(m_channel.Digital ? (it.Y.BoolValue ? 1.0 : 0.0) : it.Y.DoubleValue);
+                        lastX = x;
                     }
                     it.Next();
                 }
