@@ -125,5 +125,23 @@ namespace qualelia.Tests
 			Assert.False(((AddCertificateResult)added).Success);
 			Assert.Empty(manager.GetCertificates());
 		}
+
+		[Fact]
+		public void ImportThatCannotBeSavedKeepsTheEarlierEntry()
+		{
+			var manager = new CertificateManager(dir);
+			var pfx = MakeCertificate().Export("right");
+			Directory.CreateDirectory(Path.Combine(dir, "Temp"));
+			File.WriteAllBytes(Path.Combine(dir, "Temp", "in.pfx"), pfx);
+			Command(manager, CertificateManagerCommand.AddCertificate, new AddCertificateArgs("in.pfx", "right"), out var added);
+			Assert.True(((AddCertificateResult)added).Success);
+			// the settings file can no longer be written
+			File.Delete(Path.Combine(dir, "Settings.xml"));
+			Directory.CreateDirectory(Path.Combine(dir, "Settings.xml"));
+			File.WriteAllBytes(Path.Combine(dir, "Temp", "in.pfx"), pfx);
+			Command(manager, CertificateManagerCommand.AddCertificate, new AddCertificateArgs("in.pfx", "right"), out added);
+			Assert.False(((AddCertificateResult)added).Success);
+			Assert.Single(manager.GetCertificates());
+		}
 	}
 }

@@ -66,6 +66,19 @@ namespace qualelia.Tests
 		}
 
 		[Fact]
+		public void TriggersNeverFireBeforeAFutureStart()
+		{
+			var start = new DateTime(2030, 1, 10, 8, 0, 0, DateTimeKind.Local).ToUniversalTime();
+			var from = new DateTime(2030, 1, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime();
+			Assert.Equal(start, new BackupTriggerHourly { Period = 3, Start = start }.Calculate(from));
+			Assert.Equal(start, new BackupTriggerDaily { Period = 2, Start = start }.Calculate(from));
+			// Start is a Thursday
+			var weekly = new BackupTriggerWeekly { Period = 1, Start = start };
+			weekly.SetDaySelected(DayOfWeek.Friday, true);
+			Assert.Equal(new DateTime(2030, 1, 11, 8, 0, 0), weekly.Calculate(from).ToLocalTime());
+		}
+
+		[Fact]
 		public void DisabledOrInvalidTriggersNeverFire()
 		{
 			var invalid = new BackupTriggerDaily { Period = 0 };
@@ -96,6 +109,20 @@ namespace qualelia.Tests
 			Assert.Equal("Nightly", loaded.TriggerName);
 			Assert.Equal(HdValidationType.Warning, loaded.Messages[0].Type);
 			Assert.Equal(200, loaded.Range.StopTicks);
+
+			long today = new DateTime(2024, 1, 15, 10, 30, 0, DateTimeKind.Utc).Ticks + 1;
+			result = new BackupResult("Nightly", new BackupTask(true), new TimeRangeUtc(today, today + 12345, true));
+			loaded = BackupResult.LoadFromXml(RoundTrip(w => result.SaveToXml(w, true)).DocumentElement, true);
+			Assert.Equal(today, loaded.Range.StartTicks);
+		}
+
+		[Fact]
+		public void DataTypeParsesItsOwnStringAndNullsCompareEqual()
+		{
+			var type = new DataType(DataTypeX.NequiTime, DataTypeY.Float);
+			Assert.True(DataType.Parse(type.ToString()) == type);
+			DataType none = null;
+			Assert.True(none == null);
 		}
 
 		// 001-J2: hdGeneral.cfg is written beside the assembly and read back.
@@ -127,6 +154,7 @@ namespace qualelia.Tests
 				Operator = new BinaryOperator(OperatorType.BeginsWith),
 				Right = new ValueExpression("Alarm")
 			});
+			group.Expressions.Add(new GroupExpression { Type = GroupType.And });
 			var doc = RoundTrip(w => group.SaveToXml(w, true));
 			var loaded = GroupableExpression.LoadFromXml(doc.DocumentElement);
 			Assert.True(group.Equals(loaded));

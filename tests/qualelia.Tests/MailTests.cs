@@ -28,6 +28,7 @@ namespace qualelia.Tests
         {
             private readonly bool capture;
             public MimeMessage Sent;
+            public bool FailOnce;
             public Manager(IXplorerLogger log, bool capture) : base(log) { this.capture = capture; }
             public override string TranslateEmailField(string field, EmailProperty property, long ts, object data)
             {
@@ -35,6 +36,7 @@ namespace qualelia.Tests
             }
             protected override void Transmit(MimeMessage mail, EmailAccountSettings account)
             {
+                if (FailOnce) { FailOnce = false; throw new IOException("connection lost"); }
                 if (capture) Sent = mail; else base.Transmit(mail, account);
             }
         }
@@ -70,6 +72,20 @@ namespace qualelia.Tests
             Assert.Equal("Pump P3 stopped", sent.TextBody);
             Assert.Equal(Path.GetFileName(file), sent.Attachments.Single().ContentDisposition.FileName);
             Assert.False(msg.IsMessagePending());
+        }
+
+        [Fact]
+        public void RetriedMessageStillCarriesItsAttachment()
+        {
+            string file = Path.GetTempFileName();
+            var account = new EmailAccountSettings("main") { EmailAddress = "hd@example.com" };
+            var manager = new Manager(new ErrorLog(), true) { FailOnce = true };
+            EmailMessage msg = Message(account, file);
+            DateTime start = DateTime.Now;
+            msg.Enqueue(manager, start, 0, "P3");
+            Assert.False(manager.SendPending(msg, account, start));
+            Assert.True(manager.SendPending(msg, account, start.AddMinutes(6)));
+            Assert.Equal(Path.GetFileName(file), manager.Sent.Attachments.Single().ContentDisposition.FileName);
         }
 
         [Fact]

@@ -49,6 +49,20 @@ namespace qualelia.Tests
 		}
 
 		[Fact]
+		public void RemovingAScheduleEntryShowsTheNextOneInItsEditors()
+		{
+			using (var dialog = new hdstataw { hdstatbb = "localhost", hdstatbc = ServerStandIn.FreePort() })
+			{
+				var triggers = new List<BackupTrigger> { new BackupTriggerHourly { Name = "A" }, new BackupTriggerDaily { Name = "B" } };
+				dialog.hdstatbd = new BackupTaskSchedule(triggers, new List<BackupTask> { new BackupTask(false), new BackupTask(false) });
+				dialog.Show();
+				Application.DoEvents();
+				Field<Button>(dialog, "btnRemove").PerformClick();
+				Assert.True(Field<RadioButton>(dialog, "rbDaily").Checked);
+			}
+		}
+
+		[Fact]
 		public void FileFiltersOfScheduleAndCertificatesAreValid()
 		{
 			var certificates = typeof(qualelia.CertificateStore.Forms.CertificatesGrid).Assembly.GetType("qualelia.CertificateStore.Forms.Properties.Resources");
