@@ -38,7 +38,7 @@ namespace qualelia.Tests
 			}
 		}
 
-		// 001-J3: the schedule picks the earliest trigger and survives a save and load.
+		// the schedule picks the earliest trigger and survives a save and load.
 		[Fact]
 		public void BackupScheduleComputesNextTimeAndSurvivesXml()
 		{
@@ -125,7 +125,7 @@ namespace qualelia.Tests
 			Assert.True(none == null);
 		}
 
-		// 001-J2: hdGeneral.cfg is written beside the assembly and read back.
+		// hdGeneral.cfg is written beside the assembly and read back.
 		[Fact]
 		public void ServerConfigIsSavedAndReadFromHdGeneralCfg()
 		{
@@ -143,7 +143,7 @@ namespace qualelia.Tests
 			File.Delete(path);
 		}
 
-		// 001-J4: a filter expression keeps its meaning through XML.
+		// a filter expression keeps its meaning through XML.
 		[Fact]
 		public void QueryExpressionRoundTripsThroughXml()
 		{
@@ -170,7 +170,7 @@ namespace qualelia.Tests
 				OperatorType.BeginsWith, OperatorType.NotBeginsWith, OperatorType.EndsWith, OperatorType.NotEndsWith }, all);
 		}
 
-		// 001-J8: trailing backslashes are trimmed; comparison is case-sensitive.
+		// trailing backslashes are trimmed; comparison is case-sensitive.
 		[Fact]
 		public void UncPathTrimsTrailingBackslashes()
 		{
@@ -182,7 +182,7 @@ namespace qualelia.Tests
 			Assert.Equal(a, b);
 		}
 
-		// 001-J9: a backslash inside an item survives the merge.
+		// a backslash inside an item survives the merge.
 		[Fact]
 		public void EscaperMergesAndSplitsStringLists()
 		{
@@ -193,7 +193,6 @@ namespace qualelia.Tests
 			Assert.Equal(@"a|b\c|d", Escaper.Replace(merged, '|'));
 		}
 
-		// 001-J7
 		[Fact]
 		public void TimeRangeHelpersIntersectAndMerge()
 		{
@@ -204,7 +203,7 @@ namespace qualelia.Tests
 			Assert.False(TimeRangeUtc.Intersect(a, new TimeRangeUtc(500, 600, true)).IsValid());
 		}
 
-		// 001-J6: hd ids name server, store, type and aggregate of a signal.
+		// hd ids name server, store, type and aggregate of a signal.
 		[Fact]
 		public void HdIdCarriesStoreAndAggregate()
 		{
@@ -216,7 +215,7 @@ namespace qualelia.Tests
 			Assert.Equal(HdChannelType.TimeAnalog, HdId.GetType(id));
 		}
 
-		// 001-J1: a store goes over WCF with its known subtype; class enumerations compare by value.
+		// a store goes over WCF with its known subtype; class enumerations compare by value.
 		[Fact]
 		public void ReaderStoreSurvivesDataContractSerialization()
 		{
@@ -231,7 +230,7 @@ namespace qualelia.Tests
 			Assert.Equal(new List<string> { "1. Press" }, copy.SignalAt(0).GetInfoStrings("MOD"));
 		}
 
-		// 001-J14: the AD password is kept obfuscated.
+		// the AD password is kept obfuscated.
 		[Fact]
 		public void AdConnectionPasswordIsStoredObfuscated()
 		{
@@ -246,7 +245,7 @@ namespace qualelia.Tests
 			}
 		}
 
-		// 001-J5: a camera signal needs its camera info fields to be valid.
+		// a camera signal needs its camera info fields to be valid.
 		[Fact]
 		public void CameraWriterSignalNeedsCameraInfoFields()
 		{
@@ -300,7 +299,7 @@ namespace qualelia.Tests
 			Assert.True(user.HasRight(PdaClientUser.ServerFlags.ConfigAdmin));
 		}
 
-		// 001-J2: the system information entries are kept in hdGeneral.cfg and read again.
+		// the system information entries are kept in hdGeneral.cfg and read again.
 		[Fact]
 		public void ServerConfigKeepsSystemInformation()
 		{
