@@ -360,7 +360,7 @@ public class hdstataw : Form {
         BackupTask task = new BackupTask(false);
         // New tasks target every store the server reports as enabled. If no stores come back, the
         // list stays empty and the OK check reports it.
-        using(hdstato client = new hdstato(hdstatbb, hdstatbc, false, null, null)) {
+        using(HdStoreClient client = new HdStoreClient(hdstatbb, hdstatbc, false, null, null)) {
             HdStoreConfig[] stores = client.hdstatd();
             if(stores != null) {
                 foreach(HdStoreConfig config in stores) {

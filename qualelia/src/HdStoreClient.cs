@@ -15,7 +15,7 @@ using qualelia.SqlDialect.Configuration;
 /// Validate or the Done callbacks while an outgoing call from this client is still pending.
 /// </summary>
 [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Reentrant)]
-internal class hdstato : IHdStoreCallback, IDisposable
+internal class HdStoreClient : IHdStoreCallback, IDisposable
 {
     private IHdStoreContract _hdStore;
 
@@ -31,7 +31,7 @@ internal class hdstato : IHdStoreCallback, IDisposable
     /// <param name="isAdmin">Specifies if the user is a store administrator (true) or a restricted user (false).</param>
     /// <param name="type">User type.</param>
     /// <param name="loginInfo">Login information.</param>
-    public hdstato(string server, int port, bool isAdmin = false, HdUserType type = null,
+    public HdStoreClient(string server, int port, bool isAdmin = false, HdUserType type = null,
         HdUserLoginInfo loginInfo = null)
     {
         // Stays -1 if creating the channel throws, so IsAccessible reports false.

@@ -253,7 +253,7 @@ internal partial class hdstataf : UserControl, hdcfdd, hdcfcm
                 storageConfig.SizeGB = 0;
             }));
 
-            using (hdstato storage = new hdstato(((hdstatn) tt).hdstatd, ((hdstatn) tt).hdstatc, false, null, null))
+            using (HdStoreClient storage = new HdStoreClient(((hdstatn) tt).hdstatd, ((hdstatn) tt).hdstatc, false, null, null))
             {
                 success = storage.hdstatj(storageConfig, out message, true);
             }
@@ -458,7 +458,7 @@ internal partial class hdstataf : UserControl, hdcfdd, hdcfcm
 
         try
         {
-            using (hdstato storage = new hdstato(((hdstatn) this.tt).hdstatd, ((hdstatn) this.tt).hdstatc, false, null, null))
+            using (HdStoreClient storage = new HdStoreClient(((hdstatn) this.tt).hdstatd, ((hdstatn) this.tt).hdstatc, false, null, null))
             {
                 long total;
                 storage.hdstatl(path, out total, out bytesAvailable, true, out bytesUsed);

@@ -740,7 +740,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 			}
 		}
 		
-		using (var remover = new hdstato(((hdstatn)vn).hdstatd, ((hdstatn)vn).hdstatc, false, reader.UserManager.UserType, reader.UserLoginInfo))
+		using (var remover = new HdStoreClient(((hdstatn)vn).hdstatd, ((hdstatn)vn).hdstatc, false, reader.UserManager.UserType, reader.UserLoginInfo))
 		{
 			var instanceStarted = remover.hdstati(store.Name, ids, deactivateStore, progress.hdcff);
 			if (instanceStarted)

@@ -300,7 +300,7 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
         {
             // The cast assumes the proxy is an hdstatn, because host and port are read from it.
             // The controller is disposed immediately after the single query.
-            using (hdstato ctrl = new hdstato(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, true, null, null))
+            using (HdStoreClient ctrl = new HdStoreClient(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, true, null, null))
             {
                 mounted = ctrl.hdstath(false, false, true) ?? new List<HdStoreInfo>();
             }

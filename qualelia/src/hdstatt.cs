@@ -200,7 +200,7 @@ internal partial class hdstatt : UserControl, hdcfdd, hdcfcm
 
 		// common stuff
 		cbStores.Properties.Items.Clear();
-		using (hdstato rStorageHelper = new hdstato(((hdstatn)ky).hdstatd, ((hdstatn)ky).hdstatc, false, null, null))
+		using (HdStoreClient rStorageHelper = new HdStoreClient(((hdstatn)ky).hdstatd, ((hdstatn)ky).hdstatc, false, null, null))
 		{
 			List<HdStoreConfig> rList = new List<HdStoreConfig>();
 
@@ -513,7 +513,7 @@ internal partial class hdstatt : UserControl, hdcfdd, hdcfcm
 					storage.SizeGB = 0;
 				}));
 
-			using (var helper = new hdstato(((hdstatn)ky).hdstatd, ((hdstatn)ky).hdstatc, false, null, null))
+			using (var helper = new HdStoreClient(((hdstatn)ky).hdstatd, ((hdstatn)ky).hdstatc, false, null, null))
 			{
 				ok = helper.hdstatj(storage, out msg, false);
 			}

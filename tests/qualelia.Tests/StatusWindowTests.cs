@@ -111,7 +111,7 @@ namespace qualelia.Tests
 			{
 				server.WaitUntilListening();
 				server.WriteSignals("Force", "Speed");
-				using (var store = new hdstato("localhost", server.Port))
+				using (var store = new HdStoreClient("localhost", server.Port))
 				{
 					// as the store details' Delete calls it (hdstatah.RemoveStores)
 					Assert.True(store.hdstati("Default", new List<string> { "Force" }, false, new HdValidatorMulti(HdValidationMessage.Ignore)));

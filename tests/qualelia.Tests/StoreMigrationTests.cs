@@ -21,7 +21,7 @@ namespace qualelia.Tests
 				source.WriteSignals("Force", "Speed");
 
 				HdStoreConfig from;
-				using (var store = new hdstato("localhost", source.Port))
+				using (var store = new HdStoreClient("localhost", source.Port))
 					from = store.hdstatd().Single();
 				var done = new TaskCompletionSource<(bool, string)>();
 				info.StoreMigrationCompletedEvent += (success, text, over) => { if (over) done.TrySetResult((success, text)); };

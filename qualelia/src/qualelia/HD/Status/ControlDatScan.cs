@@ -144,7 +144,7 @@ namespace qualelia.HD.Status
             catch
             { }
 
-            using (var ci = new hdstato(m_strStatyName, m_iIniKey, false, null, null))   // get all settings .. stores
+            using (var ci = new HdStoreClient(m_strStatyName, m_iIniKey, false, null, null))   // get all settings .. stores
             {
                 HdStoreConfig[] hdcs = ci.hdstatd();     // read store configs
                 if (hdcs != null)

@@ -37,7 +37,7 @@ namespace qualelia.HD.Status
 
 		public void hdstatb(string storeInstanceName, string serverName, int port, HdUserLoginInfo loginInfo, bool newStore, bool migrationDestination, List<string> visibleChildStores = null)
 		{
-			using (var srv = new hdstato(serverName, port, true, HdUserType.Info, loginInfo))
+			using (var srv = new HdStoreClient(serverName, port, true, HdUserType.Info, loginInfo))
 			{
 				var id = new HdStoreId(serverName, port, string.Empty);
 				// The connected store id is taken from the current server connection, not from the
@@ -154,7 +154,7 @@ namespace qualelia.HD.Status
             }
 			
 			bool valid;
-			using (var srv = new hdstato(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd, ((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatc, false, null, null))
+			using (var srv = new HdStoreClient(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd, ((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatc, false, null, null))
 			{
 				// The check is run on the connected server and blocks on Result until it returns.
 				valid = srv.hdstatq(destinationConfigs, storeConfigs.ToArray(), sqlConfigurations, form.hdcff).Result;

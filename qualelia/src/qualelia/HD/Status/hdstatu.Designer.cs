@@ -228,7 +228,7 @@ namespace qualelia.HD.Status
                 }
                 this.hdstatbb = value.Manual;
                 this.lbStoreNames.Items.Clear();
-                using (hdstato client = new hdstato(this.hdstataz, this.hdstatba, false, null, null))
+                using (HdStoreClient client = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
                     qualelia.HD.Common.HdStoreConfig[] array = client.hdstatd();
                     if (array != null)
@@ -293,7 +293,7 @@ namespace qualelia.HD.Status
                     storageConfig.UncPath = new qualelia.HD.Common.UncPath(tbDir.Text, tbUser.Text, hdcbu.hdcd(passwordEdit.Password));
                     storageConfig.SizeGB = 0;
                 }));
-                using (hdstato client = new hdstato(this.hdstataz, this.hdstatba, false, null, null))
+                using (HdStoreClient client = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
                     success = client.hdstatj(storageConfig, out message, true);
                 }
@@ -442,12 +442,12 @@ namespace qualelia.HD.Status
             try
             {
                 qualelia.HD.Common.BackupTask backupTask = (qualelia.HD.Common.BackupTask)state;
-                using (var client = new hdstato(this.hdstataz, this.hdstatba, false, null, null))
+                using (var client = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
                     long num;
                     client.hdstatl(backupTask.UncPath, out totalSpace, out freeSpace, false, out num);
                 }
-                using (var client2 = new hdstato(this.hdstataz, this.hdstatba, false, null, null))
+                using (var client2 = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
                     estimatedSpace = client2.hdstatm(backupTask);
                 }
