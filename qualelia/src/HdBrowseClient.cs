@@ -5,11 +5,11 @@ using System.ServiceModel;
 using qualelia.HD.Common;
 
 [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Reentrant)]
-internal class hdstatp : IDisposable
+internal class HdBrowseClient : IDisposable
 {
     private IHdBrowseContract hd;
 
-    public hdstatp(string server, int port)
+    public HdBrowseClient(string server, int port)
     {
         HdSingletonConstants consts = new HdSingletonConstants(port);
 

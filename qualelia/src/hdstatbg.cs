@@ -114,7 +114,7 @@ internal class hdstatbg : Form
 			projectFile = dialog.FileName;
 		}
 		List<string> files;
-		using (var browser = new hdstatp(((hdstatn)server).hdstatd, ((hdstatn)server).hdstatc))
+		using (var browser = new HdBrowseClient(((hdstatn)server).hdstatd, ((hdstatn)server).hdstatc))
 		{
 			files = browser.GetFiles(@"\");
 		}

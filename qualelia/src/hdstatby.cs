@@ -173,7 +173,7 @@ partial class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessio
         string serverName = @"Export." + name;
         var path = @"\" + Path.Combine("certificates", "Temp", serverName);
 
-        using (var fileReceiver = new global::hdstatp(base.hdstatd, base.hdstatc))
+        using (var fileReceiver = new global::HdBrowseClient(base.hdstatd, base.hdstatc))
         {
             // If the server file does not exist, false is returned with a null errorMsg, unlike
             // the transfer failures below.

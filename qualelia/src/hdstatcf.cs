@@ -431,7 +431,7 @@ internal partial class hdstatcf : ApplicationContext
 				success = true;
 				try
 				{
-					using hdstatp remoteFiles = new hdstatp(((hdstatn)alf).hdstatd, ((hdstatn)alf).hdstatc);
+					using HdBrowseClient remoteFiles = new HdBrowseClient(((hdstatn)alf).hdstatd, ((hdstatn)alf).hdstatc);
 					remoteFiles.hdstatf(filename);
 				}
 				catch (Exception)
