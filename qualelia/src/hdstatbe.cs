@@ -58,7 +58,7 @@ internal class hdstatbe : Form
 		config.SaveToXml();
 		hdstatcf.hdstatag.hdstatr();
 		string error;
-		using (var configClient = new hdstatk(((hdstatn)server).hdstatd, ((hdstatn)server).hdstatc))
+		using (var configClient = new HdConfigClient(((hdstatn)server).hdstatd, ((hdstatn)server).hdstatc))
 		{
 			error = configClient.hdstatc();
 		}

@@ -188,7 +188,7 @@ internal class hdstatbg : Form
 			}
 		}
 		string error;
-		using (var configClient = new hdstatk(((hdstatn)server).hdstatd, ((hdstatn)server).hdstatc))
+		using (var configClient = new HdConfigClient(((hdstatn)server).hdstatd, ((hdstatn)server).hdstatc))
 		{
 			error = configClient.ReloadProjectFiles();
 		}

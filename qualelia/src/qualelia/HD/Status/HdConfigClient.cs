@@ -6,7 +6,7 @@ using System.ServiceModel;
 namespace qualelia.HD.Status
 {
     [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Reentrant)]
-    internal class hdstatk : IDisposable
+    internal class HdConfigClient : IDisposable
     {
         private enum QueryResult
         {
@@ -17,7 +17,7 @@ namespace qualelia.HD.Status
 
         private qualelia.HD.Common.IHdConfigContract configContract;
 
-        public hdstatk(string hdserver, int id)
+        public HdConfigClient(string hdserver, int id)
         {
             qualelia.HD.Common.HdSingletonConstants constants = new qualelia.HD.Common.HdSingletonConstants(id);
             try

@@ -50,7 +50,7 @@ namespace qualelia.HD.Status
 		private static bool UpdateServer(out string error)
 		{
 			error = string.Empty;
-			using (var updater = new hdstatk(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd,
+			using (var updater = new HdConfigClient(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd,
 				((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatc))
 			{
 				error = updater.hdstatc();
