@@ -16,7 +16,7 @@ internal class HdBrowseClient : IDisposable
         try
         {
             // Unlike the store client, no callback instance context is passed.
-            hd = hdstatl.hdstath<IHdBrowseContract>(server, "HdBrowseService", consts, false);
+            hd = HdServiceHelper.hdstath<IHdBrowseContract>(server, "HdBrowseService", consts, false);
 
             //only sent a call on version, if it does not work close everything
             string ver = "0";

@@ -46,8 +46,8 @@ partial class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessio
         var herstemduplexConstants = new HdSessionConstants(base.hdstatc, 1048576L);
         try
         {
-            var hd = global::hdstatl.hdstati<IHdStatusContract>(instanceContext, base.hdstatd, "HdStatusService", herstemduplexConstants, true);
-            this.statusContract = global::hdstatl.hdstatk(hd);
+            var hd = global::HdServiceHelper.hdstati<IHdStatusContract>(instanceContext, base.hdstatd, "HdStatusService", herstemduplexConstants, true);
+            this.statusContract = global::HdServiceHelper.hdstatk(hd);
             this.statusContract.Connect("9", global::hdstatn.hdstatc(false, ""));
             return true;
         }

@@ -66,11 +66,11 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
         try
         {
             // Open channel to HD Session service
-            var infoChannelFactory = global::hdstatl.hdstati<IHdInfoContract>(context, hdh_sname, "HdInfoService", constants, true);
+            var infoChannelFactory = global::HdServiceHelper.hdstati<IHdInfoContract>(context, hdh_sname, "HdInfoService", constants, true);
 
             // InfoContract is set before Connect is called, so the catch block can abort a channel
             // that was created but failed during the session handshake.
-            InfoContract = global::hdstatl.hdstatk<IHdInfoContract>(infoChannelFactory);
+            InfoContract = global::HdServiceHelper.hdstatk<IHdInfoContract>(infoChannelFactory);
 
             // Connect session to HD Session service
             InfoContract.Connect(ClientType, global::hdstatn.hdstatc(false, ""));

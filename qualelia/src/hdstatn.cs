@@ -106,7 +106,7 @@ abstract class hdstatn : hdstatnBase, IHdSessionCallback, IDisposable
 
     public bool IsLocalMachine()
     {
-        return hdstatl.IsLocalHost(hdh_sname);
+        return HdServiceHelper.IsLocalHost(hdh_sname);
     }
 
     /// <summary>

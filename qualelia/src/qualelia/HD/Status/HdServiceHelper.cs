@@ -7,7 +7,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Xml;
 
-    internal static class hdstatl
+    internal static class HdServiceHelper
     {
         internal static bool hdstata(HdUserLoginInfo loginInfo, out string userName, out string password)
         {
