@@ -361,7 +361,7 @@ public class hdstataw : Form {
         // New tasks target every store the server reports as enabled. If no stores come back, the
         // list stays empty and the OK check reports it.
         using(HdStoreClient client = new HdStoreClient(hdstatbb, hdstatbc, false, null, null)) {
-            HdStoreConfig[] stores = client.hdstatd();
+            HdStoreConfig[] stores = client.GetStoreConfigs();
             if(stores != null) {
                 foreach(HdStoreConfig config in stores) {
                     if(config.Enabled)

@@ -164,13 +164,13 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <summary>
     /// Returns true if the <see cref="RemoveStoreSignalsDone"/> is executed.
     /// </summary>
-    public bool hdstatb() => _removeStoreSignalsDone;
+    public bool IsRemoveStoreSignalsDone() => _removeStoreSignalsDone;
 
 
     /// <summary>
     /// Gets a list of all available store types for backup and archiving.
     /// </summary>
-    public HdStoreType[] hdstatc()
+    public HdStoreType[] GetStoreTypes()
     {
         try
         {
@@ -183,7 +183,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <summary>
     /// Gets an array of the store configurations.
     /// </summary>
-    public HdStoreConfig[] hdstatd()
+    public HdStoreConfig[] GetStoreConfigs()
     {
         try
         {
@@ -199,7 +199,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <summary>
     /// Loads the <see cref="SqlConfigurationCollection"/> from the store.
     /// </summary>
-    public SqlConfigurationCollection hdstate()
+    public SqlConfigurationCollection GetDbConfigs()
     {
         SqlConfigurationCollection config = null;
         try
@@ -274,7 +274,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="isAdmin"> Gets or sets a value indicating whether to retrieve all values.</param>
     /// <param name="getOnlyArchived"> true if only activated locations should be included. Default is false.</param>
     /// <param name="getOnlyBackup"> gets or sets a value indicating whether to get locations for full and incremental backup tasks.</param>
-    public List<HdStoreInfo> hdstath(bool isAdmin, bool getOnlyArchived, bool getOnlyBackup)
+    public List<HdStoreInfo> GetStoreInfos(bool isAdmin, bool getOnlyArchived, bool getOnlyBackup)
     {
         try
         {
@@ -292,7 +292,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="force">Flag whether the signals should be tried to remove when storage is missing</param>
     /// <param name="validate">Start server-side validation.</param>
     /// <returns>Whether this operation was accepted</returns>
-    public bool hdstati(string uncPath, List<string> removedTimeperiods, bool force, HdValidatorMulti validate)
+    public bool RemoveStoreSignals(string uncPath, List<string> removedTimeperiods, bool force, HdValidatorMulti validate)
     {
         var result = false;
 
@@ -322,7 +322,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="storage">The path to check</param>
     /// <param name="error">If false, the error message gets delivered.</param>
     /// <param name="checkWrite">When checkWrite is true: perform an extra read/write check.</param>
-    public bool hdstatj(StorageConfig storage, out string error, bool checkWrite = true)
+    public bool TestStoragePath(StorageConfig storage, out string error, bool checkWrite = true)
     {
         try
         {
@@ -365,7 +365,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="free"> The free bytes in the drive.</param>
     /// <param name="checkPath"> Indicates whether to check the path before getting the free space.</param>
     /// <param name="used"> The used bytes.</param>
-    public void hdstatl(UncPath uncPath, out long size, out long free, bool checkPath, out long used)
+    public void GetDiskSpace(UncPath uncPath, out long size, out long free, bool checkPath, out long used)
     {
         try
         {
@@ -384,7 +384,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// Gets an estimation of disk usage of a backuptask
     /// </summary>
     /// <param name="task">The task </param>
-    public long hdstatm(BackupTask task)
+    public long EstimateDiskSpace(BackupTask task)
     {
         try
         {
@@ -457,7 +457,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
     /// <param name="oldConfigs">The old configurations.</param>
     /// <param name="dbConfig">The database configuration object.</param>
     /// <param name="validate">Start server-side validation.</param>
-    public async Task<bool> hdstatq(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, SqlConfigurationCollection dbConfig,
+    public async Task<bool> CheckStoreConfigs(HdStoreConfig[] newConfigs, HdStoreConfig[] oldConfigs, SqlConfigurationCollection dbConfig,
         HdValidatorMulti validate)
     {
         validator = validate;

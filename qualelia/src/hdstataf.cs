@@ -255,7 +255,7 @@ internal partial class hdstataf : UserControl, hdcfdd, hdcfcm
 
             using (HdStoreClient storage = new HdStoreClient(((hdstatn) tt).hdstatd, ((hdstatn) tt).hdstatc, false, null, null))
             {
-                success = storage.hdstatj(storageConfig, out message, true);
+                success = storage.TestStoragePath(storageConfig, out message, true);
             }
         }
         catch
@@ -461,7 +461,7 @@ internal partial class hdstataf : UserControl, hdcfdd, hdcfcm
             using (HdStoreClient storage = new HdStoreClient(((hdstatn) this.tt).hdstatd, ((hdstatn) this.tt).hdstatc, false, null, null))
             {
                 long total;
-                storage.hdstatl(path, out total, out bytesAvailable, true, out bytesUsed);
+                storage.GetDiskSpace(path, out total, out bytesAvailable, true, out bytesUsed);
             }
         }
         catch

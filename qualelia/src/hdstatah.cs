@@ -742,14 +742,14 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 		
 		using (var remover = new HdStoreClient(((hdstatn)vn).hdstatd, ((hdstatn)vn).hdstatc, false, reader.UserManager.UserType, reader.UserLoginInfo))
 		{
-			var instanceStarted = remover.hdstati(store.Name, ids, deactivateStore, progress.hdcff);
+			var instanceStarted = remover.RemoveStoreSignals(store.Name, ids, deactivateStore, progress.hdcff);
 			if (instanceStarted)
 			{
 				timedOut = false;
 				// Polls every 500 ms until the remover reports completion; timedOut starts false
 				// here so the loop only runs when an instance started, and stays true otherwise so
 				// the error is reported.
-				while (!timedOut && !remover.hdstatb())
+				while (!timedOut && !remover.IsRemoveStoreSignalsDone())
 				{
 					System.Threading.Thread.Sleep(500);
 					// The 30 second limit counts from progress.hdcfk, so time spent before polling

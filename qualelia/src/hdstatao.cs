@@ -302,7 +302,7 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
             // The controller is disposed immediately after the single query.
             using (HdStoreClient ctrl = new HdStoreClient(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, true, null, null))
             {
-                mounted = ctrl.hdstath(false, false, true) ?? new List<HdStoreInfo>();
+                mounted = ctrl.GetStoreInfos(false, false, true) ?? new List<HdStoreInfo>();
             }
         }
         

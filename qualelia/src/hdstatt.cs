@@ -204,7 +204,7 @@ internal partial class hdstatt : UserControl, hdcfdd, hdcfcm
 		{
 			List<HdStoreConfig> rList = new List<HdStoreConfig>();
 
-			storeConfigs = rStorageHelper.hdstatd();
+			storeConfigs = rStorageHelper.GetStoreConfigs();
 			if (storeConfigs != null)
 			{
 				foreach (HdStoreConfig rConfig in storeConfigs)
@@ -515,7 +515,7 @@ internal partial class hdstatt : UserControl, hdcfdd, hdcfcm
 
 			using (var helper = new HdStoreClient(((hdstatn)ky).hdstatd, ((hdstatn)ky).hdstatc, false, null, null))
 			{
-				ok = helper.hdstatj(storage, out msg, false);
+				ok = helper.TestStoragePath(storage, out msg, false);
 			}
 		}
 		catch

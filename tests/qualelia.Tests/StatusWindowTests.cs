@@ -114,9 +114,9 @@ namespace qualelia.Tests
 				using (var store = new HdStoreClient("localhost", server.Port))
 				{
 					// as the store details' Delete calls it (hdstatah.RemoveStores)
-					Assert.True(store.hdstati("Default", new List<string> { "Force" }, false, new HdValidatorMulti(HdValidationMessage.Ignore)));
-					Pump(store.hdstatb);
-					Assert.Equal(1, store.hdstath(true, false, false).Single().SignalCount);
+					Assert.True(store.RemoveStoreSignals("Default", new List<string> { "Force" }, false, new HdValidatorMulti(HdValidationMessage.Ignore)));
+					Pump(store.IsRemoveStoreSignalsDone);
+					Assert.Equal(1, store.GetStoreInfos(true, false, false).Single().SignalCount);
 				}
 			}
 		}

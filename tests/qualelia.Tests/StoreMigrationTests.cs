@@ -22,7 +22,7 @@ namespace qualelia.Tests
 
 				HdStoreConfig from;
 				using (var store = new HdStoreClient("localhost", source.Port))
-					from = store.hdstatd().Single();
+					from = store.GetStoreConfigs().Single();
 				var done = new TaskCompletionSource<(bool, string)>();
 				info.StoreMigrationCompletedEvent += (success, text, over) => { if (over) done.TrySetResult((success, text)); };
 				info.hdstatbo("localhost", source.Port, hdcbu.hdcd("admin"), hdcbu.hdcd(""), new[] { (from, from) }, null, new StoreMigrationOptions());

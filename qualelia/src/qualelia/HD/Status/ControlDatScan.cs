@@ -146,7 +146,7 @@ namespace qualelia.HD.Status
 
             using (var ci = new HdStoreClient(m_strStatyName, m_iIniKey, false, null, null))   // get all settings .. stores
             {
-                HdStoreConfig[] hdcs = ci.hdstatd();     // read store configs
+                HdStoreConfig[] hdcs = ci.GetStoreConfigs();     // read store configs
                 if (hdcs != null)
                 {
                     // Only enabled time-based stores can receive the files; the filtered array is

@@ -44,12 +44,12 @@ namespace qualelia.HD.Status
 				// server being added.
 				var connectedStoreId = new HdStoreId(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd, ((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatc, string.Empty);
 
-				var unifiedConfigurationName = srv.hdstath;
+				var unifiedConfigurationName = srv.GetStoreInfos;
 
-				var types = srv.hdstatc();
-				var definedStoreConfigs = srv.hdstatd();
+				var types = srv.GetStoreTypes();
+				var definedStoreConfigs = srv.GetStoreConfigs();
 
-				var processConfig = srv.hdstate();
+				var processConfig = srv.GetDbConfigs();
 
 				// A null or empty list means every defined store config is shown.
 				if (visibleChildStores != null && visibleChildStores.Any())
@@ -157,7 +157,7 @@ namespace qualelia.HD.Status
 			using (var srv = new HdStoreClient(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd, ((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatc, false, null, null))
 			{
 				// The check is run on the connected server and blocks on Result until it returns.
-				valid = srv.hdstatq(destinationConfigs, storeConfigs.ToArray(), sqlConfigurations, form.hdcff).Result;
+				valid = srv.CheckStoreConfigs(destinationConfigs, storeConfigs.ToArray(), sqlConfigurations, form.hdcff).Result;
 			}
 			if (valid)
 			{

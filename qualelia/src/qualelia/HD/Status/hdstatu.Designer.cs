@@ -230,7 +230,7 @@ namespace qualelia.HD.Status
                 this.lbStoreNames.Items.Clear();
                 using (HdStoreClient client = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
-                    qualelia.HD.Common.HdStoreConfig[] array = client.hdstatd();
+                    qualelia.HD.Common.HdStoreConfig[] array = client.GetStoreConfigs();
                     if (array != null)
                     {
                         foreach (qualelia.HD.Common.HdStoreConfig hdStoreConfig in array)
@@ -295,7 +295,7 @@ namespace qualelia.HD.Status
                 }));
                 using (HdStoreClient client = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
-                    success = client.hdstatj(storageConfig, out message, true);
+                    success = client.TestStoragePath(storageConfig, out message, true);
                 }
             }
             catch
@@ -445,11 +445,11 @@ namespace qualelia.HD.Status
                 using (var client = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
                     long num;
-                    client.hdstatl(backupTask.UncPath, out totalSpace, out freeSpace, false, out num);
+                    client.GetDiskSpace(backupTask.UncPath, out totalSpace, out freeSpace, false, out num);
                 }
                 using (var client2 = new HdStoreClient(this.hdstataz, this.hdstatba, false, null, null))
                 {
-                    estimatedSpace = client2.hdstatm(backupTask);
+                    estimatedSpace = client2.EstimateDiskSpace(backupTask);
                 }
             }
             catch
