@@ -16,7 +16,7 @@ internal class HdBrowseClient : IDisposable
         try
         {
             // Unlike the store client, no callback instance context is passed.
-            hd = HdServiceHelper.hdstath<IHdBrowseContract>(server, "HdBrowseService", consts, false);
+            hd = HdServiceHelper.CreateChannel<IHdBrowseContract>(server, "HdBrowseService", consts, false);
 
             //only sent a call on version, if it does not work close everything
             string ver = "0";
@@ -93,7 +93,7 @@ internal class HdBrowseClient : IDisposable
         return retVal;
     }
 
-    public bool hdstate(string file)
+    public bool FileExists(string file)
     {
         try
         {
@@ -106,7 +106,7 @@ internal class HdBrowseClient : IDisposable
         return false;
     }
 
-    public bool hdstatf(string file)
+    public bool Delete(string file)
     {
         try
         {

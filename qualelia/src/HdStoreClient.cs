@@ -42,8 +42,8 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
         var constants = new HdSingletonConstants(port, TimeSpan.FromSeconds(60));
         try
         {
-            var channel = global::HdServiceHelper.hdstati<IHdStoreContract>(instanceContext, server, "HdStoreService", constants, true);
-            _hdStore = global::HdServiceHelper.hdstatk<IHdStoreContract>(channel);
+            var channel = global::HdServiceHelper.CreateDuplexChannelFactory<IHdStoreContract>(instanceContext, server, "HdStoreService", constants, true);
+            _hdStore = global::HdServiceHelper.CreateBatchingChannel<IHdStoreContract>(channel);
             try
             {
                 // Set to 0 before the call so a channel that opened but failed on GetVersion still
@@ -54,7 +54,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
                 // type and login info are supplied.
                 if (Version > 3 && type is HdUserType && loginInfo is HdUserLoginInfo)
                 {
-                    if (global::HdServiceHelper.hdstata(loginInfo, out string name, out string pass))
+                    if (global::HdServiceHelper.GetCredentials(loginInfo, out string name, out string pass))
                     {
                         // Versions above 4 take both name and password through hdcd; older servers
                         // take the plain name and the password through hdcb.

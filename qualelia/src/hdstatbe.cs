@@ -60,7 +60,7 @@ internal class hdstatbe : Form
 		string error;
 		using (var configClient = new HdConfigClient(((hdstatn)server).hdstatd, ((hdstatn)server).hdstatc))
 		{
-			error = configClient.hdstatc();
+			error = configClient.ReloadServerConfig();
 		}
 		if (!string.IsNullOrEmpty(error))
 		{

@@ -46,8 +46,8 @@ partial class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessio
         var herstemduplexConstants = new HdSessionConstants(base.hdstatc, 1048576L);
         try
         {
-            var hd = global::HdServiceHelper.hdstati<IHdStatusContract>(instanceContext, base.hdstatd, "HdStatusService", herstemduplexConstants, true);
-            this.statusContract = global::HdServiceHelper.hdstatk(hd);
+            var hd = global::HdServiceHelper.CreateDuplexChannelFactory<IHdStatusContract>(instanceContext, base.hdstatd, "HdStatusService", herstemduplexConstants, true);
+            this.statusContract = global::HdServiceHelper.CreateBatchingChannel(hd);
             this.statusContract.Connect("9", global::hdstatn.hdstatc(false, ""));
             return true;
         }
@@ -177,7 +177,7 @@ partial class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessio
         {
             // If the server file does not exist, false is returned with a null errorMsg, unlike
             // the transfer failures below.
-            if (!fileReceiver.hdstate(path))
+            if (!fileReceiver.FileExists(path))
             {
                 errorMsg = null;
                 return false;
@@ -214,9 +214,9 @@ partial class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessio
                     
                     // The temporary file on the server is deleted even if the download failed; it
                     // is only logged when it is still present after that.
-                    if(!fileReceiver.hdstatf(path))
+                    if(!fileReceiver.Delete(path))
                     {
-                        if(fileReceiver.hdstate(path))
+                        if(fileReceiver.FileExists(path))
                             qualeliaLogger.Log(string.Concat("Failed to delete temporary certificate file on the HD server. ", path, " still exists."));
                     }
 

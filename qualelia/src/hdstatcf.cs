@@ -432,7 +432,7 @@ internal partial class hdstatcf : ApplicationContext
 				try
 				{
 					using HdBrowseClient remoteFiles = new HdBrowseClient(((hdstatn)alf).hdstatd, ((hdstatn)alf).hdstatc);
-					remoteFiles.hdstatf(filename);
+					remoteFiles.Delete(filename);
 				}
 				catch (Exception)
 				{

@@ -66,11 +66,11 @@ partial class hdstatm : hdstatn, IHdInfoCallback, IHdTransferUploader
         try
         {
             // Open channel to HD Session service
-            var infoChannelFactory = global::HdServiceHelper.hdstati<IHdInfoContract>(context, hdh_sname, "HdInfoService", constants, true);
+            var infoChannelFactory = global::HdServiceHelper.CreateDuplexChannelFactory<IHdInfoContract>(context, hdh_sname, "HdInfoService", constants, true);
 
             // InfoContract is set before Connect is called, so the catch block can abort a channel
             // that was created but failed during the session handshake.
-            InfoContract = global::HdServiceHelper.hdstatk<IHdInfoContract>(infoChannelFactory);
+            InfoContract = global::HdServiceHelper.CreateBatchingChannel<IHdInfoContract>(infoChannelFactory);
 
             // Connect session to HD Session service
             InfoContract.Connect(ClientType, global::hdstatn.hdstatc(false, ""));

@@ -22,7 +22,7 @@ namespace qualelia.HD.Status
             qualelia.HD.Common.HdSingletonConstants constants = new qualelia.HD.Common.HdSingletonConstants(id);
             try
             {
-                configContract = HdServiceHelper.hdstath<IHdConfigContract>(hdserver, "HdConfigService", constants);
+                configContract = HdServiceHelper.CreateChannel<IHdConfigContract>(hdserver, "HdConfigService", constants);
                 if (!configContract.IsValidVersion("0"))
                     Dispose();
             }
@@ -71,7 +71,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public string hdstatc()
+        public string ReloadServerConfig()
         {
             try
             {

@@ -9,7 +9,7 @@ using System.Xml;
 
     internal static class HdServiceHelper
     {
-        internal static bool hdstata(HdUserLoginInfo loginInfo, out string userName, out string password)
+        internal static bool GetCredentials(HdUserLoginInfo loginInfo, out string userName, out string password)
         {
             if ("anonymous".Equals(loginInfo.UserName, StringComparison.CurrentCultureIgnoreCase))
             {
@@ -154,7 +154,7 @@ using System.Xml;
             }
         }
 
-        public static T hdstath<T>(string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
+        public static T CreateChannel<T>(string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
         {
             EndpointAddress address;
             Binding binding;
@@ -166,7 +166,7 @@ using System.Xml;
             return channel;
         }
 
-        public static DuplexChannelFactory<T> hdstati<T>(InstanceContext instanceContext, string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
+        public static DuplexChannelFactory<T> CreateDuplexChannelFactory<T>(InstanceContext instanceContext, string hdserver, string name, HdServiceConstants constants, bool testpipe = false)
         {
             EndpointAddress address;
             Binding binding;
@@ -187,7 +187,7 @@ using System.Xml;
             operation.Behaviors.Add(new ProtoBuf.ServiceModel.ProtoOperationBehavior(operation));
         }
 
-        public static T hdstatk<T>(DuplexChannelFactory<T> factory)
+        public static T CreateBatchingChannel<T>(DuplexChannelFactory<T> factory)
         {
             T channel = factory.CreateChannel();
             (channel as IContextChannel).AllowOutputBatching = true;

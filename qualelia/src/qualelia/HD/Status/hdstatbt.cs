@@ -53,7 +53,7 @@ namespace qualelia.HD.Status
 			using (var updater = new HdConfigClient(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd,
 				((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatc))
 			{
-				error = updater.hdstatc();
+				error = updater.ReloadServerConfig();
 			}
 
 			return string.IsNullOrEmpty(error);
