@@ -18,7 +18,7 @@ using qualelia.HD.Status;
 /// Edits a list of backup jobs. Each job is a trigger in triggers and a task in tasks at the same
 /// index, so both lists must always be added to and removed from together.
 /// </summary>
-public class hdstataw : Form {
+public class FormBackupSchedule : Form {
 
     // trigger editors
     readonly hdstatal ctrlHourly;
@@ -95,7 +95,7 @@ public class hdstataw : Form {
         pTriggerDetails.Controls.Add(control);
     }
 
-    public hdstataw() {
+    public FormBackupSchedule() {
         ctrlHourly = new hdstatal();
         ctrlDaily = new hdstatak();
         ctrlWeekly = new hdstatan();
@@ -159,7 +159,7 @@ public class hdstataw : Form {
     /// <summary>
     /// Gets or sets the name of the server
     /// </summary>
-    public string hdstatbb {
+    public string ServerName {
         get { return ctrlTask.hdstataz; }
         set { ctrlTask.hdstataz = value; }
     }
@@ -167,7 +167,7 @@ public class hdstataw : Form {
     /// <summary>
     /// Gets or sets the port of the server
     /// </summary>
-    public int hdstatbc {
+    public int ServerPort {
         get { return ctrlTask.hdstatba; }
         set { ctrlTask.hdstatba = value; }
     }
@@ -175,7 +175,7 @@ public class hdstataw : Form {
     /// <summary>
     /// Gets or sets the BackupTaskSchedule that is defined by the user
     /// </summary>
-    public BackupTaskSchedule hdstatbd {
+    public BackupTaskSchedule Schedule {
         // Returns clones, so the caller can keep or change the result without touching the
         // dialog's working lists.
         get {
@@ -360,7 +360,7 @@ public class hdstataw : Form {
         BackupTask task = new BackupTask(false);
         // New tasks target every store the server reports as enabled. If no stores come back, the
         // list stays empty and the OK check reports it.
-        using(HdStoreClient client = new HdStoreClient(hdstatbb, hdstatbc, false, null, null)) {
+        using(HdStoreClient client = new HdStoreClient(ServerName, ServerPort, false, null, null)) {
             HdStoreConfig[] stores = client.GetStoreConfigs();
             if(stores != null) {
                 foreach(HdStoreConfig config in stores) {
@@ -471,7 +471,7 @@ public class hdstataw : Form {
                 StoreFocusedEntry();
 
                 using(XmlTextWriter writer = new XmlTextWriter(path, Encoding.Unicode))
-                    hdstatbd.SaveToXml(writer, true);
+                    Schedule.SaveToXml(writer, true);
             } catch(Exception ex) {
                 MessageBox.Show(this, ex.Message, Resources.hdstatej,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -515,7 +515,7 @@ public class hdstataw : Form {
         }
 
         if(schedule != null)
-            hdstatbd = schedule;
+            Schedule = schedule;
     }
 
     private void FormBackupSchedule_FormClosing(object sender, FormClosingEventArgs e) {
@@ -582,7 +582,7 @@ public class hdstataw : Form {
                     MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes;
                 return;
             }
-        } else if(!hdstatbd.Equals(originalSchedule)) {
+        } else if(!Schedule.Equals(originalSchedule)) {
             e.Cancel = MessageBox.Show(this, Resources.hdstatcv, Resources.hdstatcu,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes;
         }
@@ -616,7 +616,7 @@ public class hdstataw : Form {
     }
 
     private void InitializeComponent() {
-        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstataw));
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormBackupSchedule));
         this.gbSchedule = new System.Windows.Forms.GroupBox();
         this.btnCopy = new System.Windows.Forms.Button();
         this.gridSchedule = new DevExpress.XtraGrid.GridControl();

@@ -391,16 +391,16 @@ internal class hdstats : UserControl, hdcfcm
 				return;
 			}
 
-			using (hdstataw schedDlg = new hdstataw())
+			using (FormBackupSchedule schedDlg = new FormBackupSchedule())
 			{
-				schedDlg.hdstatbb = ((hdstatn)Api).hdstatd;
-				schedDlg.hdstatbc = ((hdstatn)Api).hdstatc;
+				schedDlg.ServerName = ((hdstatn)Api).hdstatd;
+				schedDlg.ServerPort = ((hdstatn)Api).hdstatc;
 				// The dialog edits the shared schedule object directly. The server refresh through
 				// hdstatr then replaces its contents.
-				schedDlg.hdstatbd = schedule;
+				schedDlg.Schedule = schedule;
 				if (schedDlg.ShowDialog(this) != DialogResult.OK)
 					return;
-				if (!Api.hdstataq(schedDlg.hdstatbd))
+				if (!Api.hdstataq(schedDlg.Schedule))
 					throw new Exception(Resources.hdstatan);
 			}
 		}

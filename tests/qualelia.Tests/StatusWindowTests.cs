@@ -36,25 +36,25 @@ namespace qualelia.Tests
 		[Fact]
 		public void ScheduleShowsEachAddedEntryInItsEditors()
 		{
-			using (var dialog = new hdstataw { hdstatbb = "localhost", hdstatbc = ServerStandIn.FreePort() })
+			using (var dialog = new FormBackupSchedule { ServerName = "localhost", ServerPort = ServerStandIn.FreePort() })
 			{
-				dialog.hdstatbd = new BackupTaskSchedule();
+				dialog.Schedule = new BackupTaskSchedule();
 				dialog.Show();
 				Application.DoEvents();
 				Field<Button>(dialog, "btnAdd").PerformClick();
 				Assert.True(Field<GroupBox>(dialog, "gbTrigger").Enabled);
 				Field<Button>(dialog, "btnAdd").PerformClick();
-				Assert.Equal(new[] { Resources.hdstatbu, Resources.hdstatbu + " 2" }, dialog.hdstatbd.Triggers.Select(t => t.Name));
+				Assert.Equal(new[] { Resources.hdstatbu, Resources.hdstatbu + " 2" }, dialog.Schedule.Triggers.Select(t => t.Name));
 			}
 		}
 
 		[Fact]
 		public void RemovingAScheduleEntryShowsTheNextOneInItsEditors()
 		{
-			using (var dialog = new hdstataw { hdstatbb = "localhost", hdstatbc = ServerStandIn.FreePort() })
+			using (var dialog = new FormBackupSchedule { ServerName = "localhost", ServerPort = ServerStandIn.FreePort() })
 			{
 				var triggers = new List<BackupTrigger> { new BackupTriggerHourly { Name = "A" }, new BackupTriggerDaily { Name = "B" } };
-				dialog.hdstatbd = new BackupTaskSchedule(triggers, new List<BackupTask> { new BackupTask(false), new BackupTask(false) });
+				dialog.Schedule = new BackupTaskSchedule(triggers, new List<BackupTask> { new BackupTask(false), new BackupTask(false) });
 				dialog.Show();
 				Application.DoEvents();
 				Field<Button>(dialog, "btnRemove").PerformClick();
