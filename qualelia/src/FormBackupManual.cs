@@ -5,7 +5,7 @@ using qualelia.Icons.Gui.All;
 using qualelia.User.Forms;
 using qualelia.HD.Status;
 
-public class hdstatav : System.Windows.Forms.Form
+public class FormBackupManual : System.Windows.Forms.Form
 {
     /// <summary>
     /// Static, so the last confirmed task is shared by every instance of this form and lasts for
@@ -18,14 +18,14 @@ public class hdstatav : System.Windows.Forms.Form
     private hdstatu ctrlTask;
     private System.Windows.Forms.Panel pnlCompletion;
     private System.Windows.Forms.CheckBox cbCompletion;
-    public hdstatav()
+    public FormBackupManual()
     {
         this.InitializeComponent();
         Icon = Ico.DatabaseNew();
         hdstatcw.hdstatc(this, "HdSv_Backup_manually");
     }
 
-    public string hdstath
+    public string ServerName
     {
         set
         {
@@ -33,7 +33,7 @@ public class hdstatav : System.Windows.Forms.Form
         }
     }
 
-    public int hdstati
+    public int ServerPort
     {
         set
         {
@@ -41,7 +41,7 @@ public class hdstatav : System.Windows.Forms.Form
         }
     }
 
-    public BackupTask hdstatj
+    public BackupTask Task
     {
         get
         {
@@ -53,7 +53,7 @@ public class hdstatav : System.Windows.Forms.Form
         }
     }
 
-    public bool hdstatk
+    public bool WaitForCompletion
     {
         get
         {
@@ -68,14 +68,14 @@ public class hdstatav : System.Windows.Forms.Form
         // holds.
         if ((object)lastTask != null)
         {
-            this.hdstatj = lastTask;
+            this.Task = lastTask;
         }
     }
 
     private void btnOk_Click(object a, System.EventArgs b)
     {
         // Store last task for next time
-        lastTask = this.hdstatj;
+        lastTask = this.Task;
         // Setting DialogResult closes a modal dialog; Cancel closes through the button's own
         // DialogResult.
         DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -85,7 +85,7 @@ public class hdstatav : System.Windows.Forms.Form
     {
         // OK is enabled only while the task has a non-empty target directory and at least one
         // store name, so a task with no folder or no stores cannot be confirmed.
-        this.btnOk.Enabled = this.hdstatj.UncPath.Dir.Length > 0 && this.hdstatj.StoreNames.Count > 0;
+        this.btnOk.Enabled = this.Task.UncPath.Dir.Length > 0 && this.Task.StoreNames.Count > 0;
     }
 
     protected override void Dispose(bool a)
@@ -100,7 +100,7 @@ public class hdstatav : System.Windows.Forms.Form
 
     private void InitializeComponent()
     {
-        System.ComponentModel.ComponentResourceManager a = new System.ComponentModel.ComponentResourceManager(typeof(hdstatav));
+        System.ComponentModel.ComponentResourceManager a = new System.ComponentModel.ComponentResourceManager(typeof(FormBackupManual));
         btnOk = new System.Windows.Forms.Button();
         this.btnCancel = new System.Windows.Forms.Button();
         this.pnlCompletion = new System.Windows.Forms.Panel();

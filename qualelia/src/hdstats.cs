@@ -342,19 +342,19 @@ internal class hdstats : UserControl, hdcfcm
 				return;
 			}
 
-			using (hdstatav taskDlg = new hdstatav())
+			using (FormBackupManual taskDlg = new FormBackupManual())
 			{
-				taskDlg.hdstath = ((hdstatn)Api).hdstatd;
-				taskDlg.hdstati = ((hdstatn)Api).hdstatc;
-				taskDlg.hdstatj = new BackupTask(true);
+				taskDlg.ServerName = ((hdstatn)Api).hdstatd;
+				taskDlg.ServerPort = ((hdstatn)Api).hdstatc;
+				taskDlg.Task = new BackupTask(true);
 				if (taskDlg.ShowDialog(this) == DialogResult.OK)
 				{
 					// Two server steps: register the task to get an id, then start it with the
 					// dialog's options. A negative id means the task was not created.
-					int id = Api.hdstatak(taskDlg.hdstatj);
+					int id = Api.hdstatak(taskDlg.Task);
 					if (id < 0)
 						throw new Exception(Resources.hdstatao);
-					if (!Api.hdstatal(id, taskDlg.hdstatk))
+					if (!Api.hdstatal(id, taskDlg.WaitForCompletion))
 						throw new Exception(Resources.hdstatap);
 				}
 			}
