@@ -2,13 +2,13 @@ using System;
 using System.Windows.Forms;
 using qualelia.HD.Common;
 
-public class hdstatak : UserControl
+public class ControlTriggerDaily : UserControl
 {
 	private System.ComponentModel.IContainer components;
 	private Label label1;
 	private NumericUpDown udDays;
 	private Label label2;
-	public hdstatak()
+	public ControlTriggerDaily()
 	{
 		InitializeComponent();
 	}
@@ -17,7 +17,7 @@ public class hdstatak : UserControl
 	/// Setter ignores anything that is not a BackupTriggerDaily; the period is clamped into 1..999
 	/// because NumericUpDown throws outside its range.
 	/// </summary>
-	public BackupTrigger hdstate
+	public BackupTrigger Trigger
 	{
 		get
 		{
@@ -44,7 +44,7 @@ public class hdstatak : UserControl
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatak));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlTriggerDaily));
 		this.label1 = new System.Windows.Forms.Label();
 		this.udDays = new System.Windows.Forms.NumericUpDown();
 		this.label2 = new System.Windows.Forms.Label();

@@ -22,7 +22,7 @@ public class FormBackupSchedule : Form {
 
     // trigger editors
     readonly hdstatal ctrlHourly;
-    readonly hdstatak ctrlDaily;
+    readonly ControlTriggerDaily ctrlDaily;
     readonly hdstatan ctrlWeekly;
     readonly hdstatam ctrlMonthly;
 
@@ -97,7 +97,7 @@ public class FormBackupSchedule : Form {
 
     public FormBackupSchedule() {
         ctrlHourly = new hdstatal();
-        ctrlDaily = new hdstatak();
+        ctrlDaily = new ControlTriggerDaily();
         ctrlWeekly = new hdstatan();
         ctrlMonthly = new hdstatam();
         tasks = new List<BackupTask>();
@@ -235,7 +235,7 @@ public class FormBackupSchedule : Form {
         // Every editor is reset to a fresh trigger, so switching to a different trigger type
         // starts from defaults rather than from the previous entry.
         ctrlHourly.hdstate = new BackupTriggerHourly();
-        ctrlDaily.hdstate = new BackupTriggerDaily();
+        ctrlDaily.Trigger = new BackupTriggerDaily();
         ctrlWeekly.hdstatn = new BackupTriggerWeekly();
         ctrlMonthly.hdstatn = new BackupTriggerMonthly();
 
@@ -243,7 +243,7 @@ public class FormBackupSchedule : Form {
             ctrlHourly.hdstate = (BackupTriggerHourly)trigger;
             rbHourly.Checked = true;
         } else if(trigger is BackupTriggerDaily) {
-            ctrlDaily.hdstate = (BackupTriggerDaily)trigger;
+            ctrlDaily.Trigger = (BackupTriggerDaily)trigger;
             rbDaily.Checked = true;
         } else if(trigger is BackupTriggerWeekly) {
             ctrlWeekly.hdstatn = (BackupTriggerWeekly)trigger;
@@ -282,7 +282,7 @@ public class FormBackupSchedule : Form {
         if(rbHourly.Checked)
             trigger = ctrlHourly.hdstate;
         else if(rbDaily.Checked)
-            trigger = ctrlDaily.hdstate;
+            trigger = ctrlDaily.Trigger;
         else if(rbWeekly.Checked)
             trigger = ctrlWeekly.hdstatn;
         else if(rbMonthly.Checked)
