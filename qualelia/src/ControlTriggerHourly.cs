@@ -2,14 +2,14 @@ using System;
 using System.Windows.Forms;
 using qualelia.HD.Common;
 
-public class hdstatal : UserControl
+public class ControlTriggerHourly : UserControl
 {
 	private System.ComponentModel.IContainer components;
 	private Label label1;
 	private NumericUpDown udHours;
 	private Label label2;
 
-	public hdstatal()
+	public ControlTriggerHourly()
 	{
 		InitializeComponent();
 	}
@@ -18,7 +18,7 @@ public class hdstatal : UserControl
 	/// Setter ignores other trigger types and clamps the period into 1..999, since NumericUpDown
 	/// rejects out-of-range values.
 	/// </summary>
-	public BackupTrigger hdstate
+	public BackupTrigger Trigger
 	{
 		get
 		{
@@ -45,7 +45,7 @@ public class hdstatal : UserControl
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatal));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlTriggerHourly));
 		this.label1 = new System.Windows.Forms.Label();
 		this.udHours = new System.Windows.Forms.NumericUpDown();
 		this.label2 = new System.Windows.Forms.Label();

@@ -21,7 +21,7 @@ using qualelia.HD.Status;
 public class FormBackupSchedule : Form {
 
     // trigger editors
-    readonly hdstatal ctrlHourly;
+    readonly ControlTriggerHourly ctrlHourly;
     readonly ControlTriggerDaily ctrlDaily;
     readonly hdstatan ctrlWeekly;
     readonly hdstatam ctrlMonthly;
@@ -96,7 +96,7 @@ public class FormBackupSchedule : Form {
     }
 
     public FormBackupSchedule() {
-        ctrlHourly = new hdstatal();
+        ctrlHourly = new ControlTriggerHourly();
         ctrlDaily = new ControlTriggerDaily();
         ctrlWeekly = new hdstatan();
         ctrlMonthly = new hdstatam();
@@ -234,13 +234,13 @@ public class FormBackupSchedule : Form {
         BackupTrigger trigger = triggers[index];
         // Every editor is reset to a fresh trigger, so switching to a different trigger type
         // starts from defaults rather than from the previous entry.
-        ctrlHourly.hdstate = new BackupTriggerHourly();
+        ctrlHourly.Trigger = new BackupTriggerHourly();
         ctrlDaily.Trigger = new BackupTriggerDaily();
         ctrlWeekly.hdstatn = new BackupTriggerWeekly();
         ctrlMonthly.hdstatn = new BackupTriggerMonthly();
 
         if(trigger is BackupTriggerHourly) {
-            ctrlHourly.hdstate = (BackupTriggerHourly)trigger;
+            ctrlHourly.Trigger = (BackupTriggerHourly)trigger;
             rbHourly.Checked = true;
         } else if(trigger is BackupTriggerDaily) {
             ctrlDaily.Trigger = (BackupTriggerDaily)trigger;
@@ -280,7 +280,7 @@ public class FormBackupSchedule : Form {
 
         BackupTrigger trigger = null;
         if(rbHourly.Checked)
-            trigger = ctrlHourly.hdstate;
+            trigger = ctrlHourly.Trigger;
         else if(rbDaily.Checked)
             trigger = ctrlDaily.Trigger;
         else if(rbWeekly.Checked)
