@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Repository;
 using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 
-public class hdstatam : UserControl
+public class ControlTriggerMonthly : UserControl
 {
 	private readonly List<DayOfWeek> dayOfWeeks;
 	private readonly CheckedListBoxControl clbCDays;
@@ -129,7 +129,7 @@ public class hdstatam : UserControl
 		Controls.Add(newC);
 	}
 
-	public hdstatam()
+	public ControlTriggerMonthly()
 	{
 		InitializeComponent();
 
@@ -194,7 +194,7 @@ public class hdstatam : UserControl
 	/// dayOfWeeks[i - 1]. The setter ignores other trigger types and leaves "All" as it was, since
 	/// the check-event sync does not run on these direct writes.
 	/// </summary>
-	public BackupTrigger hdstatn
+	public BackupTrigger Trigger
 	{
 		get
 		{
@@ -271,7 +271,7 @@ public class hdstatam : UserControl
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatam));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlTriggerMonthly));
 		this.label1 = new System.Windows.Forms.Label();
 		this.rbDay = new System.Windows.Forms.RadioButton();
 		this.rbWeek = new System.Windows.Forms.RadioButton();

@@ -24,7 +24,7 @@ public class FormBackupSchedule : Form {
     readonly ControlTriggerHourly ctrlHourly;
     readonly ControlTriggerDaily ctrlDaily;
     readonly hdstatan ctrlWeekly;
-    readonly hdstatam ctrlMonthly;
+    readonly ControlTriggerMonthly ctrlMonthly;
 
     // data
     readonly List<BackupTask> tasks;
@@ -99,7 +99,7 @@ public class FormBackupSchedule : Form {
         ctrlHourly = new ControlTriggerHourly();
         ctrlDaily = new ControlTriggerDaily();
         ctrlWeekly = new hdstatan();
-        ctrlMonthly = new hdstatam();
+        ctrlMonthly = new ControlTriggerMonthly();
         tasks = new List<BackupTask>();
         triggers = new List<BackupTrigger>();
         InitializeComponent();
@@ -237,7 +237,7 @@ public class FormBackupSchedule : Form {
         ctrlHourly.Trigger = new BackupTriggerHourly();
         ctrlDaily.Trigger = new BackupTriggerDaily();
         ctrlWeekly.hdstatn = new BackupTriggerWeekly();
-        ctrlMonthly.hdstatn = new BackupTriggerMonthly();
+        ctrlMonthly.Trigger = new BackupTriggerMonthly();
 
         if(trigger is BackupTriggerHourly) {
             ctrlHourly.Trigger = (BackupTriggerHourly)trigger;
@@ -249,7 +249,7 @@ public class FormBackupSchedule : Form {
             ctrlWeekly.hdstatn = (BackupTriggerWeekly)trigger;
             rbWeekly.Checked = true;
         } else if(trigger is BackupTriggerMonthly) {
-            ctrlMonthly.hdstatn = (BackupTriggerMonthly)trigger;
+            ctrlMonthly.Trigger = (BackupTriggerMonthly)trigger;
             rbMonthly.Checked = true;
         }
 
@@ -286,7 +286,7 @@ public class FormBackupSchedule : Form {
         else if(rbWeekly.Checked)
             trigger = ctrlWeekly.hdstatn;
         else if(rbMonthly.Checked)
-            trigger = ctrlMonthly.hdstatn;
+            trigger = ctrlMonthly.Trigger;
         // The editor's trigger does not carry the entry's Id and Name, so they are taken from the
         // stored entry. Otherwise the grid name and the identity would be lost.
         trigger.Id = triggers[index].Id;
