@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using qualelia.HD.Common;
 
-public class hdstatan : UserControl
+public class ControlTriggerWeekly : UserControl
 {
 	private readonly CheckBox[] checkboxes;
 	private readonly DayOfWeek[] dayOfWeeks;
@@ -19,7 +19,7 @@ public class hdstatan : UserControl
 	private CheckBox cbFr;
 	private CheckBox cbTh;
 
-	public hdstatan()
+	public ControlTriggerWeekly()
 	{
 		InitializeComponent();
 		dayOfWeeks = new DayOfWeek[7];
@@ -35,7 +35,7 @@ public class hdstatan : UserControl
 		}
 	}
 
-	public BackupTrigger hdstatn
+	public BackupTrigger Trigger
 	{
 		get
 		{
@@ -74,7 +74,7 @@ public class hdstatan : UserControl
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatan));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlTriggerWeekly));
 		this.label2 = new System.Windows.Forms.Label();
 		this.udWeeks = new System.Windows.Forms.NumericUpDown();
 		this.label1 = new System.Windows.Forms.Label();

@@ -23,7 +23,7 @@ public class FormBackupSchedule : Form {
     // trigger editors
     readonly ControlTriggerHourly ctrlHourly;
     readonly ControlTriggerDaily ctrlDaily;
-    readonly hdstatan ctrlWeekly;
+    readonly ControlTriggerWeekly ctrlWeekly;
     readonly ControlTriggerMonthly ctrlMonthly;
 
     // data
@@ -98,7 +98,7 @@ public class FormBackupSchedule : Form {
     public FormBackupSchedule() {
         ctrlHourly = new ControlTriggerHourly();
         ctrlDaily = new ControlTriggerDaily();
-        ctrlWeekly = new hdstatan();
+        ctrlWeekly = new ControlTriggerWeekly();
         ctrlMonthly = new ControlTriggerMonthly();
         tasks = new List<BackupTask>();
         triggers = new List<BackupTrigger>();
@@ -236,7 +236,7 @@ public class FormBackupSchedule : Form {
         // starts from defaults rather than from the previous entry.
         ctrlHourly.Trigger = new BackupTriggerHourly();
         ctrlDaily.Trigger = new BackupTriggerDaily();
-        ctrlWeekly.hdstatn = new BackupTriggerWeekly();
+        ctrlWeekly.Trigger = new BackupTriggerWeekly();
         ctrlMonthly.Trigger = new BackupTriggerMonthly();
 
         if(trigger is BackupTriggerHourly) {
@@ -246,7 +246,7 @@ public class FormBackupSchedule : Form {
             ctrlDaily.Trigger = (BackupTriggerDaily)trigger;
             rbDaily.Checked = true;
         } else if(trigger is BackupTriggerWeekly) {
-            ctrlWeekly.hdstatn = (BackupTriggerWeekly)trigger;
+            ctrlWeekly.Trigger = (BackupTriggerWeekly)trigger;
             rbWeekly.Checked = true;
         } else if(trigger is BackupTriggerMonthly) {
             ctrlMonthly.Trigger = (BackupTriggerMonthly)trigger;
@@ -284,7 +284,7 @@ public class FormBackupSchedule : Form {
         else if(rbDaily.Checked)
             trigger = ctrlDaily.Trigger;
         else if(rbWeekly.Checked)
-            trigger = ctrlWeekly.hdstatn;
+            trigger = ctrlWeekly.Trigger;
         else if(rbMonthly.Checked)
             trigger = ctrlMonthly.Trigger;
         // The editor's trigger does not carry the entry's Id and Name, so they are taken from the
