@@ -10,7 +10,7 @@ using System.Windows.Forms;
 /// Lets the user pick interface, address, port and protocol for a server endpoint and shows the
 /// resulting endpoint URL.
 /// </summary>
-public class hdstatcr : Form {
+public class EndpointEditor : Form {
 	private readonly List<ServerInterface> serverInterfaces;
 
 	private IContainer components;
@@ -43,7 +43,7 @@ public class hdstatcr : Form {
 
 	private TableLayoutPanel tableButtons;
 
-	public hdstatcr(string okButtonText, List<qualelia.HD.Common.Status.ServerInterface> interfaces, string dialogText, hdstatcu.OpcEndpointDataSource endpoint, Icon icon) {
+	public EndpointEditor(string okButtonText, List<qualelia.HD.Common.Status.ServerInterface> interfaces, string dialogText, hdstatcu.OpcEndpointDataSource endpoint, Icon icon) {
 		InitializeComponent();
 		base.Icon = icon;
 		btnOk.Text = okButtonText;
@@ -108,7 +108,7 @@ public class hdstatcr : Form {
 	}
 
 	private void InitializeComponent() {
-		ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatcr));
+		ComponentResourceManager resources = new ComponentResourceManager(typeof(EndpointEditor));
 		tableMain = new TableLayoutPanel();
 		lbResult = new Label();
 		lbProto = new Label();

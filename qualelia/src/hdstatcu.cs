@@ -842,7 +842,7 @@
                 return;
             }
 
-            using (var dialog = new hdstatcr(Resources.hdstath, interfaces,
+            using (var dialog = new EndpointEditor(Resources.hdstath, interfaces,
                                     Resources.hdstatk, null, Ico.PlusGreen()))
             {
                 if (dialog.ShowDialog() != DialogResult.OK)
@@ -866,7 +866,7 @@
                 return;
             }
 
-            using (var dialog = new hdstatcr(Resources.hdstatjo, interfaces,
+            using (var dialog = new EndpointEditor(Resources.hdstatjo, interfaces,
                                     Resources.hdstatdy, this.endpoints[index], qualelia.Icons.Gui.All.Ico.Edit()))
             {
                 if (dialog.ShowDialog() != DialogResult.OK)
