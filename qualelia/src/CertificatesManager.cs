@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-public class hdstatct : Form {
+public class CertificatesManager : Form {
 
 	private IContainer components;
 
@@ -10,7 +10,7 @@ public class hdstatct : Form {
 
 	private Button btnClose;
 
-	public hdstatct(Control control) {
+	public CertificatesManager(Control control) {
 		InitializeComponent();
 		InitializeIcon();
 		control.Dock = DockStyle.Fill;
@@ -42,7 +42,7 @@ public class hdstatct : Form {
 	}
 
 	private void InitializeComponent() {
-		ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatct));
+		ComponentResourceManager resources = new ComponentResourceManager(typeof(CertificatesManager));
 		this.tableLayoutPanel = new TableLayoutPanel();
 		this.btnClose = new Button();
 		this.tableLayoutPanel.SuspendLayout();

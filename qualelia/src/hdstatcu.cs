@@ -132,7 +132,7 @@
         {
             using (var manager = new hdstatbv())
             {
-                using (var dialog = new hdstatct(manager))
+                using (var dialog = new CertificatesManager(manager))
                 {
                     dialog.ShowDialog();
                 }
