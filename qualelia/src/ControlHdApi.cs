@@ -21,7 +21,7 @@ using qualelia.HD.Status;
 /// Status panel for the historical-data server's web API. The clients and streams lists are bound
 /// once to their grids and refilled in place on each refresh.
 /// </summary>
-public class hdstatac : UserControl
+public class ControlHdApi : UserControl
 {
 	private readonly List<HdApiClientInfo> clients;
 
@@ -103,7 +103,7 @@ public class hdstatac : UserControl
 
 	private hdstatby ServerConnection => hdstatcf.hdstatag.hdstataj;
 
-	public hdstatac()
+	public ControlHdApi()
 	{
 		InitializeComponent();
 		InitializeIcons();
@@ -129,17 +129,17 @@ public class hdstatac : UserControl
 		// seconds) old when it becomes visible again.
 		if (Visible)
 		{
-			hdstatd();
+			UpdateStatus();
 			viewClients.Invalidate();
 			viewStreams.Invalidate();
 		}
 	}
 
-	public void hdstatc()
+	public void ClearStatus()
 	{
 		if (InvokeRequired)
 		{
-			BeginInvoke(new Action(hdstatc));
+			BeginInvoke(new Action(ClearStatus));
 			return;
 		}
 		toolStrip.Enabled = false;
@@ -153,13 +153,13 @@ public class hdstatac : UserControl
 		viewStreams.RefreshData();
 	}
 
-	public void hdstatd()
+	public void UpdateStatus()
 	{
 		if (InvokeRequired)
 		{
 			// Invoke waits for the UI thread, so apiInfo and the grids are current when a
 			// background caller returns. ClearStatus only queues its work with BeginInvoke.
-			Invoke(new Action(hdstatd));
+			Invoke(new Action(UpdateStatus));
 			return;
 		}
 		try
@@ -167,7 +167,7 @@ public class hdstatac : UserControl
 			HdApiInfo? context = ServerConnection.hdstato();
 			if (context == null)
 			{
-				hdstatc();
+				ClearStatus();
 				// apiInfo is reset so the config and key dialogs do not get details of a server
 				// that no longer answers.
 				apiInfo = null;
@@ -248,7 +248,7 @@ public class hdstatac : UserControl
 			hdApiConfig = configDialog.hdstatc();
 			if (ServerConnection.hdstatm(hdApiConfig, hdstatcf.hdstatag.hdstatak))
 			{
-				hdstatd();
+				UpdateStatus();
 				continue;
 			}
 			retry = true;
@@ -322,7 +322,7 @@ public class hdstatac : UserControl
 	private void InitializeComponent()
 	{
 		this.components = new System.ComponentModel.Container();
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatac));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlHdApi));
 		this.repositoryItemButtonEdit1 = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
 		this.toolStrip = new System.Windows.Forms.ToolStrip();
 		this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();

@@ -53,7 +53,7 @@ internal class hdstatbm : Form
     private LayoutControlGroup layoutControlGroup1;
     private LayoutControlItem layoutControlItem3;
     private TabPage pageHdApi;
-    private hdstatac ctrlHdApi;
+    private ControlHdApi ctrlHdApi;
     private TabPage pageUsers;
     private ToolStripStatusLabel btStatusUser;
     private TabPage pageEmail;
@@ -231,7 +231,7 @@ internal class hdstatbm : Form
                 if (hdstatao != null)
                 {
                     hdstatao.hdstatc += ctrlSnmp.hdstatb;
-                    hdstatao.hdstatd += ctrlHdApi.hdstatd;
+                    hdstatao.hdstatd += ctrlHdApi.UpdateStatus;
                     hdstatao.UpdateOpcGeneralEvent += ctrlOpcUa.hdstatb;
                     hdstatao.UpdateOpcLogEvent += ctrlOpcUa.hdstatc;
                     hdstatao.hdstate += ctrlOpcUa.hdstatd;
@@ -261,7 +261,7 @@ internal class hdstatbm : Form
 
                 // hd api events
                 hdstatao.hdstatc -= ctrlSnmp.hdstatb;
-                hdstatao.hdstatd -= ctrlHdApi.hdstatd;
+                hdstatao.hdstatd -= ctrlHdApi.UpdateStatus;
                 hdstatao.UpdateOpcGeneralEvent -= ctrlOpcUa.hdstatb;
                 hdstatao.UpdateOpcLogEvent -= ctrlOpcUa.hdstatc;
                 hdstatao.hdstate -= ctrlOpcUa.hdstatd;
@@ -309,7 +309,7 @@ internal class hdstatbm : Form
         ctrlConnections.hdstatk();
         ctrlBackup.hdstatb();
         ctrlSnmp.hdstata();
-        ctrlHdApi.hdstatc();
+        ctrlHdApi.ClearStatus();
         ctrlOpcUa.hdstatg();
         certificatesControl.hdstatb();
 
@@ -340,7 +340,7 @@ internal class hdstatbm : Form
                 ctrlConnections.hdstatl();
                 ctrlBackup.hdstatc();
                 ctrlSnmp.hdstatb();
-                ctrlHdApi.hdstatd();
+                ctrlHdApi.UpdateStatus();
                 ctrlOpcUa.hdstatf(tabControl.SelectedTab);
                 certificatesControl.hdstata();
             }
@@ -608,7 +608,7 @@ internal class hdstatbm : Form
     {
         if (a == pageHdApi)
         {
-            ctrlHdApi.hdstatd();
+            ctrlHdApi.UpdateStatus();
         }
     }
 
@@ -906,7 +906,7 @@ internal class hdstatbm : Form
         ctrlImport = new hdstatx();
         ctrlEmail = new hdstatz();
         ctrlSnmp = new hdstatag();
-        ctrlHdApi = new hdstatac();
+        ctrlHdApi = new ControlHdApi();
         this.ctrlOpcUa = new hdstatcq();
         this.ctrlLog = new hdstatae();
         statusStrip.SuspendLayout();
