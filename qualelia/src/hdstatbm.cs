@@ -63,7 +63,7 @@ internal class hdstatbm : Form
     private TabPage pageCertificates;
     private hdstatae ctrlLog;
     private hdstatv ctrlConnections;
-    private hdstatab ctrlGeneral;
+    private ControlGeneral ctrlGeneral;
 
     //constructor
     public hdstatbm()
@@ -663,7 +663,7 @@ internal class hdstatbm : Form
         }
     }
 
-    private void OnProxyChanged(object a, hdstatab.bo b)
+    private void OnProxyChanged(object a, ControlGeneral.HdConnectionChangedEventArgs b)
     {
         hdstatan = b.hdstatb;
     }
@@ -900,7 +900,7 @@ internal class hdstatbm : Form
         layoutControl1 = new LayoutControl();
         layoutControlGroup1 = new LayoutControlGroup();
         layoutControlItem3 = new LayoutControlItem();
-        this.ctrlGeneral = new hdstatab();
+        this.ctrlGeneral = new ControlGeneral();
         this.ctrlConnections = new hdstatv();
         ctrlBackup = new hdstats();
         ctrlImport = new hdstatx();

@@ -17,9 +17,9 @@ using hdstat;
 
 namespace qualelia.HD.Status;
 
-public class hdstatab : UserControl
+public class ControlGeneral : UserControl
 {
-    internal class bo : EventArgs
+    internal class HdConnectionChangedEventArgs : EventArgs
     {
         private readonly hdstatm endpoint;
 
@@ -31,7 +31,7 @@ public class hdstatab : UserControl
             }
         }
 
-        public bo(hdstatm endpoint)
+        public HdConnectionChangedEventArgs(hdstatm endpoint)
         {
             this.endpoint = endpoint;
         }
@@ -108,7 +108,7 @@ public class hdstatab : UserControl
     private ToolStripSeparator toolStripSeparator3;
     private hdstatai storeList;
 
-    public hdstatab()
+    public ControlGeneral()
     {
         // The progress bar is created before InitializeComponent so the field is set, but it can
         // only take its place once the designer panel exists.
@@ -158,7 +158,7 @@ public class hdstatab : UserControl
         }
     }
 
-    internal event EventHandler<bo>? hdstata;
+    internal event EventHandler<HdConnectionChangedEventArgs>? hdstata;
 
     /// <summary>
     /// This writes the shown port to the server config and tells listeners about the new local
@@ -171,7 +171,7 @@ public class hdstatab : UserControl
         // and announced.
         int.TryParse(this.tbPort.Text, out hdServerConfig.Port);
         hdServerConfig.SaveToXml();
-        this.hdstata?.Invoke(this, new bo(new hdstatm("localhost",
+        this.hdstata?.Invoke(this, new HdConnectionChangedEventArgs(new hdstatm("localhost",
             hdServerConfig.Port)));
     }
 
@@ -966,7 +966,7 @@ public class hdstatab : UserControl
     private void InitializeComponent()
     {
         this.components = new Container();
-        ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatab));
+        ComponentResourceManager resources = new ComponentResourceManager(typeof(ControlGeneral));
         this.toolStrip1 = new ToolStrip();
         this.toolStripSeparator4 = new ToolStripSeparator();
         this.btnConfig = new ToolStripButton();
