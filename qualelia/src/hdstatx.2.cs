@@ -643,7 +643,7 @@ internal partial class hdstatx : UserControl
             {
                 using (var pageTarget = new hdcfa(true))
                 using (var pageFilter = new hdstatao(Core, global::hdstatt.an.hdstatd))
-                using (var pageOptions = new hdstaty(((hdstatn)Core).hdstatd, ((hdstatn)Core).hdstatc, username))
+                using (var pageOptions = new ControlDatScan(((hdstatn)Core).hdstatd, ((hdstatn)Core).hdstatc, username))
                 {
                     pageOptions.ScanningStarted += enabled => formSelect.hdcfh(enabled);
                     pageOptions.hdstata();

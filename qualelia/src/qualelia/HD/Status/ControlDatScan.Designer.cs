@@ -1,13 +1,13 @@
 namespace qualelia.HD.Status
 {
-    partial class hdstaty
+    partial class ControlDatScan
     {
         private System.ComponentModel.IContainer components = null;
 
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstaty));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlDatScan));
             this.textEdit = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
             this.timeEdit = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
             this.checkEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();

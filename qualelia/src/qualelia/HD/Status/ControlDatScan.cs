@@ -23,7 +23,7 @@ using qualelia.HD.Client.File_Dialogs;
 
 namespace qualelia.HD.Status
 {
-    internal partial class hdstaty : UserControl, hdcfdd, hdcfcm
+    internal partial class ControlDatScan : UserControl, hdcfdd, hdcfcm
     {
         private static readonly Image imgFile = qualelia.Icons.Gui.All.Images.FileDat(16);
 
@@ -50,7 +50,7 @@ namespace qualelia.HD.Status
         private readonly PasswordEdit m_pwDir,
                                       m_pwStore;
 
-        private hdstaty()
+        private ControlDatScan()
         {
             m_bIsLoaded = false;
             
@@ -79,7 +79,7 @@ namespace qualelia.HD.Status
             lblRows.Image = Icons.Gui.All.Images.Table(16);
         }
 
-        public hdstaty(string strName, int iIniKey, string strUserName) : this()
+        public ControlDatScan(string strName, int iIniKey, string strUserName) : this()
         {
             // remember control name
             m_iIniKey = iIniKey;
