@@ -646,7 +646,7 @@ internal partial class hdstatx : UserControl
                 using (var pageOptions = new ControlDatScan(((hdstatn)Core).hdstatd, ((hdstatn)Core).hdstatc, username))
                 {
                     pageOptions.ScanningStarted += enabled => formSelect.hdcfh(enabled);
-                    pageOptions.hdstata();
+                    pageOptions.LoadSettings();
                     pageFilter.hdstatag = true;
 
                     m_job = new DatJob();
@@ -657,14 +657,14 @@ internal partial class hdstatx : UserControl
                     {
                         var cursor = Cursor;
                         Cursor = Cursors.WaitCursor;
-                        jobDat.DatPath = pageOptions.hdstatbp;
-                        jobDat.EraseRange = pageOptions.hdstatbq;
-                        jobDat.Items = pageOptions.hdstatbn.Select(file => (ImportItem) new DatImportItem(file)).ToList();
-                        jobDat.Store = pageOptions.hdstatbo;
+                        jobDat.DatPath = pageOptions.Folder;
+                        jobDat.EraseRange = pageOptions.TimeRange;
+                        jobDat.Items = pageOptions.SelectedItems.Select(file => (ImportItem) new DatImportItem(file)).ToList();
+                        jobDat.Store = pageOptions.FileStore;
                         jobDat.UserName = username;
                         jobDat.Password = password;
-                        jobDat.RingbufferName = pageOptions.hdstatbr;
-                        pageFilter.hdstatd(pageOptions.hdstatbn, jobDat.RingbufferName, jobDat.Store);
+                        jobDat.RingbufferName = pageOptions.WinPassword;
+                        pageFilter.hdstatd(pageOptions.SelectedItems, jobDat.RingbufferName, jobDat.Store);
                         Cursor = cursor;
                     };
 

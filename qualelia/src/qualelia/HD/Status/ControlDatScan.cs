@@ -124,7 +124,7 @@ namespace qualelia.HD.Status
         }
 
 
-        public void hdstata()
+        public void LoadSettings()
         {
             SetScannedFlag(false);
 
@@ -184,7 +184,7 @@ namespace qualelia.HD.Status
             base.Dispose(disposing);
         }
 
-        public List<DatItem> hdstatbn
+        public List<DatItem> SelectedItems
         {
             get
             {
@@ -198,7 +198,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public HdStoreConfig hdstatbo
+        public HdStoreConfig FileStore
         {
             get
             {
@@ -209,14 +209,14 @@ namespace qualelia.HD.Status
             }
         }
 
-        public UncPath hdstatbp
+        public UncPath Folder
         {
             // The network password is taken from the store password editor, which cbDirTextChanged
             // enables only for paths starting with two backslashes.
             get { return new UncPath(cbDir.Text, tbUser.Text, hdcbu.hdcd(m_pwStore.Password)); }
         }
 
-        public TimeRangeUtc hdstatbq
+        public TimeRangeUtc TimeRange
         {
             get
             {
@@ -227,7 +227,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public string hdstatbr
+        public string WinPassword
         {
             get { return m_pwDir.Password?.Trim() ?? string.Empty; }
         }
@@ -356,7 +356,7 @@ namespace qualelia.HD.Status
             // cannot see.
             DatItem di = m_itemList[e.ListSourceRow];
             e.Visible &= !di.Range.IsValid() || 
-                         hdstatbq.Intersects(di.Range);
+                         TimeRange.Intersects(di.Range);
             e.Handled = true;
             if (!e.Visible)
             {
@@ -385,7 +385,7 @@ namespace qualelia.HD.Status
         // remember last chosen store config 
         private void cbStoresSelChanged(object sender, EventArgs e)
         {
-            HdStoreConfig selStore = hdstatbo;
+            HdStoreConfig selStore = FileStore;
             if (selStore == null)
                 return;
 
@@ -393,7 +393,7 @@ namespace qualelia.HD.Status
             if ((m_CurrStore == null) || (m_CurrStore.Type != selStore.Type))
                 settingsChanged(this, EventArgs.Empty);
 
-            m_CurrStore = hdstatbo;
+            m_CurrStore = FileStore;
         }
 
         private void testDirectory(object state)
@@ -404,7 +404,7 @@ namespace qualelia.HD.Status
             
             // The folder and credentials are read on the UI thread because this runs on a pool
             // thread.
-            this.Invoke(new Action(() => p = hdstatbp));
+            this.Invoke(new Action(() => p = Folder));
             
             if (DissociatedProcessManager.PerformWithImpersonation(p, out path)) // Networkconnection is activated
             {
@@ -484,7 +484,7 @@ namespace qualelia.HD.Status
                 }
             }
             // The command is allowed only with a target store and at least one checked file.
-            SetScannedFlag(cbStores.SelectedIndex >= 0 && hdstatbn.Count > 0); // able to proceed
+            SetScannedFlag(cbStores.SelectedIndex >= 0 && SelectedItems.Count > 0); // able to proceed
         }
 
         // update labels: ellipsis varying count
@@ -541,8 +541,8 @@ namespace qualelia.HD.Status
                     viewScan.RefreshData();
                     lblScan.Visible = false;
 
-                    btnRefresh.Enabled = (hdstatbo != null);
-                    SetScannedFlag(cbStores.SelectedIndex >= 0 && hdstatbn.Count > 0); // able to proceed
+                    btnRefresh.Enabled = (FileStore != null);
+                    SetScannedFlag(cbStores.SelectedIndex >= 0 && SelectedItems.Count > 0); // able to proceed
                 }
                 catch
                 { }
@@ -591,7 +591,7 @@ namespace qualelia.HD.Status
             // Control values are read on the UI thread before the scan starts.
             this.Invoke(new Action(() =>
             {   // to get control subitems
-                impPath = hdstatbp;
+                impPath = Folder;
                 scanMode = cbSubDirs.Checked ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
             }));
 
@@ -751,7 +751,7 @@ namespace qualelia.HD.Status
             var itemsThisShot = new List<DatItem>();
             this.Invoke(new Action(() =>
             {   // to get control subitems
-                impPath = hdstatbp;
+                impPath = Folder;
             }));
 
             if (DissociatedProcessManager.PerformWithImpersonation(impPath, out path))// Networkconnection is activated
@@ -845,7 +845,7 @@ namespace qualelia.HD.Status
             SetScannedFlag(false);
             lblScan.Visible = false;
             lblRead.Visible = false;
-            btnRefresh.Enabled = (hdstatbo != null);
+            btnRefresh.Enabled = (FileStore != null);
 
             lock (m_scanQueue)
             {
@@ -890,7 +890,7 @@ namespace qualelia.HD.Status
 
             settingsChanged(sender, e);
 
-            if (hdstatbo == null)
+            if (FileStore == null)
                 return;
 
             btnRefresh.Enabled = false;
@@ -945,8 +945,8 @@ namespace qualelia.HD.Status
             bool retval = false;
 
             // save it
-            HdStoreConfig store = hdstatbo;
-            List<DatItem> itemsToImport = hdstatbn;
+            HdStoreConfig store = FileStore;
+            List<DatItem> itemsToImport = SelectedItems;
             if ((itemsToImport.Count > 0) && (store != null))
             {
                 var toDelete = new List<DatItem>();
