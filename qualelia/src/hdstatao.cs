@@ -20,7 +20,7 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
     private readonly List<Item> items;
     private hdcfj uploadTool;
     private readonly RepositoryItemColorDialogEdit colorEdit;
-    private string dataFolder;
+    private string filePassword;
 
     #region Item
 
@@ -339,9 +339,9 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
     /// In data-file mode the group column is hidden and grouping is removed, so the visible row
     /// order is the order of the list itself.
     /// </summary>
-    public void hdstatd(List<DatItem> dats, string dataFolder, HdStoreConfig config)
+    public void hdstatd(List<DatItem> dats, string filePassword, HdStoreConfig config)
     {
-        this.dataFolder = dataFolder;
+        this.filePassword = filePassword;
         this.items.Clear();
 
         this.colGroup.Visible = false;
@@ -544,7 +544,7 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
                 var dat = destA.Dat;
                 var cfg = this.items[0].Cfg;
                 var hostId = new HdStoreId(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, cfg.Name);
-                this.uploadTool.hdcfr(new UncPath(dat.File.DirectoryName), dat.File.Name, this.dataFolder, hostId, cfg.Type, false);
+                this.uploadTool.hdcfr(new UncPath(dat.File.DirectoryName), dat.File.Name, this.filePassword, hostId, cfg.Type, false);
                 dat.InfoFields = this.uploadTool.hdcfs();
                 dat.Config = this.uploadTool.hdcft(null);
                 this.uploadTool.hdcfu();
@@ -572,7 +572,7 @@ internal partial class hdstatao : UserControl, hdcfdd, hdcfcm
                 var dat = b.Dat;
                 var cfg = this.items[0].Cfg;
                 var hostId = new HdStoreId(((hdstatn)this.xw).Host, ((hdstatn)this.xw).Port, cfg.Name);
-                this.uploadTool.hdcfr(new UncPath(dat.File.DirectoryName), dat.File.Name, this.dataFolder, hostId, cfg.Type, false);
+                this.uploadTool.hdcfr(new UncPath(dat.File.DirectoryName), dat.File.Name, this.filePassword, hostId, cfg.Type, false);
                 dat.InfoFields = this.uploadTool.hdcfs();
                 dat.Config = this.uploadTool.hdcft(null);
                 this.uploadTool.hdcfu();

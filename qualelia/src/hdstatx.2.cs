@@ -510,7 +510,7 @@ internal partial class hdstatx : UserControl
                         finish |= !continued;
 
                         datItem.Config = null;
-                        HdWriterReport report = importer.hdcfv(datPath, fileName, jobDat.RingbufferName, storeId,
+                        HdWriterReport report = importer.hdcfv(datPath, fileName, jobDat.FilePassword, storeId,
                             jobDat.UserName, jobDat.Password, jobDat.State, continued, finish, false,
                             new HdValidatorMulti(OnHdValidationMessageStatusMulti));
                         OnHdValidationMessageStatusMulti(new[]
@@ -663,8 +663,8 @@ internal partial class hdstatx : UserControl
                         jobDat.Store = pageOptions.FileStore;
                         jobDat.UserName = username;
                         jobDat.Password = password;
-                        jobDat.RingbufferName = pageOptions.WinPassword;
-                        pageFilter.hdstatd(pageOptions.SelectedItems, jobDat.RingbufferName, jobDat.Store);
+                        jobDat.FilePassword = pageOptions.WinPassword;
+                        pageFilter.hdstatd(pageOptions.SelectedItems, jobDat.FilePassword, jobDat.Store);
                         Cursor = cursor;
                     };
 

@@ -98,7 +98,7 @@ internal partial class hdstatx : UserControl
         public HdStoreConfig Store;
         public string UserName;
         public string Password;
-        public string RingbufferName;
+        public string FilePassword;
         public hdcfi State;
     }
 
