@@ -59,7 +59,7 @@ internal class hdstatbm : Form
     private TabPage pageEmail;
     private hdstatz ctrlEmail;
     private TabPage pageOpc;
-    private hdstatcq ctrlOpcUa;
+    private ControlOpc ctrlOpcUa;
     private TabPage pageCertificates;
     private hdstatae ctrlLog;
     private hdstatv ctrlConnections;
@@ -907,7 +907,7 @@ internal class hdstatbm : Form
         ctrlEmail = new hdstatz();
         ctrlSnmp = new hdstatag();
         ctrlHdApi = new ControlHdApi();
-        this.ctrlOpcUa = new hdstatcq();
+        this.ctrlOpcUa = new ControlOpc();
         this.ctrlLog = new hdstatae();
         statusStrip.SuspendLayout();
         tabControl.SuspendLayout();

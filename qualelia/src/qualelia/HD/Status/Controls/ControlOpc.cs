@@ -21,7 +21,7 @@ namespace qualelia.HD.Status
     /// <summary>
     /// Control to manage the panel that displays the status of the OPC UA server.
     /// </summary>
-    public class hdstatcq : UserControl, hdcfcm
+    public class ControlOpc : UserControl, hdcfcm
     {
         /// <summary>
         /// Maps each tab page to its help-page key. HelpPage returns null for a page that is not in
@@ -134,7 +134,7 @@ namespace qualelia.HD.Status
         /// Builds the designer controls and binds the grids to the shared static lists. It hooks
         /// the client-config event and publishes the initial help page.
         /// </summary>
-        public hdstatcq()
+        public ControlOpc()
         {
             InitializeComponent();
 
@@ -970,7 +970,7 @@ namespace qualelia.HD.Status
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatcq));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlOpc));
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.btnConfig = new System.Windows.Forms.ToolStripButton();
