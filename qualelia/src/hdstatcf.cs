@@ -53,7 +53,7 @@ internal partial class hdstatcf : ApplicationContext
 
 	private hdstatce messageWindow;
 
-	private hdstatbj serviceDialog;
+	private FormServiceControl serviceDialog;
 
 	private readonly ToolStripItem startMenuItem;
 
@@ -728,7 +728,7 @@ internal partial class hdstatcf : ApplicationContext
 		{
 			if (stop)
 			{
-				using (serviceDialog = new hdstatbj(false))
+				using (serviceDialog = new FormServiceControl(false))
 				{
 					serviceDialog.ShowDialog(parentControl);
 				}
@@ -738,7 +738,7 @@ internal partial class hdstatcf : ApplicationContext
 			// a start; after starting, the main client reconnects at once if needed.
 			if (start)
 			{
-				using (serviceDialog = new hdstatbj(true))
+				using (serviceDialog = new FormServiceControl(true))
 				{
 					serviceDialog.ShowDialog(parentControl);
 				}

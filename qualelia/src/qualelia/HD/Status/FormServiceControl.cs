@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace qualelia.HD.Status
 {
-    internal class hdstatbj : System.Windows.Forms.Form
+    internal class FormServiceControl : System.Windows.Forms.Form
     {
         private readonly bool _start;
         private IContainer components;
@@ -13,7 +13,7 @@ namespace qualelia.HD.Status
         private System.Windows.Forms.Timer timer1;
         private Label lblStatus;
 
-        public hdstatbj(bool start)
+        public FormServiceControl(bool start)
         {
             _start = start;
             InitializeComponent();
@@ -120,7 +120,7 @@ namespace qualelia.HD.Status
         private void InitializeComponent()
         {
             components = new Container();
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatbj));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(FormServiceControl));
             progress = new ProgressBar();
             timer1 = new System.Windows.Forms.Timer(components);
             lblStatus = new Label();
