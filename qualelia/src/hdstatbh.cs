@@ -35,7 +35,7 @@ public class hdstatbh : Form
     private readonly BindingList<SACFilterVM> filters;
     private int toolTipRowHandle;
     private ToolTipControlInfo toolTipInfo;
-    private hdstatq clientsGrid;
+    private ClientDiagGrid clientsGrid;
     private bool closed;
     private IContainer components;
     private Button btOk;
@@ -492,7 +492,7 @@ public class hdstatbh : Form
     }
     private void InitClientsGrid()
     {
-        this.clientsGrid = new hdstatq();
+        this.clientsGrid = new ClientDiagGrid();
         this.clientsGrid.Dock = DockStyle.Fill;
         this.clientsGrid.hdstatb += this.OnClientsGridMenu;
         this.clientsGrid.ClientsUpdated += this.OnClientsChanged;

@@ -1,6 +1,6 @@
 namespace qualelia.HD.Status
 {
-    partial class hdstatq
+    partial class ClientDiagGrid
     {
         /// <summary> 
         /// Required designer variable.
@@ -29,7 +29,7 @@ namespace qualelia.HD.Status
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatq));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ClientDiagGrid));
             this.gridClients = new DevExpress.XtraGrid.GridControl();
             this.gridViewClients = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.colName = new DevExpress.XtraGrid.Columns.GridColumn();

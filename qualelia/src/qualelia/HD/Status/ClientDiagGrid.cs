@@ -22,7 +22,7 @@ namespace qualelia.HD.Status
     /// <summary>
     /// Grid control for loaded clients
     /// </summary>
-    public partial class hdstatq : UserControl
+    public partial class ClientDiagGrid : UserControl
     {
         public event EventHandler ClientsUpdated;
         public event ClientContextMenuArgs hdstatb;
@@ -98,7 +98,7 @@ namespace qualelia.HD.Status
         private readonly BindingList<ClientGridInfo> gridSource;
         private readonly Image _imgStarOrange;
 
-        public hdstatq()
+        public ClientDiagGrid()
         {
             this.InitializeComponent();
             _imgStarOrange = qualelia.Icons.Gui.All.Images.StarOrange(16);
