@@ -25,7 +25,7 @@ using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 internal class hdstatbm : Form
 {
     private readonly UserImageList userImages;
-    private readonly hdstatbv certificatesControl;
+    private readonly ServerCertificatesGrid certificatesControl;
     private int pollCounter;
     private const int WM_MOUSEACTIVATE = 6; // http://msdn.microsoft.com/en-us/library/06eb5738.aspx
     private const int MouseActivateParam = 2;
@@ -93,7 +93,7 @@ internal class hdstatbm : Form
 
         // Created in code rather than the designer, so it is added to the page here and must exist
         // before UpdateProxyHandlers subscribes its handler.
-        certificatesControl = new hdstatbv {Dock = DockStyle.Fill};
+        certificatesControl = new ServerCertificatesGrid {Dock = DockStyle.Fill};
         pageCertificates.Controls.Add(certificatesControl);
 
         helpTopics = new Dictionary<Control, string>

@@ -130,7 +130,7 @@
         /// </summary>
         public void ManageCertificates()
         {
-            using (var manager = new hdstatbv())
+            using (var manager = new ServerCertificatesGrid())
             {
                 using (var dialog = new CertificatesManager(manager))
                 {

@@ -16,7 +16,7 @@ namespace hdStat.Build.Package
   /// <seealso cref="CertificatesGrid" />
   /// <seealso cref="ICertificateControlsHost" />
   /// <seealso cref="ICertifiable" />
-  public class hdstatbv : CertificatesGrid, ICertificateControlsHost, ICertifiable
+  public class ServerCertificatesGrid : CertificatesGrid, ICertificateControlsHost, ICertifiable
   {
     /// <summary>
     /// Logger handed to the certificate controls through the ICertificateControlsHost.Logger
@@ -25,7 +25,7 @@ namespace hdStat.Build.Package
     private readonly ILogger logger = new QualeliaLogger("brameDex", qualelia.Logging.qualeliaLogger.Logger);
     private readonly ContextMenuStrip popupMenu = new();
 
-    static hdstatbv()
+    static ServerCertificatesGrid()
     {
       // Runs once per type, before any instance exists, so every grid serializes the certificate
       // store with the same cryptographer.
@@ -36,7 +36,7 @@ namespace hdStat.Build.Package
     /// <summary>
     /// Initializes a new instance of the <see cref="ServerCertificatesGrid"/> class.
     /// </summary>
-    public hdstatbv()
+    public ServerCertificatesGrid()
     {
       SetControlsHost(this);
 

@@ -411,7 +411,7 @@ namespace qualelia.HD.Status
 
         public void ManageCertificates()
         {
-            using (var form = new CertificatesManager(new hdStat.Build.Package.hdstatbv()))
+            using (var form = new CertificatesManager(new hdStat.Build.Package.ServerCertificatesGrid()))
             {
                 form.ShowDialog();
             }
