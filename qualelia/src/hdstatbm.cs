@@ -57,7 +57,7 @@ internal class hdstatbm : Form
     private TabPage pageUsers;
     private ToolStripStatusLabel btStatusUser;
     private TabPage pageEmail;
-    private hdstatz ctrlEmail;
+    private ControlEmail ctrlEmail;
     private TabPage pageOpc;
     private ControlOpc ctrlOpcUa;
     private TabPage pageCertificates;
@@ -600,7 +600,7 @@ internal class hdstatbm : Form
     {
         if (a == pageEmail)
         {
-            ctrlEmail.hdstatb();
+            ctrlEmail.UpdateGUIConnection();
         }
     }
 
@@ -904,7 +904,7 @@ internal class hdstatbm : Form
         this.ctrlConnections = new hdstatv();
         ctrlBackup = new hdstats();
         ctrlImport = new hdstatx();
-        ctrlEmail = new hdstatz();
+        ctrlEmail = new ControlEmail();
         ctrlSnmp = new hdstatag();
         ctrlHdApi = new ControlHdApi();
         this.ctrlOpcUa = new ControlOpc();

@@ -16,7 +16,7 @@ namespace qualelia.HD.Status
     /// Status panel for the e-mail notification: a coloured label for the overall state, a config
     /// button and a read-only grid of the configured messages.
     /// </summary>
-    public class hdstatz : UserControl
+    public class ControlEmail : UserControl
     {
         private System.ComponentModel.IContainer components = null;
         private GroupBox gbServer;
@@ -37,7 +37,7 @@ namespace qualelia.HD.Status
         private DevExpress.XtraGrid.Columns.GridColumn colTrigger;
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit checkEditActive;
 
-        public hdstatz()
+        public ControlEmail()
         {
             InitializeComponent();
             Style();
@@ -65,7 +65,7 @@ namespace qualelia.HD.Status
         /// <summary>
         /// Always passes true, although the shown body never reads the estimate flag.
         /// </summary>
-        public void hdstatb()
+        public void UpdateGUIConnection()
         {
             this.UpdateGUIConnection(true);
         }
@@ -158,7 +158,7 @@ namespace qualelia.HD.Status
                     // change leaves the old rows on screen.
                     if (hdstatcf.hdstatag.hdstataj.ModifyEmailConfig(config))
                     {
-                        hdstatb();
+                        UpdateGUIConnection();
                     }
                     else
                     {
@@ -181,7 +181,7 @@ namespace qualelia.HD.Status
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatz));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlEmail));
             this.gbServer = new GroupBox();
             this.lblStatus = new Label();
             this.label1 = new Label();
