@@ -912,7 +912,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 
     private void OnReactivateSegmentsClick(object sender, System.EventArgs e)
     {
-        new hdstatbi(vn, store)
+        new FormSegmentReactivation(vn, store)
         {
             StartPosition = FormStartPosition.CenterParent,
         }.ShowDialog(this);

@@ -11,7 +11,7 @@ using qualelia.Logging;
 
 namespace qualelia.HD.Status
 {
-    public partial class hdstatbi : Form
+    public partial class FormSegmentReactivation : Form
     {
         private readonly HdStoreInfo _store;
         private readonly hdstatm afm;
@@ -83,7 +83,7 @@ namespace qualelia.HD.Status
             /// </summary>
             public int Level => (Info as TimeSegmentReactivationInfo)?.Level ?? -1;
         }
-        internal hdstatbi(hdstatm manager, HdStoreInfo store)
+        internal FormSegmentReactivation(hdstatm manager, HdStoreInfo store)
         {
             items = new List<Item>();
             InitializeComponent();
@@ -223,7 +223,7 @@ namespace qualelia.HD.Status
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(hdstatbi));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(FormSegmentReactivation));
             label1 = new Label();
             gridControl = new DevExpress.XtraGrid.GridControl();
             gridView = new DevExpress.XtraGrid.Views.Grid.GridView();
