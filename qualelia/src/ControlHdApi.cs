@@ -277,7 +277,7 @@ public class ControlHdApi : UserControl
 				}
 				return;
 			}
-			using hdstatbd keyDialog = new hdstatbd(apiInfo, ((HdUser)user).UserName, text);
+			using FormHdApiKeyCurrentUser keyDialog = new FormHdApiKeyCurrentUser(apiInfo, ((HdUser)user).UserName, text);
 			keyDialog.ShowDialog(this);
 		}
 		catch (Exception arg)

@@ -17,12 +17,12 @@ namespace qualelia.HD.Status
     /// Read-only dialog showing the current user's API key with copy buttons for the key and for
     /// quick connect data.
     /// </summary>
-    public class hdstatbd : Form
+    public class FormHdApiKeyCurrentUser : Form
     {
         readonly HdApiInfo apiInfo;
         readonly string userName;
 
-        public hdstatbd(HdApiInfo info, string user, string key)
+        public FormHdApiKeyCurrentUser(HdApiInfo info, string user, string key)
         {
             InitializeComponent();
             InitializeAppearance();
@@ -86,7 +86,7 @@ namespace qualelia.HD.Status
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatbd));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormHdApiKeyCurrentUser));
             this.btnQuickConnectCopy = new System.Windows.Forms.Button();
             this.btnCopy = new System.Windows.Forms.Button();
             this.tbKey = new System.Windows.Forms.TextBox();
