@@ -16,7 +16,7 @@ using System.Windows.Forms;
 
 namespace hdstat
 {
-    public class hdstatai : UserControl
+    public class ControlStoreList : UserControl
     {
         internal class StoreListItem
         {
@@ -58,7 +58,7 @@ namespace hdstat
 
         private readonly List<StoreListItem> gridStoreItems = new List<StoreListItem>();
 
-        public hdstatai()
+        public ControlStoreList()
         {
             InitializeComponent();
             InitializeCustomComponents();
@@ -90,13 +90,13 @@ namespace hdstat
             base.Dispose(disposing);
         }
 
-        public bool hdstatx
+        public bool MultiSelect
         {
             get => viewStores.OptionsSelection.MultiSelect;
             set => viewStores.OptionsSelection.MultiSelect = value;
         }
 
-        public List<HdStoreInfo> hdstaty
+        public List<HdStoreInfo> GridStores
         {
             // Returns a new list on every call; changes to it do not reach the grid.
             get => gridStoreItems.Select(x => x.Store).ToList();
@@ -107,20 +107,20 @@ namespace hdstat
                     gridStoreItems.AddRange(value.Select(x => new StoreListItem(x)));
             }
         }
-        public List<HdStoreInfo> hdstatz => gridStoreItems.Where(x => x.Checked).Select(x => x.Store).ToList();
+        public List<HdStoreInfo> CheckedStores => gridStoreItems.Where(x => x.Checked).Select(x => x.Store).ToList();
 
-        public void hdstatb(List<HdStoreInfo> stores)
+        public void SetStores(List<HdStoreInfo> stores)
         {
             // Checked state is carried over by store name, not by object, because every call
             // rebuilds the row items from the new list. Stores that keep their name stay ticked;
             // renamed or dropped ones lose their tick.
-            List<string> checkStores = hdstatz.Select(x => x.Name).ToList();
+            List<string> checkStores = CheckedStores.Select(x => x.Name).ToList();
 
             if (stores == null)
                 stores = new List<HdStoreInfo>();
             // The grid keeps the same list instance as its data source; the setter clears and
             // refills it in place, so RefreshData below is what makes the grid show the new rows.
-            hdstaty = stores;
+            GridStores = stores;
 
             // The temporary storage column is shown only if at least one store uses temporary
             // storage; an empty list hides it.
@@ -139,13 +139,13 @@ namespace hdstat
             viewStores.RefreshData();
         }
 
-        public bool hdstataa
+        public bool ColStoreDetails
         {
             get => colStoreDetails.Visible;
             set => colStoreDetails.Visible = value;
         }
 
-        public bool hdstatab
+        public bool ColChecked
         {
             get => colChecked.Visible;
             set => colChecked.Visible = value;
@@ -160,7 +160,7 @@ namespace hdstat
             int ix = viewStores.GetDataSourceRowIndex(rowHandle);
             // Rows are mapped back through the data source index because the grid may be sorted;
             // the bounds check guards against a row handle that went stale after SetStores.
-            List<HdStoreInfo> stores = hdstaty;
+            List<HdStoreInfo> stores = GridStores;
             if (ix < 0 || ix >= stores.Count)
                 return;
 
@@ -173,7 +173,7 @@ namespace hdstat
                 return;
             int ix = viewStores.GetDataSourceRowIndex(e.RowHandle);
             // GridStores builds a new list on every call, so this allocates once per drawn cell.
-            List<HdStoreInfo> data = hdstaty;
+            List<HdStoreInfo> data = GridStores;
             if (ix < 0 || ix >= data.Count)
                 return;
 
@@ -326,7 +326,7 @@ namespace hdstat
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatai));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ControlStoreList));
             this.gridStores = new DevExpress.XtraGrid.GridControl();
             this.viewStores = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.colStoreName = new DevExpress.XtraGrid.Columns.GridColumn();

@@ -21,7 +21,7 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
 
     private hdcfbt serverSelector;
 
-    private hdstatai storeList;
+    private ControlStoreList storeList;
 
     private PictureBox imgError;
 
@@ -61,7 +61,7 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
 
     private void OnServerDisconnected(object sender, EventArgs e)
     {
-        storeList.hdstatb(null);
+        storeList.SetStores(null);
     }
 
     private void OnServerConnected(object sender, EventArgs e)
@@ -114,7 +114,7 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
         }
         // Every branch reaches this point; a null list clears the store list, and the error label
         // and icon show whenever no stores were loaded.
-        storeList.hdstatb(list);
+        storeList.SetStores(list);
         storeList.Visible = storesLoaded;
         imgError.Visible = !storesLoaded;
         lblError.Text = text;
@@ -124,7 +124,7 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
         RaiseReadyChanged();
     }
 
-    public System.Collections.Generic.List<string> hdstatm => storeList.hdstatz.Select((HdStoreInfo store) => store.Name).ToList();
+    public System.Collections.Generic.List<string> hdstatm => storeList.CheckedStores.Select((HdStoreInfo store) => store.Name).ToList();
 
     private void OnStoreListChanged(object sender, EventArgs e)
     {
@@ -147,13 +147,13 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
     /// Ready needs a successful load and at least one store in hdstatz. A connected server with no
     /// time stores is not ready.
     /// </summary>
-    public bool hdcfe => storesLoaded && storeList.hdstatz.Any();
+    public bool hdcfe => storesLoaded && storeList.CheckedStores.Any();
 
     public bool hdcfp()
     {
         // This repeats the ready check and returns without raising hdcfa when there is nothing to
         // migrate.
-        if (!storesLoaded || !storeList.hdstatz.Any())
+        if (!storesLoaded || !storeList.CheckedStores.Any())
         {
             return false;
         }
@@ -183,7 +183,7 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatcp));
         serverSelector = new hdcfbt();
-        storeList = new hdstatai();
+        storeList = new ControlStoreList();
         imgError = new PictureBox();
         lblError = new Label();
         ((System.ComponentModel.ISupportInitialize)imgError).BeginInit();
@@ -196,10 +196,10 @@ public class hdstatcp : UserControl, hdcfdd, hdcfcm
         serverSelector.hdcfa += OnServerDisconnected;
         serverSelector.hdcfb += OnServerConnected;
         resources.ApplyResources(storeList, "storeList");
-        storeList.hdstatx = true;
+        storeList.MultiSelect = true;
         storeList.Name = "storeList";
-        storeList.hdstatab = true;
-        storeList.hdstataa = false;
+        storeList.ColChecked = true;
+        storeList.ColStoreDetails = false;
         resources.ApplyResources(imgError, "imgError");
         imgError.Name = "imgError";
         imgError.TabStop = false;

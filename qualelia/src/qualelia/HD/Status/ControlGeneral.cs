@@ -106,7 +106,7 @@ public class ControlGeneral : UserControl
     private GroupBox groupStore;
     private ToolStripButton btnHelp;
     private ToolStripSeparator toolStripSeparator3;
-    private hdstatai storeList;
+    private ControlStoreList storeList;
 
     public ControlGeneral()
     {
@@ -250,7 +250,7 @@ public class ControlGeneral : UserControl
             ? connection.hdstatf(true, false, false) ??
               new List<HdStoreInfo>()
             : null;
-        this.storeList.hdstatb(list);
+        this.storeList.SetStores(list);
     }
 
     public void hdstatf()
@@ -574,7 +574,7 @@ public class ControlGeneral : UserControl
         get
         {
             int sum = 0;
-            this.storeList.hdstaty.ForEach(delegate(HdStoreInfo a)
+            this.storeList.GridStores.ForEach(delegate(HdStoreInfo a)
             {
                 sum += a.Enabled ? a.SignalCount : 0;
             });
@@ -1023,7 +1023,7 @@ public class ControlGeneral : UserControl
         this.lblLicenseTimeText = new Label();
         this.label5 = new Label();
         this.groupStore = new GroupBox();
-        this.storeList = new hdstatai();
+        this.storeList = new ControlStoreList();
         this.toolStrip1.SuspendLayout();
         this.groupService.SuspendLayout();
         this.gbLicense.SuspendLayout();
@@ -1424,7 +1424,7 @@ public class ControlGeneral : UserControl
         //
         resources.ApplyResources(this.storeList, "storeList");
         this.storeList.Name = "storeList";
-        this.storeList.hdstatab = false;
+        this.storeList.ColChecked = false;
         //
         // ControlGeneral
         //
