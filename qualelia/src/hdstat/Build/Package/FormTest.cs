@@ -12,7 +12,7 @@ namespace hdStat.Build.Package
   /// Developer test form that connects to an event store, limits editing to the stores the current
   /// user may use, and writes sample events once per second while started.
   /// </summary>
-  public class hdstatbu : Form
+  public class FormTest : Form
   {
     /// <summary>
     /// Index into the user's store rights that this form reads; both branches of the rights check
@@ -35,7 +35,7 @@ namespace hdStat.Build.Package
     private Timer timer1;
     private Button btnNote;
 
-    public hdstatbu()
+    public FormTest()
     {
       InitializeComponent();
 

@@ -812,7 +812,7 @@ public class ControlGeneral : UserControl
 
     private void btnTest_Click(object? a, EventArgs b)
     {
-        using hdstatbu testDialog = new hdstatbu();
+        using FormTest testDialog = new FormTest();
         testDialog.ShowDialog();
     }
 
