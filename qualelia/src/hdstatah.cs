@@ -900,7 +900,7 @@ internal partial class hdstatah : System.Windows.Forms.UserControl, hdcfcm
 					signalSubId = HdId.GetSubId(treeControl.SelectedSignalId);
 				}
 				
-				using (var dialog = new hdstatbb(fileInfo, signalSubId))
+				using (var dialog = new FileInfoForm(fileInfo, signalSubId))
 				{
 					dialog.ShowDialog(this);
 				}

@@ -4,7 +4,7 @@ namespace qualelia.HD.Status.Forms
     using qualelia.HD.Common;
     using qualelia.Utility;
 
-    public partial class hdstatbb
+    public partial class FileInfoForm
     {
         #region Methods
 
@@ -20,7 +20,7 @@ namespace qualelia.HD.Status.Forms
 
         private void InitializeComponent()
         {
-            var resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatbb));
+            var resources = new System.ComponentModel.ComponentResourceManager(typeof(FileInfoForm));
             this.gbGeneral = new GroupBox();
             this.lblRange = new DevExpress.XtraEditors.LabelControl();
             this.lblSegment = new DevExpress.XtraEditors.LabelControl();

@@ -16,7 +16,7 @@ using EventArgs = System.EventArgs;
 
 namespace qualelia.HD.Status.Forms
 {
-    public partial class hdstatbb : Form
+    public partial class FileInfoForm : Form
     {
         #region Fields
 
@@ -34,7 +34,7 @@ namespace qualelia.HD.Status.Forms
 
         #region Constructors
 
-        private hdstatbb()
+        private FileInfoForm()
         {
             InitializeComponent();
             LoadResources();
@@ -42,7 +42,7 @@ namespace qualelia.HD.Status.Forms
             hdstatcw.hdstatc(this, "HdSv_HDManager_HD_store_Segment_detail");
         }
 
-        public hdstatbb(HdSegmentFileInfo info, string signalId) : this()
+        public FileInfoForm(HdSegmentFileInfo info, string signalId) : this()
         {
             this.signalId = signalId;
             fontBold = new Font(gridView.Appearance.Row.Font, FontStyle.Bold);
