@@ -289,7 +289,7 @@ public class ControlHdApi : UserControl
 
 	private void buttonEditCallHistory_ButtonPressed(object sender, ButtonPressedEventArgs e)
 	{
-		using hdstatau historyDialog = new hdstatau();
+		using FormApiClientOptions historyDialog = new FormApiClientOptions();
 		HdApiClientInfo hdApiClientInfo = viewClients.GetRow(viewClients.FocusedRowHandle) as HdApiClientInfo;
 		historyDialog.hdstatc(hdApiClientInfo.Address.Remove(hdApiClientInfo.Address.LastIndexOf(":")));
 		historyDialog.ShowDialog();
@@ -304,7 +304,7 @@ public class ControlHdApi : UserControl
 		{
 			return;
 		}
-		using hdstatau historyDialog = new hdstatau();
+		using FormApiClientOptions historyDialog = new FormApiClientOptions();
 		HdApiClientInfo hdApiClientInfo = viewClients.GetRow(viewClients.FocusedRowHandle) as HdApiClientInfo;
 		historyDialog.hdstatc(hdApiClientInfo.Address.Remove(hdApiClientInfo.Address.LastIndexOf(":")));
 		historyDialog.ShowDialog();

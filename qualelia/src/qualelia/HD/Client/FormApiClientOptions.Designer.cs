@@ -1,12 +1,12 @@
 namespace qualelia.HD.Client
 {
-	partial class hdstatau
+	partial class FormApiClientOptions
 	{
 		private System.ComponentModel.IContainer components = null;
 
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatau));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormApiClientOptions));
 			this.gridClients = new DevExpress.XtraGrid.GridControl();
 			this.viewClients = new DevExpress.XtraGrid.Views.Grid.GridView();
 			this.colAddress = new DevExpress.XtraGrid.Columns.GridColumn();

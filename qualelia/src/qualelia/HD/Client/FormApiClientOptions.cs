@@ -11,12 +11,12 @@ using HdApiClientInfo = qualelia.HD.Common.Status.HdApiClientInfo;
 
 namespace qualelia.HD.Client
 {
-	public partial class hdstatau : Form
+	public partial class FormApiClientOptions : Form
 	{
 		private List<HdApiClientInfo> m_clients = null;
 		private Timer m_timer;
 		private string m_address;
-		public hdstatau()
+		public FormApiClientOptions()
 		{
 			InitializeComponent();
 			m_clients = new List<HdApiClientInfo>();
