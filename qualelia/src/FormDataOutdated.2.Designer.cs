@@ -1,7 +1,7 @@
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 
-partial class hdstatay
+partial class FormDataOutdated
 {
     protected override void Dispose(bool disposing)
     {
@@ -14,7 +14,7 @@ partial class hdstatay
 
     private void InitializeComponent()
     {
-        var resources = new System.ComponentModel.ComponentResourceManager(typeof(hdstatay));
+        var resources = new System.ComponentModel.ComponentResourceManager(typeof(FormDataOutdated));
         this.gbFully = new System.Windows.Forms.GroupBox();
         this.gridFully = new DevExpress.XtraGrid.GridControl();
         this.viewFully = new DevExpress.XtraGrid.Views.Grid.GridView();

@@ -6,9 +6,9 @@ using qualelia.HD.Client.Files;
 using qualelia.HD.Common;
 using qualelia.HD.Status.Properties;
 
-internal partial class hdstatay : Form
+internal partial class FormDataOutdated : Form
 {
-    public hdstatay(List<BackupInfo> fullyOutdated, List<BackupInfo> partlyOutdated)
+    public FormDataOutdated(List<BackupInfo> fullyOutdated, List<BackupInfo> partlyOutdated)
     {
         InitializeComponent();
 
@@ -25,7 +25,7 @@ internal partial class hdstatay : Form
         gridPartly.DataSource = partlyitems;
     }
 
-    public hdstatay(List<DatItem> fullyOutdated, List<DatItem> partlyOutdated)
+    public FormDataOutdated(List<DatItem> fullyOutdated, List<DatItem> partlyOutdated)
     {
         InitializeComponent();
 

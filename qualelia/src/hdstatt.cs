@@ -769,7 +769,7 @@ internal partial class hdstatt : UserControl, hdcfdd, hdcfcm
 				// Both lists together decide the outcome. The page finishes only if the user
 				// confirms the warning with OK, and any other result leaves the wizard on this
 				// page.
-				var dlg = new hdstatay(aged, aging);
+				var dlg = new FormDataOutdated(aged, aging);
 				if (dlg.ShowDialog(this) == DialogResult.OK)
 				{
 					ok = true;

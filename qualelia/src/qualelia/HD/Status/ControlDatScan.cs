@@ -971,7 +971,7 @@ namespace qualelia.HD.Status
                 {   // storage is full
                     // The import proceeds only if the user confirms the warning about dropped or
                     // cut data.
-                    var form = new hdstatay(toDelete, toCut);
+                    var form = new FormDataOutdated(toDelete, toCut);
                     if (form.ShowDialog(this) == DialogResult.OK)
                         retval = true;
                 }
