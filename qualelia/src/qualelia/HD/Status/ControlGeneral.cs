@@ -63,7 +63,7 @@ public class ControlGeneral : UserControl
     private ToolStripButton btnTest;
     private GroupBox groupService;
     private Label label10;
-    private hdstatcl cbLang;
+    private ImageComboBox cbLang;
     private TextBox tbPort;
     private Button btnChangePort;
     private Button btnRestart;
@@ -982,7 +982,7 @@ public class ControlGeneral : UserControl
         this.btnTest = new ToolStripButton();
         this.groupService = new GroupBox();
         this.label10 = new Label();
-        this.cbLang = new hdstatcl();
+        this.cbLang = new ImageComboBox();
         this.tbPort = new TextBox();
         this.btnChangePort = new Button();
         this.btnRestart = new Button();

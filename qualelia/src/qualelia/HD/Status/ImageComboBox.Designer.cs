@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace qualelia.HD.Status
 {
-	partial class hdstatcl : ComboBox
+	partial class ImageComboBox : ComboBox
 	{
 		#region CUSTOM CODE
 

@@ -4,11 +4,11 @@ using System.Windows.Forms;
 
 namespace qualelia.HD.Status
 {
-	public partial class hdstatcl : ComboBox
+	public partial class ImageComboBox : ComboBox
 	{
 		private ImageList _imageList = new ImageList();
 
-		public hdstatcl()
+		public ImageComboBox()
 		{
 			// Owner drawing is required for OnDrawItem to be called at all.
 			DrawMode = DrawMode.OwnerDrawFixed;
