@@ -494,10 +494,10 @@ public class hdstatbh : Form
     {
         this.clientsGrid = new ClientDiagGrid();
         this.clientsGrid.Dock = DockStyle.Fill;
-        this.clientsGrid.hdstatb += this.OnClientsGridMenu;
+        this.clientsGrid.RequestClientMenu += this.OnClientsGridMenu;
         this.clientsGrid.ClientsUpdated += this.OnClientsChanged;
         this.pnlDiagGrid.Controls.Add(this.clientsGrid);
-        this.clientsGrid.hdstata();
+        this.clientsGrid.UpdateClients();
         this.refreshTimer.Enabled = true;
     }
     private void OnClientsGridMenu(HdReaderInfo reader, GridViewMenu menu)
@@ -540,7 +540,7 @@ public class hdstatbh : Form
         // The timer is stopped while the grid refreshes, so a slow refresh cannot start another
         // tick in the middle of it.
         this.refreshTimer.Enabled = false;
-        this.clientsGrid.hdstata();
+        this.clientsGrid.UpdateClients();
         this.refreshTimer.Enabled = true;
     }
     protected override void OnClosing(CancelEventArgs e)
@@ -628,14 +628,14 @@ public class hdstatbh : Form
         }
         // DialogResult.None keeps the form open after a failed or declined save.
         base.DialogResult = DialogResult.None;
-        this.clientsGrid.hdstata();
+        this.clientsGrid.UpdateClients();
         this.refreshTimer.Enabled = true;
     }
     private void OnApply(object sender, EventArgs e)
     {
         this.refreshTimer.Enabled = false;
         this.SaveConfig();
-        this.clientsGrid.hdstata();
+        this.clientsGrid.UpdateClients();
         this.refreshTimer.Enabled = true;
     }
     private void OnCancel(object sender, EventArgs e)

@@ -25,7 +25,7 @@ namespace qualelia.HD.Status
     public partial class ClientDiagGrid : UserControl
     {
         public event EventHandler ClientsUpdated;
-        public event ClientContextMenuArgs hdstatb;
+        public event ClientContextMenuArgs RequestClientMenu;
 
         /// <summary>
         /// One grid row built from a HdReaderInfo. Connection time and license text are computed
@@ -111,7 +111,7 @@ namespace qualelia.HD.Status
         /// Gets the list of connected clients and updates the internal list.
         /// Fires ClientsUpdated when any changes were made.
         /// </summary>
-        public void hdstata()
+        public void UpdateClients()
         {
             try
             {
@@ -277,7 +277,7 @@ namespace qualelia.HD.Status
             // The host receives the underlying HdReaderInfo and the DevExpress menu to fill.
             // Greyed reserved-license rows reach this call too, with empty address and user
             // fields.
-            this.hdstatb?.Invoke(viewObj.Info, e.Menu);
+            this.RequestClientMenu?.Invoke(viewObj.Info, e.Menu);
         }
     }
 }
