@@ -236,7 +236,7 @@ internal class hdstatbm : Form
                     hdstatao.UpdateOpcLogEvent += ctrlOpcUa.hdstatc;
                     hdstatao.hdstate += ctrlOpcUa.hdstatd;
                     hdstatao.hdstatf += ctrlOpcUa.hdstate;   
-                    hdstatao.UpdateCertificatesEvent += certificatesControl.hdstata;
+                    hdstatao.UpdateCertificatesEvent += certificatesControl.Reload;
                 }
             }
             else
@@ -266,7 +266,7 @@ internal class hdstatbm : Form
                 hdstatao.UpdateOpcLogEvent -= ctrlOpcUa.hdstatc;
                 hdstatao.hdstate -= ctrlOpcUa.hdstatd;
                 hdstatao.hdstatf -= ctrlOpcUa.hdstate;   
-                hdstatao.UpdateCertificatesEvent -= certificatesControl.hdstata;
+                hdstatao.UpdateCertificatesEvent -= certificatesControl.Reload;
             }
         }
         catch (Exception a1)
@@ -311,7 +311,7 @@ internal class hdstatbm : Form
         ctrlSnmp.hdstata();
         ctrlHdApi.ClearStatus();
         ctrlOpcUa.hdstatg();
-        certificatesControl.hdstatb();
+        certificatesControl.Disable();
 
         var b = Properties.Resources.hdstatfq + " v" + HdVersion.GetVersion();
         if (a == HdConnectionStatus.Error)
@@ -342,7 +342,7 @@ internal class hdstatbm : Form
                 ctrlSnmp.hdstatb();
                 ctrlHdApi.UpdateStatus();
                 ctrlOpcUa.hdstatf(tabControl.SelectedTab);
-                certificatesControl.hdstata();
+                certificatesControl.Reload();
             }
 
             ctrlLog.hdstatb();
@@ -534,7 +534,7 @@ internal class hdstatbm : Form
         }
         else if (a == pageCertificates)
         {
-            certificatesControl.hdstata();
+            certificatesControl.Reload();
         }
 
         // Tells the server whether the log tab is active whenever any tab is refreshed, so

@@ -56,7 +56,7 @@ namespace hdStat.Build.Package
       }
     }
 
-    public void hdstata()
+    public void Reload()
     {
       try
       {
@@ -81,7 +81,7 @@ namespace hdStat.Build.Package
       }
     }
 
-    internal void hdstatb()
+    internal void Disable()
     {
       Enabled = false;
     }
