@@ -291,7 +291,7 @@ public class ControlHdApi : UserControl
 	{
 		using FormApiClientOptions historyDialog = new FormApiClientOptions();
 		HdApiClientInfo hdApiClientInfo = viewClients.GetRow(viewClients.FocusedRowHandle) as HdApiClientInfo;
-		historyDialog.hdstatc(hdApiClientInfo.Address.Remove(hdApiClientInfo.Address.LastIndexOf(":")));
+		historyDialog.SetAddressFilter(hdApiClientInfo.Address.Remove(hdApiClientInfo.Address.LastIndexOf(":")));
 		historyDialog.ShowDialog();
 	}
 
@@ -306,7 +306,7 @@ public class ControlHdApi : UserControl
 		}
 		using FormApiClientOptions historyDialog = new FormApiClientOptions();
 		HdApiClientInfo hdApiClientInfo = viewClients.GetRow(viewClients.FocusedRowHandle) as HdApiClientInfo;
-		historyDialog.hdstatc(hdApiClientInfo.Address.Remove(hdApiClientInfo.Address.LastIndexOf(":")));
+		historyDialog.SetAddressFilter(hdApiClientInfo.Address.Remove(hdApiClientInfo.Address.LastIndexOf(":")));
 		historyDialog.ShowDialog();
 	}
 

@@ -54,7 +54,7 @@ namespace qualelia.HD.Client
 			LoadClients();
 			viewClients.Invalidate();
 		}
-		internal void hdstatc(string address)
+		internal void SetAddressFilter(string address)
 		{
 			// An empty address is the initial value; the change shows at once instead of after the
 			// next tick.
