@@ -232,10 +232,10 @@ internal class hdstatbm : Form
                 {
                     hdstatao.hdstatc += ctrlSnmp.hdstatb;
                     hdstatao.hdstatd += ctrlHdApi.UpdateStatus;
-                    hdstatao.UpdateOpcGeneralEvent += ctrlOpcUa.hdstatb;
-                    hdstatao.UpdateOpcLogEvent += ctrlOpcUa.hdstatc;
-                    hdstatao.hdstate += ctrlOpcUa.hdstatd;
-                    hdstatao.hdstatf += ctrlOpcUa.hdstate;   
+                    hdstatao.UpdateOpcGeneralEvent += ctrlOpcUa.OnGetState;
+                    hdstatao.UpdateOpcLogEvent += ctrlOpcUa.OnGetLogs;
+                    hdstatao.hdstate += ctrlOpcUa.OnGetComponents;
+                    hdstatao.hdstatf += ctrlOpcUa.OnGetAddressSpace;   
                     hdstatao.UpdateCertificatesEvent += certificatesControl.Reload;
                 }
             }
@@ -262,10 +262,10 @@ internal class hdstatbm : Form
                 // hd api events
                 hdstatao.hdstatc -= ctrlSnmp.hdstatb;
                 hdstatao.hdstatd -= ctrlHdApi.UpdateStatus;
-                hdstatao.UpdateOpcGeneralEvent -= ctrlOpcUa.hdstatb;
-                hdstatao.UpdateOpcLogEvent -= ctrlOpcUa.hdstatc;
-                hdstatao.hdstate -= ctrlOpcUa.hdstatd;
-                hdstatao.hdstatf -= ctrlOpcUa.hdstate;   
+                hdstatao.UpdateOpcGeneralEvent -= ctrlOpcUa.OnGetState;
+                hdstatao.UpdateOpcLogEvent -= ctrlOpcUa.OnGetLogs;
+                hdstatao.hdstate -= ctrlOpcUa.OnGetComponents;
+                hdstatao.hdstatf -= ctrlOpcUa.OnGetAddressSpace;   
                 hdstatao.UpdateCertificatesEvent -= certificatesControl.Reload;
             }
         }
@@ -310,7 +310,7 @@ internal class hdstatbm : Form
         ctrlBackup.hdstatb();
         ctrlSnmp.hdstata();
         ctrlHdApi.ClearStatus();
-        ctrlOpcUa.hdstatg();
+        ctrlOpcUa.OnPageLeave();
         certificatesControl.Disable();
 
         var b = Properties.Resources.hdstatfq + " v" + HdVersion.GetVersion();
@@ -341,7 +341,7 @@ internal class hdstatbm : Form
                 ctrlBackup.hdstatc();
                 ctrlSnmp.hdstatb();
                 ctrlHdApi.UpdateStatus();
-                ctrlOpcUa.hdstatf(tabControl.SelectedTab);
+                ctrlOpcUa.OnPageEnter(tabControl.SelectedTab);
                 certificatesControl.Reload();
             }
 
@@ -489,7 +489,7 @@ internal class hdstatbm : Form
         if (Visible)
         {
             RefreshTab(c);
-            ctrlOpcUa.hdstatq(c);
+            ctrlOpcUa.OnSelectedTabChanged(c);
         }
         UpdateHelpTopic();
     }

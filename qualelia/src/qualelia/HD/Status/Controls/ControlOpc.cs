@@ -189,9 +189,9 @@ namespace qualelia.HD.Status
             viewRequestLog.EndDataUpdate();
             gridRequestLog.Refresh();
 
-            hdstatb();
-            hdstatd();
-            hdstatc();
+            OnGetState();
+            OnGetComponents();
+            OnGetLogs();
         }
 
         protected override void Dispose(bool disposing)
@@ -244,7 +244,7 @@ namespace qualelia.HD.Status
         /// Otherwise the pending flag is kept until OnSelectedTabChanged sees the panel become
         /// visible.
         /// </summary>
-        public void hdstatb()
+        public void OnGetState()
         {
             m_getStateEvent.Set();
 
@@ -254,7 +254,7 @@ namespace qualelia.HD.Status
             Task.Run(OnGetStateWorker);
         }
 
-        public void hdstatd()
+        public void OnGetComponents()
         {
             m_getSessionsAndSubscriptionsEvent.Set();
 
@@ -263,7 +263,7 @@ namespace qualelia.HD.Status
             Task.Run(OnGetComponentsWorker);
         }
 
-        public void hdstatc()
+        public void OnGetLogs()
         {
             m_getLogsEvent.Set();
 
@@ -272,7 +272,7 @@ namespace qualelia.HD.Status
             Task.Run(OnGetLogsWorker);
         }
 
-        public void hdstate()
+        public void OnGetAddressSpace()
         {
             m_getAddressSpace.Set();
 
@@ -286,34 +286,34 @@ namespace qualelia.HD.Status
         /// visibility. Requests made before m_visible is set stay pending, and OnSelectedTabChanged
         /// replays them.
         /// </summary>
-        public void hdstatf(TabPage p)
+        public void OnPageEnter(TabPage p)
         {
             if (InvokeRequired)
             {
-                Invoke(new MethodInvoker(() => hdstatf(p)));
+                Invoke(new MethodInvoker(() => OnPageEnter(p)));
                 return;
             }
             Enabled = true;
 
-            hdstatb();
-            hdstatd();
-            hdstate();
-            hdstatc();
+            OnGetState();
+            OnGetComponents();
+            OnGetAddressSpace();
+            OnGetLogs();
 
             // Must come after the four requests. This is where m_visible is set and the pending
             // flags are turned into running workers.
-            hdstatq(p);
+            OnSelectedTabChanged(p);
         }
 
         /// <summary>
         /// Hides and resets the panel when its page is left. It uses BeginInvoke, so a background
         /// caller does not block on the UI thread.
         /// </summary>
-        public void hdstatg()
+        public void OnPageLeave()
         {
             if (InvokeRequired)
             {
-                BeginInvoke(new Action(hdstatg));
+                BeginInvoke(new Action(OnPageLeave));
                 return;
             }
 
@@ -695,17 +695,17 @@ namespace qualelia.HD.Status
         /// Called with the page that is now selected. When it is this control's parent page, the
         /// panel is marked visible and each pending request is replayed.
         /// </summary>
-        internal void hdstatq(TabPage a)
+        internal void OnSelectedTabChanged(TabPage a)
         {
             if (a == Parent)
             {
                 m_visible.Set();
                 // WaitOne(0) consumes the pending flag. OnGetX then sets it again before starting
                 // its worker, so the worker still finds it set.
-                if (m_getStateEvent.WaitOne(0)) hdstatb();
-                if (m_getLogsEvent.WaitOne(0)) hdstatc();
-                if (m_getSessionsAndSubscriptionsEvent.WaitOne(0)) hdstatd();
-                if (m_getAddressSpace.WaitOne(0)) hdstate();
+                if (m_getStateEvent.WaitOne(0)) OnGetState();
+                if (m_getLogsEvent.WaitOne(0)) OnGetLogs();
+                if (m_getSessionsAndSubscriptionsEvent.WaitOne(0)) OnGetComponents();
+                if (m_getAddressSpace.WaitOne(0)) OnGetAddressSpace();
             }
             else
             {
