@@ -43,10 +43,10 @@ partial class hdstatby : hdstatn, IHdStatusCallback, IHdEmailCallback, IHdSessio
         base.hdstate = string.Empty;
         var instanceContext = new InstanceContext(this);
         // 1048576L is passed to HdSessionConstants as 1 MiB (1024 * 1024).
-        var herstemduplexConstants = new HdSessionConstants(base.hdstatc, 1048576L);
+        var duplexConstants = new HdSessionConstants(base.hdstatc, 1048576L);
         try
         {
-            var hd = global::HdServiceHelper.CreateDuplexChannelFactory<IHdStatusContract>(instanceContext, base.hdstatd, "HdStatusService", herstemduplexConstants, true);
+            var hd = global::HdServiceHelper.CreateDuplexChannelFactory<IHdStatusContract>(instanceContext, base.hdstatd, "HdStatusService", duplexConstants, true);
             this.statusContract = global::HdServiceHelper.CreateBatchingChannel(hd);
             this.statusContract.Connect("9", global::hdstatn.hdstatc(false, ""));
             return true;

@@ -27,8 +27,8 @@ namespace qualelia.HD.Status
     {
         private static readonly Image imgFile = qualelia.Icons.Gui.All.Images.FileDat(16);
 
-        private readonly int m_iIniKey;
-        private readonly string m_strStatyName;
+        private readonly int m_iPort;
+        private readonly string m_strServerName;
         private bool m_bIsLoaded;
 
         private int m_iRowsAdded;
@@ -79,11 +79,11 @@ namespace qualelia.HD.Status
             lblRows.Image = Icons.Gui.All.Images.Table(16);
         }
 
-        public ControlDatScan(string strName, int iIniKey, string strUserName) : this()
+        public ControlDatScan(string strName, int iPort, string strUserName) : this()
         {
             // remember control name
-            m_iIniKey = iIniKey;
-            m_strStatyName = strName;
+            m_iPort = iPort;
+            m_strServerName = strName;
 
             tbUsernameStore.Text = strUserName;
 
@@ -144,7 +144,7 @@ namespace qualelia.HD.Status
             catch
             { }
 
-            using (var ci = new HdStoreClient(m_strStatyName, m_iIniKey, false, null, null))   // get all settings .. stores
+            using (var ci = new HdStoreClient(m_strServerName, m_iPort, false, null, null))   // get all settings .. stores
             {
                 HdStoreConfig[] hdcs = ci.GetStoreConfigs();     // read store configs
                 if (hdcs != null)

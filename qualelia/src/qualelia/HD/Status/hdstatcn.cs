@@ -44,7 +44,7 @@ namespace qualelia.HD.Status
 				// server being added.
 				var connectedStoreId = new HdStoreId(((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatd, ((hdstatn)hdstatcf.hdstatag.hdstatai).hdstatc, string.Empty);
 
-				var unifiedConfigurationName = srv.GetStoreInfos;
+				var storeInfos = srv.GetStoreInfos;
 
 				var types = srv.GetStoreTypes();
 				var definedStoreConfigs = srv.GetStoreConfigs();
@@ -59,7 +59,7 @@ namespace qualelia.HD.Status
 
 				// Only the migration destination is editable; the other stores are passed in as
 				// read-only.
-				storeConfigTree.hdcfd(storeInstanceName, id, connectedStoreId, unifiedConfigurationName, types, definedStoreConfigs, processConfig, newStore, false, !migrationDestination, null);
+				storeConfigTree.hdcfd(storeInstanceName, id, connectedStoreId, storeInfos, types, definedStoreConfigs, processConfig, newStore, false, !migrationDestination, null);
 
 				_storeNames.Add(storeInstanceName);
 
