@@ -248,27 +248,16 @@ namespace qualelia.Mail
             if (currMsg.Attachments.Length > 0)
             {
                 //file attachment
-                // The body builder is new on every attempt, so files attached earlier are added again.
+                // The body builder is new on every attempt, so every file is attached again.
                 foreach (var attach in currMsg.Attachments)
-                {
-                    if (!attach.Attached) continue;
-                    try
-                    {
-                        builder.Attachments.Add(attach.Path.Trim());
-                    }
-                    catch (Exception)
-                    {
-                        attach.Attached = false;
-                        bAttachOk = false;
-                    }
-                }
+                    attach.Attached = false;
+                bAttachOk = false;
 
                 if (!bAttachOk)
                 {
                     bAttachOk = true;
                     foreach (var attach in currMsg.Attachments)
                     {
-                        // Attachments already added on an earlier attempt are skipped.
                         if (!attach.Attached)
                         {
                             // Waits up to about 30 seconds per missing file, blocking the calling
