@@ -1172,10 +1172,10 @@ namespace qualelia.CertificateStore.Manager
             }
 
             if (lifeTimeMonths <= 0) { lifeTimeMonths = 1; }
-            // (n & (n-1)) == 0 only for powers of two. Negative sizes are not caught by this test.
-            if (keySize == 0 || (keySize & (keySize - 1)) != 0)
+            // A size that is neither a power of two nor a multiple of 1024 bits takes the default of 2048.
+            if (keySize <= 0 || ((keySize & (keySize - 1)) != 0 && keySize % 1024 != 0))
             {
-                keySize = StreamReaderDefaultBufferSize;
+                keySize = 2048;
             }
 
             try

@@ -5,6 +5,7 @@ using System.Text;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.X509;
@@ -14,6 +15,8 @@ using Xunit;
 
 namespace qualelia.Tests
 {
+	// the status window's certificates tab sets the serializer's cryptographer too
+	[Collection("forms")]
 	public class CertificateStoreTests : IDisposable
 	{
 		/// <summary>
@@ -98,9 +101,10 @@ namespace qualelia.Tests
 		public void ManagerGeneratesExportsAndReloadsCertificate()
 		{
 			var manager = new CertificateManager(dir);
-			var args = new GenerateCertificateArgs { CertificateName = "test", Password = crypt.EncryptWithTime("secret"), KeySize = 1024, Lifetime = 12, Algorithm = HashAlgorithm.SHA256 };
+			var args = new GenerateCertificateArgs { CertificateName = "test", Password = crypt.EncryptWithTime("secret"), KeySize = 3072, Lifetime = 12, Algorithm = HashAlgorithm.SHA256 };
 			Command(manager, CertificateManagerCommand.GenerateCertificate, args, out var generated);
 			var cert = (Certificate)generated;
+			Assert.Equal(3072, ((RsaKeyParameters)cert.Cert.GetPublicKey()).Modulus.BitLength);
 			Assert.Equal(TrustStatus.Trusted, manager.IsTrusted(cert.Cert, TrustMode.None, false));
 
 			Command(manager, CertificateManagerCommand.ExportCertificate, new ExportCertificateArgs(cert.Thumbprint, "secret", CertificateFormat.Pkcs12, true, false, crypt), out var state);
