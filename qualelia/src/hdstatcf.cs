@@ -253,7 +253,7 @@ internal partial class hdstatcf : ApplicationContext
 		}
 		try
 		{
-			if (statusForm == null)
+			if (statusForm == null || statusForm.IsDisposed)
 			{
 				statusForm = new hdstatbm();
 				statusForm.FormClosing += OnStatusFormClosing;
@@ -276,9 +276,10 @@ internal partial class hdstatcf : ApplicationContext
 		statusForm.WindowState = FormWindowState.Minimized;
 		statusForm.ShowInTaskbar = false;
 		statusForm.Visible = false;
-		// Closing is cancelled so the window is hidden and kept alive; the user session is signed
-		// out at the same time. Only ExitThreadCore detaches this handler before a real close.
-		e.Cancel = true;
+		// Closing is cancelled so the window is hidden and kept alive, unless Windows shuts down or
+		// the user logs off; the user session is signed out at the same time. ExitThreadCore
+		// detaches this handler before a real close.
+		e.Cancel = e.CloseReason != CloseReason.WindowsShutDown;
 		this.hdstataa();
 	}
 
@@ -596,13 +597,13 @@ internal partial class hdstatcf : ApplicationContext
 
 	private void RestartProcess(ProcessStartInfo startInfo)
 	{
-		// The mutex is released before exiting and starting the new process so the new instance
-		// can acquire it; the order matters because the new process would otherwise find the mutex
-		// held.
+		// The new process is started first, so a start that fails (a cancelled elevation, a wrong
+		// password) throws while this instance still runs; the new instance waits for the mutex,
+		// which is released here before exiting.
+		Process.Start(startInfo);
 		akn.ReleaseMutex();
 		hdstatbw.Unlock();
 		ExitThread();
-		Process.Start(startInfo);
 	}
 
 	public void hdstatv(hdstatcd operation, bool force, string? language = null)

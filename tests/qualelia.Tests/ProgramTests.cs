@@ -75,6 +75,15 @@ namespace qualelia.Tests
 					Application.DoEvents();
 					Assert.NotEmpty(page.Controls);
 				}
+				// closing only hides the window, but a Windows shutdown or logoff is not held up
+				var closing = typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance);
+				var close = new FormClosingEventArgs(CloseReason.UserClosing, false);
+				closing.Invoke(form, new object[] { close });
+				Assert.True(close.Cancel);
+				Assert.False(form.Visible);
+				var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+				closing.Invoke(form, new object[] { shutdown });
+				Assert.False(shutdown.Cancel);
 			}
 			finally
 			{
