@@ -372,7 +372,7 @@ namespace qualelia.HD.Status
                     gridSubscriptions.DataSource = m_subscriptions;
                     colApplicationUri.BestFit();
 
-                    if (newState.Status != OpcServerState.Running)
+                    if (newState.Status != OpcServerState.Running || newState.EndPoints.Count == 0)
                     {
                         btnCopyEndpoint.Enabled = false;
                         btnViewEndpoints.Enabled = false;
@@ -386,8 +386,8 @@ namespace qualelia.HD.Status
                             #region -- connected --
 
                             lbStatus.BackColor = Color.LimeGreen;
-                            // With no endpoints, the buttons stay as they were and the label is
-                            // not changed. m_allEndPoints still becomes an empty list.
+                            // With no endpoints, the buttons stay disabled and the label empty,
+                            // as above. m_allEndPoints still becomes an empty list.
                             if (newState.EndPoints.Count > 0)
                             {
                                 btnCopyEndpoint.Enabled = true;
@@ -959,7 +959,7 @@ namespace qualelia.HD.Status
         private void CopyEndpointClick(object sender, EventArgs e)
         {
             // Copies the first endpoint, the same one shown in the label. The button is enabled
-            // only after a state refresh that had at least one endpoint.
+            // only while the last state refresh had at least one endpoint.
             Clipboard.SetText(m_allEndPoints.First());
         }
 
