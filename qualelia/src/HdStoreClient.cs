@@ -50,9 +50,9 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
                 // counts as accessible, with a version too old for credentials.
                 Version = 0;
                 Version = _hdStore.GetVersion();
-                // Credentials are only sent to servers above version 3, and only when both a user
-                // type and login info are supplied.
-                if (Version > 3 && type is HdUserType && loginInfo is HdUserLoginInfo)
+                // Credentials are only sent to servers of version 3 and above, and only when both a
+                // user type and login info are supplied.
+                if (Version >= 3 && type is HdUserType && loginInfo is HdUserLoginInfo)
                 {
                     if (global::HdServiceHelper.GetCredentials(loginInfo, out string name, out string pass))
                     {
@@ -205,7 +205,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
         try
         {
             // Created before the remote call, so an empty or missing XML gives an empty
-            // collection; if the call throws, the empty collection is still returned, not null.
+            // collection; if the call throws, null is returned, as by the other getters.
             config = new SqlConfigurationCollection();
             var xml = _hdStore.GetDbConfigs();
             if (!string.IsNullOrEmpty(xml))
@@ -213,7 +213,7 @@ internal class HdStoreClient : IHdStoreCallback, IDisposable
                 config.LoadFromXml(xml, hdcbu.hdce);
             }
         }
-        catch { }
+        catch { config = null; }
         return config;
     }
 

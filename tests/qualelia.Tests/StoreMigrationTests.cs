@@ -23,6 +23,9 @@ namespace qualelia.Tests
 				HdStoreConfig from;
 				using (var store = new HdStoreClient("localhost", source.Port))
 					from = store.GetStoreConfigs().Single();
+				// a server that cannot be read gives no database connections, not an empty set
+				using (var none = new HdStoreClient("localhost", ServerStandIn.FreePort()))
+					Assert.Null(none.GetDbConfigs());
 				var done = new TaskCompletionSource<(bool, string)>();
 				info.StoreMigrationCompletedEvent += (success, text, over) => { if (over) done.TrySetResult((success, text)); };
 				info.hdstatbo("localhost", source.Port, hdcbu.hdcd("admin"), hdcbu.hdcd(""), new[] { (from, from) }, null, new StoreMigrationOptions());
