@@ -83,9 +83,9 @@ namespace qualelia.HD.Common
             get
             {
                 int locationId;
-                var locationFull = Location;
                 try
                 {
+                    var locationFull = Location;
                     int p = locationFull.IndexOf('.');
                     locationId = Int32.Parse(locationFull.Substring(0, p));
                 }
@@ -106,9 +106,9 @@ namespace qualelia.HD.Common
             get
             {
                 string location;
-                var locationFull = Location;
                 try
                 {
+                    var locationFull = Location;
                     int p = locationFull.IndexOf('.');
                     location = locationFull.Substring(p + 1).Trim();
                 }
