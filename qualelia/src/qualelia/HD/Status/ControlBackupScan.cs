@@ -232,7 +232,7 @@ namespace qualelia.HD.Status
             }
         }
 
-        public bool DeepScan { get { return cbCreateStores.Checked; } }
+        public bool DeepScan { get { return cbDeepScan.Checked; } }
 
         public List<BackupInfo> SelectedBackups
         {
