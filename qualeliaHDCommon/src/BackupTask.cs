@@ -74,10 +74,10 @@ namespace qualelia.HD.Common
 
             XmlHelper.AddElement(xmlOut, "Manual", Manual);
             XmlHelper.AddElement(xmlOut, "Dir", UncPath.Dir);
-            // The user name is written with the legacy encryption and must be read back with the
-            // matching legacy loader.
+            // The user name and password are written with the legacy encryption and must be read
+            // back with the matching legacy loader.
             XmlHelper.AddElementCryptedLegacy(xmlOut, "User", UncPath.User);
-            XmlHelper.AddElement(xmlOut, "Pass", UncPath.Pass);
+            XmlHelper.AddElementCryptedLegacy(xmlOut, "Pass", UncPath.Pass);
             XmlHelper.AddElement(xmlOut, "Start", Range.StartTicks);
             XmlHelper.AddElement(xmlOut, "Stop", Range.StopTicks);
             XmlHelper.AddElement(xmlOut, "DataCap", (double)DataCap.Bps);
@@ -112,7 +112,7 @@ namespace qualelia.HD.Common
             task.Manual = XmlHelper.LoadElementBool(xmlIn, "Manual", false);
             task.UncPath.Dir = XmlHelper.LoadElementString(xmlIn, "Dir", "");
             task.UncPath.User = XmlHelper.LoadElementStringCryptedLegacy(xmlIn, "User", "");
-            task.UncPath.Pass = XmlHelper.LoadElementString(xmlIn, "Pass", "");
+            task.UncPath.Pass = XmlHelper.LoadElementStringCryptedLegacy(xmlIn, "Pass", "");
             task.DataCap = new Bitrate((float)XmlHelper.LoadElementDouble(xmlIn, "DataCap", 0.0f));
             long start = XmlHelper.LoadElementLong(xmlIn, "Start", 0);
             long stop = XmlHelper.LoadElementLong(xmlIn, "Stop", 0);
