@@ -253,7 +253,7 @@ internal partial class hdstatcf : ApplicationContext
 		}
 		try
 		{
-			if (statusForm == null || statusForm.IsDisposed)
+			if (statusForm == null)
 			{
 				statusForm = new hdstatbm();
 				statusForm.FormClosing += OnStatusFormClosing;
@@ -280,6 +280,8 @@ internal partial class hdstatcf : ApplicationContext
 		// the user logs off; the user session is signed out at the same time. ExitThreadCore
 		// detaches this handler before a real close.
 		e.Cancel = e.CloseReason != CloseReason.WindowsShutDown;
+		if (!e.Cancel)
+			statusForm = null;
 		this.hdstataa();
 	}
 

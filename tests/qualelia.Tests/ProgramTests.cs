@@ -84,6 +84,7 @@ namespace qualelia.Tests
 				var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
 				closing.Invoke(form, new object[] { shutdown });
 				Assert.False(shutdown.Cancel);
+				form.Dispose();
 			}
 			finally
 			{
